@@ -1,0 +1,18 @@
+using UnityEngine;
+using IxdeZo.Data;
+using IxdeZo.Common;
+using FensaVel.UI;
+
+namespace IxdeZo.UI {
+    /// <summary>
+    /// Loop scroll row data wrapping one LuckyPackLog entry.
+    /// </summary>
+    public class RedPackLogData : LoopItemData {
+
+        public LuckyPackLog packData;
+
+        public RedPackLogData(LuckyPackLog data) {
+            packData = data;
+        }
+    }
+}

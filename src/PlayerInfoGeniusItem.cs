@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class PlayerInfoGeniusItem : MonoBehaviour
+{
+    public PlayerInfoGeniusItem() 
+    {
+        
+    }
+
+    void Start () {
+        
+    }
+
+    void Update () {
+        
+    }
+}
