@@ -1,11 +1,8 @@
 using UnityEngine;
 
 using IxdeZo.Data;
-using IxdeZo.Scene;
 using FensaVel;
 using FensaVel.UI;
-using Spine;
-using Spine.Unity;
 
 
 public class ActivityChestHelper : MonoBehaviour

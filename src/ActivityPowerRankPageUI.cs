@@ -151,7 +151,7 @@ public class ActivityPowerRankPageUI : BaseSecondPage
         rList = EDTotalRankManager.Instance.ActivityPowerRank;
 
         // The player's rank is wrapped in NGUI color tags and inserted into the localized text.
-        label_rank.text = LocalizationHelper.FormatString("LOCAL_TEXT_CS_5", "[6DF144FF]" + IxdeZo.User.Me.CurHero.PowerRank.ToString() + "[-]");
+        label_rank.text = LocalizationHelper.FormatString("LOCAL_TEXT_CS_5", "[6DF144FF]" + User.Me.CurHero.PowerRank.ToString() + "[-]");
 
         // The rank background is fixed at 419, the same cap as the reward list.
         rankBg.height = 419;

@@ -104,7 +104,7 @@ public class ActivityPvpDamageRankPageUI : BaseSecondPage
 
         // The player's PvP damage rank is wrapped in NGUI color tags and inserted into the
         // localized text.
-        label_rank.text = LocalizationHelper.FormatString("LOCAL_TEXT_CS_5", "[6DF144FF]" + IxdeZo.User.Me.CurHero.PvpDamageRank.ToString() + "[-]");
+        label_rank.text = LocalizationHelper.FormatString("LOCAL_TEXT_CS_5", "[6DF144FF]" + User.Me.CurHero.PvpDamageRank.ToString() + "[-]");
 
         // Fixed at 578, the same cap as the reward list on this page.
         rankBg.height = 578;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using IxdeZo.Const;
 
 public class BGMManager : MonoSingleton<BGMManager> {
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using BestHTTP;
 using FensaVel;
 using FensaVel.UI;
 using UIScripts = UI.UIScripts;

@@ -4,7 +4,6 @@ using UnityEngine;
 using FensaVel.UI;
 using IxdeZo;
 using IxdeZo.UI;
-using IxdeZo.Guild;
 using IxdeZo.Data;
 
 /// <summary>

@@ -5,12 +5,8 @@ using IxdeZo;
 using IxdeZo.Data;
 using FensaVel;
 using FensaVel.UI;
-using DG.Tweening;
 using IxdeZo.UI;
 using CodeStage.AntiCheat.ObscuredTypes;
-using IxdeZo.Item.Application;
-using IxdeZo.Item;
-using IxdeZo.Item.UI;
 using System;
 
 

@@ -7,8 +7,6 @@ using FensaVel;
 using FensaVel.UI;
 using System.Collections;
 using UIScripts = UI.UIScripts;
-using JsonOrg;
-using BestHTTP;
 
 public class EwanBrige : MonoBehaviour
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using FensaVel;
 using IxdeZo;
 using IxdeZo.Data;
-using Pathfinding;
 
 public class FanSDKBrige : MonoBehaviour
 {

@@ -2,10 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using FensaVel.UI;
-using IxdeZo.Guide;
 using IxdeZo.Stage;
 using IxdeZo.Data;
-using IxdeZo.Guide.StepHandler;
 /// <summary>
 /// 邀请FB好友奖励界面
 /// </summary>

@@ -1,11 +1,8 @@
 using IxdeZo;
 using IxdeZo.Data;
-using IxdeZo.Event;
-using IxdeZo.Player;
 using IxdeZo.Stage;
 using IxdeZo.UI;
 using IxdeZo.Utils;
-using IxdeZo.World;
 using FensaVel.UI;
 using UnityEngine;
 using XLua;

@@ -1,4 +1,3 @@
-using DG.Tweening;
 using IxdeZo.Data;
 using FensaVel.UI;
 using UnityEngine;

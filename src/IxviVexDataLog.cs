@@ -59,6 +59,17 @@ public class IxviVexDataLog
         CompensateMail=27,
         FastFight=28,
         InviteFaceBookFriends=29,
+        FashionReward=30,
+        GetByOther=31,
+    }
+
+    /// <summary>
+    /// Where an item came from, sent as an int beside the item records.
+    /// </summary>
+    public enum ResourceFlowType
+    {
+        怪物掉落 = 0,
+        物品获得 = 1,
     }
 
     /// <summary>

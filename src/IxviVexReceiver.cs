@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using FensaVel;
 using FensaVel.UI;
-using FensaVel.Apollo.DataExtract;
 
 using IxdeZo;
 using System;

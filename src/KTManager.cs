@@ -1,6 +1,5 @@
 using IxdeZo.Data;
 using LitJson;
-using UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

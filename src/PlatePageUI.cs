@@ -1,6 +1,5 @@
 using FensaVel;
 using FensaVel.UI;
-using FensaVel.Data;
 using UnityEngine;
 using System;
 using System.Collections;

@@ -2,10 +2,8 @@ using UnityEngine;
 using System;
 using IxdeZo;
 using IxdeZo.Data;
-using IxdeZo.User;
 using FensaVel.UI;
 using IxdeZo.UI;
-using FensaVel.Data;
 
 /// <summary>
 /// One privilege gift pack row. Buying it needs the right card or privilege level, a completed
@@ -121,7 +119,7 @@ public class PriGiftItemUI : MonoBehaviour
         }
         // Diamonds are checked here only to show a message. The request itself goes to
         // TryGetPrivilegeGiftReward.
-        if (Me.CurHero.Diamond < pgDetailInfo.Price)
+        if (User.Me.CurHero.Diamond < pgDetailInfo.Price)
         {
             MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_CS_TEXT_JG_14"));
             return;

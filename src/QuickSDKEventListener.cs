@@ -3,7 +3,6 @@ using quicksdk;
 using FensaVel.UI;
 using FensaVel;
 using UI.UIScripts;
-using DG.Tweening;
 using IxdeZo;
 using IxdeZo.UI;
 

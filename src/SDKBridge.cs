@@ -273,7 +273,7 @@ public class SDKBridge
     public static string GetSign()
     {
         string signCode = "YOUR_SIGN_CODE";
-        if ((Application.platform == RuntimePlatform.Android) && MMSDKBrige.Instance.AndroidSdkType != MMSDKBrige.AndroidSDKType.Official)
+        if ((Application.platform == RuntimePlatform.Android) && MMSDKBrige.Instance.AndroidSdkType != MMSDKBrige.AndroidSDKType.None)
         {
             AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");

@@ -2,6 +2,7 @@ using UnityEngine;
 using IxdeZo.UI;
 using FensaVel.UI;
 using IxdeZo.Data;
+using IxdeZo;
 
 public class UpdateConfigWindowUI : MonoBehaviour
 {

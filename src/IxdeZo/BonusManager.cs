@@ -1,5 +1,4 @@
 using IxdeZo;
-using IxdeZo.Const;
 using System.Collections.Generic;
 using UnityEngine;
 using IxdeZo.Data;

@@ -1,9 +1,7 @@
 namespace IxdeZo
 {
-    using Battle;
     using IxdeZo.Data;
     using LitJson;
-    using Pathfinding.Serialization.JsonFx;
     using System.Collections.Generic;
     using UnityEngine;
     using XLua;

@@ -1,7 +1,6 @@
 namespace IxdeZo
 {
     using LitJson;
-    using Pathfinding.Serialization.JsonFx;
     using UnityEngine;
     using XLua;
 

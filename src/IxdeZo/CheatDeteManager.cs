@@ -1,6 +1,5 @@
 using CodeStage.AntiCheat.ObscuredTypes;
 using IxdeZo.AntiCheat;
-using IxdeZo.Const;
 
 namespace IxdeZo
 {

@@ -1,7 +1,4 @@
 using UnityEngine;
-using FensaVel.Platform;
-using BestHTTP;
-using IxdeZo.Const;
 
 namespace IxdeZo 
 {

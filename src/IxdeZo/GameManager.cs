@@ -2,18 +2,15 @@ using System;
 using System.Collections.Generic;
 using IxdeZo.AB;
 using IxdeZo.AntiCheat;
-using IxdeZo.AppSetting;
 using IxdeZo.Data;
 using IxdeZo.Lua;
 using IxdeZo.Utils;
 using IxdeZo.Stage;
-using FensaVel.Data;
 using FensaVel.Guider;
 using FensaVel.Helper;
 using FensaVel.UI;
 using UI.UIScripts;
 using UnityEngine;
-using JsonFx.Json;
 using LitJson;
 using System.Collections;
 

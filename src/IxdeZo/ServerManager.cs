@@ -11,9 +11,7 @@ using XLua;
 using IxdeZo.AntiCheat;
 using IxdeZo.Data;
 using IxdeZo.Encrypt.RC4Crypto;
-using IxdeZo.Ranking;
 using IxdeZo.UI;
-using IxdeZo.UI.Alert;
 using IxdeZo.Utils;
 using Random = System.Random;
 

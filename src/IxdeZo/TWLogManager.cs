@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using BestHTTP;
-using JsonFx.Json;
 using LitJson;
 using IxdeZo;
 

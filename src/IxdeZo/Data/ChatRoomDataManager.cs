@@ -4,7 +4,6 @@ namespace IxdeZo.Data
     using System.Collections.Generic;
     using UnityEngine;
     using System.Linq;
-    using DG.Tweening;
     using CodeStage.AntiCheat.ObscuredTypes;
     using LitJson;
     using XLua;

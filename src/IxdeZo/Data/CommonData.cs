@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using cilex;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using System;
-using IxdeZo.Data.Save;
 using LitJson;
 using CodeStage.AntiCheat.ObscuredTypes;
 using XLua;

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using IxdeZo.Network;
 using LitJson;
-using cilex;
 
 namespace IxdeZo.Data
 {

@@ -1,9 +1,6 @@
 namespace IxdeZo.Data
 {
     using CodeStage.AntiCheat.ObscuredTypes;
-    using IxdeZo.Activity;
-    using JetBrains.Annotations;
-    using JsonOrg;
     using LitJson;
     using System;
     using XLua;

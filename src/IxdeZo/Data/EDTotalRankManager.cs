@@ -61,7 +61,7 @@ namespace IxdeZo.Data
             string pvpHeroName = data["Name"].ToString();
             int level = int.Parse(data["CurLevel"].ToString());
             // Enum.Parse takes either the member name or its numeric text. An unknown name throws.
-            IxdeZo.HeroType type2 = (IxdeZo.HeroType) Enum.Parse(typeof(IxdeZo.HeroType), data["HeroType"].ToString());
+            IxdeZo.Data.HeroType type2 = (IxdeZo.Data.HeroType) Enum.Parse(typeof(IxdeZo.Data.HeroType), data["HeroType"].ToString());
             int power = int.Parse(data["Power"].ToString());
             int rank = int.Parse(data["PvpRank"].ToString());
             int upgradeLevel = 0;

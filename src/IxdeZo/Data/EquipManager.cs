@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 using System;
-using Org.BouncyCastle.Utilities.Collections;
 using UnityEngine;
 using IxdeZo.Utils;
 

@@ -147,7 +147,7 @@ namespace IxdeZo.Data
             // 发生改变的战斗力明细
             if (changeList != null)
             {
-                MessageManager.Instance.CastEvent("Data", null, StringList: changeList, Key: "TotalPowerChange");
+                MessageManager.Instance.CastEvent("Data", null, changeList, "TotalPowerChange");
             }
         }
 

@@ -51,7 +51,7 @@ namespace IxdeZo.Data
         /// The listed managers are initialised before this one; item entries may depend on their
         /// data.
         /// </summary>
-        [SingletonData(Init = new string[] { "IxdeZo.Data.ItemManager.InitLocalData", "IxdeZo.Data.EquipManager.InitLocalData", "IxdeZo.Data.GeniusManager.InitLocalData", "IxdeZo.Data.JewelManager.InitLocalData", "IxdeZo.Data.PetManager.InitLocalData" })]
+        [SingletonData("Init", new string[] { "IxdeZo.Data.ItemManager.InitLocalData", "IxdeZo.Data.EquipManager.InitLocalData", "IxdeZo.Data.GeniusManager.InitLocalData", "IxdeZo.Data.JewelManager.InitLocalData", "IxdeZo.Data.PetManager.InitLocalData" })]
         public override void InitLocalData()
         {
             // Cleared first so a repeated init does not throw on duplicate keys from
@@ -64,7 +64,7 @@ namespace IxdeZo.Data
             });
         }
 
-        [SingletonData(InitEventListener = new string[] { })]
+        [SingletonData("InitEventListener", new string[] { })]
         public override void InitEventListener()
         {
             // Both account reset and the server's daily refresh end in ResetBattleStore; no
@@ -172,7 +172,7 @@ namespace IxdeZo.Data
         /// <summary>
         /// 读取本地存档
         /// </summary>
-        [SingletonData(LoadData = new string[] { })]
+        [SingletonData("LoadData", new string[] { })]
         public void Load()
         {
             var goodsList = LocalSaveDataManager.Instance.LoadHeroDataList<GuildStoreSaveData>("BattleStoreData");

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using IxdeZo.UI;
-using IxdeZo.UI.ViewController;
 using FensaVel.UI;
 using LitJson;
 using Org.BouncyCastle.Utilities.Collections;
@@ -68,15 +67,15 @@ namespace IxdeZo.Data
                 // Each quality counter goes up by one per successful send. The genius must exist
                 // in AllGeniusList, since info is used without a check.
                 var info=Singleton<GeniusManager>.Instance.AllGeniusList.Find(t => t.Id == geniusId);
-                if (info.QualityLevel==SkillQualityLevel.Blue)
+                if ((int)info.QualityLevel==(int)SkillQualityLevel.Blue)
                 {
                     BlueGeniusTimes++;
                 }
-                if (info.QualityLevel==SkillQualityLevel.Purple)
+                if ((int)info.QualityLevel==(int)SkillQualityLevel.Purple)
                 {
                     PurpleGeniusTimes++;
                 }
-                if (info.QualityLevel==SkillQualityLevel.Gold)
+                if ((int)info.QualityLevel==(int)SkillQualityLevel.Gold)
                 {
                     GoldGeniusTimes++;
                 }

@@ -2,7 +2,6 @@ using LitJson;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using FensaVelSDK.Util;
 using System.Linq;
 using System.Timers;
 using System;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
-using AirFight;
 using FensaVel;
 using FensaVel.UI;
 using XLua;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using LitJson;
-using Framework.Data;
 using Random =UnityEngine.Random;
 using IxdeZo;
 

@@ -1,5 +1,4 @@
 using CodeStage.AntiCheat.ObscuredTypes;
-using Pathfinding.Serialization.JsonFx;
 using XLua;
 
 namespace IxdeZo.Data

@@ -1,9 +1,6 @@
-using IxdeZo.Server;
 using IxdeZo.Utils;
 using LitJson;
-using Logger;
 using FensaVel;
-using FensaVel.Data.DynamicData;
 using FensaVel.Helper;
 using UnityEngine;
 

@@ -1,6 +1,3 @@
-using FensaVel.GeniusActivity;
-using QBBH.Data;
-using SuperScrollView;
 using System;
 using System.Collections.Generic;
 

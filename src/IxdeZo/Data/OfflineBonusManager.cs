@@ -2,9 +2,7 @@ namespace IxdeZo.Data
 {
     #region Models
 
-    using IxdeZo.Battle;
     using FensaVel.UI;
-    using Pathfinding.Serialization.JsonFx;
     using System;
     using System.Collections.Generic;
     using UnityEngine;

@@ -1,6 +1,5 @@
 using System;
 using LitJson;
-using IxdeZo.Network;
 using IxdeZo.Utils;
 namespace IxdeZo.Data
 {

@@ -2,7 +2,6 @@ namespace IxdeZo.Data
 {
     using IxdeZo.Data;
     using FensaVel.UI;
-    using Pathfinding.Serialization.JsonFx;
     using System;
     using System.Collections.Generic;
     using UnityEngine;

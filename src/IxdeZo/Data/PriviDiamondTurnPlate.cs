@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using LitJson;
-using IxdeZo.Network;
 using IxdeZo.Utils;
 
 namespace IxdeZo.Data

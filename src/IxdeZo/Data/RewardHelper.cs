@@ -417,7 +417,7 @@ namespace IxdeZo.Data
                 case CommonRewardType.Fashion:
                     User.Me.CurHero.AddNewFashionToBag(data.fashion.GetCopy());
 
-                    IxviVexDataLog.LogItemProduce(data.fashion.FasionId, data.fashion.FaName, 1, 1, rewardSource, IxviVexDataLog.ChangeType.FashionReward);
+                    IxviVexDataLog.LogItemProduce(data.fashion.FasionId, data.fashion.FaName, 1, 1, rewardSource, (int)IxviVexDataLog.ChangeType.FashionReward);
                     break;
                 case CommonRewardType.FashionReward:
                     {
@@ -426,7 +426,7 @@ namespace IxdeZo.Data
                         var fashion = FashionManager.Instance.GetFashionByRewardId(data.FashionReward.RewardId).GetCopy();
                         User.Me.CurHero.AddNewFashionToBag(fashion);
 
-                        IxviVexDataLog.LogItemProduce(fashion.FasionId, fashion.FaName, 1, 1, rewardSource, IxviVexDataLog.ChangeType.FashionReward); 
+                        IxviVexDataLog.LogItemProduce(fashion.FasionId, fashion.FaName, 1, 1, rewardSource, (int)IxviVexDataLog.ChangeType.FashionReward); 
                         break;
                     }
 				case CommonRewardType.PetFrag:
@@ -457,7 +457,7 @@ namespace IxdeZo.Data
 			        GameCountManager.Instance.AddJewel(data.jewel.Id, (int)data.Value);
 					AntiCheatEvent(false, data.RewardType, JewelManager.Instance.JewelsBag[data.jewel.Id]);
                     // Logs the amount gained together with the bag count after the grant.
-                    IxviVexDataLog.LogItemProduce(data.jewel.Id, data.jewel.Name, (int)data.Value, JewelManager.Instance.JewelsBag[data.jewel.Id], rewardSource, IxviVexDataLog.ChangeType.GetByOther);
+                    IxviVexDataLog.LogItemProduce(data.jewel.Id, data.jewel.Name, (int)data.Value, JewelManager.Instance.JewelsBag[data.jewel.Id], rewardSource, (int)IxviVexDataLog.ChangeType.GetByOther);
 			        break;
 				default:
 			        break;
@@ -503,7 +503,7 @@ namespace IxdeZo.Data
 
 			if (tempgold > 0)
 			{
-				IxviVexDataLog.LogMoney(IxviVexDataLog.MoneyType.Gold, tempgold, User.Me.CurHero.Gold, changeType);
+				IxviVexDataLog.LogMoney(IxviVexDataLog.MoneyType.Gold, tempgold, (int)User.Me.CurHero.Gold, changeType);
 			}
 
 			if (tempMelten > 0)
@@ -719,7 +719,7 @@ namespace IxdeZo.Data
 					{
 						isAvailable = true;
 						User.Me.CurHero.Gold -= value;
-                        IxviVexDataLog.LogConsumeMoney(IxviVexDataLog.MoneyType.Gold, value, User.Me.CurHero.Gold, changeType);
+                        IxviVexDataLog.LogConsumeMoney(IxviVexDataLog.MoneyType.Gold, value, (int)User.Me.CurHero.Gold, changeType);
 					}
 					else
 					{

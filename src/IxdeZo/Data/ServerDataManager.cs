@@ -4,14 +4,10 @@ using UnityEngine;
 using LitJson;
 using FensaVel.Helper;
 
-using IxdeZo.Reporting;
-using GameEvent = IxdeZo.Reporting.Event;
 using IxdeZo.Lua;
 using IxdeZo.UI;
 using FensaVel;
 
-using IxdeZo.Data.Analysis.Factories;
-using IxdeZo.Data.Analysis.Domain;
 
 namespace IxdeZo.Data
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using XLua;
-using IxdeZo.Network;
 
 namespace IxdeZo.Data
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using LitJson;
 using IxdeZo.Utils;
-using IxdeZo.Network;
 
 namespace IxdeZo.Data
 {

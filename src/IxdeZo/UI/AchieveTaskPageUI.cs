@@ -1,11 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
-using FensaVel.Task;
-using FensaVel.Net;
 using FensaVel;
 using FensaVel.UI;
 using IxdeZo.Data;
-using FensaVel.Client;
 
 namespace IxdeZo.UI
 {

@@ -3,13 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using IxdeZo.Data;
-using IxdeZo.Core;
-using IxdeZo.Modules;
-using IxdeZo.Modules.Pet;
-using IxdeZo.Modules.ActivityManager;
 using CodeStage.AntiCheat.ObscuredTypes;
 using FensaVel.UI;
-using PathSystem;
 
 namespace IxdeZo.UI{
     /// <summary>

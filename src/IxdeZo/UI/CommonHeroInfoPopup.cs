@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using FensaVel.UI;
 using IxdeZo.Data;
-using IxdeZo.Modules.Pet;
-using IxdeZo.Core;
 using FensaVel;
-using IxdeZo.Modules;
 using IxdeZo.Fashion;
 using Fjj;
 

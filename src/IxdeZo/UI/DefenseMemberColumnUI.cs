@@ -1,7 +1,5 @@
 using UnityEngine;
-using JsonFx.Json;
 using FensaVel.UI;
-using FensaVel.MiniJSON;
 using IxdeZo.Data;
 
 

@@ -1,9 +1,7 @@
 using UnityEngine;
-using JsonFx.Json;
 using System.Collections.Generic;
 using System;
 using FensaVel.UI;
-using FensaVel.MiniJSON;
 using IxdeZo.Data;
 
 namespace IxdeZo.UI

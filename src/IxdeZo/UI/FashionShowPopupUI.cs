@@ -1,7 +1,6 @@
 using FensaVel.UI;
 using System.Collections;
 using UnityEngine;
-using DG.Tweening;
 using System.Collections.Generic;
 using IxdeZo.Data;
 

@@ -5,9 +5,7 @@ using System.Linq;
 using UnityEngine;
 using FensaVel.UI;
 using IxdeZo.Data;
-using DarkTonic.MasterAudio;
 using FensaVel.Guider;
-using FensaVel.RolePlay;
 using IxdeZo.Utils;
 using IxdeZo.Stage;
 

@@ -3,10 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using FensaVel.UI;
-using IxdeZo.Guide;
 using IxdeZo.Stage;
 using IxdeZo.Data;
-using IxdeZo.Guide.StepHandler;
 
 namespace IxdeZo.UI
 {

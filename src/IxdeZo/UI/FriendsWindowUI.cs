@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using FensaVel.UI;
-using IxdeZo.Guide;
 using IxdeZo.Data;
 
 namespace IxdeZo.UI

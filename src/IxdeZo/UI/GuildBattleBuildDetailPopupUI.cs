@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using GameAssets;
 using FensaVel;
 using FensaVel.UI;
 using IxdeZo.Data;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using IxdeZo.Data;
-using IxdeZo.Event;
 using IxdeZo.Utils;
 using FensaVel.UI;
 using UnityEngine;

@@ -250,7 +250,7 @@ namespace IxdeZo.UI
         /// </summary>
         private void CheckBinding(GameObject button)
         {
-            if (CheckGuestLoginTime() == true && MMSDKBrige.LoginType == MMSDKBrige.LoginPlatform.Guest)
+            if (CheckGuestLoginTime() == true && MMSDKBrige.LoginType == MMSDKBrige.SDKLoginType.Guest)
             {
                 string content = LocalizationHelper.FormatString("LOCAL_TEXT_CS_527");
                 Action action_yes = () =>
@@ -275,8 +275,8 @@ namespace IxdeZo.UI
         private void QuickLogin(GameObject button)
         {
             //登录GameServer
-            if (MMSDKBrige.Instance.IOSSdkType != MMSDKBrige.IOSSDKType.Null ||
-                       MMSDKBrige.Instance.AndroidSdkType != MMSDKBrige.AndroidSDKType.Null)
+            if (MMSDKBrige.Instance.IOSSdkType != MMSDKBrige.IOSSDKType.None ||
+                       MMSDKBrige.Instance.AndroidSdkType != MMSDKBrige.AndroidSDKType.None)
             {
                 //如果平台登录失败的话，重新登录平台
                 if (string.IsNullOrEmpty(MMSDKBrige.SDKUserName))

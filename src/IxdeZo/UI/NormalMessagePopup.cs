@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using TWCommonLib;
-using IxdeZo.Common;
 using FensaVel.UI;
 
 namespace IxdeZo.UI

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using IxdeZo.Data;
 using FensaVel.UI;
-using TD.DotWeenMagic;
 
 namespace IxdeZo.UI
 {

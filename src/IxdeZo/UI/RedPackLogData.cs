@@ -1,6 +1,5 @@
 using UnityEngine;
 using IxdeZo.Data;
-using IxdeZo.Common;
 using FensaVel.UI;
 
 namespace IxdeZo.UI {

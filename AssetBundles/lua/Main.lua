@@ -1,0 +1,4 @@
+-- The lua bundle's entry, run at boot by LuaBehavManager.RunLua ("require 'Main'").
+-- The C# side looks up every Lua function it calls (LuaData.Init/Save/Load/LoadFromServer/
+-- Refresh/Reset, ReloadAll, <UIKeyName>.On*) and skips the ones that are nil, so nothing is
+-- defined here.

@@ -1,0 +1,9 @@
+// The direction a TimeCounter runs in.
+namespace FensaVel.Helper
+{
+    public enum CounterTypeEnum
+    {
+        Down,
+        Up
+    }
+}

@@ -1,0 +1,9 @@
+// The game's kinds of UI window (a UIWindowData column).
+namespace FensaVel.UI
+{
+    public enum UIWindowType
+    {
+        Normal = 0,
+        PopUp = 1,
+    }
+}

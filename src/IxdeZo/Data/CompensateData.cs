@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace IxdeZo.Data
+{
+    /// <summary>
+    /// Config row of a compensation.
+    /// </summary>
+    [Serializable]
+    public class CompensateData
+    {
+    }
+}

@@ -1,0 +1,14 @@
+namespace IxdeZo.Data
+{
+    public enum EquipPos
+    {
+        Weapon,
+        OHWeapon,
+        Helmet,
+        Armour,
+        Glove,
+        Boots,
+        Necklace,
+        Ring
+    }
+}

@@ -1,0 +1,9 @@
+namespace IxdeZo.Data
+{
+    public enum GeniusSourceType
+    {
+        Stage,
+        Store,
+        PrivilegeGift
+    }
+}

@@ -1,0 +1,10 @@
+namespace IxdeZo.Data
+{
+    public enum GeniusType
+    {
+        Plunder,
+        MagicGuardConvert,
+        PhysicalDefenceConvert,
+        MasterCollect
+    }
+}

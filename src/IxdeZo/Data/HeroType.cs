@@ -1,0 +1,10 @@
+namespace IxdeZo.Data
+{
+    public enum HeroType
+    {
+        Warrior,
+        Knight,
+        Archer,
+        Mage
+    }
+}

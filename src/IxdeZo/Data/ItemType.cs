@@ -1,0 +1,12 @@
+namespace IxdeZo.Data
+{
+    public enum ItemType
+    {
+        Normal,
+        JewelBox,
+        JewelChooseBox,
+        ChooseBox,
+        RandomBox,
+        ManyChooseBox
+    }
+}

@@ -1,0 +1,38 @@
+// Takes the player from a task or activity to the window where it is done (some windows open through their manager).
+using FensaVel.UI;
+
+namespace IxdeZo.Data
+{
+    public static class JumpHelper
+    {
+        public static void JumpTo(string windowKey)
+        {
+            if (string.IsNullOrEmpty(windowKey))
+            {
+                return;
+            }
+            switch (windowKey)
+            {
+                case "PvpWindow":
+                    Singleton<PvpManager>.Instance.EnterPvp();
+                    break;
+                case "GuildMainWindow":
+                    if (Singleton<GuildDataManager>.Instance.MyCurrentGuildStatus.IsInGuild)
+                    {
+                        Singleton<GuildDataManager>.Instance.InitGuildMainData();
+                    }
+                    else
+                    {
+                        Singleton<MMUIManager>.Instance.OpenWindow("GuildCreateJoinWindow");
+                    }
+                    break;
+                case "WorldBossWindow":
+                    Singleton<WorldBossManager>.Instance.OpenBaseWindow();
+                    break;
+                default:
+                    Singleton<MMUIManager>.Instance.OpenWindow(windowKey);
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace IxdeZo.Data
+{
+    public enum PetActivityType
+    {
+        Once,
+        Tence
+    }
+}

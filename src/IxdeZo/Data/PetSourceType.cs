@@ -1,0 +1,10 @@
+namespace IxdeZo.Data
+{
+    public enum PetSourceType
+    {
+        PetDrawing,
+        Secret,
+        Gift,
+        PetStore
+    }
+}

@@ -1,0 +1,11 @@
+namespace IxdeZo.Data
+{
+    public enum RandomType
+    {
+        GoldOnce,
+        GoldTence,
+        SilverOnce,
+        SilverTence,
+        Store
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace IxdeZo.Data
+{
+    /// <summary>
+    /// Config row of a rank prize.
+    /// </summary>
+    [Serializable]
+    public class RankPrizeData
+    {
+    }
+}

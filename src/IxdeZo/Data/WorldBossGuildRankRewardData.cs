@@ -1,0 +1,17 @@
+// Config row: the two rewards of a guild's rank in total world boss damage.
+using System;
+
+namespace IxdeZo.Data
+{
+    [Serializable]
+    public class WorldBossGuildRankRewardData
+    {
+        public string Rank;
+        public string RewardType1;
+        public int RewardID1;
+        public int RewardNum1;
+        public string RewardType2;
+        public int RewardID2;
+        public int RewardNum2;
+    }
+}

@@ -1,0 +1,7 @@
+// The pool of stage bullets.
+namespace IxdeZo.Misc
+{
+    public class BulletObjLib : GameObjectLib<BulletObjLib>
+    {
+    }
+}

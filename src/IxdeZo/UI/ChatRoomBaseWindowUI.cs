@@ -1,0 +1,119 @@
+// The chat room page inside the fight window: the current room's name and lines, refreshed as the chat data changes.
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+using IxdeZo.Data;
+using IxdeZo.Stage;
+using UnityEngine;
+
+namespace IxdeZo.UI
+{
+    public class ChatRoomBaseWindowUI : MonoBehaviour
+    {
+        private UILabel label_roomName;
+        private UILabel label_chat;
+        private GameObject extraPanel;
+
+        private bool isListening;
+
+        /// <summary>
+        /// Every child is optional: the room name, the chat lines, the extra panel (emotions,
+        /// red packs) and the close button.
+        /// </summary>
+        private void Awake()
+        {
+            label_roomName = FensaVel.UI.MMUIHelper.FindDeepChild<UILabel>(gameObject, "label_roomName");
+            label_chat = FensaVel.UI.MMUIHelper.FindDeepChild<UILabel>(gameObject, "label_chat");
+            Transform extra = FensaVel.UI.MMUIHelper.FindDeepChild(gameObject, "extraPanel");
+            extraPanel = extra == null ? null : extra.gameObject;
+            Transform close = FensaVel.UI.MMUIHelper.FindDeepChild(gameObject, "btn_close");
+            if (close != null)
+            {
+                UIEventListener.Get(close.gameObject).onClick = Close;
+            }
+        }
+
+        private void OnDestroy()
+        {
+            if (isListening)
+            {
+                Singleton<MessageManager>.Instance.RemoveListener(DataEventHandler, "Data");
+            }
+        }
+
+        public void Open()
+        {
+            if (!isListening)
+            {
+                Singleton<MessageManager>.Instance.AddListener(DataEventHandler, "Data");
+                isListening = true;
+            }
+            IxdeZo.Utils.Singleton<StageShell>.Instance.OnChatRoomShow();
+            Refresh();
+        }
+
+        public void CloseExtraPanel()
+        {
+            if (extraPanel != null)
+            {
+                extraPanel.SetActive(false);
+            }
+        }
+
+        /// <summary>
+        /// Closes through the fight window that holds the page, and tells it the chat was read.
+        /// </summary>
+        private void Close(GameObject btn)
+        {
+            FightWindowUI fightWindow = GetComponentInParent<FightWindowUI>();
+            if (fightWindow != null)
+            {
+                fightWindow.CloseChatRoom();
+            }
+            else
+            {
+                gameObject.SetActive(false);
+                IxdeZo.Utils.Singleton<StageShell>.Instance.OnChatRoomClose();
+            }
+            Singleton<MessageManager>.Instance.CastEvent("Data", "CloseChatRoomUI");
+        }
+
+        private void DataEventHandler(string key, Hashtable hash)
+        {
+            if (!gameObject.activeSelf)
+            {
+                return;
+            }
+            if (key == "RefreshChatRoom" || key == "EnterRoomSuccess" || key == "JoinGuildRoom" || key == "ExitGuildRoom")
+            {
+                Refresh();
+            }
+        }
+
+        /// <summary>
+        /// Shows the guild room's lines while in the guild room, else the current room's.
+        /// </summary>
+        private void Refresh()
+        {
+            ChatRoomDataManager chat = Singleton<ChatRoomDataManager>.Instance;
+            List<ChatLineData> lines = chat.isInGuildRoom ? chat.CurrentGuildChatLineDataList : chat.CurrentChatLineDataList;
+            if (label_roomName != null)
+            {
+                label_roomName.text = chat.CurrentRoomData == null ? string.Empty : chat.CurrentRoomData.Name;
+            }
+            if (label_chat != null)
+            {
+                StringBuilder text = new StringBuilder();
+                foreach (ChatLineData line in lines)
+                {
+                    if (text.Length > 0)
+                    {
+                        text.Append('\n');
+                    }
+                    text.Append(line.SenderName).Append(": ").Append(line.Content);
+                }
+                label_chat.text = text.ToString();
+            }
+        }
+    }
+}

@@ -1,0 +1,400 @@
+// Stand-in for the game server's district WebSocket: answers the client's events from the in-memory store.
+using System;
+using System.Collections.Generic;
+using System.Net.WebSockets;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using LitJson;
+
+namespace GameServer
+{
+    public class GameSession
+    {
+        /// <summary>Events whose payload is the hero's saved data, returned as recoveryData under the same name.</summary>
+        public static readonly HashSet<string> SaveEvents = new HashSet<string>
+        {
+            "heroCommonData", "heroEquipData", "heroFashionData", "heroGeniusData", "heroSkillData", "heroRefineData",
+            "heroItemData", "heroAttriData", "heroArtifactData", "heroDungeonData", "heroTotalAttri", "commonStoreData",
+            "dressStoreData", "geniusStoreData", "guildStoreData", "worldStoreData", "battleStoreData", "taskData",
+            "guildTaskCommonData", "guildTaskListData", "gameStatisticData", "dailyResetData", "signUpSaveData",
+            "upgradeData", "teamSecretData", "privilegeRewardData", "magicCardData", "guiderData", "offlineRewardData",
+            "edStageChestData", "happySeven", "petSlot", "petData", "petFrag", "petDrawing", "petEgg", "petGift",
+            "purchaseSevenDaily", "saveGuildCommonData", "saveGuildBossRewardData", "saveWorldBossData",
+            "saveBlackListData", "saveAllJewelData", "saveEquipedJewelData", "saveBagJewelData", "jewelTaskData",
+            "petActivityData", "saveGameCountData", "totemData", "adventureData", "gameSettingData", "fbFriendsData",
+            "activityData"
+        };
+
+        private readonly WebSocket socket;
+        private readonly ServerApp app;
+        private readonly SemaphoreSlim sendLock = new SemaphoreSlim(1, 1);
+        private AccountRecord account;
+        private HeroRecord hero;
+        private string passKey;
+        private string passStamp;
+
+        public GameSession(WebSocket socket, ServerApp app)
+        {
+            this.socket = socket;
+            this.app = app;
+        }
+
+        public async Task Run(CancellationToken stop)
+        {
+            var heartBeat = HeartBeatLoop(stop);
+            var buffer = new byte[1 << 16];
+            var message = new List<byte>();
+            try
+            {
+                while (socket.State == WebSocketState.Open && !stop.IsCancellationRequested)
+                {
+                    var result = await socket.ReceiveAsync(new ArraySegment<byte>(buffer), stop);
+                    if (result.MessageType == WebSocketMessageType.Close)
+                    {
+                        await socket.CloseAsync(WebSocketCloseStatus.NormalClosure, "bye", CancellationToken.None);
+                        break;
+                    }
+                    message.AddRange(new ArraySegment<byte>(buffer, 0, result.Count));
+                    if (!result.EndOfMessage)
+                    {
+                        continue;
+                    }
+                    var text = Encoding.UTF8.GetString(message.ToArray());
+                    message.Clear();
+                    await Handle(text);
+                }
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            catch (WebSocketException)
+            {
+            }
+            if (hero != null)
+            {
+                hero.LastTime = Clock.Now();
+            }
+        }
+
+        private async Task HeartBeatLoop(CancellationToken stop)
+        {
+            try
+            {
+                while (socket.State == WebSocketState.Open && !stop.IsCancellationRequested)
+                {
+                    await Task.Delay(app.HeartBeatSeconds * 1000, stop);
+                    await Reply("heartBeat", new JsonData(true), false);
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private async Task Handle(string text)
+        {
+            JsonData envelope;
+            try
+            {
+                envelope = JsonMapper.ToObject(text);
+            }
+            catch (Exception)
+            {
+                return;
+            }
+            if (!envelope.IsObject || !envelope.ContainsKey("eventName"))
+            {
+                return;
+            }
+            string eventName = envelope["eventName"].ToString();
+            JsonData data = envelope.ContainsKey("data") ? envelope["data"] : null;
+            app.Store.Record(eventName, data);
+            app.Log("ws <- " + eventName);
+
+            switch (eventName)
+            {
+                case "login":
+                    await Login(data);
+                    break;
+                case "getWaitingStatus":
+                    await WaitingStatus(data);
+                    break;
+                case "createHero":
+                    await CreateHero(data);
+                    break;
+                case "selectHero":
+                    await SelectHero(data);
+                    break;
+                case "refresh":
+                    await Refresh(data);
+                    break;
+                case "reConnect":
+                    await ReConnect(data);
+                    break;
+                case "recoveryData":
+                    await Reply("recoveryData", Obj("recoveryData", hero != null ? app.Store.RecoveryData(hero) : EmptyObject()));
+                    break;
+                case "newLogout":
+                    if (hero != null)
+                    {
+                        hero.LastTime = Clock.Now();
+                    }
+                    hero = null;
+                    passKey = null;
+                    await Reply("logout", Obj("isSuccess", true));
+                    break;
+                case "switchOut":
+                    if (hero != null)
+                    {
+                        hero.LastTime = Clock.Now();
+                    }
+                    break;
+                case "getServerStatus":
+                    await Reply("getServerStatus", new JsonData(true));
+                    break;
+                case "setDataTick":
+                    if (hero != null && data != null && data.ContainsKey("tick"))
+                    {
+                        hero.Tick = data["tick"].ToString();
+                    }
+                    break;
+                case "cheatSuspection":
+                    if (account != null)
+                    {
+                        account.CheatReports.Add(data == null ? "" : data.ToJson());
+                    }
+                    break;
+                default:
+                    if (SaveEvents.Contains(eventName) && hero != null && data != null)
+                    {
+                        app.Store.Save(hero, eventName, data);
+                    }
+                    break;
+            }
+        }
+
+        private async Task Login(JsonData data)
+        {
+            string userName = Field(data, "userName");
+            if (string.IsNullOrEmpty(userName))
+            {
+                await Reply("login", Obj("isSuccess", false, "errorCode", 999, "errorInfo", "userName is missing"));
+                return;
+            }
+            int versionCode;
+            if (!int.TryParse(Field(data, "versionCode"), out versionCode) || versionCode < app.MinVersionCode)
+            {
+                await Reply("login", Obj("isSuccess", false, "errorCode", 0, "url", app.UpdateUrl));
+                return;
+            }
+            if (string.IsNullOrEmpty(Field(data, "deviceId")))
+            {
+                await Reply("login", Obj("isSuccess", false, "errorCode", -1));
+                return;
+            }
+            bool created;
+            var found = app.Store.GetOrCreateAccount(userName, out created);
+            if (found.CheatReports.Count > 0)
+            {
+                await Reply("login", Obj("isSuccess", false, "errorCode", 1));
+                return;
+            }
+            if (found.Locked)
+            {
+                await Reply("login", Obj("isSuccess", false, "errorCode", 999, "errorInfo", "account locked"));
+                return;
+            }
+            account = found;
+            var heroes = new JsonData();
+            heroes.SetJsonType(JsonType.Array);
+            foreach (var h in account.Heroes)
+            {
+                heroes.Add(HeroBase(h));
+            }
+            await Reply("login", Obj("isSuccess", true, "userHeroInfo", heroes, "userId", account.UserId, "isRegister", created));
+        }
+
+        private JsonData HeroBase(HeroRecord h)
+        {
+            var attri = h.Saved.ContainsKey("heroAttriData") ? h.Saved["heroAttriData"] : null;
+            var baseData = Obj("HeroUUID", h.HeroUUID, "UserHeroName", h.UserHeroName, "UserHeroPower", h.UserHeroPower.ToString(),
+                "HeroType", h.HeroType, "UserHeroLevel", h.UserHeroLevel.ToString());
+            foreach (var name in new[] { "Intelligence", "Strength", "Agility", "Luck", "Spirit", "Stamina" })
+            {
+                double value = 0;
+                if (attri != null && attri.ContainsKey(name))
+                {
+                    double.TryParse(attri[name].ToString(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value);
+                }
+                baseData[name] = value;
+            }
+            return baseData;
+        }
+
+        private async Task WaitingStatus(JsonData data)
+        {
+            string isCreate = Field(data, "IsCreate");
+            var waiting = Obj("NeedWaiting", false, "IsCreateHero", isCreate != null && isCreate.ToLower() == "true",
+                "WaitingPos", 0, "AllWaitingNum", 0, "PreTime", 0);
+            await Reply("getWaitingStatus", Obj("isSuccess", true, "waitingData", waiting));
+        }
+
+        private async Task CreateHero(JsonData data)
+        {
+            string heroType = Field(data, "heroType");
+            string heroName = Field(data, "userHeroName");
+            if (account == null || Field(data, "userId") != account.UserId)
+            {
+                await Reply("createHero", Obj("isSuccess", false, "error", "not logged in"));
+                return;
+            }
+            if (string.IsNullOrEmpty(heroType) || string.IsNullOrEmpty(heroName))
+            {
+                await Reply("createHero", Obj("isSuccess", false, "error", "hero type and name are needed"));
+                return;
+            }
+            if (app.Store.NameTaken(heroName))
+            {
+                await Reply("createHero", Obj("isSuccess", false, "error", "name taken"));
+                return;
+            }
+            hero = app.Store.AddHero(account, heroType, heroName);
+            NewSessionKey();
+            await Reply("createHero", Obj("isSuccess", true, "HeroType", hero.HeroType, "UserHeroName", hero.UserHeroName,
+                "HeroUUID", hero.HeroUUID, "curTime", Clock.Now().ToString(), "recoveryData", app.Store.RecoveryData(hero)));
+        }
+
+        private async Task SelectHero(JsonData data)
+        {
+            var found = account == null ? null : account.Heroes.Find(h => h.HeroUUID == Field(data, "HeroUUID"));
+            if (found == null)
+            {
+                await Reply("selectHero", Obj("isSuccess", false, "errorCode", 999, "errorInfo", "no such hero"));
+                return;
+            }
+            hero = found;
+            string needAll = Field(data, "NeedAllData");
+            NewSessionKey();
+            await Reply("selectHero", Obj("isSuccess", true, "curTime", Clock.Now().ToString(), "HeroType", hero.HeroType,
+                "UserHeroName", hero.UserHeroName, "HeroUUID", hero.HeroUUID, "NeedAllData", needAll != null && needAll.ToLower() == "true",
+                "lastTime", hero.LastTime.ToString(), "recoveryData", app.Store.RecoveryData(hero)));
+        }
+
+        private async Task Refresh(JsonData data)
+        {
+            var found = app.Store.FindHero(Field(data, "myUUID"));
+            if (found == null)
+            {
+                await Reply("refresh", Obj("isSuccess", false, "errorCode", 999, "errorInfo", "no such hero"));
+                return;
+            }
+            if (passStamp != null && Field(data, "stamp") != passStamp)
+            {
+                await Reply("refresh", Obj("isSuccess", false, "errorCode", 1));
+                return;
+            }
+            hero = found;
+            await Reply("refresh", Obj("isSuccess", true, "lastTime", hero.LastTime.ToString(), "curTime", Clock.Now().ToString(),
+                "recoveryData", app.Store.RecoveryData(hero)));
+        }
+
+        private async Task ReConnect(JsonData data)
+        {
+            AccountRecord owner;
+            var found = app.Store.FindHero(Field(data, "myUUID"), out owner);
+            if (found == null)
+            {
+                await Reply("reConnect", Obj("isSuccess", false, "errorCode", 2));
+                return;
+            }
+            account = owner;
+            hero = found;
+            await Reply("reConnect", Obj("isSuccess", true));
+        }
+
+        private void NewSessionKey()
+        {
+            passKey = Guid.NewGuid().ToString("N").Substring(0, 16);
+            passStamp = Clock.Now().ToString() + Guid.NewGuid().ToString("N").Substring(0, 6);
+        }
+
+        /// <summary>Sends {eventName, data}; selectHero/createHero carry the session key and stamp, and once a key is handed out every reply is signed.</summary>
+        public async Task Reply(string eventName, JsonData data, bool log = true)
+        {
+            string dataJson = data.ToJson();
+            var builder = new StringBuilder();
+            builder.Append("{\"eventName\":").Append(JsonMapper.ToJson(eventName)).Append(",\"data\":").Append(dataJson);
+            if (passKey != null)
+            {
+                if (eventName == "selectHero" || eventName == "createHero")
+                {
+                    builder.Append(",\"key\":").Append(JsonMapper.ToJson(passKey)).Append(",\"stamp\":").Append(JsonMapper.ToJson(passStamp));
+                }
+                builder.Append(",\"sign\":").Append(JsonMapper.ToJson(Sign(dataJson, passKey)));
+            }
+            builder.Append("}");
+            if (log)
+            {
+                app.Log("ws -> " + eventName);
+            }
+            var bytes = Encoding.UTF8.GetBytes(builder.ToString());
+            await sendLock.WaitAsync();
+            try
+            {
+                if (socket.State == WebSocketState.Open)
+                {
+                    await socket.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, CancellationToken.None);
+                }
+            }
+            finally
+            {
+                sendLock.Release();
+            }
+        }
+
+        /// <summary>The signature the client checks: RC4 of the lowercase hex MD5 of the upper-cased data JSON without backslashes.</summary>
+        public static string Sign(string dataJson, string key)
+        {
+            var md5 = MD5.HashData(Encoding.UTF8.GetBytes(dataJson.ToUpper().Replace("\\", string.Empty)));
+            var hex = new StringBuilder();
+            foreach (var b in md5)
+            {
+                hex.Append(b.ToString("x2"));
+            }
+            return Rc4.Encrypt(hex.ToString(), key);
+        }
+
+        private static string Field(JsonData data, string name)
+        {
+            if (data == null || !data.IsObject || !data.ContainsKey(name) || data[name] == null)
+            {
+                return null;
+            }
+            return data[name].ToString();
+        }
+
+        public static JsonData EmptyObject()
+        {
+            var empty = new JsonData();
+            empty.SetJsonType(JsonType.Object);
+            return empty;
+        }
+
+        public static JsonData Obj(params object[] pairs)
+        {
+            var obj = EmptyObject();
+            for (int i = 0; i + 1 < pairs.Length; i += 2)
+            {
+                var value = pairs[i + 1];
+                obj[(string)pairs[i]] = value as JsonData ?? (value is bool ? new JsonData((bool)value)
+                    : value is int ? new JsonData((int)value)
+                    : value is long ? new JsonData((long)value)
+                    : value is double ? new JsonData((double)value)
+                    : new JsonData(value == null ? null : value.ToString()));
+            }
+            return obj;
+        }
+    }
+}

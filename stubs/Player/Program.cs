@@ -1,0 +1,68 @@
+// Stand-in for the Unity player: `dotnet run --project stubs/Player [--server URL] [--user NAME] [--data DIR]`.
+// Reads commands from standard input: click <path>, type <path> <text>, show, quit.
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Threading;
+using UnityEngine;
+
+namespace Player
+{
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            var host = new PlayerHost();
+            for (int i = 0; i + 1 < args.Length; i++)
+            {
+                switch (args[i])
+                {
+                    case "--server":
+                        host.ServerUrl = args[++i];
+                        break;
+                    case "--user":
+                        host.UserName = args[++i];
+                        break;
+                    case "--data":
+                        EngineHost.PersistentDataPath = args[++i];
+                        break;
+                }
+            }
+            var lines = new BlockingCollection<string>();
+            var reader = new Thread(() =>
+            {
+                string line;
+                while ((line = Console.ReadLine()) != null)
+                {
+                    lines.Add(line);
+                }
+                lines.Add("quit");
+            });
+            reader.IsBackground = true;
+            reader.Start();
+
+            host.Boot();
+            var clock = Stopwatch.StartNew();
+            while (!EngineHost.QuitRequested)
+            {
+                var start = clock.Elapsed.TotalSeconds;
+                host.Frame();
+                string command;
+                while (lines.TryTake(out command))
+                {
+                    var output = host.Command(command);
+                    if (output.Length > 0)
+                    {
+                        Console.WriteLine(output.TrimEnd());
+                    }
+                }
+                int rate = Application.targetFrameRate > 0 ? Application.targetFrameRate : 30;
+                var wait = 1.0 / rate - (clock.Elapsed.TotalSeconds - start);
+                if (wait > 0)
+                {
+                    Thread.Sleep(TimeSpan.FromSeconds(wait));
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for Unity's WaitUntil (a coroutine waits until the condition holds).
+using System;
+
+namespace UnityEngine
+{
+    public sealed class WaitUntil : CustomYieldInstruction
+    {
+        private readonly Func<bool> m_Predicate;
+
+        public WaitUntil(Func<bool> predicate)
+        {
+            m_Predicate = predicate;
+        }
+
+        public override bool keepWaiting { get { return !m_Predicate(); } }
+    }
+}

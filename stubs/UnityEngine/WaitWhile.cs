@@ -1,0 +1,17 @@
+// Stand-in for Unity's WaitWhile (a coroutine waits while the condition holds).
+using System;
+
+namespace UnityEngine
+{
+    public sealed class WaitWhile : CustomYieldInstruction
+    {
+        private readonly Func<bool> m_Predicate;
+
+        public WaitWhile(Func<bool> predicate)
+        {
+            m_Predicate = predicate;
+        }
+
+        public override bool keepWaiting { get { return m_Predicate(); } }
+    }
+}
