@@ -8,7 +8,10 @@ using System.Threading.Tasks;
 using LitJson;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Hosting.Server;
+using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 
 namespace GameServer
@@ -50,7 +53,7 @@ namespace GameServer
             web.Map("/chat", context => Socket(context, true));
             web.Run(Http);
             await web.StartAsync();
-            var address = web.Urls.First();
+            var address = web.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
             Port = new Uri(address).Port;
             Log("listening on " + BaseUrl);
         }

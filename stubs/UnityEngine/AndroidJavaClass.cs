@@ -4,7 +4,7 @@ namespace UnityEngine
     public class AndroidJavaClass : AndroidJavaObject
     {
         public AndroidJavaClass(string className)
-            : base(className, true)
+            : base(className)
         {
         }
     }

@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         private static readonly List<string> s_Calls = new List<string>();
 
-        /// <summary>Every call made into Java, oldest first: "Class.member(arg, ...)".</summary>
+        /// <summary>Every call made into Java, oldest first: "Class.method(arg, ...)", or "Class.field" for a static field read.</summary>
         public static IReadOnlyList<string> RecordedCalls
         {
             get
@@ -20,23 +20,17 @@ namespace UnityEngine
             }
         }
 
-        protected readonly string m_ClassName;
+        private readonly string m_ClassName;
 
-        public AndroidJavaObject(string className, params object[] args)
-        {
-            m_ClassName = className;
-            Record("<init>", args);
-        }
-
-        /// <summary>A handle to something that already exists on the Java side (a class, or an object a call handed back).</summary>
-        protected AndroidJavaObject(string className, bool existing)
+        /// <summary>A handle to something that exists on the Java side (a class, or an object a call handed back).</summary>
+        protected AndroidJavaObject(string className)
         {
             m_ClassName = className;
         }
 
-        protected void Record(string member, object[] args)
+        private void Record(string member, object[] args)
         {
-            string text = m_ClassName + "." + member + "(" + (args == null ? string.Empty : string.Join(", ", args)) + ")";
+            string text = m_ClassName + "." + member + (args == null ? string.Empty : "(" + string.Join(", ", args) + ")");
             lock (s_Calls)
             {
                 s_Calls.Add(text);
@@ -44,23 +38,23 @@ namespace UnityEngine
         }
 
         /// <summary>An object-typed answer is a plain object of the asked class; anything else is its default.</summary>
-        protected T Answer<T>(string member)
+        private T Answer<T>(string member)
         {
             if (typeof(T) == typeof(AndroidJavaObject))
             {
-                return (T)(object)new AndroidJavaObject(m_ClassName + "." + member, true);
+                return (T)(object)new AndroidJavaObject(m_ClassName + "." + member);
             }
             return default(T);
         }
 
         public void Call(string methodName, params object[] args)
         {
-            Record(methodName, args);
+            Record(methodName, args ?? new object[0]);
         }
 
         public T Call<T>(string methodName, params object[] args)
         {
-            Record(methodName, args);
+            Record(methodName, args ?? new object[0]);
             return Answer<T>(methodName);
         }
 

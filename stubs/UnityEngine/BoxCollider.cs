@@ -22,7 +22,7 @@ namespace UnityEngine
         }
 
         /// <summary>Slab test in local space; a flat box (size 0 on an axis) is hit where the ray crosses its plane.</summary>
-        internal override bool Intersect(Ray ray, float maxDistance, out float distance)
+        internal override bool Intersect(Ray ray, out float distance)
         {
             distance = 0f;
             Transform t = transform;
@@ -53,7 +53,7 @@ namespace UnityEngine
             }
             Vector3 localHit = origin + dir * Mathf.Max(enter, 0f);
             distance = Vector3.Distance(ray.origin, t.TransformPoint(localHit));
-            return distance <= maxDistance;
+            return true;
         }
     }
 }

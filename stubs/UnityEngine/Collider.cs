@@ -13,7 +13,7 @@ namespace UnityEngine
         }
 
         /// <summary>Distance along the world ray to where it enters this shape, if it does.</summary>
-        internal virtual bool Intersect(Ray ray, float maxDistance, out float distance)
+        internal virtual bool Intersect(Ray ray, out float distance)
         {
             distance = 0f;
             return false;

@@ -7,15 +7,6 @@ namespace UnityEngine
     {
         private readonly HashSet<char> m_Requested = new HashSet<char>();
 
-        public Font()
-        {
-        }
-
-        public Font(string name)
-        {
-            this.name = name;
-        }
-
         public void RequestCharactersInTexture(string characters)
         {
             if (characters == null)

@@ -1,12 +1,9 @@
-// Stand-in for Unity's Handheld (movie playback and vibration on a phone; there is neither here).
+// Stand-in for Unity's Handheld (full-screen movie playback on a phone; there is no screen here).
 namespace UnityEngine
 {
     public enum FullScreenMovieControlMode
     {
-        Full = 0,
-        Minimal = 1,
-        CancelOnInput = 2,
-        Hidden = 3
+        CancelOnInput = 2
     }
 
     public static class Handheld
@@ -14,7 +11,6 @@ namespace UnityEngine
         /// <summary>Nothing can be shown, so the movie is over at once.</summary>
         public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode)
         {
-            Debug.Log("[Handheld] movie " + path + " skipped (no screen)");
             return true;
         }
     }

@@ -3,32 +3,26 @@ namespace UnityEngine
 {
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 1 << 2;
-        public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
+        /// <summary>Layer 2 ("Ignore Raycast") is skipped, as by Unity's default layer mask.</summary>
+        private const int IgnoreRaycastLayer = 2;
 
+        /// <summary>The nearest enabled collider on an active object that the ray enters.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-        {
-            return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
-        }
-
-        /// <summary>The nearest enabled collider on an active object in the layer mask that the ray enters.</summary>
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = new RaycastHit();
             bool found = false;
             foreach (Collider collider in Object.FindObjectsOfType<Collider>())
             {
-                if (!collider.enabled || (layerMask & (1 << collider.gameObject.layer)) == 0)
+                if (!collider.enabled || collider.gameObject.layer == IgnoreRaycastLayer)
                 {
                     continue;
                 }
                 float distance;
-                if (collider.Intersect(ray, maxDistance, out distance) && (!found || distance < hitInfo.m_Distance))
+                if (collider.Intersect(ray, out distance) && (!found || distance < hitInfo.m_Distance))
                 {
                     found = true;
                     hitInfo.m_Collider = collider;
                     hitInfo.m_Distance = distance;
-                    hitInfo.m_Point = ray.GetPoint(distance);
                 }
             }
             return found;

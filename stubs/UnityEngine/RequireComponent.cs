@@ -1,4 +1,4 @@
-// Stand-in for Unity's RequireComponent attribute (names components the object must also carry).
+// Stand-in for Unity's RequireComponent attribute (AddComponent also adds the components it names).
 using System;
 
 namespace UnityEngine
@@ -13,12 +13,6 @@ namespace UnityEngine
         public RequireComponent(Type requiredComponent)
         {
             m_Type0 = requiredComponent;
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
         }
     }
 }

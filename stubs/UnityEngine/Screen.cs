@@ -5,9 +5,8 @@ namespace UnityEngine
     {
         public static int width { get { return 1280; } }
         public static int height { get { return 720; } }
-        public static float dpi { get { return 320f; } }
 
-        /// <summary>Kept as set; nothing dims here.</summary>
-        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+        /// <summary>Kept as set (-1 never sleep, -2 the system setting); nothing dims here.</summary>
+        public static int sleepTimeout { get; set; } = -2;
     }
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
         private class LocalUser : ILocalUser
         {
             public string userName { get { return string.Empty; } }
-            public bool authenticated { get { return false; } }
         }
 
         private static readonly ILocalUser s_LocalUser = new LocalUser();

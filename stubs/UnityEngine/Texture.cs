@@ -1,9 +1,7 @@
-// Stand-in for Unity's Texture (an image asset; only its size and name are kept, nothing is drawn).
+// Stand-in for Unity's Texture (an image asset; nothing is drawn, so only its name is kept).
 namespace UnityEngine
 {
     public class Texture : Object
     {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
     }
 }

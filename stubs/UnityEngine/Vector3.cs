@@ -34,27 +34,18 @@ namespace UnityEngine
                     default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
                 }
             }
-            set
-            {
-                switch (index)
-                {
-                    case 0: x = value; break;
-                    case 1: y = value; break;
-                    case 2: z = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
-                }
-            }
         }
 
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
         public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 
-        public Vector3 normalized { get { return Normalize(this); } }
-
-        public static Vector3 Normalize(Vector3 value)
+        public Vector3 normalized
         {
-            float mag = value.magnitude;
-            return mag > 1E-05f ? value / mag : zero;
+            get
+            {
+                float mag = magnitude;
+                return mag > 1E-05f ? this / mag : zero;
+            }
         }
 
         public static Vector3 Cross(Vector3 a, Vector3 b)

@@ -160,7 +160,12 @@ namespace IxdeZo.Data
             {
                 return;
             }
-            EquipPos pos = equip.EquipPosition;
+            FitSockets(equip.EquipPosition, equip.JewelNum);
+            SaveJewelList();
+        }
+
+        void FitSockets(EquipPos pos, int jewelNum)
+        {
             Dictionary<ObscuredInt, JewelBaseInfo> sockets = EquipJewelDic.ContainsKey(pos) ? EquipJewelDic[pos] : null;
             if (sockets == null)
             {
@@ -170,7 +175,7 @@ namespace IxdeZo.Data
             List<int> extra = new List<int>();
             foreach (ObscuredInt id in sockets.Keys)
             {
-                if ((int)id > equip.JewelNum)
+                if ((int)id > jewelNum)
                 {
                     extra.Add(id);
                 }
@@ -180,14 +185,13 @@ namespace IxdeZo.Data
                 UnEquipJewelHelper(pos, id);
                 sockets.Remove(id);
             }
-            for (int i = 1; i <= equip.JewelNum; i++)
+            for (int i = 1; i <= jewelNum; i++)
             {
                 if (!sockets.ContainsKey(i))
                 {
                     sockets.Add(i, null);
                 }
             }
-            SaveJewelList();
         }
 
         /// <summary>
@@ -347,7 +351,7 @@ namespace IxdeZo.Data
             {
                 if (pair.Value != null)
                 {
-                    ChangeEquip(null, pair.Value);
+                    FitSockets(pair.Key, pair.Value.JewelNum);
                 }
             }
             if (bag != null)
@@ -429,19 +433,17 @@ namespace IxdeZo.Data
         {
             string equipedJson = ServerSaveReader.GetJson(data, "saveAllJewelData", "EquipedJewelData");
             string bagJson = ServerSaveReader.GetJson(data, "saveAllJewelData", "BagJewelData");
-            if (equipedJson != null || bagJson != null)
+            // Without saved jewels the hero has none, but the sockets still fit the worn pieces.
+            Dictionary<int, int> bag = new Dictionary<int, int>();
+            JsonData bagTable = ParseJson(bagJson);
+            if (bagTable != null && bagTable.IsObject)
             {
-                Dictionary<int, int> bag = new Dictionary<int, int>();
-                JsonData bagTable = ParseJson(bagJson);
-                if (bagTable != null && bagTable.IsObject)
+                foreach (string key in bagTable.Keys)
                 {
-                    foreach (string key in bagTable.Keys)
-                    {
-                        bag[int.Parse(key)] = int.Parse(bagTable[key].ToString());
-                    }
+                    bag[int.Parse(key)] = int.Parse(bagTable[key].ToString());
                 }
-                SetSaveData(JsonHelper.JsonToClasses<EquipJewelSaveData>(equipedJson), bag);
             }
+            SetSaveData(JsonHelper.JsonToClasses<EquipJewelSaveData>(equipedJson), bag);
             string commonJson = ServerSaveReader.GetJson(data, "jewelTaskData", "CommonJewelDic");
             string superJson = ServerSaveReader.GetJson(data, "jewelTaskData", "SuperJewelDic");
             if (commonJson != null)

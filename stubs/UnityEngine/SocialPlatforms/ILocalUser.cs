@@ -4,6 +4,5 @@ namespace UnityEngine.SocialPlatforms
     public interface ILocalUser
     {
         string userName { get; }
-        bool authenticated { get; }
     }
 }

@@ -1,0 +1,21 @@
+using Game.Tests.Helpers;
+using Xunit;
+
+namespace Game.Tests.Start
+{
+    public class SplashTests
+    {
+        /// <summary>J1: the splash posts the device log, the first run on Android plays the intro, then "Main" loads.</summary>
+        [Fact]
+        public void SplashLogsTheDeviceAndLoadsMainThroughTheIntro()
+        {
+            using (var server = new ServerHost())
+            using (var player = new PlayerProcess(server.Url, "alice"))
+            {
+                player.WaitFor("Intro.mp4");
+                Assert.Contains(server.App.HttpReceived, r => r.Key == "ixvivexDataLog/device-log");
+                player.Show("UpdateConfigWindow");
+            }
+        }
+    }
+}
