@@ -43,10 +43,15 @@ namespace Player
 
             host.Boot();
             var clock = Stopwatch.StartNew();
-            while (!EngineHost.QuitRequested)
+            while (true)
             {
                 var start = clock.Elapsed.TotalSeconds;
+                // The frame after Application.Quit sends OnApplicationQuit and saves PlayerPrefs.
                 host.Frame();
+                if (EngineHost.QuitRequested)
+                {
+                    break;
+                }
                 string command;
                 while (lines.TryTake(out command))
                 {

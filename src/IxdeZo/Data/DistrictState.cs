@@ -1,11 +1,11 @@
-// The game's server district states, as the district list sends them (ints).
+// The game's server district states, as the district list sends them (ints; 0 is a district running normally).
 namespace IxdeZo.Data
 {
     public enum DistrictState
     {
-        Maintain = 0,
-        Smooth = 1,
-        Busy = 2,
-        Full = 3,
+        Smooth = 0,
+        Busy = 1,
+        Full = 2,
+        Maintain = 3,
     }
 }
