@@ -63,7 +63,14 @@ namespace GameServer
                     }
                     var text = Encoding.UTF8.GetString(message.ToArray());
                     message.Clear();
-                    await Handle(text);
+                    try
+                    {
+                        await Handle(text);
+                    }
+                    catch (Exception e) when (!(e is WebSocketException))
+                    {
+                        app.Log("error in " + text + ": " + e);
+                    }
                 }
             }
             catch (OperationCanceledException)
@@ -325,14 +332,14 @@ namespace GameServer
         {
             string dataJson = data.ToJson();
             var builder = new StringBuilder();
-            builder.Append("{\"eventName\":").Append(JsonMapper.ToJson(eventName)).Append(",\"data\":").Append(dataJson);
+            builder.Append("{\"eventName\":").Append(Quote(eventName)).Append(",\"data\":").Append(dataJson);
             if (passKey != null)
             {
                 if (eventName == "selectHero" || eventName == "createHero")
                 {
-                    builder.Append(",\"key\":").Append(JsonMapper.ToJson(passKey)).Append(",\"stamp\":").Append(JsonMapper.ToJson(passStamp));
+                    builder.Append(",\"key\":").Append(Quote(passKey)).Append(",\"stamp\":").Append(Quote(passStamp));
                 }
-                builder.Append(",\"sign\":").Append(JsonMapper.ToJson(Sign(dataJson, passKey)));
+                builder.Append(",\"sign\":").Append(Quote(Sign(dataJson, passKey)));
             }
             builder.Append("}");
             if (log)
@@ -364,6 +371,11 @@ namespace GameServer
                 hex.Append(b.ToString("x2"));
             }
             return Rc4.Encrypt(hex.ToString(), key);
+        }
+
+        private static string Quote(string text)
+        {
+            return System.Text.Json.JsonSerializer.Serialize(text);
         }
 
         private static string Field(JsonData data, string name)

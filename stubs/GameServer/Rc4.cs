@@ -1,4 +1,5 @@
-// Stand-in for the game server's signing cipher: RC4 over UTF-8, written as lowercase hex (the client's RC4.Decrypt reads it back).
+// Stand-in for the game server's signing cipher: RC4 over UTF-8, written as Base64 (the client's RC4.Decrypt reads it back).
+using System;
 using System.Text;
 
 namespace GameServer
@@ -7,13 +8,7 @@ namespace GameServer
     {
         public static string Encrypt(string plain, string key)
         {
-            var output = Apply(Encoding.UTF8.GetBytes(plain), Encoding.UTF8.GetBytes(key));
-            var hex = new StringBuilder();
-            foreach (var b in output)
-            {
-                hex.Append(b.ToString("x2"));
-            }
-            return hex.ToString();
+            return Convert.ToBase64String(Apply(Encoding.UTF8.GetBytes(plain), Encoding.UTF8.GetBytes(key)));
         }
 
         private static byte[] Apply(byte[] data, byte[] key)

@@ -51,7 +51,7 @@ namespace GameServer
             web.UseWebSockets();
             web.Map("/game", context => Socket(context, false));
             web.Map("/chat", context => Socket(context, true));
-            web.Run(Http);
+            web.MapFallback(Http);
             await web.StartAsync();
             var address = web.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
             Port = new Uri(address).Port;

@@ -37,9 +37,15 @@ namespace IxdeZo.AI
                 role = GetComponent<RoleCpt>();
             }
             StageShell shell = IxdeZo.Utils.Singleton<StageShell>.Instance;
-            if (role == null || role.IsDead || !shell.IsStart || shell.GamePaused)
+            // A ghost only wanders (GhostAI), even when the heroes' AI is started.
+            if (role == null || role.IsDead || !shell.IsStart || shell.GamePaused || (role is Hero && ((Hero)role).IsGhostHero))
             {
                 return;
+            }
+            // The player's hero keeps the stage's clock: the guild and world boss time limits.
+            if (role == IxdeZo.Utils.Singleton<RoleManager>.Instance.MyHero())
+            {
+                shell.Update();
             }
             RoleCpt target = role.FindTarget();
             if (target == null)
@@ -79,6 +85,7 @@ namespace IxdeZo.AI
                 return;
             }
             waveTimer = 0f;
+            SwitchSecret(shell);
             shell.m_PendingEnemyBorn = true;
             shell.PreEnemyBorn();
             bool boss = shell.m_FightingBoss, dungeonBoss = shell.m_FightingDungeonBoss, pvp = shell.m_FightingPVPEnemey;
@@ -93,6 +100,36 @@ namespace IxdeZo.AI
             AnnounceIfStarted(!guildBattle && shell.m_FightingGuildBattle, "CreateGuildBattleEnemy");
             AnnounceIfStarted(!invading && shell.m_InvadingGhostEnemey, "CreateGhostBoss");
             AnnounceIfStarted(!defending && shell.m_DefendingGhostEnemey, "CreateInvadingGhostBoss");
+        }
+
+        /// <summary>
+        /// Between waves the stage enters a requested secret area, with the chosen team mate, or
+        /// leaves it when asked to (a secret boss still due is fought first); back on the normal
+        /// stage the team mate goes.
+        /// </summary>
+        private static void SwitchSecret(StageShell shell)
+        {
+            if (shell.m_pendingStartSecret)
+            {
+                shell.m_pendingStartSecret = false;
+                shell.CurrentStageType = StageShell.StageType.Secret;
+                if (Singleton<IxdeZo.Data.SecretStageManager>.Instance.CurrentTeamMate != null)
+                {
+                    shell.AddFriendHero();
+                }
+                Singleton<IxdeZo.Data.MessageManager>.Instance.CastEvent("Stage", "EnterSecret");
+            }
+            else if (shell.m_PendingExitSecrect && !shell.m_PendingSecretBoss)
+            {
+                Singleton<IxdeZo.Data.MessageManager>.Instance.CastEvent("Stage", "QuitSecret");
+            }
+            if (shell.CurrentStageType == StageShell.StageType.Normal)
+            {
+                foreach (Hero friend in IxdeZo.Utils.Singleton<RoleManager>.Instance.AllHero().FindAll(h => h.IsFriendHero))
+                {
+                    friend.Recycle();
+                }
+            }
         }
 
         private static void AnnounceIfStarted(bool started, string key)

@@ -10,7 +10,8 @@ namespace IxdeZo.AntiCheat
     public class AntiCheatManager : MonoSingleton<AntiCheatManager>
     {
         private bool isDetecting;
-        private bool hasCachedDiamond;
+        /// <summary>The hero whose diamond count is known; another hero (after a reload) starts unknown.</summary>
+        private HeroInfo cachedHero;
         private int cachedDiamond;
 
         /// <summary>
@@ -34,20 +35,20 @@ namespace IxdeZo.AntiCheat
             switch (key)
             {
                 case "StartGame":
-                    if (User.Me.CurHero != null)
+                    cachedHero = User.Me.CurHero;
+                    if (cachedHero != null)
                     {
-                        cachedDiamond = (int)User.Me.CurHero.Diamond;
-                        hasCachedDiamond = true;
+                        cachedDiamond = (int)cachedHero.Diamond;
                     }
                     break;
                 case "CheckDiamond":
-                    if (hasCachedDiamond && User.Me.CurHero != null && (int)User.Me.CurHero.Diamond != cachedDiamond)
+                    if (cachedHero != null && cachedHero == User.Me.CurHero && (int)cachedHero.Diamond != cachedDiamond)
                     {
-                        SendSuspection("DiamondCheating: " + cachedDiamond + " -> " + (int)User.Me.CurHero.Diamond);
+                        SendSuspection("DiamondCheating: " + cachedDiamond + " -> " + (int)cachedHero.Diamond);
                     }
                     break;
                 case "CacheDiamond":
-                    if (hasCachedDiamond && hash != null && hash["Value"] != null)
+                    if (cachedHero != null && cachedHero == User.Me.CurHero && hash != null && hash["Value"] != null)
                     {
                         object value = hash["Value"];
                         cachedDiamond = value is ObscuredInt ? (int)(ObscuredInt)value : System.Convert.ToInt32(value);

@@ -48,6 +48,12 @@ namespace IxdeZo.Role
             }
             role.Init(data);
             roleObject.AddComponent<AI.AICpt>();
+            if (data.IsEnemy)
+            {
+                // Enemies use their skills by themselves; the stage switches a timed boss's off
+                // when its time is up.
+                roleObject.AddComponent<Skill.SkillAICpt>().Initialize(role);
+            }
             if (data is GhostHeroData)
             {
                 roleObject.AddComponent<AI.GhostAI>();
@@ -197,6 +203,7 @@ namespace IxdeZo.Role
             else if (shell.m_FightingSecretBoss)
             {
                 shell.m_FightingSecretBoss = false;
+                Singleton<SecretStageManager>.Instance.OnSecretBossClear();
                 if (shell.m_PendingExitSecrect)
                 {
                     Singleton<MessageManager>.Instance.CastEvent("Stage", "QuitSecret");
