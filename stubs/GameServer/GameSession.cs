@@ -244,7 +244,7 @@ namespace GameServer
         {
             string isCreate = Field(data, "IsCreate");
             var waiting = Obj("NeedWaiting", false, "IsCreateHero", isCreate != null && isCreate.ToLower() == "true",
-                "WaitingPos", 0, "AllWaitingNum", 0, "PreTime", 0);
+                "WaitingPos", "0", "AllWaitingNum", "0", "PreTime", "0");
             await Reply("getWaitingStatus", Obj("isSuccess", true, "waitingData", waiting));
         }
 
