@@ -34,6 +34,8 @@ namespace GameServer
         private HeroRecord hero;
         private string passKey;
         private string passStamp;
+        /// <summary>This session's place in the login queue (-1: not queued yet, 0: its turn has come).</summary>
+        private volatile int queuePlace = -1;
 
         public GameSession(WebSocket socket, ServerApp app)
         {
@@ -243,9 +245,33 @@ namespace GameServer
         private async Task WaitingStatus(JsonData data)
         {
             string isCreate = Field(data, "IsCreate");
-            var waiting = Obj("NeedWaiting", false, "IsCreateHero", isCreate != null && isCreate.ToLower() == "true",
-                "WaitingPos", "0", "AllWaitingNum", "0", "PreTime", "0");
-            await Reply("getWaitingStatus", Obj("isSuccess", true, "waitingData", waiting));
+            bool create = isCreate != null && isCreate.ToLower() == "true";
+            if (app.QueueAhead > 0 && queuePlace < 0)
+            {
+                queuePlace = app.QueueAhead;
+                _ = Queue(create);
+                return;
+            }
+            await Reply("getWaitingStatus", Waiting(queuePlace > 0, create));
+        }
+
+        /// <summary>The login queue: the place is pushed to the client as it moves up, then the turn comes (NeedWaiting false).</summary>
+        private async Task Queue(bool create)
+        {
+            for (; queuePlace > 0; queuePlace--)
+            {
+                await Reply("getWaitingStatus", Waiting(true, create));
+                await Task.Delay(app.QueueStepSeconds * 1000);
+            }
+            await Reply("getWaitingStatus", Waiting(false, create));
+        }
+
+        private JsonData Waiting(bool needWaiting, bool create)
+        {
+            int place = Math.Max(queuePlace, 0);
+            var waiting = Obj("NeedWaiting", needWaiting, "IsCreateHero", create, "WaitingPos", place.ToString(),
+                "AllWaitingNum", Math.Max(app.QueueAhead, place).ToString(), "PreTime", (place * app.QueueStepSeconds).ToString());
+            return Obj("isSuccess", true, "waitingData", waiting);
         }
 
         private async Task CreateHero(JsonData data)
@@ -269,8 +295,8 @@ namespace GameServer
             }
             hero = app.Store.AddHero(account, heroType, heroName);
             NewSessionKey();
-            await Reply("createHero", Obj("isSuccess", true, "HeroType", hero.HeroType, "UserHeroName", hero.UserHeroName,
-                "HeroUUID", hero.HeroUUID, "curTime", Clock.Now().ToString(), "recoveryData", app.Store.RecoveryData(hero)));
+            await Reply("createHero", HeroState(Obj("isSuccess", true, "HeroType", hero.HeroType, "UserHeroName", hero.UserHeroName,
+                "HeroUUID", hero.HeroUUID, "curTime", Clock.Now().ToString(), "recoveryData", app.Store.RecoveryData(hero))));
         }
 
         private async Task SelectHero(JsonData data)
@@ -284,14 +310,15 @@ namespace GameServer
             hero = found;
             string needAll = Field(data, "NeedAllData");
             NewSessionKey();
-            await Reply("selectHero", Obj("isSuccess", true, "curTime", Clock.Now().ToString(), "HeroType", hero.HeroType,
+            await Reply("selectHero", HeroState(Obj("isSuccess", true, "curTime", Clock.Now().ToString(), "HeroType", hero.HeroType,
                 "UserHeroName", hero.UserHeroName, "HeroUUID", hero.HeroUUID, "NeedAllData", needAll != null && needAll.ToLower() == "true",
-                "lastTime", hero.LastTime.ToString(), "recoveryData", app.Store.RecoveryData(hero)));
+                "lastTime", hero.LastTime.ToString(), "recoveryData", app.Store.RecoveryData(hero))));
         }
 
         private async Task Refresh(JsonData data)
         {
-            var found = app.Store.FindHero(Field(data, "myUUID"));
+            AccountRecord owner;
+            var found = app.Store.FindHero(Field(data, "myUUID"), out owner);
             if (found == null)
             {
                 await Reply("refresh", Obj("isSuccess", false, "errorCode", 999, "errorInfo", "no such hero"));
@@ -302,9 +329,10 @@ namespace GameServer
                 await Reply("refresh", Obj("isSuccess", false, "errorCode", 1));
                 return;
             }
+            account = owner;
             hero = found;
-            await Reply("refresh", Obj("isSuccess", true, "lastTime", hero.LastTime.ToString(), "curTime", Clock.Now().ToString(),
-                "recoveryData", app.Store.RecoveryData(hero)));
+            await Reply("refresh", HeroState(Obj("isSuccess", true, "lastTime", hero.LastTime.ToString(), "curTime", Clock.Now().ToString(),
+                "recoveryData", app.Store.RecoveryData(hero))));
         }
 
         private async Task ReConnect(JsonData data)
@@ -321,6 +349,44 @@ namespace GameServer
             await Reply("reConnect", Obj("isSuccess", true));
         }
 
+        /// <summary>
+        /// The account and server-side state the client reads on createHero, selectHero and refresh: the daily reset
+        /// (once per day), friend-coin counts, mails, invasion record, guild and chat room, turn plates, purchases.
+        /// </summary>
+        private JsonData HeroState(JsonData reply)
+        {
+            string today = DateTime.UtcNow.ToString("yyyy-MM-dd");
+            bool newDay = hero.DailyResetDay != today;
+            if (newDay)
+            {
+                hero.DailyResetDay = today;
+                hero.FriendCoinReceiveLeft = 20;
+                hero.FriendCoinSendLeft = 20;
+            }
+            reply["needRefreshCommonData"] = newDay;
+            reply["FCReceiveTime"] = hero.FriendCoinReceiveLeft;
+            reply["FCSendTime"] = hero.FriendCoinSendLeft;
+            reply["createdTime"] = account.CreatedTime.ToString("yyyy-MM-dd HH:mm:ss");
+            reply["DressLastRefreshTime"] = "";
+            reply["emailData"] = EmptyArray();
+            reply["invadeInfo"] = Obj("BonusScore", 0, "WinCount", 0, "LoseCount", 0);
+            reply["guildSimpleData"] = Obj("isInGuild", false);
+            reply["RoomId"] = 1;
+            reply["RoomName"] = "World";
+            reply["Author"] = "normal";
+            reply["turnPlateData"] = Obj("bkData", EmptyArray(), "pdData", EmptyArray());
+            reply["purchaseValue"] = 0;
+            reply["vipValue"] = 0;
+            return reply;
+        }
+
+        public static JsonData EmptyArray()
+        {
+            var empty = new JsonData();
+            empty.SetJsonType(JsonType.Array);
+            return empty;
+        }
+
         private void NewSessionKey()
         {
             passKey = Guid.NewGuid().ToString("N").Substring(0, 16);
@@ -330,6 +396,7 @@ namespace GameServer
         /// <summary>Sends {eventName, data}; selectHero/createHero carry the session key and stamp, and once a key is handed out every reply is signed.</summary>
         public async Task Reply(string eventName, JsonData data, bool log = true)
         {
+            await app.WaitWhileHeld(eventName);
             string dataJson = data.ToJson();
             var builder = new StringBuilder();
             builder.Append("{\"eventName\":").Append(Quote(eventName)).Append(",\"data\":").Append(dataJson);

@@ -24,6 +24,11 @@ namespace GameServer
         public int MinVersionCode = 0;
         public string UpdateUrl = "http://127.0.0.1/update";
         public bool Quiet;
+        /// <summary>Players ahead of each new login in the queue (0: no queue); the place moves up one every QueueStepSeconds.</summary>
+        public int QueueAhead = 0;
+        public int QueueStepSeconds = 2;
+        /// <summary>The event name whose replies are held back until this is set to another (null: none).</summary>
+        public volatile string HeldReply;
         /// <summary>The HTTP requests received, in order: (path, form fields).</summary>
         public List<KeyValuePair<string, Dictionary<string, string>>> HttpReceived = new List<KeyValuePair<string, Dictionary<string, string>>>();
         private WebApplication web;
@@ -151,6 +156,15 @@ namespace GameServer
         public static bool VerifyQuickSdk(string token, string uid)
         {
             return !string.IsNullOrEmpty(uid) && token == "standin:" + uid;
+        }
+
+        /// <summary>Waits while replies under this event name are held.</summary>
+        public async Task WaitWhileHeld(string eventName)
+        {
+            while (HeldReply == eventName)
+            {
+                await Task.Delay(50, stop.Token);
+            }
         }
 
         private static string Get(Dictionary<string, string> fields, string name)

@@ -14,6 +14,10 @@ namespace GameServer
         public int UserHeroPower;
         public string Tick = "";
         public long LastTime;
+        /// <summary>The day (UTC, yyyy-MM-dd) the daily counters were last reset; another day asks the client to reset them.</summary>
+        public string DailyResetDay = "";
+        public int FriendCoinReceiveLeft = 20;
+        public int FriendCoinSendLeft = 20;
         /// <summary>The newest payload of each save event, sent back as recoveryData.</summary>
         public Dictionary<string, JsonData> Saved = new Dictionary<string, JsonData>();
     }
@@ -23,6 +27,7 @@ namespace GameServer
         public string UserId;
         public string UserName;
         public bool Locked;
+        public DateTime CreatedTime = DateTime.Now;
         public List<string> CheatReports = new List<string>();
         public List<HeroRecord> Heroes = new List<HeroRecord>();
     }

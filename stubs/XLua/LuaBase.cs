@@ -103,7 +103,7 @@ namespace XLua
         /// <summary>Calls the function; its results, or null when it returns none.</summary>
         public object[] Call(params object[] args)
         {
-            return Call(args, null);
+            return base.Call(args, null);
         }
     }
 
