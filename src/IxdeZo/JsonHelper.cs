@@ -120,9 +120,17 @@ namespace IxdeZo
             writer.WriteObjectEnd();
         }
 
-        /// <summary>A T filled from the JSON object text's fields of the same names.</summary>
+        /// <summary>
+        /// A T filled from the JSON object text's fields of the same names; a bare value (a string or
+        /// a number, as Serialize writes them) is read as that value.
+        /// </summary>
         public static T Deserialize<T>(string json)
         {
+            string text = json.TrimStart();
+            if (text.Length > 0 && text[0] != '{' && text[0] != '[')
+            {
+                return JsonMapper.ToObject<List<T>>("[" + json + "]")[0];
+            }
             return JsonMapper.ToObject<T>(json);
         }
 

@@ -27,6 +27,13 @@ namespace GameServer
             "activityData"
         };
 
+        /// <summary>Events that save one part of the hero's activity data (event name, field), returned in recoveryData.heroOtherRewardsData.</summary>
+        public static readonly Dictionary<string, string> OtherRewardEvents = new Dictionary<string, string>
+        {
+            { "updateHeroPlate", "plate" }, { "updateHeroPriviPlate", "privilege_plate" }, { "updateHeroPetActivity", "pet_activity" },
+            { "updateHeroWeeklyActivity", "weekly_activity" }, { "updateHeroDevelopFund", "develop_fund" }
+        };
+
         private readonly WebSocket socket;
         private readonly ServerApp app;
         private readonly SemaphoreSlim sendLock = new SemaphoreSlim(1, 1);
@@ -55,7 +62,10 @@ namespace GameServer
                     var result = await socket.ReceiveAsync(new ArraySegment<byte>(buffer), stop);
                     if (result.MessageType == WebSocketMessageType.Close)
                     {
-                        await socket.CloseAsync(WebSocketCloseStatus.NormalClosure, "bye", CancellationToken.None);
+                        if (socket.State == WebSocketState.CloseReceived)
+                        {
+                            await socket.CloseAsync(WebSocketCloseStatus.NormalClosure, "bye", CancellationToken.None);
+                        }
                         break;
                     }
                     message.AddRange(new ArraySegment<byte>(buffer, 0, result.Count));
@@ -160,6 +170,17 @@ namespace GameServer
                         hero.LastTime = Clock.Now();
                     }
                     break;
+                case "confirmRefresh":
+                    // The client has applied the daily reset; the next login of the day does not ask again.
+                    if (hero != null)
+                    {
+                        hero.DailyResetDay = DateTime.UtcNow.ToString("yyyy-MM-dd");
+                    }
+                    break;
+                case "getFriendList":
+                    // No friendships are kept here: the lists are empty.
+                    await Reply("getFriendList", Obj("isSuccess", true, "friendList", EmptyArray(), "requestList", EmptyArray(), "recommendList", EmptyArray()));
+                    break;
                 case "getServerStatus":
                     await Reply("getServerStatus", new JsonData(true));
                     break;
@@ -173,12 +194,17 @@ namespace GameServer
                     if (account != null)
                     {
                         account.CheatReports.Add(data == null ? "" : data.ToJson());
+                        app.Log("cheat report: " + (data == null ? "" : data.ToJson()));
                     }
                     break;
                 default:
                     if (SaveEvents.Contains(eventName) && hero != null && data != null)
                     {
                         app.Store.Save(hero, eventName, data);
+                    }
+                    else if (OtherRewardEvents.ContainsKey(eventName) && hero != null && data != null && data.ContainsKey(OtherRewardEvents[eventName]))
+                    {
+                        app.Store.SaveOtherReward(hero, OtherRewardEvents[eventName], data[OtherRewardEvents[eventName]]);
                     }
                     break;
             }
@@ -198,7 +224,7 @@ namespace GameServer
                 await Reply("login", Obj("isSuccess", false, "errorCode", 0, "url", app.UpdateUrl));
                 return;
             }
-            if (string.IsNullOrEmpty(Field(data, "deviceId")))
+            if (string.IsNullOrEmpty(Field(data, "deviceId")) || (app.AppSign != null && Field(data, "androidSign") != app.AppSign))
             {
                 await Reply("login", Obj("isSuccess", false, "errorCode", -1));
                 return;
@@ -278,6 +304,8 @@ namespace GameServer
         {
             string heroType = Field(data, "heroType");
             string heroName = Field(data, "userHeroName");
+            // The client reads key and stamp from every createHero/selectHero reply, refusals too.
+            NewSessionKey();
             if (account == null || Field(data, "userId") != account.UserId)
             {
                 await Reply("createHero", Obj("isSuccess", false, "error", "not logged in"));
@@ -294,7 +322,6 @@ namespace GameServer
                 return;
             }
             hero = app.Store.AddHero(account, heroType, heroName);
-            NewSessionKey();
             await Reply("createHero", HeroState(Obj("isSuccess", true, "HeroType", hero.HeroType, "UserHeroName", hero.UserHeroName,
                 "HeroUUID", hero.HeroUUID, "curTime", Clock.Now().ToString(), "recoveryData", app.Store.RecoveryData(hero))));
         }
@@ -302,14 +329,20 @@ namespace GameServer
         private async Task SelectHero(JsonData data)
         {
             var found = account == null ? null : account.Heroes.Find(h => h.HeroUUID == Field(data, "HeroUUID"));
+            NewSessionKey();
             if (found == null)
             {
                 await Reply("selectHero", Obj("isSuccess", false, "errorCode", 999, "errorInfo", "no such hero"));
                 return;
             }
             hero = found;
+            // The client's local data is stale when it asks for all data itself, or when its save tick is not the last one
+            // a device of this hero reported (setDataTick).
             string needAll = Field(data, "NeedAllData");
-            NewSessionKey();
+            if (hero.Tick != "" && Field(data, "tick") != hero.Tick)
+            {
+                needAll = "true";
+            }
             await Reply("selectHero", HeroState(Obj("isSuccess", true, "curTime", Clock.Now().ToString(), "HeroType", hero.HeroType,
                 "UserHeroName", hero.UserHeroName, "HeroUUID", hero.HeroUUID, "NeedAllData", needAll != null && needAll.ToLower() == "true",
                 "lastTime", hero.LastTime.ToString(), "recoveryData", app.Store.RecoveryData(hero))));
@@ -359,7 +392,6 @@ namespace GameServer
             bool newDay = hero.DailyResetDay != today;
             if (newDay)
             {
-                hero.DailyResetDay = today;
                 hero.FriendCoinReceiveLeft = 20;
                 hero.FriendCoinSendLeft = 20;
             }
@@ -387,6 +419,26 @@ namespace GameServer
             return empty;
         }
 
+        /// <summary>Closes the socket from the server's side.</summary>
+        public async Task Close()
+        {
+            await sendLock.WaitAsync();
+            try
+            {
+                if (socket.State == WebSocketState.Open)
+                {
+                    await socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "closed by the server", CancellationToken.None);
+                }
+            }
+            catch (WebSocketException)
+            {
+            }
+            finally
+            {
+                sendLock.Release();
+            }
+        }
+
         private void NewSessionKey()
         {
             passKey = Guid.NewGuid().ToString("N").Substring(0, 16);
@@ -406,7 +458,7 @@ namespace GameServer
                 {
                     builder.Append(",\"key\":").Append(Quote(passKey)).Append(",\"stamp\":").Append(Quote(passStamp));
                 }
-                builder.Append(",\"sign\":").Append(Quote(Sign(dataJson, passKey)));
+                builder.Append(",\"sign\":").Append(Quote(Sign(dataJson, app.BadSignature ? passKey + "x" : passKey)));
             }
             builder.Append("}");
             if (log)

@@ -1,5 +1,6 @@
 // Stand-in for the game's server: `dotnet run --project stubs/GameServer [--port 7272]`.
 using System;
+using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 
 namespace GameServer
@@ -24,6 +25,11 @@ namespace GameServer
                 e.Cancel = true;
                 done.TrySetResult(true);
             };
+            using var term = PosixSignalRegistration.Create(PosixSignal.SIGTERM, context =>
+            {
+                context.Cancel = true;
+                done.TrySetResult(true);
+            });
             await done.Task;
             await app.StopAsync();
         }

@@ -29,6 +29,21 @@ namespace GameServer
         public int QueueStepSeconds = 2;
         /// <summary>The event name whose replies are held back until this is set to another (null: none).</summary>
         public volatile string HeldReply;
+        /// <summary>Signs replies with a key other than the one handed out, as a tampered reply would look (default off).</summary>
+        public bool BadSignature;
+        /// <summary>The app signature a login must carry (androidSign); null accepts any. A login without it gets error -1.</summary>
+        public string AppSign;
+        /// <summary>The names of the districts listed (DisId 1, 2, ...); every one is served here.</summary>
+        public List<string> DistrictNames = new List<string> { "Local" };
+        /// <summary>The district the player is in when he asks for the list (MyCurDistrict).</summary>
+        public int CurrentDistrict = 1;
+        public string BulletinTitle = "Welcome";
+        public string BulletinText = "This server is a local stand-in.";
+        /// <summary>The district of each game socket opened, in order.</summary>
+        public List<int> GameConnections = new List<int>();
+        /// <summary>How many chat sockets were opened.</summary>
+        public int ChatConnections;
+        private readonly List<GameSession> sessions = new List<GameSession>();
         /// <summary>The HTTP requests received, in order: (path, form fields).</summary>
         public List<KeyValuePair<string, Dictionary<string, string>>> HttpReceived = new List<KeyValuePair<string, Dictionary<string, string>>>();
         private WebApplication web;
@@ -84,11 +99,68 @@ namespace GameServer
             Log(chat ? "chat socket open" : "game socket open");
             if (chat)
             {
+                Interlocked.Increment(ref ChatConnections);
                 await new ChatSession(socket, this).Run(stop.Token);
             }
             else
             {
-                await new GameSession(socket, this).Run(stop.Token);
+                int district;
+                int.TryParse(context.Request.Query["district"], out district);
+                var session = new GameSession(socket, this);
+                lock (sessions)
+                {
+                    GameConnections.Add(district);
+                    sessions.Add(session);
+                }
+                try
+                {
+                    await session.Run(stop.Token);
+                }
+                finally
+                {
+                    lock (sessions)
+                    {
+                        sessions.Remove(session);
+                    }
+                }
+            }
+        }
+
+        /// <summary>Sends an event of the server's own (a kick, a notice) to every open game socket.</summary>
+        public void Push(string eventName, JsonData data)
+        {
+            foreach (var session in Sessions())
+            {
+                session.Reply(eventName, data).GetAwaiter().GetResult();
+            }
+        }
+
+        /// <summary>Closes every open game socket from the server's side, as a restart or a network cut would.</summary>
+        public void DropGameSockets()
+        {
+            foreach (var session in Sessions())
+            {
+                session.Close().GetAwaiter().GetResult();
+            }
+        }
+
+        /// <summary>How many game sockets are open now.</summary>
+        public int OpenGameSockets
+        {
+            get
+            {
+                lock (sessions)
+                {
+                    return sessions.Count;
+                }
+            }
+        }
+
+        private List<GameSession> Sessions()
+        {
+            lock (sessions)
+            {
+                return new List<GameSession>(sessions);
             }
         }
 
@@ -116,7 +188,7 @@ namespace GameServer
                     reply = DistrictList();
                     break;
                 case "bulletin/get-server-bulletin":
-                    reply = GameSession.Obj("text1", "Welcome", "text2", "This server is a local stand-in.");
+                    reply = GameSession.Obj("text1", BulletinTitle, "text2", BulletinText);
                     break;
                 case "verify/verify-quicksdk-account":
                     reply = GameSession.Obj("isSuccess", VerifyQuickSdk(Get(fields, "token"), Get(fields, "uid")));
@@ -139,17 +211,20 @@ namespace GameServer
 
         private JsonData DistrictList()
         {
-            var district = GameSession.Obj("DisId", 1, "DisName", "Local", "DisState", 0,
-                "DisUrl", "ws://127.0.0.1:" + Port + "/game", "ChatUrl", "ws://127.0.0.1:" + Port + "/chat");
             var list = new JsonData();
             list.SetJsonType(JsonType.Array);
-            list.Add(district);
+            for (int i = 0; i < DistrictNames.Count; i++)
+            {
+                int id = i + 1;
+                list.Add(GameSession.Obj("DisId", id, "DisName", DistrictNames[i], "DisState", 0,
+                    "DisUrl", "ws://127.0.0.1:" + Port + "/game?district=" + id, "ChatUrl", "ws://127.0.0.1:" + Port + "/chat?district=" + id));
+            }
             var mine = new JsonData();
             mine.SetJsonType(JsonType.Array);
             var recommended = new JsonData();
             recommended.SetJsonType(JsonType.Array);
             recommended.Add(1);
-            return GameSession.Obj("DistrictList", list, "MyDistrictList", mine, "MyCurDistrict", 1, "RecomDistrictList", recommended);
+            return GameSession.Obj("DistrictList", list, "MyDistrictList", mine, "MyCurDistrict", CurrentDistrict, "RecomDistrictList", recommended);
         }
 
         /// <summary>The sign-in stand-in's token is "standin:" followed by the user id it signed in.</summary>

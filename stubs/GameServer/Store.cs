@@ -14,10 +14,15 @@ namespace GameServer
         public int UserHeroPower;
         public string Tick = "";
         public long LastTime;
-        /// <summary>The day (UTC, yyyy-MM-dd) the daily counters were last reset; another day asks the client to reset them.</summary>
+        /// <summary>The day (UTC, yyyy-MM-dd) the client last confirmed its daily reset (confirmRefresh); until then each login asks for it.</summary>
         public string DailyResetDay = "";
         public int FriendCoinReceiveLeft = 20;
         public int FriendCoinSendLeft = 20;
+        /// <summary>The hero's activity and turn-plate saves (JSON texts), sent back as recoveryData.heroOtherRewardsData.</summary>
+        public Dictionary<string, string> OtherRewards = new Dictionary<string, string>
+        {
+            { "plate", "{}" }, { "privilege_plate", "{}" }, { "pet_activity", "{}" }, { "weekly_activity", "[]" }, { "develop_fund", "{}" }
+        };
         /// <summary>The newest payload of each save event, sent back as recoveryData.</summary>
         public Dictionary<string, JsonData> Saved = new Dictionary<string, JsonData>();
     }
@@ -139,10 +144,26 @@ namespace GameServer
             }
         }
 
+        /// <summary>Fields the server keeps under another name than the client saves them with (event, sent name, stored name).</summary>
+        private static readonly string[][] StoredNames =
+        {
+            new[] { "heroAttriData", "LeftAttri", "LeftAttribute" }
+        };
+
         public void Save(HeroRecord hero, string eventName, JsonData data)
         {
             lock (gate)
             {
+                foreach (var rename in StoredNames)
+                {
+                    if (rename[0] == eventName && data.IsObject && data.ContainsKey(rename[1]))
+                    {
+                        // A copy: the event as received stays as it came.
+                        data = JsonMapper.ToObject(data.ToJson());
+                        data[rename[2]] = data[rename[1]];
+                        ((System.Collections.IDictionary)data).Remove(rename[1]);
+                    }
+                }
                 hero.Saved[eventName] = data;
                 if (eventName == "heroCommonData")
                 {
@@ -160,16 +181,74 @@ namespace GameServer
             }
         }
 
+        public void SaveOtherReward(HeroRecord hero, string key, JsonData value)
+        {
+            lock (gate)
+            {
+                hero.OtherRewards[key] = value.IsString ? (string)value : value.ToJson();
+            }
+        }
+
+        /// <summary>Save events the server keeps in one record under another name (event, record); records shared by several events hold all their fields.</summary>
+        private static readonly Dictionary<string, string> RecoveryKeys = new Dictionary<string, string>
+        {
+            { "happySeven", "happySevenData" },
+            { "petFrag", "petData" }, { "petSlot", "petData" }, { "petDrawing", "petData" }, { "petEgg", "petData" }, { "petGift", "petData" }
+        };
+
+        /// <summary>The records a hero has before the client first saves them (the client reads them on every full load).</summary>
+        private static readonly Dictionary<string, string> DefaultRecovery = new Dictionary<string, string>
+        {
+            { "purchaseSevenDaily", "{\"PurchaseSevenDaily\":\"[]\"}" },
+            { "petData", "{\"PetData\":\"[]\",\"PetFragData\":\"[]\",\"PetSlotData\":\"[]\",\"PetDrawingData\":\"[]\",\"PetEggData\":\"[]\",\"PetGiftData\":\"[]\"}" }
+        };
+
+        /// <summary>The hero's saved records in the shape the client reads them on a full load (selectHero with NeedAllData, recoveryData).</summary>
         public JsonData RecoveryData(HeroRecord hero)
         {
             lock (gate)
             {
                 var recovery = new JsonData();
                 recovery.SetJsonType(JsonType.Object);
+                foreach (var pair in DefaultRecovery)
+                {
+                    recovery[pair.Key] = JsonMapper.ToObject(pair.Value);
+                }
                 foreach (var pair in hero.Saved)
                 {
-                    recovery[pair.Key] = pair.Value;
+                    if (pair.Key == "saveBlackListData")
+                    {
+                        // The block list is kept as the text the client sent and read back as that text.
+                        if (pair.Value.IsObject && pair.Value.ContainsKey("blackList"))
+                        {
+                            recovery["blackListData"] = pair.Value["blackList"];
+                        }
+                        continue;
+                    }
+                    string key;
+                    if (!RecoveryKeys.TryGetValue(pair.Key, out key))
+                    {
+                        key = pair.Key;
+                    }
+                    if (recovery.ContainsKey(key) && recovery[key].IsObject && pair.Value.IsObject)
+                    {
+                        foreach (string field in pair.Value.Keys)
+                        {
+                            recovery[key][field] = pair.Value[field];
+                        }
+                    }
+                    else
+                    {
+                        recovery[key] = pair.Value;
+                    }
                 }
+                var other = new JsonData();
+                other.SetJsonType(JsonType.Object);
+                foreach (var pair in hero.OtherRewards)
+                {
+                    other[pair.Key] = pair.Value;
+                }
+                recovery["heroOtherRewardsData"] = other;
                 return recovery;
             }
         }

@@ -62,7 +62,8 @@ namespace Player
 
         private static void BuildMainScene()
         {
-            var uiRoot = Node("UIRoot", null);
+            // NGUI's root object carries the root panel (GameManager.ReloadGame refreshes it).
+            var uiRoot = Node("UIRoot", null, typeof(UIPanel));
             Node("UICamera", uiRoot.transform, typeof(Camera));
 
             var update = Node("UpdateConfigWindow", uiRoot.transform);
@@ -128,13 +129,31 @@ namespace Player
                         input.value = words.Length > 2 ? words[2] : "";
                         return "";
                     }
+                case "key":
+                    {
+                        // A device key, e.g. "key Escape" (Android's back key): pressed in the next frame.
+                        KeyCode key;
+                        if (words.Length < 2 || !Enum.TryParse(words[1], out key))
+                        {
+                            return "no key " + (words.Length > 1 ? words[1] : "");
+                        }
+                        Input.SetKeyDown(key);
+                        return "";
+                    }
+                case "pause":
+                    // The app goes to the background (the home key, a call), then comes back.
+                    EngineHost.SetPaused(true);
+                    return "";
+                case "resume":
+                    EngineHost.SetPaused(false);
+                    return "";
                 case "show":
                     return Show();
                 case "quit":
                     Application.Quit();
                     return "";
                 default:
-                    return "commands: click <path>, type <path> <text>, show, quit";
+                    return "commands: click <path>, type <path> <text>, key <KeyCode>, pause, resume, show, quit";
             }
         }
 
@@ -192,6 +211,10 @@ namespace Player
             {
                 return "(no UI root)";
             }
+            if (!HasOpenWindow(root.transform))
+            {
+                return "(no window open)";
+            }
             for (int i = 0; i < root.transform.childCount; i++)
             {
                 var window = root.transform.GetChild(i).gameObject;
@@ -213,6 +236,19 @@ namespace Player
                 }
             }
             return text.ToString();
+        }
+
+        private static bool HasOpenWindow(Transform root)
+        {
+            for (int i = 0; i < root.childCount; i++)
+            {
+                var window = root.GetChild(i).gameObject;
+                if (window.activeInHierarchy && window.GetComponent<Camera>() == null)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         private static void Collect(Transform node, List<string> labels, List<string> buttons)

@@ -1,5 +1,6 @@
 // Stand-in for the Unity player: `dotnet run --project stubs/Player [--server URL] [--user NAME] [--data DIR]`.
-// Reads commands from standard input: click <path>, type <path> <text>, show, quit.
+// Reads commands from standard input: click <path>, type <path> <text>, key <KeyCode>, pause, resume, show, quit.
+// A URL the game opens (Application.OpenURL) is printed as "open url: <url>".
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -42,12 +43,17 @@ namespace Player
             reader.Start();
 
             host.Boot();
+            int urlsShown = 0;
             var clock = Stopwatch.StartNew();
             while (true)
             {
                 var start = clock.Elapsed.TotalSeconds;
                 // The frame after Application.Quit sends OnApplicationQuit and saves PlayerPrefs.
                 host.Frame();
+                while (urlsShown < EngineHost.OpenedUrls.Count)
+                {
+                    Console.WriteLine("open url: " + EngineHost.OpenedUrls[urlsShown++]);
+                }
                 if (EngineHost.QuitRequested)
                 {
                     break;

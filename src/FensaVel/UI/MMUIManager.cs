@@ -78,9 +78,9 @@ namespace FensaVel.UI
         }
 
         /// <summary>
-        /// Makes the window on its first open (InitWindow), shows it, subscribes its listeners when
-        /// it was closed, and hands it hash (an empty table when null). Opening an open window
-        /// opens it again with the new table.
+        /// Makes the window on its first open (InitWindow), closes the other normal window shown (a
+        /// normal window opening), shows it, subscribes its listeners when it was closed, and hands
+        /// it hash (an empty table when null). Opening an open window opens it again with the new table.
         /// </summary>
         public void OpenWindow(string windowName, Hashtable hash)
         {
@@ -99,6 +99,18 @@ namespace FensaVel.UI
                 }
             }
             bool wasOpen = info.IsActived;
+            if (!wasOpen && info.WindowType == UIWindowType.Normal)
+            {
+                // A normal window takes the screen: the one shown before it closes (nothing in the
+                // game closes LoginWindow or SelectHeroWindow when the next window opens).
+                foreach (MMUIWindowInfo other in new List<MMUIWindowInfo>(AllUIWindowInfo.Values))
+                {
+                    if (other != info && other.WindowType == UIWindowType.Normal && other.IsActived)
+                    {
+                        CloseWindow(other.WindowKeyName);
+                    }
+                }
+            }
             info.Window.gameObject.SetActive(true);
             info.Window.InitializeOnce();
             if (!wasOpen)

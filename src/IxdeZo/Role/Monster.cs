@@ -24,8 +24,14 @@ namespace IxdeZo.Role
 
         protected override void OnDead(RoleCpt killer)
         {
-            IxdeZo.Utils.Singleton<RoleManager>.Instance.OnMonsterDead(this);
-            Recycle();
+            try
+            {
+                IxdeZo.Utils.Singleton<RoleManager>.Instance.OnMonsterDead(this);
+            }
+            finally
+            {
+                Recycle();
+            }
         }
     }
 }

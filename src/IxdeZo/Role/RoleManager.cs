@@ -146,11 +146,27 @@ namespace IxdeZo.Role
         {
             StageShell shell = IxdeZo.Utils.Singleton<StageShell>.Instance;
             MonsterInfo info = monster.RoleData == null ? null : monster.RoleData.Data as MonsterInfo;
-            if (info != null && (shell.m_FightingMonsterGroup || shell.m_FightingBoss))
-            {
-                info.OnKilled();
-            }
+            // Off the stage's list first, so a failing reward cannot leave a dead monster counted.
             roles.Remove(monster);
+            try
+            {
+                if (info != null && (shell.m_FightingMonsterGroup || shell.m_FightingBoss))
+                {
+                    info.OnKilled();
+                }
+            }
+            finally
+            {
+                // The fight still ends when paying the reward fails.
+                EndFightIfCleared(shell);
+            }
+        }
+
+        /// <summary>
+        /// With no living enemy left, the fight being fought is won.
+        /// </summary>
+        private void EndFightIfCleared(StageShell shell)
+        {
             if (HasLivingMonster())
             {
                 return;

@@ -14,6 +14,7 @@ namespace IxdeZo.UI
     public class CreateHeroWindowUI : MMUIBaseWindow
     {
         GameObject btn_create;
+        GameObject btn_back;
         UIInput input_name;
         Dictionary<HeroType, HeroTypeItemUI> typeItems = new Dictionary<HeroType, HeroTypeItemUI>();
 
@@ -30,6 +31,7 @@ namespace IxdeZo.UI
         {
             base.LoadContent();
             btn_create = MMUIHelper.FindDeepChild(gameObject, "btn_create").gameObject;
+            btn_back = MMUIHelper.FindDeepChild(gameObject, "btn_back").gameObject;
             input_name = MMUIHelper.FindDeepChild<UIInput>(gameObject, "input_name");
 
             foreach (HeroType type in Enum.GetValues(typeof(HeroType)))
@@ -41,7 +43,7 @@ namespace IxdeZo.UI
         /// <summary>
         /// A type item selects its type; the create button asks AccountManager to check the
         /// waiting status, and the hero is created when a "CreateHero" key arrives on the
-        /// "WaitingEvent" channel.
+        /// "WaitingEvent" channel. The back button returns to the hero selection.
         /// </summary>
         public override void OnInitialize()
         {
@@ -63,12 +65,25 @@ namespace IxdeZo.UI
                     Singleton<AccountManager>.Instance.CheckWaitingStatus(true);
                 }
             };
+
+            UIEventListener.Get(btn_back).onClick = (GameObject button) =>
+            {
+                if (isCreating == false)
+                {
+                    Singleton<MMUIManager>.Instance.CloseWindow("CreateHeroWindow");
+                    Singleton<MMUIManager>.Instance.OpenWindow("SelectHeroWindow");
+                }
+            };
         }
 
+        /// <summary>
+        /// The back button shows only when the account has a hero to go back to.
+        /// </summary>
         public override void OnWindowOpen(Hashtable hash, MMUIWindowInfo windowInfoData)
         {
             base.OnWindowOpen(hash, windowInfoData);
             SelectType(selectedType);
+            btn_back.SetActive(User.Me.HeroBaseList.Count > 0);
         }
 
         public override void Reset()

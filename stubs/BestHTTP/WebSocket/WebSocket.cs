@@ -80,11 +80,20 @@ namespace BestHTTP.WebSocket
 
         /// <summary>
         /// Sends the close frame after the queued messages; OnClosed follows when the server answers it.
+        /// On a socket that is not open (closed by the server, cut, still connecting) OnError reports it,
+        /// which is what ForceOpen callers reconnect on.
         /// </summary>
         public void Close()
         {
             if (!IsOpen)
             {
+                EngineHost.Post(() =>
+                {
+                    if (!IsOpen && OnError != null)
+                    {
+                        OnError(this, new InvalidOperationException("The WebSocket is not open."));
+                    }
+                });
                 return;
             }
             IsOpen = false;

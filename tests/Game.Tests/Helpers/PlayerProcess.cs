@@ -63,7 +63,39 @@ namespace Game.Tests.Helpers
             }
         }
 
+        /// <summary>
+        /// Writes a command to the Player. A click first waits (up to 10 s) until its target is shown as a button, as a
+        /// person waits for a button to appear before tapping it.
+        /// </summary>
         public void Send(string command)
+        {
+            if (command.StartsWith("click "))
+            {
+                var target = command.Substring(6).Trim();
+                target = target.Substring(target.LastIndexOf('/') + 1);
+                var until = DateTime.UtcNow.AddSeconds(10);
+                while (DateTime.UtcNow < until && !process.HasExited && !ShowsButton(Listing(), target))
+                {
+                    Thread.Sleep(100);
+                }
+            }
+            Write(command);
+        }
+
+        private static bool ShowsButton(string listing, string name)
+        {
+            foreach (var line in listing.Split('\n'))
+            {
+                var trimmed = line.Trim();
+                if (trimmed.StartsWith("buttons: ") && Array.IndexOf(trimmed.Substring(9).Split(new[] { ", " }, StringSplitOptions.None), name) >= 0)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private void Write(string command)
         {
             lock (output)
             {
@@ -103,28 +135,79 @@ namespace Game.Tests.Helpers
             var until = DateTime.UtcNow.AddSeconds(seconds);
             while (true)
             {
-                Send("show");
-                try
+                var listing = Listing();
+                if (listing.Contains("[" + window + "]"))
                 {
-                    var listing = WaitFor("[", 5);
-                    Thread.Sleep(100);
-                    lock (output)
-                    {
-                        listing = output.ToString(mark, output.Length - mark);
-                    }
-                    if (listing.Contains("[" + window + "]"))
-                    {
-                        return listing;
-                    }
-                }
-                catch (TimeoutException)
-                {
+                    return listing;
                 }
                 if (DateTime.UtcNow > until || process.HasExited)
                 {
                     throw new TimeoutException("window " + window + " not shown:\n" + Output);
                 }
-                Thread.Sleep(300);
+                Thread.Sleep(200);
+            }
+        }
+
+        /// <summary>Sends show until the window is listed with that text (e.g. a label or a button); returns that listing.</summary>
+        public string ShowWith(string window, string text, int seconds = 30)
+        {
+            var until = DateTime.UtcNow.AddSeconds(seconds);
+            while (true)
+            {
+                var listing = Show(window, seconds);
+                if (listing.Contains(text))
+                {
+                    return listing;
+                }
+                if (DateTime.UtcNow > until || process.HasExited)
+                {
+                    throw new TimeoutException("window " + window + " not shown with " + text + ":\n" + Output);
+                }
+                Thread.Sleep(100);
+            }
+        }
+
+        /// <summary>
+        /// Sends show and returns what it printed: the windows ("[name]" lines), "(no window open)", or "(no UI root)"
+        /// before the main scene; empty if nothing came within 5 s.
+        /// </summary>
+        private string Listing()
+        {
+            Write("show");
+            var listing = "";
+            var until = DateTime.UtcNow.AddSeconds(5);
+            while (DateTime.UtcNow < until && !listing.Contains("[") && !listing.Contains("(no "))
+            {
+                Thread.Sleep(20);
+                lock (output)
+                {
+                    listing = output.ToString(mark, output.Length - mark);
+                }
+            }
+            // The rest of a listing follows its first line at once.
+            Thread.Sleep(50);
+            lock (output)
+            {
+                return output.ToString(mark, output.Length - mark);
+            }
+        }
+
+        /// <summary>Sends show until none of the windows is listed (the Player says "(no window open)" when none is); returns that listing.</summary>
+        public string ShowWithout(params string[] windows)
+        {
+            var until = DateTime.UtcNow.AddSeconds(30);
+            while (true)
+            {
+                var listing = Listing();
+                if ((listing.Contains("[") || listing.Contains("(no window open)")) && !Array.Exists(windows, w => listing.Contains("[" + w + "]")))
+                {
+                    return listing;
+                }
+                if (DateTime.UtcNow > until || process.HasExited)
+                {
+                    throw new TimeoutException("still shown: " + string.Join(", ", windows) + "\n" + Output);
+                }
+                Thread.Sleep(200);
             }
         }
 

@@ -22,7 +22,7 @@ namespace Game.Tests.Popups
                     player.Show("CreateHeroWindow");
                     player.Send("type CreateHeroWindow/input_name Taken");
                     player.Send("click CreateHeroWindow/btn_create");
-                    var listing = player.Show("ShortPopUpWindow");
+                    var listing = player.ShowWith("ShortPopUpWindow", "name taken");
                     var shown = Stopwatch.StartNew();
                     Assert.Contains("name taken", listing);
                     while (player.Show("CreateHeroWindow").Contains("[ShortPopUpWindow]"))

@@ -13,7 +13,7 @@ namespace Game.Tests.Popups
             using (var player = new PlayerProcess(server.Url, "dave"))
             {
                 bool created;
-                server.App.Store.GetOrCreateAccount("dave", out created).Locked = true;
+                server.App.Store.GetOrCreateAccount("0@dave", out created).Locked = true;
                 player.Show("LoginWindow");
                 player.Send("click LoginWindow/btn_quickLogin");
                 var listing = player.Show("WarnMessagePopup");

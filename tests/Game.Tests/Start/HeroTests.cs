@@ -1,0 +1,107 @@
+using System.Linq;
+using Game.Tests.Helpers;
+using Xunit;
+
+namespace Game.Tests.Start
+{
+    public class HeroTests
+    {
+        /// <summary>
+        /// J12: with players ahead in the login queue, the start button of SelectHeroWindow asks "getWaitingStatus" (not a
+        /// creation) and waits behind WaitingPopup while the server moves it up; at the player's turn the hero is selected.
+        /// </summary>
+        [Fact]
+        public void TheSelectionWaitsForItsTurnInTheQueue()
+        {
+            using (var server = new ServerHost())
+            {
+                var device = StartSteps.NewHeroOnServer(server, "jane", "Jane");
+                int created = StartSteps.Events(server, "getWaitingStatus").Count;
+                server.App.QueueAhead = 2;
+                server.App.QueueStepSeconds = 1;
+                using (var player = new PlayerProcess(server.Url, "jane", device))
+                {
+                    StartSteps.LoginPanel(player);
+                    player.Send("click LoginWindow/btn_quickLogin");
+                    player.Show("SelectHeroWindow");
+                    player.Send("click SelectHeroWindow/startButton");
+                    player.Show("WaitingPopup");
+                    player.Show("FightWindow");
+                    var ask = StartSteps.Events(server, "getWaitingStatus").Skip(created).Single();
+                    Assert.False((bool)ask["IsCreate"]);
+                    Assert.Single(StartSteps.Events(server, "selectHero"));
+                }
+            }
+        }
+
+        /// <summary>
+        /// J13: on a device without the hero's local data, selecting it asks the server for all its data ("selectHero" with
+        /// NeedAllData), which the reply carries, and the game enters the main scene with it.
+        /// </summary>
+        [Fact]
+        public void SelectingOnANewDeviceLoadsTheHeroFromTheServer()
+        {
+            using (var server = new ServerHost())
+            {
+                StartSteps.NewHeroOnServer(server, "kim", "Kim");
+                var hero = server.App.Store.FindAccount("0@kim").Heroes.Single();
+                using (var player = new PlayerProcess(server.Url, "kim"))
+                {
+                    var listing = StartSteps.EnterWithFirstHero(player);
+                    Assert.DoesNotContain("[LoadingPopup]", player.ShowWithout("LoadingPopup"));
+                    var select = server.WaitForEvent("selectHero");
+                    Assert.Equal(hero.HeroUUID, select["HeroUUID"].ToString());
+                    Assert.True((bool)select["NeedAllData"]);
+                    Assert.DoesNotContain("[SelectHeroWindow]", listing);
+                    Assert.Empty(StartSteps.Events(server, "cheatSuspection"));
+                }
+            }
+        }
+
+        /// <summary>J14: a new user's CreateHeroWindow sends "createHero"; the server keeps the hero and the game loads the main scene.</summary>
+        [Fact]
+        public void CreatingAHeroKeepsItOnTheServerAndLoadsTheGame()
+        {
+            using (var server = new ServerHost())
+            using (var player = new PlayerProcess(server.Url, "lee"))
+            {
+                StartSteps.CreateHero(player, "Lee");
+                var hero = server.App.Store.FindAccount("0@lee").Heroes.Single();
+                Assert.Equal("Lee", hero.UserHeroName);
+                Assert.Equal("Mage", hero.HeroType);
+                var create = server.WaitForEvent("createHero");
+                Assert.Equal(server.App.Store.FindAccount("0@lee").UserId, create["userId"].ToString());
+                StartSteps.WaitForProgress(server, "8");
+                Assert.Contains("6", StartSteps.ProgressSteps(server));
+                Assert.Contains("7", StartSteps.ProgressSteps(server));
+                Assert.Equal(hero.HeroUUID, server.WaitForEvent("heroCommonData")["HeroUUID"].ToString());
+            }
+        }
+
+        /// <summary>
+        /// J15: the next run on the same device lists the created hero; its start button loads the main scene from the local
+        /// data (StageShell.Initialize to 1, then StageShell.Start) and opens FightWindow on the first stage.
+        /// </summary>
+        [Fact]
+        public void TheNextRunListsTheHeroAndEntersTheFightWindow()
+        {
+            using (var server = new ServerHost())
+            {
+                var device = StartSteps.NewHeroOnServer(server, "mia", "Mia");
+                using (var player = new PlayerProcess(server.Url, "mia", device))
+                {
+                    StartSteps.LoginPanel(player);
+                    player.Send("click LoginWindow/btn_quickLogin");
+                    var select = player.Show("SelectHeroWindow");
+                    Assert.Contains("label: Mia", select);
+                    Assert.Contains("label: Lv1 Mage", select);
+                    player.Send("click SelectHeroWindow/startButton");
+                    var fight = player.Show("FightWindow");
+                    Assert.Contains("label: Forest 1", fight);
+                    Assert.DoesNotContain("[LoadingPopup]", player.ShowWithout("LoadingPopup"));
+                    Assert.False((bool)server.WaitForEvent("selectHero")["NeedAllData"]);
+                }
+            }
+        }
+    }
+}
