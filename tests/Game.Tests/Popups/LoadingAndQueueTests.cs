@@ -7,8 +7,8 @@ namespace Game.Tests.Popups
     public class LoadingAndQueueTests
     {
         /// <summary>
-        /// J25: with players ahead in the server's login queue, the start button opens WaitingPopup with the district and
-        /// the place; btn_quit hides it while the queue goes on. At the player's turn the hero is selected and LoadingPopup
+        /// J12 and J25: with players ahead in the server's login queue, the start button opens WaitingPopup with the district and
+        /// the place; btn_quit hides it while the queue goes on. The start button asked "getWaitingStatus" for a selection, not a creation. At the player's turn the hero is selected and LoadingPopup
         /// shows the first hint (first login, counted in PlayerPrefs) until the load it shows reaches its end and closes it.
         /// </summary>
         [Fact]
@@ -46,6 +46,8 @@ namespace Game.Tests.Popups
                     Assert.DoesNotContain("[WaitingPopup]", loading);
                     Assert.Contains("label: Tip: your hero fights on its own; tap a skill to use it.", loading);
                     server.WaitForEvent("selectHero");
+                    Assert.False((bool)server.WaitForEvent("getWaitingStatus")["IsCreate"]);
+                    Assert.Single(server.App.Store.ReceivedSnapshot(), e => e.Key == "selectHero");
                     server.App.HeldReply = null;
                     Assert.DoesNotContain("[LoadingPopup]", player.Show("FightWindow"));
 

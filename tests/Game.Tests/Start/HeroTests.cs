@@ -7,34 +7,6 @@ namespace Game.Tests.Start
     public class HeroTests
     {
         /// <summary>
-        /// J12: with players ahead in the login queue, the start button of SelectHeroWindow asks "getWaitingStatus" (not a
-        /// creation) and waits behind WaitingPopup while the server moves it up; at the player's turn the hero is selected.
-        /// </summary>
-        [Fact]
-        public void TheSelectionWaitsForItsTurnInTheQueue()
-        {
-            using (var server = new ServerHost())
-            {
-                var device = StartSteps.NewHeroOnServer(server, "jane", "Jane");
-                int created = StartSteps.Events(server, "getWaitingStatus").Count;
-                server.App.QueueAhead = 2;
-                server.App.QueueStepSeconds = 1;
-                using (var player = new PlayerProcess(server.Url, "jane", device))
-                {
-                    StartSteps.LoginPanel(player);
-                    player.Send("click LoginWindow/btn_quickLogin");
-                    player.Show("SelectHeroWindow");
-                    player.Send("click SelectHeroWindow/startButton");
-                    player.Show("WaitingPopup");
-                    player.Show("FightWindow");
-                    var ask = StartSteps.Events(server, "getWaitingStatus").Skip(created).Single();
-                    Assert.False((bool)ask["IsCreate"]);
-                    Assert.Single(StartSteps.Events(server, "selectHero"));
-                }
-            }
-        }
-
-        /// <summary>
         /// J13: on a device without the hero's local data, selecting it asks the server for all its data ("selectHero" with
         /// NeedAllData), which the reply carries, and the game enters the main scene with it.
         /// </summary>

@@ -104,7 +104,10 @@ namespace Game.Tests.Start
             }
         }
 
-        /// <summary>Bad signature in the game: a signed heartBeat whose sign fails the check is not answered, the check's popup opens, and its button quits.</summary>
+        /// <summary>
+        /// Bad signature in the game: a signed heartBeat whose sign fails the check is not answered; the check opens
+        /// NormalTextPopup (J24, MessageHelper.ShowNormalText) with its title and content, btn_go and no btn_close, and btn_go quits.
+        /// </summary>
         [Fact]
         public void ABadlySignedMessageInTheGameIsDropped()
         {
@@ -115,7 +118,12 @@ namespace Game.Tests.Start
                 StartSteps.CreateHero(player, "Sam");
                 server.WaitForEvent("heartBeat");
                 server.App.BadSignature = true;
-                player.Show("NormalTextPopup");
+                var listing = player.Show("NormalTextPopup");
+                var popup = listing.Substring(listing.IndexOf("[NormalTextPopup]"));
+                Assert.Contains("label: Data error", popup);
+                Assert.Contains("label: A server reply failed its check. The game will close.", popup);
+                Assert.Contains("btn_go", popup);
+                Assert.DoesNotContain("btn_close", popup);
                 int pongs = StartSteps.Events(server, "heartBeat").Count;
                 Thread.Sleep(2500);
                 Assert.Equal(pongs, StartSteps.Events(server, "heartBeat").Count);
