@@ -26,7 +26,8 @@ namespace Game.Tests.Helpers
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
                 UseShellExecute = false,
-                WorkingDirectory = AppContext.BaseDirectory
+                // The checkout (Resources/, AssetBundles/), for a build whose output lies outside it.
+                WorkingDirectory = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(SourceFile()), "..", "..", ".."))
             };
             foreach (var arg in new[] { dll, "--server", serverUrl, "--user", user, "--data", DataDir })
             {
@@ -38,6 +39,11 @@ namespace Game.Tests.Helpers
             process.Start();
             process.BeginOutputReadLine();
             process.BeginErrorReadLine();
+        }
+
+        private static string SourceFile([System.Runtime.CompilerServices.CallerFilePath] string path = "")
+        {
+            return path;
         }
 
         private void Append(string line)
