@@ -1,16 +1,12 @@
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// Where an item is obtained; config rows name it (ItemData.ItemFromType).
+    /// Where an item is obtained; config rows name it (ItemData.ItemFromType). The item-source popup
+    /// (ItemFromDetailPopupUI) tells a dungeon drop (ItemInfo.FromDungeonId) from the rest.
     /// </summary>
     public enum ItemFromType
     {
-        None,
-        Stage,
-        Dungeon,
-        Secret,
-        Store,
-        PetDrawing,
-        Activity
+        FromDungeon,
+        NotFromDungeon
     }
 }

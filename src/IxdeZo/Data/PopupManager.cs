@@ -201,11 +201,7 @@ namespace IxdeZo.Data
                             IxviVexDataLog.LogLoginOff(2, 0);
                         }
                         IxviVexBrige.OnEndPlay();
-                        // Before a hero is chosen (login, hero select) there is no role to report.
-                        if (User.Me.CurHero != null)
-                        {
-                            EwanBrige.ExitRole(User.Me.CurHero.HeroUUID, User.Me.CurHero.RoleName, DistrictManager.CurDistrict.DisId.ToString(), DistrictManager.CurDistrict.DisName, User.Me.CurHero.RoleLevel);
-                        }
+                        EwanBrige.ExitRole(User.Me.CurHero.HeroUUID, User.Me.CurHero.RoleName, DistrictManager.CurDistrict.DisId.ToString(), DistrictManager.CurDistrict.DisName, User.Me.CurHero.RoleLevel);
                         Application.Quit();
                     };
                     MMUIManager.Instance.OpenWindow("NormalMessagePopup", MMUIHelper.Hash("content", LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_121"), "action_yes", action));

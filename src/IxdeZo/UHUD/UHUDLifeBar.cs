@@ -1,20 +1,15 @@
-// The life bars over the stage roles, with the dark overlay shown while the hero is down.
+// The life bars over the stage roles, with the dark overlay a fight can leave over them.
 using UnityEngine;
 
 namespace IxdeZo.UHUD
 {
     public class UHUDLifeBar : MonoSingleton<UHUDLifeBar>
     {
-        public bool IsDark { get; private set; }
-
-        public void SetDark()
-        {
-            IsDark = true;
-        }
-
+        /// <summary>
+        /// Takes the dark overlay off the life bars. Nothing is drawn here, so there is no overlay to hide.
+        /// </summary>
         public void RemoveDark()
         {
-            IsDark = false;
         }
     }
 }

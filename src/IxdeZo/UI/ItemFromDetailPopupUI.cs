@@ -126,7 +126,7 @@ namespace IxdeZo.UI
             {
                 label_commonTip.text = LocalizationHelper.FormatString("LOCAL_TEXT_CS_101");
             }
-            else if (thisItemInfo.FromType == ItemGetFromType.NotFromDungeon)
+            else if (thisItemInfo.FromType == ItemFromType.NotFromDungeon)
             {
                 label_commonTip.text = LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_75");
             }
@@ -171,7 +171,7 @@ namespace IxdeZo.UI
             {
                 Singleton<MMUIManager>.Instance.OpenWindow("BigMapWindow");
             }
-            else if (thisItemInfo.FromType == ItemGetFromType.NotFromDungeon)
+            else if (thisItemInfo.FromType == ItemFromType.NotFromDungeon)
             {
                 Singleton<MMUIManager>.Instance.OpenWindow("BigMapWindow");
             }

@@ -42,7 +42,7 @@ namespace Game.Tests.Lua
         public void ItemManagerFindsTheItemForLua()
         {
             var manager = new ItemManager();
-            var item = new ItemInfo(new ItemData { ID = 7, IColor = "White", ItemFromType = "None", ThisItemType = "Normal" });
+            var item = new ItemInfo(new ItemData { ID = 7, IColor = "White", ItemFromType = "NotFromDungeon", ThisItemType = "Normal" });
             manager.AllItemDic.Add(7, item);
             Assert.Same(item, GameLua.Call("function(m) return m:GetItemInfoByID(7) end", manager)[0]);
         }

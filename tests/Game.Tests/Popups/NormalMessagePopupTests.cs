@@ -1,4 +1,5 @@
 using Game.Tests.Helpers;
+using Game.Tests.Start;
 using Xunit;
 
 namespace Game.Tests.Popups
@@ -6,7 +7,7 @@ namespace Game.Tests.Popups
     public class NormalMessagePopupTests
     {
         /// <summary>
-        /// J20: Android's back key (PopupManager) asks in NormalMessagePopup whether to quit; btn_no only closes it,
+        /// J20: in the game, Android's back key (PopupManager) asks in NormalMessagePopup whether to quit; btn_no only closes it,
         /// btn_yes runs the given action, which quits.
         /// </summary>
         [Fact]
@@ -15,11 +16,12 @@ namespace Game.Tests.Popups
             using (var server = new ServerHost())
             using (var player = new PlayerProcess(server.Url, "ivan"))
             {
-                player.Show("LoginWindow");
+                StartSteps.CreateHero(player, "Ivan");
                 player.Send("key Escape");
                 Assert.Contains("label: Quit the game?", player.Show("NormalMessagePopup"));
                 player.Send("click NormalMessagePopup/btn_no");
-                Assert.DoesNotContain("[NormalMessagePopup]", player.Show("LoginWindow"));
+                player.Send("show");
+                player.WaitFor("(no window open)");
                 Assert.False(player.WaitForExit(1));
 
                 player.Send("key Escape");
