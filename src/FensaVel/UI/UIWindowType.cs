@@ -5,5 +5,7 @@ namespace FensaVel.UI
     {
         Normal = 0,
         PopUp = 1,
+        /// <summary>Stays on screen while the normal windows change (MenuFixWindow).</summary>
+        Fixed = 2,
     }
 }
