@@ -64,7 +64,8 @@ namespace Player
         {
             // NGUI's root object carries the root panel (GameManager.ReloadGame refreshes it).
             var uiRoot = Node("UIRoot", null, typeof(UIPanel));
-            Node("UICamera", uiRoot.transform, typeof(Camera));
+            // NGUI's UI camera looks straight at the widgets, without perspective.
+            Node("UICamera", uiRoot.transform, typeof(Camera)).GetComponent<Camera>().orthographic = true;
 
             var update = Node("UpdateConfigWindow", uiRoot.transform);
             var progressBar = Node("curProgress", update.transform, typeof(UITexture));
@@ -118,6 +119,18 @@ namespace Player
                         target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                         return "";
                     }
+                case "tap":
+                    {
+                        // A touch on the screen where the object shows (through the UI camera), e.g. on a popup's "mask".
+                        var target = words.Length > 1 ? FindUI(words[1]) : null;
+                        if (target == null)
+                        {
+                            return "no object at " + (words.Length > 1 ? words[1] : "");
+                        }
+                        var camera = GameObject.Find("UICamera").GetComponent<Camera>();
+                        Input.SetMouseButtonDown(0, camera.WorldToScreenPoint(target.transform.position));
+                        return "";
+                    }
                 case "type":
                     {
                         var target = words.Length > 1 ? FindUI(words[1]) : null;
@@ -153,7 +166,7 @@ namespace Player
                     Application.Quit();
                     return "";
                 default:
-                    return "commands: click <path>, type <path> <text>, key <KeyCode>, pause, resume, show, quit";
+                    return "commands: click <path>, tap <path>, type <path> <text>, key <KeyCode>, pause, resume, show, quit";
             }
         }
 

@@ -38,5 +38,17 @@ namespace UnityEngine
             }
             return new Ray(t.position + t.rotation * (local * m_NearClipPlane), t.rotation * local);
         }
+
+        /// <summary>The screen point (pixels, origin bottom-left; z the distance along the view) where a world point shows: the inverse of ScreenPointToRay.</summary>
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            float aspect = (float)Screen.width / Screen.height;
+            Transform t = transform;
+            Vector3 local = Quaternion.Inverse(t.rotation) * (position - t.position);
+            float halfHeight = m_Orthographic ? m_OrthographicSize : Mathf.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad) * local.z;
+            float nx = local.x / (halfHeight * aspect);
+            float ny = local.y / halfHeight;
+            return new Vector3((nx + 1f) * 0.5f * Screen.width, (ny + 1f) * 0.5f * Screen.height, local.z);
+        }
     }
 }

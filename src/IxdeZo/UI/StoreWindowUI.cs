@@ -1,4 +1,5 @@
-// The store window: shows the page the opener asks for ("Page": "Common", "Genius", "Pet", "Battle", "World"; a child "page_<name>") and remembers the window to return to ("Source").
+// The store window: shows the page the opener asks for ("Page": "Genius", "Pet", "Battle", "World"; a child "page_<name>"; none: the first page),
+// switches pages by its tab buttons ("btn_<name>" under "tabs") and remembers the window to return to ("Source").
 using System.Collections;
 using FensaVel.UI;
 using UnityEngine;
@@ -20,10 +21,25 @@ namespace IxdeZo.UI
             pages = MMUIHelper.FindDeepChild(gameObject, "pages");
         }
 
+        public override void OnInitialize()
+        {
+            base.OnInitialize();
+            Transform tabs = MMUIHelper.FindDeepChild(gameObject, "tabs");
+            for (int i = 0; tabs != null && i < tabs.childCount; i++)
+            {
+                string page = tabs.GetChild(i).name.Substring("btn_".Length);
+                UIEventListener.Get(tabs.GetChild(i).gameObject).onClick = (GameObject button) =>
+                {
+                    ShowPage(page);
+                };
+            }
+        }
+
         public override void OnWindowOpen(Hashtable hash, MMUIWindowInfo windowInfoData)
         {
             base.OnWindowOpen(hash, windowInfoData);
-            string page = hash != null && hash.ContainsKey("Page") ? hash["Page"].ToString() : "Common";
+            Transform root = pages != null ? pages : transform;
+            string page = hash != null && hash.ContainsKey("Page") ? hash["Page"].ToString() : root.GetChild(0).name.Substring("page_".Length);
             sourceWindowKey = hash != null && hash.ContainsKey("Source") ? hash["Source"].ToString() : string.Empty;
             ShowPage(page);
         }

@@ -20,8 +20,7 @@ namespace Game.Tests.Popups
                 player.Send("key Escape");
                 Assert.Contains("label: Quit the game?", player.Show("NormalMessagePopup"));
                 player.Send("click NormalMessagePopup/btn_no");
-                player.Send("show");
-                player.WaitFor("(no window open)");
+                Assert.Contains("[MenuFixWindow]", player.ShowWithout("NormalMessagePopup"));
                 Assert.False(player.WaitForExit(1));
 
                 player.Send("key Escape");

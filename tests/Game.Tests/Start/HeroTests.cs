@@ -30,7 +30,7 @@ namespace Game.Tests.Start
             }
         }
 
-        /// <summary>J14: a new user's CreateHeroWindow sends "createHero"; the server keeps the hero and the game loads the main scene.</summary>
+        /// <summary>J14: a new user's CreateHeroWindow sends "createHero"; the server keeps the hero and the game loads the main scene with the fixed menu.</summary>
         [Fact]
         public void CreatingAHeroKeepsItOnTheServerAndLoadsTheGame()
         {
@@ -38,6 +38,7 @@ namespace Game.Tests.Start
             using (var player = new PlayerProcess(server.Url, "lee"))
             {
                 StartSteps.CreateHero(player, "Lee");
+                Assert.Contains("buttons: btn_fight, btn_castle, btn_bag, btn_pet, btn_skill, btn_upgrade", player.Show("MenuFixWindow"));
                 var hero = server.App.Store.FindAccount("0@lee").Heroes.Single();
                 Assert.Equal("Lee", hero.UserHeroName);
                 Assert.Equal("Mage", hero.HeroType);
@@ -52,7 +53,7 @@ namespace Game.Tests.Start
 
         /// <summary>
         /// J15: the next run on the same device lists the created hero; its start button loads the main scene from the local
-        /// data (StageShell.Initialize to 1, then StageShell.Start) and opens FightWindow on the first stage.
+        /// data (StageShell.Initialize to 1, then StageShell.Start) and opens FightWindow on the first stage beside the fixed menu.
         /// </summary>
         [Fact]
         public void TheNextRunListsTheHeroAndEntersTheFightWindow()
@@ -70,6 +71,7 @@ namespace Game.Tests.Start
                     player.Send("click SelectHeroWindow/startButton");
                     var fight = player.Show("FightWindow");
                     Assert.Contains("label: Forest 1", fight);
+                    Assert.Contains("[MenuFixWindow]", fight);
                     Assert.DoesNotContain("[LoadingPopup]", player.ShowWithout("LoadingPopup"));
                     Assert.False((bool)server.WaitForEvent("selectHero")["NeedAllData"]);
                 }

@@ -10,7 +10,8 @@ namespace Game.Tests.Start
     {
         /// <summary>
         /// J16: the server's "logout" message (its answer to "newLogout", which only the SDK logout callbacks send) reloads the
-        /// game in play: LoginWindow again with the logged-out toast, and a new quick login lists the hero at selection.
+        /// game in play: LoginWindow again with the logged-out toast and the fixed menu closed, and a new quick login lists the
+        /// hero at selection.
         /// </summary>
         [Fact]
         public void TheLogoutAnswerReloadsTheGameToTheLoginWindow()
@@ -19,9 +20,11 @@ namespace Game.Tests.Start
             using (var player = new PlayerProcess(server.Url, "ned"))
             {
                 StartSteps.CreateHero(player, "Ned");
+                player.Show("MenuFixWindow");
                 server.App.Push("logout", GameServer.GameSession.Obj("isSuccess", true));
                 var listing = player.ShowWith("LoginWindow", "You have logged out.");
                 Assert.Contains("btn_quickLogin", listing);
+                Assert.DoesNotContain("[MenuFixWindow]", listing);
                 player.Send("click LoginWindow/btn_quickLogin");
                 Assert.Contains("label: Ned", player.Show("SelectHeroWindow"));
             }
