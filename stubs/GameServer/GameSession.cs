@@ -1,4 +1,4 @@
-// Stand-in for the game server's district WebSocket: answers the client's events from the in-memory store.
+// Stand-in for the game server's district WebSocket: answers the client's events from the store (in memory, or kept in a file).
 using System;
 using System.Collections.Generic;
 using System.Net.WebSockets;
@@ -94,6 +94,7 @@ namespace GameServer
             if (hero != null)
             {
                 hero.LastTime = Clock.Now();
+                app.Store.Write();
             }
         }
 
@@ -159,6 +160,7 @@ namespace GameServer
                     if (hero != null)
                     {
                         hero.LastTime = Clock.Now();
+                        app.Store.Write();
                     }
                     hero = null;
                     passKey = null;
@@ -168,6 +170,7 @@ namespace GameServer
                     if (hero != null)
                     {
                         hero.LastTime = Clock.Now();
+                        app.Store.Write();
                     }
                     break;
                 case "confirmRefresh":
@@ -175,6 +178,7 @@ namespace GameServer
                     if (hero != null)
                     {
                         hero.DailyResetDay = DateTime.UtcNow.ToString("yyyy-MM-dd");
+                        app.Store.Write();
                     }
                     break;
                 case "getFriendList":
@@ -188,12 +192,14 @@ namespace GameServer
                     if (hero != null && data != null && data.ContainsKey("tick"))
                     {
                         hero.Tick = data["tick"].ToString();
+                        app.Store.Write();
                     }
                     break;
                 case "cheatSuspection":
                     if (account != null)
                     {
                         account.CheatReports.Add(data == null ? "" : data.ToJson());
+                        app.Store.Write();
                         app.Log("cheat report: " + (data == null ? "" : data.ToJson()));
                     }
                     break;
@@ -394,6 +400,7 @@ namespace GameServer
             {
                 hero.FriendCoinReceiveLeft = 20;
                 hero.FriendCoinSendLeft = 20;
+                app.Store.Write();
             }
             reply["needRefreshCommonData"] = newDay;
             reply["FCReceiveTime"] = hero.FriendCoinReceiveLeft;

@@ -1,4 +1,5 @@
-// Stand-in for the game's server: `dotnet run --project stubs/GameServer [--port 7272]`.
+// Stand-in for the game's server: `dotnet run --project stubs/GameServer [--port 7272] [--store FILE]` (--store: the
+// accounts, heroes and saves are kept in that JSON file between runs; without it, in memory only).
 using System;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
@@ -10,14 +11,23 @@ namespace GameServer
         public static async Task Main(string[] args)
         {
             int port = 7272;
+            string storeFile = null;
             for (int i = 0; i + 1 < args.Length; i++)
             {
                 if (args[i] == "--port")
                 {
                     port = int.Parse(args[i + 1]);
                 }
+                if (args[i] == "--store")
+                {
+                    storeFile = args[i + 1];
+                }
             }
             var app = new ServerApp();
+            if (storeFile != null)
+            {
+                app.Store = new Store(storeFile);
+            }
             await app.StartAsync(port);
             var done = new TaskCompletionSource<bool>();
             Console.CancelKeyPress += (sender, e) =>

@@ -1,6 +1,8 @@
-// Stand-in for the game server's storage: accounts, heroes and the data the client saves, kept in memory.
+// Stand-in for the game server's storage: accounts, heroes and the data the client saves, kept in memory and, when it
+// is given a file (--store FILE), read from that JSON file at start and written back to it whenever it changes.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using LitJson;
 
 namespace GameServer
@@ -42,6 +44,43 @@ namespace GameServer
         private readonly object gate = new object();
         private readonly Dictionary<string, AccountRecord> accounts = new Dictionary<string, AccountRecord>();
         private int nextUserId = 10000;
+        /// <summary>The JSON file the store is kept in (null: memory only).</summary>
+        private readonly string file;
+
+        public Store()
+        {
+        }
+
+        /// <summary>A store kept in the file: its accounts, heroes and saves are read from it when it exists.</summary>
+        public Store(string file)
+        {
+            this.file = file;
+            if (File.Exists(file))
+            {
+                var saved = JsonMapper.ToObject<StoreFile>(File.ReadAllText(file));
+                nextUserId = saved.NextUserId;
+                foreach (var account in saved.Accounts)
+                {
+                    accounts[account.UserName] = account;
+                }
+            }
+        }
+
+        /// <summary>Writes the whole store (not the Received log) to its file, if it has one: a temporary file moved over it.</summary>
+        public void Write()
+        {
+            if (file == null)
+            {
+                return;
+            }
+            lock (gate)
+            {
+                var writer = new JsonWriter { PrettyPrint = true };
+                JsonMapper.ToJson(new StoreFile { NextUserId = nextUserId, Accounts = new List<AccountRecord>(accounts.Values) }, writer);
+                File.WriteAllText(file + ".tmp", writer.ToString());
+                File.Move(file + ".tmp", file, true);
+            }
+        }
 
         /// <summary>Every event the WebSocket sessions received, in order: (event name, data).</summary>
         public List<KeyValuePair<string, JsonData>> Received = new List<KeyValuePair<string, JsonData>>();
@@ -56,6 +95,7 @@ namespace GameServer
                 {
                     account = new AccountRecord { UserName = userName, UserId = (nextUserId++).ToString() };
                     accounts[userName] = account;
+                    Write();
                 }
                 return account;
             }
@@ -124,6 +164,7 @@ namespace GameServer
                     LastTime = Clock.Now()
                 };
                 account.Heroes.Add(hero);
+                Write();
                 return hero;
             }
         }
@@ -178,6 +219,7 @@ namespace GameServer
                         hero.UserHeroPower = power;
                     }
                 }
+                Write();
             }
         }
 
@@ -186,6 +228,7 @@ namespace GameServer
             lock (gate)
             {
                 hero.OtherRewards[key] = value.IsString ? (string)value : value.ToJson();
+                Write();
             }
         }
 
@@ -252,6 +295,13 @@ namespace GameServer
                 return recovery;
             }
         }
+    }
+
+    /// <summary>The store file's contents.</summary>
+    public class StoreFile
+    {
+        public int NextUserId;
+        public List<AccountRecord> Accounts = new List<AccountRecord>();
     }
 
     public static class Clock
