@@ -1,0 +1,80 @@
+using System;
+using System.Linq;
+using Game.Tests.Helpers;
+using Game.Tests.Start;
+using LitJson;
+using Xunit;
+
+namespace Game.Tests.Castle
+{
+    public class CastleTests : IClassFixture<ServerHost>
+    {
+        private readonly ServerHost server;
+
+        public CastleTests(ServerHost server)
+        {
+            this.server = server;
+        }
+
+        /// <summary>J30: MenuFixWindow btn_castle opens CastleWindow with its buttons; at stage 1 each module lock shows its unlock stage.</summary>
+        [Fact]
+        public void TheCastleListsItsButtonsAndTheLocksOfAStageOneHero()
+        {
+            using (var player = new PlayerProcess(server.Url, "cas1"))
+            {
+                StartSteps.CreateHero(player, "Cas");
+                player.Send("click MenuFixWindow/btn_castle");
+                var castle = player.ShowWith("CastleWindow", "btn_consorita");
+                foreach (var stage in new[] { 5, 10, 12, 15, 20, 25, 30 })
+                {
+                    Assert.Contains("label: Unlocks at stage " + stage + "\n", castle.Replace("\r", ""));
+                }
+                Assert.Contains("buttons: btn_weapon, btn_store, btn_dungeon, btn_signIn, btn_map, btn_pvp, btn_friend, btn_genius, btn_activity, "
+                    + "btn_purchase, btn_monthcard, btn_team, btn_rank, btn_offLineReward, btn_sevenDay, btn_adventure, btn_worldBoss, btn_consorita", castle);
+            }
+        }
+
+        /// <summary>
+        /// J31-J35 at a hero whose best stage is 30 (the server's gameStatisticData, loaded on a new device) and whose idle reward
+        /// is due: no lock shows; btn_signIn, btn_map and btn_monthcard open their windows, btn_pvp and btn_worldBoss ask the
+        /// server (PvpManager.EnterPvp, WorldBossManager.OpenBaseWindow), and btn_offLineReward claims the first reward tier.
+        /// </summary>
+        [Fact]
+        public void AtStageThirtyTheCastleButtonsReachTheirWindowsAndManagers()
+        {
+            StartSteps.NewHeroOnServer(server, "cas30", "Cas30");
+            var hero = server.App.Store.FindAccount("0@cas30").Heroes.Single();
+            hero.Saved["gameStatisticData"] = GameServer.GameSession.Obj("GameStatisticData", "{\"MaxStage\":30}");
+            hero.Saved["offlineRewardData"] = GameServer.GameSession.Obj("OfflineRewardData",
+                "{\"LastGetTime\":\"" + DateTime.Now.AddDays(-1).ToString("s") + "\",\"TodayGetTimes\":0}");
+            // Today's reset is done, so the login does not restart the idle reward's hour.
+            hero.DailyResetDay = DateTime.UtcNow.ToString("yyyy-MM-dd");
+            using (var player = new PlayerProcess(server.Url, "cas30"))
+            {
+                StartSteps.EnterWithFirstHero(player);
+                player.Send("click MenuFixWindow/btn_castle");
+                var castle = player.ShowWith("CastleWindow", "label: Claim now");
+                Assert.DoesNotContain("Unlocks at stage", castle);
+                foreach (var (button, window, close) in new[] { ("btn_signIn", "SignUpWindow", "SignUpWindow/btn_close"),
+                    ("btn_map", "BigMapWindow", "BigMapWindow/btn_close"), ("btn_monthcard", "MonthCardPopup", "MonthCardPopup/btn_close") })
+                {
+                    player.Send("click CastleWindow/" + button);
+                    player.Show(window);
+                    player.Send("click " + close);
+                    player.ShowWithout(window);
+                }
+                player.Send("click CastleWindow/btn_offLineReward");
+                var until = DateTime.UtcNow.AddSeconds(30);
+                while (!StartSteps.Events(server, "offlineRewardData").Any(e => (int)JsonMapper.ToObject(e["OfflineRewardData"].ToString())["TodayGetTimes"] == 1))
+                {
+                    Assert.True(DateTime.UtcNow < until, "no idle reward claim reached the server");
+                    System.Threading.Thread.Sleep(100);
+                }
+                player.Send("click CastleWindow/btn_pvp");
+                server.WaitForEvent("getPvpOpponents");
+                player.Send("click CastleWindow/btn_worldBoss");
+                server.WaitForEvent("getWorldBossData");
+            }
+        }
+    }
+}
