@@ -116,6 +116,15 @@ namespace Player
                         {
                             return "not enabled: " + words[1];
                         }
+                        // The touch lands on the front-most collider: an active child with one, drawn over the button (a lock), takes it.
+                        foreach (var cover in target.GetComponentsInChildren<Collider>())
+                        {
+                            if (cover.gameObject != target && cover.enabled)
+                            {
+                                target = cover.gameObject;
+                                break;
+                            }
+                        }
                         target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                         return "";
                     }

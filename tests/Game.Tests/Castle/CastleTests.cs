@@ -16,7 +16,7 @@ namespace Game.Tests.Castle
             this.server = server;
         }
 
-        /// <summary>J30: MenuFixWindow btn_castle opens CastleWindow with its buttons; at stage 1 each module lock shows its unlock stage.</summary>
+        /// <summary>J30: MenuFixWindow btn_castle opens CastleWindow with its buttons; at stage 1 each module lock shows its unlock stage and takes the touch.</summary>
         [Fact]
         public void TheCastleListsItsButtonsAndTheLocksOfAStageOneHero()
         {
@@ -31,6 +31,12 @@ namespace Game.Tests.Castle
                 }
                 Assert.Contains("buttons: btn_weapon, btn_store, btn_dungeon, btn_signIn, btn_map, btn_pvp, btn_friend, btn_genius, btn_activity, "
                     + "btn_purchase, btn_monthcard, btn_team, btn_rank, btn_offLineReward, btn_sevenDay, btn_adventure, btn_worldBoss, btn_consorita", castle);
+                // A locked button's touch lands on its lock: the arena is not asked for; an open one still works.
+                int asked = StartSteps.Events(server, "getPvpOpponents").Count;
+                player.Send("click CastleWindow/btn_pvp");
+                player.Send("click CastleWindow/btn_signIn");
+                player.Show("SignUpWindow");
+                Assert.Equal(asked, StartSteps.Events(server, "getPvpOpponents").Count);
             }
         }
 
