@@ -82,6 +82,20 @@ namespace Game.Tests.Stage
             }
         }
 
+        /// <summary>J27: a tap on ChallengeBossPopup's mask (a popup that space-closes) closes it, as btn_close does.</summary>
+        [Fact]
+        public void ATapOutsideClosesTheChallengePopup()
+        {
+            JsonData monsters;
+            using (var player = EnterAt(Stages(out monsters)[0]))
+            {
+                player.Send("click FightWindow/nextBossIcon");
+                player.Show("ChallengeBossPopup");
+                player.Send("tap ChallengeBossPopup/mask");
+                Assert.Contains("[FightWindow]", player.ShowWithout("ChallengeBossPopup"));
+            }
+        }
+
         /// <summary>On the last stage a level-1 hero is too weak for the boss: BossFailTipsPopup shows and the hero stays there.</summary>
         [Fact]
         public void AHeroTooWeakLosesAndStays()
