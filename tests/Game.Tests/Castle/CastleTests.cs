@@ -82,5 +82,28 @@ namespace Game.Tests.Castle
                 server.WaitForEvent("getWorldBossData");
             }
         }
+
+        /// <summary>
+        /// J32 and J28: btn_store opens StoreWindow on its first page; gear that drops on the stage meanwhile (the hero fights
+        /// from the first FightWindow on) is offered in
+        /// NormalMessagePopup, whose btn_yes goes on to ChangeEquipPopup and closes the offer.
+        /// </summary>
+        [Fact]
+        public void TheStoreOpensAndGearDroppedMeanwhileIsOffered()
+        {
+            using (var player = new PlayerProcess(server.Url, "cas2"))
+            {
+                StartSteps.CreateHero(player, "Cas2");
+                // The hero starts fighting once FightWindow has opened.
+                player.Send("click MenuFixWindow/btn_fight");
+                player.Show("FightWindow");
+                player.Send("click MenuFixWindow/btn_castle");
+                player.Send("click CastleWindow/btn_store");
+                Assert.Contains("buttons: btn_Genius, btn_Pet, btn_Battle, btn_World", player.Show("StoreWindow"));
+                player.ShowWith("NormalMessagePopup", "label: Better gear has dropped. Wear it now?", 90);
+                player.Send("click NormalMessagePopup/btn_yes");
+                Assert.Contains("[StoreWindow]", player.ShowWithout("NormalMessagePopup"));
+            }
+        }
     }
 }
