@@ -7,20 +7,17 @@ namespace IxdeZo.UI
 {
     public class BossFailTipsPopupUI : MMUIBaseWindow
     {
-        UILabel label_title;
         GameObject btn_close;
 
         public override void LoadContent()
         {
             base.LoadContent();
-            label_title = MMUIHelper.FindDeepChild<UILabel>(gameObject, "label_title");
             btn_close = MMUIHelper.FindDeepChild(gameObject, "btn_close").gameObject;
         }
 
         public override void OnInitialize()
         {
             base.OnInitialize();
-            label_title.text = LocalizationHelper.FormatString("LOCAL_TEXT_BOSS_FAIL_TIPS");
             UIEventListener.Get(btn_close).onClick = (GameObject button) =>
             {
                 MMUIManager.Instance.CloseWindow("BossFailTipsPopup");
