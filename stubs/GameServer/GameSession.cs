@@ -351,7 +351,7 @@ namespace GameServer
             }
             await Reply("selectHero", HeroState(Obj("isSuccess", true, "curTime", Clock.Now().ToString(), "HeroType", hero.HeroType,
                 "UserHeroName", hero.UserHeroName, "HeroUUID", hero.HeroUUID, "NeedAllData", needAll != null && needAll.ToLower() == "true",
-                "lastTime", hero.LastTime.ToString(), "recoveryData", app.Store.RecoveryData(hero))));
+                "lastTime", hero.LastTime.ToString(), "recoveryData", app.Store.RecoveryData(hero), "announcement", app.BulletinText)));
         }
 
         private async Task Refresh(JsonData data)

@@ -203,10 +203,10 @@ namespace FensaVel.Guider
             }
         }
 
-        /// <summary>Runs a guide unless one is running; when it ends the overlay hides and the state is saved.</summary>
+        /// <summary>Runs a guide unless one is running (one without steps ends at once); when it ends the overlay hides and the state is saved.</summary>
         private void StartGuider(BaseGuider guider)
         {
-            if (runningGuider != null || guider.StepList.Count == 0)
+            if (runningGuider != null)
             {
                 return;
             }

@@ -53,7 +53,8 @@ namespace Game.Tests.Start
 
         /// <summary>
         /// J15: the next run on the same device lists the created hero; its start button loads the main scene from the local
-        /// data (StageShell.Initialize to 1, then StageShell.Start) and opens FightWindow on the first stage beside the fixed menu.
+        /// data (StageShell.Initialize to 1, then StageShell.Start) and opens FightWindow on the first stage beside the fixed menu,
+        /// and AnnouncementPopup.
         /// </summary>
         [Fact]
         public void TheNextRunListsTheHeroAndEntersTheFightWindow()
@@ -72,6 +73,8 @@ namespace Game.Tests.Start
                     var fight = player.Show("FightWindow");
                     Assert.Contains("label: Forest 1", fight);
                     Assert.Contains("[MenuFixWindow]", fight);
+                    // The welcome guide (no steps) ended when FightWindow opened, so the server's announcement shows.
+                    Assert.Contains("label: This server is a local stand-in.", player.Show("AnnouncementPopup"));
                     Assert.DoesNotContain("[LoadingPopup]", player.ShowWithout("LoadingPopup"));
                     Assert.False((bool)server.WaitForEvent("selectHero")["NeedAllData"]);
                 }
