@@ -116,12 +116,9 @@ namespace IxdeZo.Data
             CurrentRefineValue = data.CurrentRefineValue;
         }
 
-        /// <summary>
-        /// This getter reads itself, so any access recurses until the stack overflows.
-        /// </summary>
         public string SkillName
         {
-            get { return SkillName; }
+            get { return AttriDescribe; }
         }
 
         public SkillType SkillType

@@ -247,8 +247,7 @@ namespace IxdeZo.Data
             List<CommonRewardData> rewardList = new List<CommonRewardData>();
             var reward = Singleton<PetDropManager>.Instance.GetRandomDrop(id).TheReward;
             rewardList.Add(reward);
-            // The index comes from the egg list count, not the gift list count.
-            var petEgg = new PetEggInfo(rewardList, CurrentPetEggList.Count);
+            var petEgg = new PetEggInfo(rewardList, CurrentPetGiftList.Count);
             CurrentPetGiftList.Add(petEgg);
 
             Singleton<MessageManager>.Instance.CastEvent("Data", "AddPetGift");
