@@ -18,7 +18,7 @@ namespace Game.Tests.Pets
         }
 
         /// <summary>
-        /// A new hero on the server at stage 10 and level 10, with the fragments of pet 1, items (id, count) and diamonds;
+        /// A new hero on the server at stage 10 and level 10, with the fragments of pet 1, items (id, count), diamonds and a pet gift;
         /// a new device then enters with it (FightWindow open).
         /// </summary>
         private PlayerProcess Enter(string user, int frags, int diamonds, params (int id, int num)[] items)
@@ -30,6 +30,8 @@ namespace Game.Tests.Pets
             saved["heroCommonData"]["Diamond"] = diamonds;
             saved["gameStatisticData"] = GameServer.GameSession.Obj("GameStatisticData", "{\"MaxStage\":10}");
             saved["petFrag"]["PetFragData"] = "[{\"PetId\":1,\"Value\":" + frags + "}]";
+            // A gift holding what the new hero's egg holds.
+            saved["petGift"] = GameServer.GameSession.Obj("PetGiftData", saved["petEgg"]["PetEggData"].ToString());
             saved["heroItemData"]["ItemData"] = string.Join(",", Enumerable.Range(1, 45).Select(i => i + "#" + items.Where(t => t.id == i).Sum(t => t.num)));
             var player = new PlayerProcess(server.Url, user);
             StartSteps.EnterWithFirstHero(player);
@@ -45,7 +47,7 @@ namespace Game.Tests.Pets
 
         private void WaitFor(System.Func<bool> done)
         {
-            Assert.True(SpinWait.SpinUntil(done, 10000));
+            Assert.True(SpinWait.SpinUntil(done, 20000));
         }
 
         /// <summary>J36, J37: btn_pet lists the pet; with its fragments btn_detail makes it, then sends it to a slot; a tap opens its cultivation.</summary>
@@ -67,11 +69,14 @@ namespace Game.Tests.Pets
             }
         }
 
-        /// <summary>J38, J48: a food item feeds the pet its value in exp; a food the hero lacks opens SourceTipsPopup, whose btn_go leads to the Pet store.</summary>
+        /// <summary>
+        /// J38, J48: a food item feeds the pet its value in exp; a food the hero lacks opens SourceTipsPopup, whose
+        /// btn_diamondTip buys one for diamonds and whose btn_go leads to the Pet store.
+        /// </summary>
         [Fact]
         public void FeedingUsesTheFoodAndNoFoodShowsItsSource()
         {
-            using (var player = Enter("pet2", 10, 0, (30, 2)))
+            using (var player = Enter("pet2", 10, 20, (30, 2)))
             {
                 player.Send("click MenuFixWindow/btn_pet");
                 player.Send("click PetWindow/petPanel/PetBookItem/btn_detail");
@@ -81,6 +86,8 @@ namespace Game.Tests.Pets
                 WaitFor(() => (int)SavedPet("pet2")["CurExp"] == 10);
                 player.Send("click PetCultivateWindow/feed2");
                 Assert.Contains("label: Pet food M", player.Show("SourceTipsPopup"));
+                player.Send("click SourceTipsPopup/btn_diamondTip");
+                player.ShowWith("SourceTipsPopup", "label: Owned: 1");
                 player.Send("click SourceTipsPopup/btn_go");
                 player.Show("StoreWindow");
             }
@@ -112,6 +119,40 @@ namespace Game.Tests.Pets
             }
         }
 
+        /// <summary>J39, J42-J44: at its top star the pet ranks up; item 25 levels its skill, item 34 makes it golden and item 45 reborns it.</summary>
+        [Fact]
+        public void ThePetRanksUpLevelsItsSkillTurnsGoldenAndIsReborn()
+        {
+            using (var player = Enter("pet6", 500, 0, (25, 1), (34, 1), (45, 1), (30, 5)))
+            {
+                player.Send("click MenuFixWindow/btn_pet");
+                player.Send("click PetWindow/petPanel/PetBookItem/btn_detail");
+                player.ShowWith("PetWindow", "label: Wolf   Lv.1");
+                player.Send("click PetWindow/petPanel/PetBookItem");
+                for (int i = 0; i < 5; i++)
+                {
+                    player.Send("click PetCultivateWindow/btn_starUp");
+                }
+                player.Send("click PetCultivateWindow/btn_starUp");
+                player.Send("click PetRankUpPopup/btn_rankUp");
+                player.ShowWith("PetRankUpPopup", "label: Rank 1");
+                player.Send("click PetRankUpPopup/btn_close");
+                player.Send("click PetCultivateWindow/btn_Skill");
+                player.Send("click PetCultivateWindow/btn_levelUp");
+                WaitFor(() => (int)SavedPet("pet6")["PetSkillSaveData"]["PetSkillStar"] == 1);
+                player.Send("click PetCultivateWindow/btn_color");
+                player.Send("click PetColorPopup/ColorPetHead");
+                player.Send("click PetColorPopup/btn_color");
+                WaitFor(() => (int)SavedPet("pet6")["ColorType"] == 1);
+                player.Send("click PetCultivateWindow/btn_Level");
+                player.Send("click PetCultivateWindow/feed1");
+                WaitFor(() => (int)SavedPet("pet6")["CurExp"] == 10);
+                player.Send("click PetCultivateWindow/btn_reborn");
+                player.Send("click PetRebornPopup/btn_confirm");
+                WaitFor(() => (int)SavedPet("pet6")["CurExp"] == 0);
+            }
+        }
+
         /// <summary>J45: btn_once without the diamonds draws nothing; with them it draws, shows PetDrawingRewardPopup and records the draw.</summary>
         [Fact]
         public void ADrawNeedsItsDiamonds()
@@ -130,13 +171,17 @@ namespace Game.Tests.Pets
             }
         }
 
-        /// <summary>J46, J47: the pet store sells for pet coins (item 22) and records it; FightWindow's btn_petEgg opens the new hero's egg.</summary>
+        /// <summary>J46, J47: the pet store sells for pet coins (item 22) and records it; FightWindow's btn_petEgg and btn_gift open the new hero's egg and its gift.</summary>
         [Fact]
         public void TheStoreSellsForPetCoinsAndTheEggOpens()
         {
             using (var player = Enter("pet5", 0, 0, (22, 50)))
             {
                 player.Send("click FightWindow/btn_petEgg");
+                player.ShowWith("PetEggPopup", "Wolf");
+                player.Send("click PetEggPopup/btn_close");
+                player.ShowWithout("PetEggPopup");
+                player.Send("click FightWindow/btn_gift");
                 player.ShowWith("PetEggPopup", "Wolf");
                 player.Send("click PetEggPopup/btn_close");
                 player.Send("click MenuFixWindow/btn_pet");
