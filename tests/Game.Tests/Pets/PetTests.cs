@@ -50,7 +50,10 @@ namespace Game.Tests.Pets
             Assert.True(SpinWait.SpinUntil(done, 20000));
         }
 
-        /// <summary>J36, J37: btn_pet lists the pet; with its fragments btn_detail makes it, then sends it to a slot; a tap opens its cultivation.</summary>
+        /// <summary>
+        /// J36, J37: btn_pet lists the pet, and a tap on it shows where it comes from (PetDetailPopup); with its fragments
+        /// btn_detail makes it, then sends it to a slot; a tap then opens its cultivation.
+        /// </summary>
         [Fact]
         public void APetIsMadeFromItsFragmentsAndAssigned()
         {
@@ -58,6 +61,9 @@ namespace Game.Tests.Pets
             {
                 player.Send("click MenuFixWindow/btn_pet");
                 Assert.Contains("label: 10/10", player.Show("PetWindow"));
+                player.Send("click PetWindow/petPanel/PetBookItem");
+                Assert.Contains("label: Draw pets in the store", player.ShowWith("PetDetailPopup", "label: 10/10"));
+                player.Send("click PetDetailPopup/btn_close");
                 player.Send("click PetWindow/petPanel/PetBookItem/btn_detail");
                 player.ShowWith("PetWindow", "label: Wolf   Lv.1");
                 WaitFor(() => SavedPet("pet1")["PetState"].ToString() == "Available");
