@@ -185,6 +185,14 @@ namespace GameServer
                     // No friendships are kept here: the lists are empty.
                     await Reply("getFriendList", Obj("isSuccess", true, "friendList", EmptyArray(), "requestList", EmptyArray(), "recommendList", EmptyArray()));
                     break;
+                case "getActivityReward":
+                    string refused = hero == null ? "no hero" : Activities.Claim(hero, (int)data["ActivityId"], (int)data["DetailId"]);
+                    app.Store.Write();
+                    await Reply("getActivityReward", refused == null ? Obj("isSuccess", true) : Obj("isSuccess", false, "error", refused));
+                    break;
+                case "getHeroActivityData":
+                    await Reply("getHeroActivityData", Obj("isSuccess", true, "heroActivityData", Activities.HeroActivityData(hero)));
+                    break;
                 case "getServerStatus":
                     await Reply("getServerStatus", new JsonData(true));
                     break;
@@ -402,6 +410,13 @@ namespace GameServer
                 hero.FriendCoinSendLeft = 20;
                 app.Store.Write();
             }
+            if (!hero.LoginDays.Contains(today))
+            {
+                hero.LoginDays.Add(today);
+                app.Store.Write();
+            }
+            reply["activityData"] = Activities.ActivityData();
+            reply["recoveryData"]["heroActivityData"] = Activities.HeroActivityData(hero);
             reply["needRefreshCommonData"] = newDay;
             reply["FCReceiveTime"] = hero.FriendCoinReceiveLeft;
             reply["FCSendTime"] = hero.FriendCoinSendLeft;

@@ -27,6 +27,9 @@ namespace GameServer
         };
         /// <summary>The newest payload of each save event, sent back as recoveryData.</summary>
         public Dictionary<string, JsonData> Saved = new Dictionary<string, JsonData>();
+        /// <summary>The days (UTC, yyyy-MM-dd) the hero entered the game, and the activity steps claimed ("activity:step").</summary>
+        public List<string> LoginDays = new List<string>();
+        public List<string> ActivityReceived = new List<string>();
     }
 
     public class AccountRecord
