@@ -35,5 +35,36 @@ namespace Game.Tests.Activities
                 Assert.Equal(new[] { "1:1" }, server.App.Store.FindAccount("0@act1").Heroes.Single().ActivityReceived);
             }
         }
+
+        /// <summary>
+        /// J85: castle btn_sevenDay opens EDSevenDayPopup on day 1; a hero whose best stage is 5 has done its task: btn_get
+        /// receives it (the server keeps it in "happySeven"), and btn_get of the window (all rewards) is refused while the event runs.
+        /// </summary>
+        [Fact]
+        public void TheSevenDayTaskIsReceivedAndAllRewardsWaitForTheEnd()
+        {
+            StartSteps.NewHeroOnServer(server, "act7", "Act7");
+            var hero = server.App.Store.FindAccount("0@act7").Heroes.Single();
+            hero.Saved["gameStatisticData"] = GameServer.GameSession.Obj("GameStatisticData", "{\"MaxStage\":5}");
+            using (var player = new PlayerProcess(server.Url, "act7"))
+            {
+                StartSteps.EnterWithFirstHero(player);
+                player.Send("click MenuFixWindow/btn_castle");
+                player.Send("click CastleWindow/btn_sevenDay");
+                player.ShowWith("EDSevenDayPopup", "label: 5/5");
+                player.Send("click EDSevenDayPopup/contentPanel/SingleSevenDayItem0/btn_get");
+                Assert.Contains("label: Tasks done: [FFFF28FF]1[-]", player.ShowWith("EDSevenDayPopup", "label: Claimed"));
+                player.Send("click EDSevenDayPopup/btn_get");
+                player.ShowWith("ShortPopUpWindow", "The reward can be claimed once the event has ended.");
+                // The client sends its happySeven save within a second.
+                var until = System.DateTime.UtcNow.AddSeconds(10);
+                while (!hero.Saved["happySeven"]["HappySevenData"].ToString().StartsWith("[{\"Id\":1,\"IsReceived\":true"))
+                {
+                    Assert.True(System.DateTime.UtcNow < until, "the received task did not reach the server");
+                    System.Threading.Thread.Sleep(100);
+                }
+            }
+        }
     }
 }
+
