@@ -193,6 +193,18 @@ namespace GameServer
                 case "getHeroActivityData":
                     await Reply("getHeroActivityData", Obj("isSuccess", true, "heroActivityData", Activities.HeroActivityData(hero)));
                     break;
+                case "getPowerRank":
+                case "getStageRank":
+                case "getBonusRank":
+                    await Reply(eventName, Ranks.Board(app.Store, hero, eventName.Substring(3, eventName.Length - 7).ToLower()));
+                    break;
+                case "getGuildTotalPowerRank":
+                    // No guilds are kept here: the board is empty and the hero's guild has no rank.
+                    await Reply(eventName, Obj("isSuccess", true, "guildTotalPowerRank", EmptyArray(), "myRank", Obj("Rank", 0)));
+                    break;
+                case "getGuildBattleTotalRank":
+                    await Reply(eventName, Obj("isSuccess", true, "guildBattleRank", EmptyArray(), "myRank", Obj("Rank", 0)));
+                    break;
                 case "getServerStatus":
                     await Reply("getServerStatus", new JsonData(true));
                     break;

@@ -140,6 +140,19 @@ namespace GameServer
             return FindHero(heroUUID, out owner);
         }
 
+        public List<HeroRecord> AllHeroes()
+        {
+            lock (gate)
+            {
+                var heroes = new List<HeroRecord>();
+                foreach (var account in accounts.Values)
+                {
+                    heroes.AddRange(account.Heroes);
+                }
+                return heroes;
+            }
+        }
+
         public bool NameTaken(string heroName)
         {
             lock (gate)

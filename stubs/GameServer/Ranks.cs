@@ -1,0 +1,47 @@
+// Stand-in for the game server's leaderboards: the heroes the store holds, ordered by power, stage or bonus score.
+using System;
+using System.Collections.Generic;
+using LitJson;
+
+namespace GameServer
+{
+    public static class Ranks
+    {
+        /// <summary>A leaderboard reply ("pvpRank" rows, "myRank"): every hero of the store by the board's value, best first.</summary>
+        public static JsonData Board(Store store, HeroRecord me, string board)
+        {
+            var heroes = store.AllHeroes();
+            heroes.Sort((a, b) => Value(b, board).CompareTo(Value(a, board)));
+            var rows = GameSession.EmptyArray();
+            int myRank = 0;
+            for (int i = 0; i < heroes.Count; i++)
+            {
+                var h = heroes[i];
+                if (h == me)
+                {
+                    myRank = i + 1;
+                }
+                rows.Add(GameSession.Obj("HeroUUID", h.HeroUUID, "Name", h.UserHeroName, "CurLevel", h.UserHeroLevel, "HeroType", h.HeroType,
+                    "Power", h.UserHeroPower, "PvpRank", 0, "CurMaxStage", MaxStage(h), "BonusScore", 0, "CurrentRank", i + 1));
+            }
+            return GameSession.Obj("isSuccess", true, "pvpRank", rows, "myRank", myRank);
+        }
+
+        private static int Value(HeroRecord hero, string board)
+        {
+            return board == "stage" ? MaxStage(hero) : board == "power" ? hero.UserHeroPower : 0;
+        }
+
+        /// <summary>The best stage the hero's client saved (heroCommonData.CurMaxStage).</summary>
+        private static int MaxStage(HeroRecord hero)
+        {
+            JsonData common;
+            int stage;
+            if (hero.Saved.TryGetValue("heroCommonData", out common) && common.ContainsKey("CurMaxStage") && int.TryParse(common["CurMaxStage"].ToString(), out stage))
+            {
+                return stage;
+            }
+            return 0;
+        }
+    }
+}
