@@ -65,6 +65,29 @@ namespace Game.Tests.Activities
                 }
             }
         }
+
+        /// <summary>
+        /// J86: castle btn_rank opens EDTotalRankPopup on the power board: the server ranks the heroes of its store, the
+        /// strongest first; btn_stage asks for the stage board and btn_guild shows the empty guild board.
+        /// </summary>
+        [Fact]
+        public void TheTotalRankingsListTheHeroesOfTheServer()
+        {
+            StartSteps.NewHeroOnServer(server, "act8", "Strong8");
+            server.App.Store.FindAccount("0@act8").Heroes.Single().UserHeroPower = 999999;
+            using (var player = new PlayerProcess(server.Url, "act9"))
+            {
+                StartSteps.CreateHero(player, "Act9");
+                player.Send("click MenuFixWindow/btn_castle");
+                player.Send("click CastleWindow/btn_rank");
+                var board = player.ShowWith("EDTotalRankPopup", "label: Act9");
+                Assert.True(board.IndexOf("label: Strong8") < board.IndexOf("label: Act9"));
+                Assert.Contains("label: Power: 999999", board);
+                player.Send("click EDTotalRankPopup/btn_stage");
+                server.WaitForEvent("getStageRank");
+                player.Send("click EDTotalRankPopup/btn_guild");
+                Assert.DoesNotContain("PlayerRankItem", player.ShowWith("EDTotalRankPopup", "label: -"));
+            }
+        }
     }
 }
-
