@@ -8,18 +8,43 @@ namespace GameServer
 {
     public static class Activities
     {
-        /// <summary>The activity definitions: id, ActivityModel, name, page (ResKeyName) and steps (description, goal, diamonds).</summary>
+        /// <summary>
+        /// The activity definitions: id, ActivityModel, name, page (ResKeyName), parameter and steps (description, goal, reward).
+        /// The doubles and discounts (8-13) change other windows' prices and counts; the server runs the ones ServerApp.ActivityIds names.
+        /// </summary>
         private const string Definitions = @"[
             { ""ActivityId"": 1, ""ActivityModel"": ""累计登陆"", ""ActivityName"": ""Login"", ""ResKeyName"": ""TotalLogin"", ""Para1"": """",
-              ""Details"": [ { ""DetailId"": 1, ""DetailDes"": ""Log in on 1 day"", ""TargetValue"": 1, ""Diamond"": 50 },
-                             { ""DetailId"": 2, ""DetailDes"": ""Log in on 3 days"", ""TargetValue"": 3, ""Diamond"": 100 },
-                             { ""DetailId"": 3, ""DetailDes"": ""Log in on 7 days"", ""TargetValue"": 7, ""Diamond"": 300 } ] }
+              ""Details"": [ { ""DetailId"": 1, ""DetailDes"": ""Log in on 1 day"", ""TargetValue"": 1, ""Type"": ""Diamond"", ""Value"": 50 }, { ""DetailId"": 2, ""DetailDes"": ""Log in on 3 days"", ""TargetValue"": 3, ""Type"": ""Diamond"", ""Value"": 100 }, { ""DetailId"": 3, ""DetailDes"": ""Log in on 7 days"", ""TargetValue"": 7, ""Type"": ""Diamond"", ""Value"": 300 } ] },
+            { ""ActivityId"": 2, ""ActivityModel"": ""每日消费"", ""ActivityName"": ""Daily spend"", ""ResKeyName"": ""DailyCost"", ""Para1"": """",
+              ""Details"": [ { ""DetailId"": 1, ""DetailDes"": ""Spend 50 diamonds today"", ""TargetValue"": 50, ""Type"": ""Gold"", ""Value"": 5000 }, { ""DetailId"": 2, ""DetailDes"": ""Spend 200 diamonds today"", ""TargetValue"": 200, ""Type"": ""Gold"", ""Value"": 20000 } ] },
+            { ""ActivityId"": 3, ""ActivityModel"": ""累计消费"", ""ActivityName"": ""Total spend"", ""ResKeyName"": ""TotalCost"", ""Para1"": """",
+              ""Details"": [ { ""DetailId"": 1, ""DetailDes"": ""Spend 100 diamonds"", ""TargetValue"": 100, ""Type"": ""Gold"", ""Value"": 10000 }, { ""DetailId"": 2, ""DetailDes"": ""Spend 500 diamonds"", ""TargetValue"": 500, ""Type"": ""Gold"", ""Value"": 50000 } ] },
+            { ""ActivityId"": 4, ""ActivityModel"": ""每日充值"", ""ActivityName"": ""Daily top-up"", ""ResKeyName"": ""DailyDiamond"", ""Para1"": """",
+              ""Details"": [ { ""DetailId"": 1, ""DetailDes"": ""Top up 60 diamonds today"", ""TargetValue"": 60, ""Type"": ""Gold"", ""Value"": 5000 } ] },
+            { ""ActivityId"": 5, ""ActivityModel"": ""累计充值"", ""ActivityName"": ""Total top-up"", ""ResKeyName"": ""SumDiamond"", ""Para1"": """",
+              ""Details"": [ { ""DetailId"": 1, ""DetailDes"": ""Top up 300 diamonds"", ""TargetValue"": 300, ""Type"": ""Gold"", ""Value"": 30000 } ] },
+            { ""ActivityId"": 6, ""ActivityModel"": ""充值返利"", ""ActivityName"": ""Top-up rebate"", ""ResKeyName"": ""TotalPurchase"", ""Para1"": """",
+              ""Details"": [ { ""DetailId"": 1, ""DetailDes"": ""Top up 600 diamonds"", ""TargetValue"": 600, ""Type"": ""Diamond"", ""Value"": 60 } ] },
+            { ""ActivityId"": 7, ""ActivityModel"": ""成长基金"", ""ActivityName"": ""Growth fund"", ""ResKeyName"": ""DevelopFund"", ""Para1"": """",
+              ""Details"": [ { ""DetailId"": 1, ""DetailDes"": ""Reach level 10"", ""TargetValue"": 10, ""Type"": ""Diamond"", ""Value"": 200 }, { ""DetailId"": 2, ""DetailDes"": ""Reach level 20"", ""TargetValue"": 20, ""Type"": ""Diamond"", ""Value"": 400 } ] },
+            { ""ActivityId"": 8, ""ActivityModel"": ""地牢翻倍"", ""ActivityName"": ""Double dungeon"", ""ResKeyName"": ""DoubleDungeon"", ""Para1"": """",
+              ""Details"": [  ] },
+            { ""ActivityId"": 9, ""ActivityModel"": ""秘境翻倍"", ""ActivityName"": ""Double secret realm"", ""ResKeyName"": ""DoubleSecret"", ""Para1"": """",
+              ""Details"": [  ] },
+            { ""ActivityId"": 10, ""ActivityModel"": ""竞技场翻倍"", ""ActivityName"": ""Double arena"", ""ResKeyName"": ""DoublePvp"", ""Para1"": """",
+              ""Details"": [  ] },
+            { ""ActivityId"": 11, ""ActivityModel"": ""十连抽打折"", ""ActivityName"": ""Genius discount"", ""ResKeyName"": ""GeniusDiscount"", ""Para1"": ""0.8"",
+              ""Details"": [  ] },
+            { ""ActivityId"": 12, ""ActivityModel"": ""宠物打折"", ""ActivityName"": ""Pet discount"", ""ResKeyName"": ""PetDiscount"", ""Para1"": ""0.8"",
+              ""Details"": [  ] },
+            { ""ActivityId"": 13, ""ActivityModel"": ""铁匠铺打折"", ""ActivityName"": ""Smithy discount"", ""ResKeyName"": ""MakeDiscount"", ""Para1"": ""0.8"",
+              ""Details"": [  ] }
         ]";
 
         /// <summary>The activities as the client reads them ("activityData"): running from yesterday to seven days on.</summary>
-        public static JsonData ActivityData()
+        public static JsonData ActivityData(ICollection<int> running)
         {
-            var list = JsonMapper.ToObject(Definitions);
+            var list = Running(running);
             var today = new DateTimeOffset(DateTime.UtcNow.Date, TimeSpan.Zero);
             foreach (JsonData activity in list)
             {
@@ -28,17 +53,17 @@ namespace GameServer
                 foreach (JsonData detail in activity["Details"])
                 {
                     detail["RewardList"] = GameSession.EmptyArray();
-                    detail["RewardList"].Add(GameSession.Obj("Type", "Diamond", "ID", 0, "Value", (int)detail["Diamond"]));
+                    detail["RewardList"].Add(GameSession.Obj("Type", detail["Type"], "ID", 0, "Value", detail["Value"]));
                 }
             }
             return list;
         }
 
         /// <summary>The hero's progress in each step ("heroActivityData"): the value reached, and whether it is claimed.</summary>
-        public static JsonData HeroActivityData(HeroRecord hero)
+        public static JsonData HeroActivityData(HeroRecord hero, ICollection<int> running)
         {
             var list = GameSession.EmptyArray();
-            foreach (JsonData activity in JsonMapper.ToObject(Definitions))
+            foreach (JsonData activity in Running(running))
             {
                 int id = (int)activity["ActivityId"];
                 int value = CurrentValue(hero, (string)activity["ActivityModel"]);
@@ -53,9 +78,9 @@ namespace GameServer
         }
 
         /// <summary>A step's claim: refused (the error text) unless its goal is reached and it is not claimed yet; else recorded.</summary>
-        public static string Claim(HeroRecord hero, int activityId, int detailId)
+        public static string Claim(HeroRecord hero, ICollection<int> running, int activityId, int detailId)
         {
-            foreach (JsonData status in HeroActivityData(hero))
+            foreach (JsonData status in HeroActivityData(hero, running))
             {
                 if ((int)status["ActivityId"] == activityId && (int)status["DetailId"] == detailId)
                 {
@@ -70,12 +95,41 @@ namespace GameServer
             return "no such activity";
         }
 
+        private static JsonData Running(ICollection<int> running)
+        {
+            var list = GameSession.EmptyArray();
+            foreach (JsonData activity in JsonMapper.ToObject(Definitions))
+            {
+                if (running.Contains((int)activity["ActivityId"]))
+                {
+                    list.Add(activity);
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The value a step's goal is measured by: login days, the diamonds spent today or in all (logConsumeMoney), the
+        /// hero's level once the growth fund is bought; top-ups stay 0 (the billing stand-ins answer unpaid).
+        /// </summary>
         private static int CurrentValue(HeroRecord hero, string model)
         {
+            int spent;
             switch (model)
             {
                 case "累计登陆":
                     return hero.LoginDays.Count;
+                case "每日消费":
+                    return hero.DiamondsSpent.TryGetValue(DateTime.UtcNow.ToString("yyyy-MM-dd"), out spent) ? spent : 0;
+                case "累计消费":
+                    spent = 0;
+                    foreach (int day in hero.DiamondsSpent.Values)
+                    {
+                        spent += day;
+                    }
+                    return spent;
+                case "成长基金":
+                    return hero.OtherRewards["develop_fund"].Contains("\"IsPurchase\":true") ? hero.UserHeroLevel : 0;
             }
             return 0;
         }

@@ -186,12 +186,22 @@ namespace GameServer
                     await Reply("getFriendList", Obj("isSuccess", true, "friendList", EmptyArray(), "requestList", EmptyArray(), "recommendList", EmptyArray()));
                     break;
                 case "getActivityReward":
-                    string refused = hero == null ? "no hero" : Activities.Claim(hero, (int)data["ActivityId"], (int)data["DetailId"]);
+                    string refused = hero == null ? "no hero" : Activities.Claim(hero, app.ActivityIds, (int)data["ActivityId"], (int)data["DetailId"]);
                     app.Store.Write();
                     await Reply("getActivityReward", refused == null ? Obj("isSuccess", true) : Obj("isSuccess", false, "error", refused));
                     break;
                 case "getHeroActivityData":
-                    await Reply("getHeroActivityData", Obj("isSuccess", true, "heroActivityData", Activities.HeroActivityData(hero)));
+                    await Reply("getHeroActivityData", Obj("isSuccess", true, "heroActivityData", Activities.HeroActivityData(hero, app.ActivityIds)));
+                    break;
+                case "logConsumeMoney":
+                    if (hero != null)
+                    {
+                        string day = DateTime.UtcNow.ToString("yyyy-MM-dd");
+                        int spent;
+                        hero.DiamondsSpent.TryGetValue(day, out spent);
+                        hero.DiamondsSpent[day] = spent + (int)data["count"];
+                        app.Store.Write();
+                    }
                     break;
                 case "getPowerRank":
                 case "getStageRank":
@@ -427,8 +437,8 @@ namespace GameServer
                 hero.LoginDays.Add(today);
                 app.Store.Write();
             }
-            reply["activityData"] = Activities.ActivityData();
-            reply["recoveryData"]["heroActivityData"] = Activities.HeroActivityData(hero);
+            reply["activityData"] = Activities.ActivityData(app.ActivityIds);
+            reply["recoveryData"]["heroActivityData"] = Activities.HeroActivityData(hero, app.ActivityIds);
             reply["needRefreshCommonData"] = newDay;
             reply["FCReceiveTime"] = hero.FriendCoinReceiveLeft;
             reply["FCSendTime"] = hero.FriendCoinSendLeft;

@@ -30,6 +30,8 @@ namespace GameServer
         /// <summary>The days (UTC, yyyy-MM-dd) the hero entered the game, and the activity steps claimed ("activity:step").</summary>
         public List<string> LoginDays = new List<string>();
         public List<string> ActivityReceived = new List<string>();
+        /// <summary>The diamonds the hero spent (logConsumeMoney), by day (UTC, yyyy-MM-dd).</summary>
+        public Dictionary<string, int> DiamondsSpent = new Dictionary<string, int>();
     }
 
     public class AccountRecord

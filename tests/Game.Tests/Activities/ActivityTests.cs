@@ -29,7 +29,7 @@ namespace Game.Tests.Activities
                 player.Send("click CastleWindow/btn_activity");
                 var hub = player.ShowWith("EDActivityPopup", "label: Log in on 7 days");
                 Assert.Contains("buttons: btn_close, btnTotalLogin, btn_help, btn_get, btn_go, btn_go", hub);
-                player.Send("click EDActivityPopup/SingleActivityItem0/btn_get");
+                player.Send("click EDActivityPopup/singleActivityItem0/btn_get");
                 hub = player.ShowWith("EDActivityPopup", "label: Claimed");
                 Assert.DoesNotContain("btn_get", hub);
                 Assert.Equal(new[] { "1:1" }, server.App.Store.FindAccount("0@act1").Heroes.Single().ActivityReceived);
