@@ -28,7 +28,7 @@ namespace Game.Tests.Activities
                 player.Send("click MenuFixWindow/btn_castle");
                 player.Send("click CastleWindow/btn_activity");
                 var hub = player.ShowWith("EDActivityPopup", "label: Log in on 7 days");
-                Assert.Contains("buttons: btn_close, btnTotalLogin, btn_help, btn_get, btn_go, btn_go", hub);
+                Assert.Contains("btnTotalLogin, btnDailyCost, btnTotalCost, btnDailyDiamond, btnSumDiamond, btnTotalPurchase, btnDevelopFund, btn_help, btn_get, btn_go, btn_go", hub);
                 player.Send("click EDActivityPopup/singleActivityItem0/btn_get");
                 hub = player.ShowWith("EDActivityPopup", "label: Claimed");
                 Assert.DoesNotContain("btn_get", hub);
@@ -87,6 +87,37 @@ namespace Game.Tests.Activities
                 server.WaitForEvent("getStageRank");
                 player.Send("click EDTotalRankPopup/btn_guild");
                 Assert.DoesNotContain("PlayerRankItem", player.ShowWith("EDTotalRankPopup", "label: -"));
+            }
+        }
+
+        /// <summary>
+        /// J72 and J74: a level-10 hero with 1500 diamonds who spent 60 diamonds today (logConsumeMoney) claims the daily spend
+        /// step; on the growth fund page btn_purchase buys the fund for its diamonds, and its level-10 step is then claimed.
+        /// </summary>
+        [Fact]
+        public void ASpendStepAndTheGrowthFundAreClaimed()
+        {
+            StartSteps.NewHeroOnServer(server, "actf", "Actf");
+            var hero = server.App.Store.FindAccount("0@actf").Heroes.Single();
+            hero.Saved["heroCommonData"]["CurLevel"] = 10;
+            hero.Saved["heroCommonData"]["Diamond"] = 1500;
+            hero.UserHeroLevel = 10;
+            hero.DiamondsSpent[System.DateTime.UtcNow.ToString("yyyy-MM-dd")] = 60;
+            using (var player = new PlayerProcess(server.Url, "actf"))
+            {
+                StartSteps.EnterWithFirstHero(player);
+                player.Send("click MenuFixWindow/btn_castle");
+                player.Send("click CastleWindow/btn_activity");
+                player.Send("click EDActivityPopup/btnDailyCost");
+                player.ShowWith("EDActivityPopup", "label: 60/50");
+                player.Send("click EDActivityPopup/singleActivityItem0/btn_get");
+                player.ShowWith("EDActivityPopup", "label: Claimed");
+                player.Send("click EDActivityPopup/btnDevelopFund");
+                player.Send("click EDActivityPopup/btn_purchase");
+                player.ShowWith("EDActivityPopup", "label: Fund bought");
+                player.Send("click EDActivityPopup/singleActivityItem0/btn_get");
+                player.ShowWith("EDActivityPopup", "label: Claimed");
+                Assert.Equal(new[] { "2:1", "7:1" }, hero.ActivityReceived);
             }
         }
     }
