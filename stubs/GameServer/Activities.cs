@@ -10,7 +10,9 @@ namespace GameServer
     {
         /// <summary>
         /// The activity definitions: id, ActivityModel, name, page (ResKeyName), parameter and steps (description, goal, reward).
-        /// The doubles and discounts (8-13) change other windows' prices and counts; the server runs the ones ServerApp.ActivityIds names.
+        /// The doubles and discounts (8-13) change other windows' prices and counts, and the gift code, first top-up and total
+        /// top-up pages (14-16) share a kind with 9, 6 and 5 (the hub keeps one page per kind): the server runs the ones
+        /// ServerApp.ActivityIds names.
         /// </summary>
         private const string Definitions = @"[
             { ""ActivityId"": 1, ""ActivityModel"": ""累计登陆"", ""ActivityName"": ""Login"", ""ResKeyName"": ""TotalLogin"", ""Para1"": """",
@@ -38,7 +40,11 @@ namespace GameServer
             { ""ActivityId"": 12, ""ActivityModel"": ""宠物打折"", ""ActivityName"": ""Pet discount"", ""ResKeyName"": ""PetDiscount"", ""Para1"": ""0.8"",
               ""Details"": [  ] },
             { ""ActivityId"": 13, ""ActivityModel"": ""铁匠铺打折"", ""ActivityName"": ""Smithy discount"", ""ResKeyName"": ""MakeDiscount"", ""Para1"": ""0.8"",
-              ""Details"": [  ] }
+              ""Details"": [  ] },
+            { ""ActivityId"": 14, ""ActivityModel"": ""秘境翻倍"", ""ActivityName"": ""Gift code"", ""ResKeyName"": ""ChangeCode"", ""Para1"": """", ""Details"": [  ] },
+            { ""ActivityId"": 15, ""ActivityModel"": ""充值返利"", ""ActivityName"": ""First top-up"", ""ResKeyName"": ""FirstBuy"", ""Para1"": """",
+              ""Details"": [ { ""DetailId"": 1, ""DetailDes"": ""Make your first top-up"", ""TargetValue"": 1, ""Type"": ""Diamond"", ""Value"": 100 } ] },
+            { ""ActivityId"": 16, ""ActivityModel"": ""累计充值"", ""ActivityName"": ""Total top-up"", ""ResKeyName"": ""diamond"", ""Para1"": """", ""Details"": [  ] }
         ]";
 
         /// <summary>The activities as the client reads them ("activityData"): running from yesterday to seven days on.</summary>
@@ -93,6 +99,29 @@ namespace GameServer
                 }
             }
             return "no such activity";
+        }
+
+        /// <summary>The gift codes (code, reward type, amount); each can be redeemed once per hero.</summary>
+        private static readonly string[][] Codes = { new[] { "GIFT100", "Diamond", "100" } };
+
+        /// <summary>A gift code's redemption ("changeCode"): its rewards, or the refusal.</summary>
+        public static JsonData ChangeCode(HeroRecord hero, string code)
+        {
+            foreach (var known in Codes)
+            {
+                if (known[0] == code)
+                {
+                    if (hero.CodesUsed.Contains(code))
+                    {
+                        return GameSession.Obj("isSuccess", false, "error", "This code was already used.");
+                    }
+                    hero.CodesUsed.Add(code);
+                    var rewards = GameSession.EmptyArray();
+                    rewards.Add(GameSession.Obj("Type", known[1], "ID", 0, "Value", int.Parse(known[2])));
+                    return GameSession.Obj("isSuccess", true, "RewardList", rewards);
+                }
+            }
+            return GameSession.Obj("isSuccess", false, "error", "This code does not exist.");
         }
 
         private static JsonData Running(ICollection<int> running)

@@ -190,6 +190,10 @@ namespace GameServer
                     app.Store.Write();
                     await Reply("getActivityReward", refused == null ? Obj("isSuccess", true) : Obj("isSuccess", false, "error", refused));
                     break;
+                case "changeCode":
+                    await Reply("changeCode", hero == null ? Obj("isSuccess", false, "error", "no hero") : Activities.ChangeCode(hero, Field(data, "Code")));
+                    app.Store.Write();
+                    break;
                 case "getHeroActivityData":
                     await Reply("getHeroActivityData", Obj("isSuccess", true, "heroActivityData", Activities.HeroActivityData(hero, app.ActivityIds)));
                     break;

@@ -32,6 +32,8 @@ namespace GameServer
         public List<string> ActivityReceived = new List<string>();
         /// <summary>The diamonds the hero spent (logConsumeMoney), by day (UTC, yyyy-MM-dd).</summary>
         public Dictionary<string, int> DiamondsSpent = new Dictionary<string, int>();
+        /// <summary>The gift codes the hero redeemed.</summary>
+        public List<string> CodesUsed = new List<string>();
     }
 
     public class AccountRecord

@@ -1,0 +1,49 @@
+using System.Linq;
+using Game.Tests.Helpers;
+using Game.Tests.Start;
+using Xunit;
+
+namespace Game.Tests.Activities
+{
+    /// <summary>The hub pages the server runs when asked (ServerApp.ActivityIds): gift code, first top-up, total top-up.</summary>
+    public class ActivityPageTests : IClassFixture<ServerHost>
+    {
+        private readonly ServerHost server;
+
+        public ActivityPageTests(ServerHost server)
+        {
+            this.server = server;
+            server.App.ActivityIds = new System.Collections.Generic.HashSet<int> { 14, 15, 16 };
+        }
+
+        /// <summary>
+        /// J78, J76, J75: on the gift code page a code the server does not know shows its error and a known one is redeemed
+        /// once; the total top-up page shows what the account topped up and its btn_go, like the first top-up page's, leads to
+        /// EDPurchasePopup.
+        /// </summary>
+        [Fact]
+        public void AGiftCodeIsRedeemedAndTheTopUpPagesLeadToThePurchase()
+        {
+            using (var player = new PlayerProcess(server.Url, "actc"))
+            {
+                StartSteps.CreateHero(player, "Actc");
+                player.Send("click MenuFixWindow/btn_castle");
+                player.Send("click CastleWindow/btn_activity");
+                player.ShowWith("EDActivityPopup", "btnChangeCode, btnFirstBuy, btndiamond");
+                player.Send("type EDActivityPopup/input_changeCode NOPE");
+                player.Send("click EDActivityPopup/page_ChangeCode/btn_get");
+                player.ShowWith("ShortPopUpWindow", "This code does not exist.");
+                player.Send("type EDActivityPopup/input_changeCode GIFT100");
+                player.Send("click EDActivityPopup/page_ChangeCode/btn_get");
+                server.WaitForEvent("changeCode");
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => server.App.Store.FindAccount("0@actc").Heroes.Single().CodesUsed.Contains("GIFT100"), 10000));
+                player.Send("click EDActivityPopup/btndiamond");
+                player.ShowWith("EDActivityPopup", "label: ¥0");
+                player.Send("click EDActivityPopup/btnFirstBuy");
+                player.ShowWith("EDActivityPopup", "label: Make your first top-up");
+                player.Send("click EDActivityPopup/page_FirstBuy/btn_go");
+                Assert.DoesNotContain("[EDActivityPopup]", player.ShowWith("EDPurchasePopup", "btn_purchase"));
+            }
+        }
+    }
+}
