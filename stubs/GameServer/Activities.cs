@@ -10,9 +10,9 @@ namespace GameServer
     {
         /// <summary>
         /// The activity definitions: id, ActivityModel, name, page (ResKeyName), parameter and steps (description, goal, reward).
-        /// The doubles and discounts (8-13) change other windows' prices and counts, and the gift code, first top-up and total
-        /// top-up pages (14-16) share a kind with 9, 6 and 5 (the hub keeps one page per kind): the server runs the ones
-        /// ServerApp.ActivityIds names.
+        /// The doubles and discounts (8-13) change other windows' prices and counts, and the gift code, first top-up, total
+        /// top-up and VIP wheel pages (14-16, 18) share a kind with 9, 6, 5 and the power rank (the hub keeps one page per
+        /// kind): the server runs the ones ServerApp.ActivityIds names.
         /// </summary>
         private const string Definitions = @"[
             { ""ActivityId"": 1, ""ActivityModel"": ""累计登陆"", ""ActivityName"": ""Login"", ""ResKeyName"": ""TotalLogin"", ""Para1"": """",
@@ -44,7 +44,9 @@ namespace GameServer
             { ""ActivityId"": 14, ""ActivityModel"": ""秘境翻倍"", ""ActivityName"": ""Gift code"", ""ResKeyName"": ""ChangeCode"", ""Para1"": """", ""Details"": [  ] },
             { ""ActivityId"": 15, ""ActivityModel"": ""充值返利"", ""ActivityName"": ""First top-up"", ""ResKeyName"": ""FirstBuy"", ""Para1"": """",
               ""Details"": [ { ""DetailId"": 1, ""DetailDes"": ""Make your first top-up"", ""TargetValue"": 1, ""Type"": ""Diamond"", ""Value"": 100 } ] },
-            { ""ActivityId"": 16, ""ActivityModel"": ""累计充值"", ""ActivityName"": ""Total top-up"", ""ResKeyName"": ""diamond"", ""Para1"": """", ""Details"": [  ] }
+            { ""ActivityId"": 16, ""ActivityModel"": ""累计充值"", ""ActivityName"": ""Total top-up"", ""ResKeyName"": ""diamond"", ""Para1"": """", ""Details"": [  ] },
+            { ""ActivityId"": 17, ""ActivityModel"": ""幸运大转盘"", ""ActivityName"": ""Lucky wheel"", ""ResKeyName"": ""Plate"", ""Para1"": """", ""Details"": [  ] },
+            { ""ActivityId"": 18, ""ActivityModel"": ""战力排行"", ""ActivityName"": ""VIP wheel"", ""ResKeyName"": ""DiamondPlate"", ""Para1"": """", ""Details"": [  ] }
         ]";
 
         /// <summary>The activities as the client reads them ("activityData"): running from yesterday to seven days on.</summary>
@@ -99,6 +101,29 @@ namespace GameServer
                 }
             }
             return "no such activity";
+        }
+
+        /// <summary>
+        /// The wheels' rewards ("turnPlateData"): the boss-kill wheel's eight (bkData) and the VIP diamond wheel's four for each
+        /// of its first three spins, with that spin's cost (pdData).
+        /// </summary>
+        public static JsonData TurnPlateData()
+        {
+            var bossKill = GameSession.EmptyArray();
+            for (int id = 1; id <= 8; id++)
+            {
+                bossKill.Add(GameSession.Obj("id", id, "weight", 1, "reward_type", id % 2 == 0 ? "Diamond" : "Gold", "reward_id", 0, "reward_num", id % 2 == 0 ? id * 10 : id * 1000));
+            }
+            var diamond = GameSession.EmptyArray();
+            for (int time = 1; time <= 3; time++)
+            {
+                for (int id = 1; id <= 4; id++)
+                {
+                    diamond.Add(GameSession.Obj("id", id, "weight", 1, "reward_type", "Diamond", "reward_id", 0, "reward_num", time * 100 + id * 50,
+                        "get_time", time, "diamond_cost", time * 100));
+                }
+            }
+            return GameSession.Obj("bkData", bossKill, "pdData", diamond);
         }
 
         /// <summary>The gift codes (code, reward type, amount); each can be redeemed once per hero.</summary>

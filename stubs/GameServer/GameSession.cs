@@ -454,7 +454,7 @@ namespace GameServer
             reply["RoomId"] = 1;
             reply["RoomName"] = "World";
             reply["Author"] = "normal";
-            reply["turnPlateData"] = Obj("bkData", EmptyArray(), "pdData", EmptyArray());
+            reply["turnPlateData"] = Activities.TurnPlateData();
             reply["purchaseValue"] = 0;
             reply["vipValue"] = 0;
             return reply;

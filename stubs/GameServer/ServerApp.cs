@@ -37,8 +37,8 @@ namespace GameServer
         public List<string> DistrictNames = new List<string> { "Local" };
         /// <summary>The district the player is in when he asks for the list (MyCurDistrict).</summary>
         public int CurrentDistrict = 1;
-        /// <summary>The activities served (Activities' ids): login, spend, top-up and growth fund; the doubles and discounts (8-13) only when named.</summary>
-        public HashSet<int> ActivityIds = new HashSet<int> { 1, 2, 3, 4, 5, 6, 7 };
+        /// <summary>The activities served (Activities' ids): login, spend, top-up, growth fund and the lucky wheel; the others only when named.</summary>
+        public HashSet<int> ActivityIds = new HashSet<int> { 1, 2, 3, 4, 5, 6, 7, 17 };
         public string BulletinTitle = "Welcome";
         public string BulletinText = "This server is a local stand-in.";
         /// <summary>The district of each game socket opened, in order.</summary>

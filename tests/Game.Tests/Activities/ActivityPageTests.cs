@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Game.Tests.Helpers;
 using Game.Tests.Start;
@@ -5,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests.Activities
 {
-    /// <summary>The hub pages the server runs when asked (ServerApp.ActivityIds): gift code, first top-up, total top-up.</summary>
+    /// <summary>The hub pages the server runs when asked (ServerApp.ActivityIds): gift code, first top-up, total top-up, the wheels.</summary>
     public class ActivityPageTests : IClassFixture<ServerHost>
     {
         private readonly ServerHost server;
@@ -13,7 +14,6 @@ namespace Game.Tests.Activities
         public ActivityPageTests(ServerHost server)
         {
             this.server = server;
-            server.App.ActivityIds = new System.Collections.Generic.HashSet<int> { 14, 15, 16 };
         }
 
         /// <summary>
@@ -24,6 +24,7 @@ namespace Game.Tests.Activities
         [Fact]
         public void AGiftCodeIsRedeemedAndTheTopUpPagesLeadToThePurchase()
         {
+            server.App.ActivityIds = new HashSet<int> { 14, 15, 16 };
             using (var player = new PlayerProcess(server.Url, "actc"))
             {
                 StartSteps.CreateHero(player, "Actc");
@@ -43,6 +44,37 @@ namespace Game.Tests.Activities
                 player.ShowWith("EDActivityPopup", "label: Make your first top-up");
                 player.Send("click EDActivityPopup/page_FirstBuy/btn_go");
                 Assert.DoesNotContain("[EDActivityPopup]", player.ShowWith("EDPurchasePopup", "btn_purchase"));
+            }
+        }
+
+        /// <summary>
+        /// J80, J81: a hero with one boss-kill spin spins the lucky wheel (the server keeps the spin in its plate record), and a
+        /// second spin is refused; at VIP 0 the diamond wheel has no spin either.
+        /// </summary>
+        [Fact]
+        public void TheWheelsSpinWhileASpinIsLeft()
+        {
+            server.App.ActivityIds = new HashSet<int> { 17, 18 };
+            StartSteps.NewHeroOnServer(server, "actw", "Actw");
+            var hero = server.App.Store.FindAccount("0@actw").Heroes.Single();
+            hero.OtherRewards["plate"] = "{\"CurAvailableTimes\":1,\"TurnedTimes\":0,\"BossKilledNum\":0}";
+            using (var player = new PlayerProcess(server.Url, "actw"))
+            {
+                StartSteps.EnterWithFirstHero(player);
+                player.Send("click MenuFixWindow/btn_castle");
+                player.Send("click CastleWindow/btn_activity");
+                player.ShowWith("EDActivityPopup", "label: Spins left: [FFF088FF]1[-]");
+                player.Send("click EDActivityPopup/page_Plate/btn_go");
+                player.ShowWith("EDActivityPopup", "label: Won");
+                Assert.Contains("\"TurnedTimes\":1", hero.OtherRewards["plate"]);
+                player.Send("click EDActivityPopup/page_Plate/btn_go");
+                player.ShowWith("ShortPopUpWindow", "No spin left.");
+                player.ShowWithout("ShortPopUpWindow");
+                player.Send("click EDActivityPopup/btnDiamondPlate");
+                player.ShowWith("EDActivityPopup", "label: Spins used: [FFF088FF]0[-]/0");
+                player.Send("click EDActivityPopup/page_DiamondPlate/btn_go");
+                server.WaitForEvent("getServerStatus");
+                player.ShowWith("ShortPopUpWindow", "No spin left.");
             }
         }
     }

@@ -28,7 +28,7 @@ namespace Game.Tests.Activities
                 player.Send("click MenuFixWindow/btn_castle");
                 player.Send("click CastleWindow/btn_activity");
                 var hub = player.ShowWith("EDActivityPopup", "label: Log in on 7 days");
-                Assert.Contains("btnTotalLogin, btnDailyCost, btnTotalCost, btnDailyDiamond, btnSumDiamond, btnTotalPurchase, btnDevelopFund, btn_help, btn_get, btn_go, btn_go", hub);
+                Assert.Contains("btnTotalLogin, btnDailyCost, btnTotalCost, btnDailyDiamond, btnSumDiamond, btnTotalPurchase, btnDevelopFund, btnPlate, btn_help, btn_get, btn_go, btn_go", hub);
                 player.Send("click EDActivityPopup/singleActivityItem0/btn_get");
                 hub = player.ShowWith("EDActivityPopup", "label: Claimed");
                 Assert.DoesNotContain("btn_get", hub);
