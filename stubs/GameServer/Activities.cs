@@ -46,7 +46,8 @@ namespace GameServer
               ""Details"": [ { ""DetailId"": 1, ""DetailDes"": ""Make your first top-up"", ""TargetValue"": 1, ""Type"": ""Diamond"", ""Value"": 100 } ] },
             { ""ActivityId"": 16, ""ActivityModel"": ""累计充值"", ""ActivityName"": ""Total top-up"", ""ResKeyName"": ""diamond"", ""Para1"": """", ""Details"": [  ] },
             { ""ActivityId"": 17, ""ActivityModel"": ""幸运大转盘"", ""ActivityName"": ""Lucky wheel"", ""ResKeyName"": ""Plate"", ""Para1"": """", ""Details"": [  ] },
-            { ""ActivityId"": 18, ""ActivityModel"": ""战力排行"", ""ActivityName"": ""VIP wheel"", ""ResKeyName"": ""DiamondPlate"", ""Para1"": """", ""Details"": [  ] }
+            { ""ActivityId"": 18, ""ActivityModel"": ""战力排行"", ""ActivityName"": ""VIP wheel"", ""ResKeyName"": ""DiamondPlate"", ""Para1"": """", ""Details"": [  ] },
+            { ""ActivityId"": 19, ""ActivityModel"": ""每周福利"", ""ActivityName"": ""Weekly tasks"", ""ResKeyName"": ""WeeklyActivity"", ""Para1"": """", ""Details"": [  ] }
         ]";
 
         /// <summary>The activities as the client reads them ("activityData"): running from yesterday to seven days on.</summary>

@@ -77,5 +77,41 @@ namespace Game.Tests.Activities
                 player.ShowWith("ShortPopUpWindow", "No spin left.");
             }
         }
+
+        /// <summary>J77: the genius discount notice shows its price cut; its btn_go at a hero without the genius store gives the code's message.</summary>
+        [Fact]
+        public void TheDiscountNoticeLeadsToItsStoreOnceUnlocked()
+        {
+            server.App.ActivityIds = new HashSet<int> { 11 };
+            using (var player = new PlayerProcess(server.Url, "actd"))
+            {
+                StartSteps.CreateHero(player, "Actd");
+                player.Send("click MenuFixWindow/btn_castle");
+                player.Send("click CastleWindow/btn_activity");
+                player.ShowWith("EDActivityPopup", "label: Ten genius draws at 80% of the price.");
+                player.Send("click EDActivityPopup/page_GeniusDiscount/btn_go");
+                player.ShowWith("ShortPopUpWindow", "The genius store is not unlocked yet.");
+            }
+        }
+
+        /// <summary>J79: a weekly task done (20 stages cleared) is received on the weekly page; the server keeps the task at its next level.</summary>
+        [Fact]
+        public void AWeeklyTaskDoneIsReceived()
+        {
+            server.App.ActivityIds = new HashSet<int> { 19 };
+            StartSteps.NewHeroOnServer(server, "actk", "Actk");
+            var hero = server.App.Store.FindAccount("0@actk").Heroes.Single();
+            hero.OtherRewards["weekly_activity"] = "[{\"ID\":1,\"CurrentLevel\":1,\"CurrentValue\":20,\"IsReceved\":false}]";
+            using (var player = new PlayerProcess(server.Url, "actk"))
+            {
+                StartSteps.EnterWithFirstHero(player);
+                player.Send("click MenuFixWindow/btn_castle");
+                player.Send("click CastleWindow/btn_activity");
+                player.ShowWith("EDActivityPopup", "label: 20/20");
+                player.Send("click EDActivityPopup/WeeklyActivityItem0/btn_get");
+                player.ShowWith("EDActivityPopup", "label: 20/50");
+                Assert.Contains("\"CurrentLevel\":2", hero.OtherRewards["weekly_activity"]);
+            }
+        }
     }
 }
