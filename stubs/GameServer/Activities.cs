@@ -11,7 +11,7 @@ namespace GameServer
         /// <summary>
         /// The activity definitions: id, ActivityModel, name, page (ResKeyName), parameter and steps (description, goal, reward).
         /// The doubles and discounts (8-13) change other windows' prices and counts, and the gift code, first top-up, total
-        /// top-up and VIP wheel pages (14-16, 18) share a kind with 9, 6, 5 and the power rank (the hub keeps one page per
+        /// top-up and VIP wheel pages (14-16, 18) share a kind with 9, 6, 5 and the power race (20) (the hub keeps one page per
         /// kind): the server runs the ones ServerApp.ActivityIds names.
         /// </summary>
         private const string Definitions = @"[
@@ -47,7 +47,9 @@ namespace GameServer
             { ""ActivityId"": 16, ""ActivityModel"": ""累计充值"", ""ActivityName"": ""Total top-up"", ""ResKeyName"": ""diamond"", ""Para1"": """", ""Details"": [  ] },
             { ""ActivityId"": 17, ""ActivityModel"": ""幸运大转盘"", ""ActivityName"": ""Lucky wheel"", ""ResKeyName"": ""Plate"", ""Para1"": """", ""Details"": [  ] },
             { ""ActivityId"": 18, ""ActivityModel"": ""战力排行"", ""ActivityName"": ""VIP wheel"", ""ResKeyName"": ""DiamondPlate"", ""Para1"": """", ""Details"": [  ] },
-            { ""ActivityId"": 19, ""ActivityModel"": ""每周福利"", ""ActivityName"": ""Weekly tasks"", ""ResKeyName"": ""WeeklyActivity"", ""Para1"": """", ""Details"": [  ] }
+            { ""ActivityId"": 19, ""ActivityModel"": ""每周福利"", ""ActivityName"": ""Weekly tasks"", ""ResKeyName"": ""WeeklyActivity"", ""Para1"": """", ""Details"": [  ] },
+            { ""ActivityId"": 20, ""ActivityModel"": ""战力排行"", ""ActivityName"": ""Power race"", ""ResKeyName"": ""ActivityPowerRank"", ""Para1"": """",
+              ""Details"": [ { ""DetailId"": 1, ""DetailDes"": ""Reach 10 power"", ""TargetValue"": 10, ""Type"": ""Diamond"", ""Value"": 20 }, { ""DetailId"": 2, ""DetailDes"": ""Reach 500 power"", ""TargetValue"": 500, ""Type"": ""Diamond"", ""Value"": 50 }, { ""DetailId"": 3, ""DetailDes"": ""Reach 1000 power"", ""TargetValue"": 1000, ""Type"": ""Diamond"", ""Value"": 100 }, { ""DetailId"": 4, ""DetailDes"": ""Reach 5000 power"", ""TargetValue"": 5000, ""Type"": ""Diamond"", ""Value"": 200 }, { ""DetailId"": 5, ""DetailDes"": ""Reach 10000 power"", ""TargetValue"": 10000, ""Type"": ""Diamond"", ""Value"": 500 } ] }
         ]";
 
         /// <summary>The activities as the client reads them ("activityData"): running from yesterday to seven days on.</summary>
@@ -165,7 +167,7 @@ namespace GameServer
 
         /// <summary>
         /// The value a step's goal is measured by: login days, the diamonds spent today or in all (logConsumeMoney), the
-        /// hero's level once the growth fund is bought; top-ups stay 0 (the billing stand-ins answer unpaid).
+        /// hero's level once the growth fund is bought, the hero's power; top-ups stay 0 (the billing stand-ins answer unpaid).
         /// </summary>
         private static int CurrentValue(HeroRecord hero, string model)
         {
@@ -183,6 +185,8 @@ namespace GameServer
                         spent += day;
                     }
                     return spent;
+                case "战力排行":
+                    return hero.UserHeroPower;
                 case "成长基金":
                     return hero.OtherRewards["develop_fund"].Contains("\"IsPurchase\":true") ? hero.UserHeroLevel : 0;
             }

@@ -207,6 +207,9 @@ namespace GameServer
                         app.Store.Write();
                     }
                     break;
+                case "getActivityPowerRank":
+                    await Reply(eventName, Ranks.Board(app.Store, hero, "power"));
+                    break;
                 case "getPowerRank":
                 case "getStageRank":
                 case "getBonusRank":

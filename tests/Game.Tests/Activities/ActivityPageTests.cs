@@ -113,5 +113,28 @@ namespace Game.Tests.Activities
                 Assert.Contains("\"CurrentLevel\":2", hero.OtherRewards["weekly_activity"]);
             }
         }
+
+        /// <summary>
+        /// J82: the power race page lists the server's heroes by power with the rank prizes; a chest not reached shows its rewards
+        /// (ChestHintPopup), a reached one is claimed.
+        /// </summary>
+        [Fact]
+        public void ThePowerRaceRanksAndItsChestsOpen()
+        {
+            server.App.ActivityIds = new HashSet<int> { 20 };
+            StartSteps.NewHeroOnServer(server, "actp", "Actp");
+            using (var player = new PlayerProcess(server.Url, "actp"))
+            {
+                StartSteps.EnterWithFirstHero(player);
+                player.Send("click MenuFixWindow/btn_castle");
+                player.Send("click CastleWindow/btn_activity");
+                player.ShowWith("EDActivityPopup", "label: Actp");
+                player.Send("click EDActivityPopup/chest2");
+                Assert.Contains("label: x50", player.Show("ChestHintPopup"));
+                player.Send("click ChestHintPopup/btn_close");
+                player.Send("click EDActivityPopup/chest1");
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => server.App.Store.FindAccount("0@actp").Heroes.Single().ActivityReceived.Contains("20:1"), 10000));
+            }
+        }
     }
 }
