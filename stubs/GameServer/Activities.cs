@@ -49,7 +49,9 @@ namespace GameServer
             { ""ActivityId"": 18, ""ActivityModel"": ""战力排行"", ""ActivityName"": ""VIP wheel"", ""ResKeyName"": ""DiamondPlate"", ""Para1"": """", ""Details"": [  ] },
             { ""ActivityId"": 19, ""ActivityModel"": ""每周福利"", ""ActivityName"": ""Weekly tasks"", ""ResKeyName"": ""WeeklyActivity"", ""Para1"": """", ""Details"": [  ] },
             { ""ActivityId"": 20, ""ActivityModel"": ""战力排行"", ""ActivityName"": ""Power race"", ""ResKeyName"": ""ActivityPowerRank"", ""Para1"": """",
-              ""Details"": [ { ""DetailId"": 1, ""DetailDes"": ""Reach 10 power"", ""TargetValue"": 10, ""Type"": ""Diamond"", ""Value"": 20 }, { ""DetailId"": 2, ""DetailDes"": ""Reach 500 power"", ""TargetValue"": 500, ""Type"": ""Diamond"", ""Value"": 50 }, { ""DetailId"": 3, ""DetailDes"": ""Reach 1000 power"", ""TargetValue"": 1000, ""Type"": ""Diamond"", ""Value"": 100 }, { ""DetailId"": 4, ""DetailDes"": ""Reach 5000 power"", ""TargetValue"": 5000, ""Type"": ""Diamond"", ""Value"": 200 }, { ""DetailId"": 5, ""DetailDes"": ""Reach 10000 power"", ""TargetValue"": 10000, ""Type"": ""Diamond"", ""Value"": 500 } ] }
+              ""Details"": [ { ""DetailId"": 1, ""DetailDes"": ""Reach 10 power"", ""TargetValue"": 10, ""Type"": ""Diamond"", ""Value"": 20 }, { ""DetailId"": 2, ""DetailDes"": ""Reach 500 power"", ""TargetValue"": 500, ""Type"": ""Diamond"", ""Value"": 50 }, { ""DetailId"": 3, ""DetailDes"": ""Reach 1000 power"", ""TargetValue"": 1000, ""Type"": ""Diamond"", ""Value"": 100 }, { ""DetailId"": 4, ""DetailDes"": ""Reach 5000 power"", ""TargetValue"": 5000, ""Type"": ""Diamond"", ""Value"": 200 }, { ""DetailId"": 5, ""DetailDes"": ""Reach 10000 power"", ""TargetValue"": 10000, ""Type"": ""Diamond"", ""Value"": 500 } ] },
+            { ""ActivityId"": 21, ""ActivityModel"": ""宠物排行榜"", ""ActivityName"": ""Pet lottery"", ""ResKeyName"": ""PetActivity"", ""Para1"": ""1"",
+              ""Details"": [ { ""DetailId"": 1, ""DetailDes"": ""Reach 1 points"", ""TargetValue"": 1, ""Type"": ""Diamond"", ""Value"": 10 }, { ""DetailId"": 2, ""DetailDes"": ""Reach 10 points"", ""TargetValue"": 10, ""Type"": ""Diamond"", ""Value"": 50 }, { ""DetailId"": 3, ""DetailDes"": ""Reach 20 points"", ""TargetValue"": 20, ""Type"": ""Diamond"", ""Value"": 100 }, { ""DetailId"": 4, ""DetailDes"": ""Reach 50 points"", ""TargetValue"": 50, ""Type"": ""Diamond"", ""Value"": 200 }, { ""DetailId"": 5, ""DetailDes"": ""Reach 100 points"", ""TargetValue"": 100, ""Type"": ""Diamond"", ""Value"": 500 } ] }
         ]";
 
         /// <summary>The activities as the client reads them ("activityData"): running from yesterday to seven days on.</summary>
@@ -167,7 +169,7 @@ namespace GameServer
 
         /// <summary>
         /// The value a step's goal is measured by: login days, the diamonds spent today or in all (logConsumeMoney), the
-        /// hero's level once the growth fund is bought, the hero's power; top-ups stay 0 (the billing stand-ins answer unpaid).
+        /// hero's level once the growth fund is bought, the hero's power, the pet lottery score; top-ups stay 0 (the billing stand-ins answer unpaid).
         /// </summary>
         private static int CurrentValue(HeroRecord hero, string model)
         {
@@ -185,6 +187,8 @@ namespace GameServer
                         spent += day;
                     }
                     return spent;
+                case "宠物排行榜":
+                    return hero.PetActivityScore;
                 case "战力排行":
                     return hero.UserHeroPower;
                 case "成长基金":

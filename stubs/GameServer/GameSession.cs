@@ -210,6 +210,20 @@ namespace GameServer
                 case "getActivityPowerRank":
                     await Reply(eventName, Ranks.Board(app.Store, hero, "power"));
                     break;
+                case "shakeHand":
+                    await Reply(eventName, Obj("isSuccess", hero != null));
+                    break;
+                case "recordPetActivity":
+                    if (hero != null)
+                    {
+                        hero.PetActivityScore = (int)data["AfterScore"];
+                        app.Store.Write();
+                    }
+                    await Reply(eventName, Obj("isSuccess", hero != null));
+                    break;
+                case "getPetActivityRank":
+                    await Reply(eventName, Ranks.PetBoard(app.Store, hero));
+                    break;
                 case "getPowerRank":
                 case "getStageRank":
                 case "getBonusRank":
@@ -458,6 +472,7 @@ namespace GameServer
             reply["RoomName"] = "World";
             reply["Author"] = "normal";
             reply["turnPlateData"] = Activities.TurnPlateData();
+            reply["PetActivity"] = Obj("MyScore", hero.PetActivityScore, "MyRank", (int)Ranks.PetBoard(app.Store, hero)["myRank"]);
             reply["purchaseValue"] = 0;
             reply["vipValue"] = 0;
             return reply;

@@ -27,6 +27,19 @@ namespace GameServer
             return GameSession.Obj("isSuccess", true, "pvpRank", rows, "myRank", myRank);
         }
 
+        /// <summary>The pet lottery board ("pvpRank" rows with Score, "myRank"): the heroes that drew, best score first.</summary>
+        public static JsonData PetBoard(Store store, HeroRecord me)
+        {
+            var heroes = store.AllHeroes().FindAll(h => h.PetActivityScore > 0);
+            heroes.Sort((a, b) => b.PetActivityScore.CompareTo(a.PetActivityScore));
+            var rows = GameSession.EmptyArray();
+            for (int i = 0; i < heroes.Count; i++)
+            {
+                rows.Add(GameSession.Obj("HeroUUID", heroes[i].HeroUUID, "Name", heroes[i].UserHeroName, "Score", heroes[i].PetActivityScore, "CurrentRank", i + 1));
+            }
+            return GameSession.Obj("isSuccess", true, "pvpRank", rows, "myRank", heroes.IndexOf(me) + 1);
+        }
+
         private static int Value(HeroRecord hero, string board)
         {
             return board == "stage" ? MaxStage(hero) : board == "power" ? hero.UserHeroPower : 0;

@@ -34,6 +34,8 @@ namespace GameServer
         public Dictionary<string, int> DiamondsSpent = new Dictionary<string, int>();
         /// <summary>The gift codes the hero redeemed.</summary>
         public List<string> CodesUsed = new List<string>();
+        /// <summary>The hero's pet lottery score (recordPetActivity).</summary>
+        public int PetActivityScore;
     }
 
     public class AccountRecord

@@ -147,6 +147,12 @@ namespace IxdeZo.Data
         })]
         public override void InitLocalData()
         {
+            PetRewardList.Clear();
+            SuperRewardList.Clear();
+            rankRewardList.Clear();
+            MonoSingleton<LocalData>.Instance.PetRewardList.ForEach(t => PetRewardList.Add(new PetActivityRewardInfo(t)));
+            MonoSingleton<LocalData>.Instance.SuperRewardList.ForEach(t => SuperRewardList.Add(new PetActivityRewardInfo(t)));
+            MonoSingleton<LocalData>.Instance.PetRankList.ForEach(t => rankRewardList.Add(new PetRankRewardInfo(t)));
         }
 
 

@@ -136,5 +136,30 @@ namespace Game.Tests.Activities
                 Assert.True(System.Threading.SpinWait.SpinUntil(() => server.App.Store.FindAccount("0@actp").Heroes.Single().ActivityReceived.Contains("20:1"), 10000));
             }
         }
+
+        /// <summary>
+        /// J49: a hero with 2000 diamonds draws the pet lottery once and ten times (PetDrawingRewardPopup shows the draw); the
+        /// server keeps the score (11) and ranks the hero on the page.
+        /// </summary>
+        [Fact]
+        public void ThePetLotteryDrawsOnceAndTenTimes()
+        {
+            server.App.ActivityIds = new HashSet<int> { 21 };
+            StartSteps.NewHeroOnServer(server, "actl", "Actl");
+            var hero = server.App.Store.FindAccount("0@actl").Heroes.Single();
+            hero.Saved["heroCommonData"]["Diamond"] = 2000;
+            using (var player = new PlayerProcess(server.Url, "actl"))
+            {
+                StartSteps.EnterWithFirstHero(player);
+                player.Send("click MenuFixWindow/btn_castle");
+                player.Send("click CastleWindow/btn_activity");
+                player.ShowWith("EDActivityPopup", "label: Draw once");
+                player.Send("click EDActivityPopup/page_PetActivity/btn_once");
+                player.Show("PetDrawingRewardPopup");
+                player.Send("click PetDrawingRewardPopup/btn_close");
+                player.Send("click EDActivityPopup/page_PetActivity/btn_tence");
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => hero.PetActivityScore == 11, 15000));
+            }
+        }
     }
 }
