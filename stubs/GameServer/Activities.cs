@@ -11,7 +11,8 @@ namespace GameServer
         /// <summary>
         /// The activity definitions: id, ActivityModel, name, page (ResKeyName), parameter and steps (description, goal, reward).
         /// The doubles and discounts (8-13) change other windows' prices and counts, and the gift code, first top-up, total
-        /// top-up and VIP wheel pages (14-16, 18) share a kind with 9, 6, 5 and the power race (20) (the hub keeps one page per
+        /// top-up and VIP wheel pages (14-16, 18) and the races (22-26) share a kind with 9, 6, 5, the power race (20), the
+        /// arena double, top-ups and spending (the hub keeps one page per
         /// kind): the server runs the ones ServerApp.ActivityIds names.
         /// </summary>
         private const string Definitions = @"[
@@ -51,7 +52,12 @@ namespace GameServer
             { ""ActivityId"": 20, ""ActivityModel"": ""战力排行"", ""ActivityName"": ""Power race"", ""ResKeyName"": ""ActivityPowerRank"", ""Para1"": """",
               ""Details"": [ { ""DetailId"": 1, ""DetailDes"": ""Reach 10 power"", ""TargetValue"": 10, ""Type"": ""Diamond"", ""Value"": 20 }, { ""DetailId"": 2, ""DetailDes"": ""Reach 500 power"", ""TargetValue"": 500, ""Type"": ""Diamond"", ""Value"": 50 }, { ""DetailId"": 3, ""DetailDes"": ""Reach 1000 power"", ""TargetValue"": 1000, ""Type"": ""Diamond"", ""Value"": 100 }, { ""DetailId"": 4, ""DetailDes"": ""Reach 5000 power"", ""TargetValue"": 5000, ""Type"": ""Diamond"", ""Value"": 200 }, { ""DetailId"": 5, ""DetailDes"": ""Reach 10000 power"", ""TargetValue"": 10000, ""Type"": ""Diamond"", ""Value"": 500 } ] },
             { ""ActivityId"": 21, ""ActivityModel"": ""宠物排行榜"", ""ActivityName"": ""Pet lottery"", ""ResKeyName"": ""PetActivity"", ""Para1"": ""1"",
-              ""Details"": [ { ""DetailId"": 1, ""DetailDes"": ""Reach 1 points"", ""TargetValue"": 1, ""Type"": ""Diamond"", ""Value"": 10 }, { ""DetailId"": 2, ""DetailDes"": ""Reach 10 points"", ""TargetValue"": 10, ""Type"": ""Diamond"", ""Value"": 50 }, { ""DetailId"": 3, ""DetailDes"": ""Reach 20 points"", ""TargetValue"": 20, ""Type"": ""Diamond"", ""Value"": 100 }, { ""DetailId"": 4, ""DetailDes"": ""Reach 50 points"", ""TargetValue"": 50, ""Type"": ""Diamond"", ""Value"": 200 }, { ""DetailId"": 5, ""DetailDes"": ""Reach 100 points"", ""TargetValue"": 100, ""Type"": ""Diamond"", ""Value"": 500 } ] }
+              ""Details"": [ { ""DetailId"": 1, ""DetailDes"": ""Reach 1 points"", ""TargetValue"": 1, ""Type"": ""Diamond"", ""Value"": 10 }, { ""DetailId"": 2, ""DetailDes"": ""Reach 10 points"", ""TargetValue"": 10, ""Type"": ""Diamond"", ""Value"": 50 }, { ""DetailId"": 3, ""DetailDes"": ""Reach 20 points"", ""TargetValue"": 20, ""Type"": ""Diamond"", ""Value"": 100 }, { ""DetailId"": 4, ""DetailDes"": ""Reach 50 points"", ""TargetValue"": 50, ""Type"": ""Diamond"", ""Value"": 200 }, { ""DetailId"": 5, ""DetailDes"": ""Reach 100 points"", ""TargetValue"": 100, ""Type"": ""Diamond"", ""Value"": 500 } ] },
+            { ""ActivityId"": 22, ""ActivityModel"": ""竞技场翻倍"", ""ActivityName"": ""Arena damage race"", ""ResKeyName"": ""ActivityPvpDamageRank"", ""Para1"": """", ""Details"": [  ] },
+            { ""ActivityId"": 23, ""ActivityModel"": ""累计充值"", ""ActivityName"": ""Top-up race"", ""ResKeyName"": ""TotalPurchaseRank"", ""Para1"": """", ""Details"": [  ] },
+            { ""ActivityId"": 24, ""ActivityModel"": ""每日充值"", ""ActivityName"": ""Daily top-up race"", ""ResKeyName"": ""OnePurchaseRank"", ""Para1"": """", ""Details"": [  ] },
+            { ""ActivityId"": 25, ""ActivityModel"": ""累计消费"", ""ActivityName"": ""Spend race"", ""ResKeyName"": ""AllCostRank"", ""Para1"": """", ""Details"": [  ] },
+            { ""ActivityId"": 26, ""ActivityModel"": ""每日消费"", ""ActivityName"": ""Daily spend race"", ""ResKeyName"": ""OneCostRank"", ""Para1"": """", ""Details"": [  ] }
         ]";
 
         /// <summary>The activities as the client reads them ("activityData"): running from yesterday to seven days on.</summary>

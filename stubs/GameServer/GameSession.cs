@@ -224,6 +224,15 @@ namespace GameServer
                 case "getPetActivityRank":
                     await Reply(eventName, Ranks.PetBoard(app.Store, hero));
                     break;
+                case "getPvpDamageRank":
+                    await Reply(eventName, Ranks.PvpDamageBoard(app.Store, hero));
+                    break;
+                case "getTotalPurchaseRank":
+                case "getOnePurchaseRank":
+                case "getAllCostRank":
+                case "getOneCostRank":
+                    await Reply(eventName, Ranks.ValueBoard(app.Store, hero, eventName));
+                    break;
                 case "getPowerRank":
                 case "getStageRank":
                 case "getBonusRank":

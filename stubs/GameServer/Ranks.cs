@@ -40,6 +40,47 @@ namespace GameServer
             return GameSession.Obj("isSuccess", true, "pvpRank", rows, "myRank", heroes.IndexOf(me) + 1);
         }
 
+        /// <summary>
+        /// A top-up or spending board ("Rank" rows with PurchaseValue, the hero's "Value" and "myRank"): every hero by the
+        /// diamonds spent today or in all (logConsumeMoney); top-ups are 0 (the billing stand-ins answer unpaid).
+        /// </summary>
+        public static JsonData ValueBoard(Store store, HeroRecord me, string board)
+        {
+            var heroes = store.AllHeroes();
+            heroes.Sort((a, b) => Spent(b, board).CompareTo(Spent(a, board)));
+            var rows = GameSession.EmptyArray();
+            for (int i = 0; i < heroes.Count; i++)
+            {
+                rows.Add(GameSession.Obj("HeroUUID", heroes[i].HeroUUID, "Name", heroes[i].UserHeroName, "CurrentRank", i + 1, "PurchaseValue", Spent(heroes[i], board)));
+            }
+            return GameSession.Obj("isSuccess", true, "Rank", rows, "Value", me == null ? 0 : Spent(me, board), "myRank", heroes.IndexOf(me) + 1);
+        }
+
+        /// <summary>The PvP damage board ("pvpRank" rows with PvpDamage, "myRank"): no PvP damage is kept here, every hero has 0.</summary>
+        public static JsonData PvpDamageBoard(Store store, HeroRecord me)
+        {
+            var heroes = store.AllHeroes();
+            var rows = GameSession.EmptyArray();
+            for (int i = 0; i < heroes.Count; i++)
+            {
+                rows.Add(GameSession.Obj("HeroUUID", heroes[i].HeroUUID, "Name", heroes[i].UserHeroName, "PvpDamage", 0, "PvpRank", i + 1));
+            }
+            return GameSession.Obj("isSuccess", true, "pvpRank", rows, "myRank", heroes.IndexOf(me) + 1);
+        }
+
+        private static int Spent(HeroRecord hero, string board)
+        {
+            int spent = 0;
+            foreach (var day in hero.DiamondsSpent)
+            {
+                if (board == "getAllCostRank" || (board == "getOneCostRank" && day.Key == DateTime.UtcNow.ToString("yyyy-MM-dd")))
+                {
+                    spent += day.Value;
+                }
+            }
+            return spent;
+        }
+
         private static int Value(HeroRecord hero, string board)
         {
             return board == "stage" ? MaxStage(hero) : board == "power" ? hero.UserHeroPower : 0;

@@ -161,5 +161,32 @@ namespace Game.Tests.Activities
                 Assert.True(System.Threading.SpinWait.SpinUntil(() => hero.PetActivityScore == 11, 15000));
             }
         }
+
+        /// <summary>
+        /// J83, J84: the arena damage race lists the server's heroes; the spend race ranks them by the diamonds they spent
+        /// (logConsumeMoney), and the top-up and daily races ask the server for their boards.
+        /// </summary>
+        [Fact]
+        public void TheDamageTopUpAndSpendRacesListTheServersHeroes()
+        {
+            server.App.ActivityIds = new HashSet<int> { 22, 23, 24, 25, 26 };
+            StartSteps.NewHeroOnServer(server, "actr", "Actr");
+            server.App.Store.FindAccount("0@actr").Heroes.Single().DiamondsSpent["2020-01-01"] = 80;
+            using (var player = new PlayerProcess(server.Url, "actr"))
+            {
+                StartSteps.EnterWithFirstHero(player);
+                player.Send("click MenuFixWindow/btn_castle");
+                player.Send("click CastleWindow/btn_activity");
+                player.ShowWith("EDActivityPopup", "label: Damage: 0");
+                player.Send("click EDActivityPopup/btnAllCostRank");
+                var race = player.ShowWith("EDActivityPopup", "label: 80");
+                Assert.True(race.IndexOf("label: Actr") < race.IndexOf("label: 80"));
+                foreach (var board in new[] { "TotalPurchaseRank", "OnePurchaseRank", "OneCostRank" })
+                {
+                    player.Send("click EDActivityPopup/btn" + board);
+                    server.WaitForEvent("get" + board);
+                }
+            }
+        }
     }
 }
