@@ -38,6 +38,7 @@ namespace IxdeZo.Data
             TaskDesTag = data.LocalDesTag;
             Price = data.Price;
             NeedNum = data.NeededNum;
+            TaskTypeKey = TaskType.PurchaseDiamond;
             TheNeededType = (ActivityNeededType)Enum.Parse(typeof(ActivityNeededType), data.NeedType);
             CommonRewardData reward = new CommonRewardData((CommonRewardType)Enum.Parse(typeof(CommonRewardType), data.RewardType),
                                                    data.RewardID, data.RewardNum);

@@ -38,7 +38,8 @@ namespace Game.Tests.Activities
 
         /// <summary>
         /// J85: castle btn_sevenDay opens EDSevenDayPopup on day 1; a hero whose best stage is 5 has done its task: btn_get
-        /// receives it (the server keeps it in "happySeven"), and btn_get of the window (all rewards) is refused while the event runs.
+        /// receives it (the server keeps it in "happySeven"), btn_get of the window (all rewards) is refused while the event runs,
+        /// and the day's offer (SevenDayDiamondActivityInfo.FinishTask) asks for the ultra card it needs.
         /// </summary>
         [Fact]
         public void TheSevenDayTaskIsReceivedAndAllRewardsWaitForTheEnd()
@@ -56,6 +57,12 @@ namespace Game.Tests.Activities
                 Assert.Contains("label: Tasks done: [FFFF28FF]1[-]", player.ShowWith("EDSevenDayPopup", "label: Claimed"));
                 player.Send("click EDSevenDayPopup/btn_get");
                 player.ShowWith("ShortPopUpWindow", "The reward can be claimed once the event has ended.");
+                // The day's offer (toggle2) needs an ultra card: its btn_buy leads to the cards.
+                player.Send("click EDSevenDayPopup/toggle2");
+                player.Send("click EDSevenDayPopup/SingleSevenDayItem0/btn_buy");
+                player.ShowWith("NormalMessagePopup", "label: This pack needs an ultra card. Get one?");
+                player.Send("click NormalMessagePopup/btn_yes");
+                player.Show("MonthCardPopup");
                 // The client sends its happySeven save within a second.
                 var until = System.DateTime.UtcNow.AddSeconds(10);
                 while (!hero.Saved["happySeven"]["HappySevenData"].ToString().StartsWith("[{\"Id\":1,\"IsReceived\":true"))
