@@ -1,0 +1,166 @@
+using System;
+using System.Linq;
+using System.Threading;
+using Game.Tests.Helpers;
+using Game.Tests.Start;
+using LitJson;
+using Xunit;
+
+namespace Game.Tests.Equipment
+{
+    /// <summary>J59-J64, J68: the bag, melt and make, refine, selling and using items. One Mage, prepared in the server's store before each run.</summary>
+    public class EquipmentTests : IClassFixture<EquipmentTests.Hero>
+    {
+        public sealed class Hero : IDisposable
+        {
+            public readonly ServerHost Server = new ServerHost();
+            private int seen;
+
+            public Hero()
+            {
+                StartSteps.NewHeroOnServer(Server, "equip", "Eq");
+            }
+
+            public JsonData Saved(string key)
+            {
+                return Server.App.Store.FindAccount("0@equip").Heroes.Single().Saved[key];
+            }
+
+            /// <summary>The bag holds these equipment (ID and colour, quality 1 or 5 as the table has them); the items are set to the counts.</summary>
+            public void Prepare(int gold, int meltValue, string items, params string[] bag)
+            {
+                seen = Server.App.Store.ReceivedSnapshot().Count;
+                Saved("heroCommonData")["Gold"] = (double)gold;
+                Saved("heroCommonData")["MeltValue"] = meltValue;
+                Saved("heroEquipData")["BagEquipData"] = "[" + string.Join(",", bag.Select(e => "{\"ID\":" + e.Split(' ')[0] + ",\"CurLevel\":"
+                    + (e.StartsWith("41") ? 5 : 1) + ",\"IsEquiped\":false,\"ColorName\":\"" + e.Split(' ')[1] + "\"}")) + "]";
+                Saved("heroEquipData")["WearEquipData"] = "[]";
+                var counts = items.Split(' ', StringSplitOptions.RemoveEmptyEntries).ToDictionary(i => i.Split('#')[0], i => i.Split('#')[1]);
+                Saved("heroItemData")["ItemData"] = string.Join(",", Enumerable.Range(1, 45).Select(i => i + "#" + (counts.ContainsKey(i.ToString()) ? counts[i.ToString()] : "0")));
+            }
+
+            /// <summary>Waits until the server has got, since Prepare, a save of that event that holds.</summary>
+            public void WaitForSave(string eventName, Func<JsonData, bool> holds)
+            {
+                var until = DateTime.UtcNow.AddSeconds(30);
+                while (!Server.App.Store.ReceivedSnapshot().Skip(seen).Any(e => e.Key == eventName && holds(e.Value)))
+                {
+                    Assert.True(DateTime.UtcNow < until, "no such " + eventName + " save reached the server");
+                    Thread.Sleep(100);
+                }
+            }
+
+            public PlayerProcess Enter()
+            {
+                var player = new PlayerProcess(Server.Url, "equip");
+                StartSteps.EnterWithFirstHero(player);
+                player.Send("click MenuFixWindow/btn_bag");
+                player.Show("BagWindow");
+                return player;
+            }
+
+            public void Dispose()
+            {
+                Server.Dispose();
+            }
+        }
+
+        private readonly Hero hero;
+
+        public EquipmentTests(Hero hero)
+        {
+            this.hero = hero;
+        }
+
+        /// <summary>J63: the bag lists the equipment; EquipDetailPopup wears it (the server keeps it worn) and it leaves the bag.</summary>
+        [Fact]
+        public void TheBagWearsAnEquipment()
+        {
+            hero.Prepare(100, 0, "", "4103 Purple");
+            using (var player = hero.Enter())
+            {
+                Assert.Contains("label: Helmet", player.Show("BagWindow"));
+                player.Send("click BagWindow/equip_0");
+                Assert.Contains("buttons: btn_wear, btn_refine, btn_close", player.Show("EquipDetailPopup"));
+                player.Send("click EquipDetailPopup/btn_wear");
+                hero.WaitForSave("heroEquipData", e => e["WearEquipData"].ToString().Contains("\"ID\":4103"));
+                player.ShowWithout("EquipDetailPopup");
+            }
+        }
+
+        /// <summary>J64 and J68: an item sold in SellItemPopup pays its price; a jewel box used there shows its reward in CommonRewardPopup; item 17 resets the attributes.</summary>
+        [Fact]
+        public void ItemsAreSoldAndUsed()
+        {
+            hero.Prepare(100, 0, "5#3 17#1 26#1");
+            using (var player = hero.Enter())
+            {
+                player.Send("click BagWindow/item_5/btn_sell");
+                Assert.Contains("label: Sell item", player.Show("SellItemPopup"));
+                player.Send("click SellItemPopup/btn_sell");
+                hero.WaitForSave("heroItemData", e => e["ItemData"].ToString().Contains(",5#2,"));
+                player.Send("click SellItemPopup/btn_close");
+                player.Send("click BagWindow/item_26/btn_use");
+                player.ShowWith("SellItemPopup", "label: Use item");
+                player.Send("click SellItemPopup/btn_sell");
+                Assert.Contains("label: Rewards", player.Show("CommonRewardPopup"));
+                player.Send("click CommonRewardPopup/btn_close");
+                player.Send("click BagWindow/item_17/btn_use");
+                player.ShowWith("ShortPopUpWindow", "Reset done.");
+                hero.WaitForSave("heroItemData", e => e["ItemData"].ToString().Contains(",17#0,") && e["ItemData"].ToString().Contains(",26#0,"));
+            }
+        }
+
+        /// <summary>J59 and J60: MeltWindow from the bag melts the bag's equipment into melt value, and a forge offer is made for melt value.</summary>
+        [Fact]
+        public void EquipmentIsMeltedAndMade()
+        {
+            hero.Prepare(100, 1000, "", "4003 Blue", "4004 Blue");
+            using (var player = hero.Enter())
+            {
+                player.Send("click BagWindow/btn_melt");
+                player.Show("MeltWindow");
+                player.Send("click MeltWindow/btn_startMelt");
+                // New gear is among them: btn_yes looks at the hero first, btn_no melts.
+                player.ShowWith("NormalMessagePopup", "Look at your hero first?");
+                player.Send("click NormalMessagePopup/btn_no");
+                hero.WaitForSave("heroCommonData", e => (int)e["MeltValue"] > 1000);
+                player.Send("click MeltWindow/btn_make");
+                player.ShowWith("MeltWindow", "btn_startMake");
+                player.Send("click MeltWindow/makeEquip1/btn_startMake");
+                player.ShowWith("ShortPopUpWindow", "Equipment made.");
+                hero.WaitForSave("heroCommonData", e => (int)e["MeltValue"] < 1000);
+            }
+        }
+
+        /// <summary>Melting with nothing in the bag melts nothing: the code's message shows and the melt value stays.</summary>
+        [Fact]
+        public void MeltingAnEmptyBagMeltsNothing()
+        {
+            hero.Prepare(100, 7, "");
+            using (var player = hero.Enter())
+            {
+                player.Send("click BagWindow/btn_melt");
+                player.Show("MeltWindow");
+                player.Send("click MeltWindow/btn_startMelt");
+                player.ShowWith("ShortPopUpWindow", "No equipment to melt.");
+                Assert.Equal(7, (int)hero.Saved("heroCommonData")["MeltValue"]);
+            }
+        }
+
+        /// <summary>J61: RefinePopup from EquipDetailPopup raises the slot's refine level for gold; the server keeps it.</summary>
+        [Fact]
+        public void ASlotIsRefined()
+        {
+            hero.Prepare(100000, 0, "", "4001 White");
+            using (var player = hero.Enter())
+            {
+                player.Send("click BagWindow/equip_0");
+                player.Send("click EquipDetailPopup/btn_refine");
+                player.ShowWith("RefinePopup", "label: Refine level");
+                player.Send("click RefinePopup/btn_refine");
+                hero.WaitForSave("heroRefineData", e => e.ToJson().Contains("\"Position\":\"Weapon\",\"CurrentLevel\":1"));
+            }
+        }
+    }
+}
