@@ -1,6 +1,6 @@
 // First-commit code opens this popup (RewardHelper.ShowCommonRewardPopup, with "RewardList" and "Title" or "Content",
 // and a "CallBack") and no file held it: the rewards in a row of reward icons; btn_close closes it and runs the
-// callback.
+// callback. A tap on a reward shows its details (RewardHelper.AddButtonEvent, EDCommonTipsPopup).
 using System.Collections;
 using System.Collections.Generic;
 using FensaVel.UI;
@@ -46,7 +46,12 @@ namespace IxdeZo.UI
             label_title.text = hash.ContainsKey("Title") ? hash["Title"] as string : LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_97");
             label_content.text = hash.ContainsKey("Content") ? hash["Content"] as string : string.Empty;
             callBack = hash.ContainsKey("CallBack") ? hash["CallBack"] as System.Action : null;
-            rewardPanel.SetCurrentReward(hash["RewardList"] as List<CommonRewardData>);
+            List<CommonRewardData> rewardList = hash["RewardList"] as List<CommonRewardData>;
+            rewardPanel.SetCurrentReward(rewardList);
+            for (int i = 0; i < rewardPanel.transform.childCount && i < rewardList.Count; i++)
+            {
+                RewardHelper.AddButtonEvent(rewardPanel.transform.GetChild(i).gameObject, rewardList[i]);
+            }
         }
     }
 }

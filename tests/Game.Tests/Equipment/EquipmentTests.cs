@@ -30,6 +30,7 @@ namespace Game.Tests.Equipment
             public void Prepare(int gold, int meltValue, string items, params string[] bag)
             {
                 seen = Server.App.Store.ReceivedSnapshot().Count;
+                Saved("heroCommonData")["Diamond"] = 1000;
                 Saved("heroCommonData")["Gold"] = (double)gold;
                 Saved("heroCommonData")["MeltValue"] = meltValue;
                 Saved("heroEquipData")["BagEquipData"] = "[" + string.Join(",", bag.Select(e => "{\"ID\":" + e.Split(' ')[0] + ",\"CurLevel\":"
@@ -145,6 +146,67 @@ namespace Game.Tests.Equipment
                 player.Send("click MeltWindow/btn_startMelt");
                 player.ShowWith("ShortPopUpWindow", "No equipment to melt.");
                 Assert.Equal(7, (int)hero.Saved("heroCommonData")["MeltValue"]);
+            }
+        }
+
+        /// <summary>Refining without the gold it costs shows the code's message and leaves the level.</summary>
+        [Fact]
+        public void RefiningWithoutGoldLeavesTheLevel()
+        {
+            hero.Prepare(0, 0, "", "4002 White");
+            using (var player = hero.Enter())
+            {
+                player.Send("click BagWindow/equip_0");
+                player.Send("click EquipDetailPopup/btn_refine");
+                player.Send("click RefinePopup/btn_refine");
+                player.ShowWith("ShortPopUpWindow", "Not enough gold.");
+                Assert.Contains("label: Refine level\n  label: 0\n  label: 1\n", player.Show("RefinePopup").Replace("\r", ""));
+            }
+        }
+
+        /// <summary>
+        /// J63 and J66: the melt's question about new gear leads to HeroDetailWindow, which enlarges the bag for diamonds; an
+        /// item's source (ItemFromDetailPopup) sells one for diamonds.
+        /// </summary>
+        [Fact]
+        public void TheHeroDetailEnlargesTheBagAndAnItemIsBoughtFromItsSource()
+        {
+            hero.Prepare(100, 0, "5#1", "4006 Green");
+            using (var player = hero.Enter())
+            {
+                player.Send("click BagWindow/item_5/btn_from");
+                player.ShowWith("ItemFromDetailPopup", "label: 20 diamonds for one");
+                player.Send("click ItemFromDetailPopup/btn_diamondTip");
+                player.ShowWith("ShortPopUpWindow", "Bought.");
+                hero.WaitForSave("heroItemData", e => e["ItemData"].ToString().Contains(",5#2,"));
+                player.Send("click ItemFromDetailPopup/btn_close");
+                player.Send("click BagWindow/btn_melt");
+                player.Send("click MeltWindow/btn_startMelt");
+                player.Send("click NormalMessagePopup/btn_yes");
+                Assert.Contains("label: 50\n", player.Show("HeroDetailWindow").Replace("\r", ""));
+                player.Send("click HeroDetailWindow/btn_enlargeBag");
+                player.ShowWith("HeroDetailWindow", "label: 60\n");
+                hero.WaitForSave("heroCommonData", e => (int)e["BagCapacity"] == 60);
+            }
+        }
+
+        /// <summary>J70 and J63: the dress store's page sells a fashion for fashion coins; its offer leads to ChangeFashionPopup, which wears it.</summary>
+        [Fact]
+        public void AFashionIsBoughtAndWorn()
+        {
+            hero.Prepare(100, 0, "1#500");
+            using (var player = hero.Enter())
+            {
+                player.Send("click MenuFixWindow/btn_castle");
+                player.Send("click CastleWindow/btn_store");
+                player.Send("click StoreWindow/tabs/btn_Dress");
+                player.ShowWith("StoreWindow", "label: Mage Helmet");
+                player.Send("click StoreWindow/dress_1/btn_buy");
+                player.ShowWith("NormalMessagePopup", "A new fashion has arrived.");
+                player.Send("click NormalMessagePopup/btn_yes");
+                Assert.Contains("label: Mage Helmet", player.Show("ChangeFashionPopup"));
+                player.Send("click ChangeFashionPopup/btn_wear");
+                hero.WaitForSave("heroFashionData", e => e["WearFashionData"].ToString().Contains("FashionId"));
             }
         }
 
