@@ -165,13 +165,14 @@ namespace Game.Tests.Equipment
         }
 
         /// <summary>
-        /// J63 and J66: the melt's question about new gear leads to HeroDetailWindow, which enlarges the bag for diamonds; an
-        /// item's source (ItemFromDetailPopup) sells one for diamonds.
+        /// J63, J66 and J69: the melt's question about new gear leads to HeroDetailWindow, which enlarges the bag for diamonds
+        /// and shows the worn fashion in FashionShowPopup; an item's source (ItemFromDetailPopup) sells one for diamonds.
         /// </summary>
         [Fact]
         public void TheHeroDetailEnlargesTheBagAndAnItemIsBoughtFromItsSource()
         {
             hero.Prepare(100, 0, "5#1", "4006 Green");
+            hero.Saved("heroFashionData")["WearFashionData"] = "[{\"FashionId\":401}]";
             using (var player = hero.Enter())
             {
                 player.Send("click BagWindow/item_5/btn_from");
@@ -187,6 +188,29 @@ namespace Game.Tests.Equipment
                 player.Send("click HeroDetailWindow/btn_enlargeBag");
                 player.ShowWith("HeroDetailWindow", "label: 60\n");
                 hero.WaitForSave("heroCommonData", e => (int)e["BagCapacity"] == 60);
+                player.Send("click HeroDetailWindow/fashion_Helmet");
+                Assert.Contains("label: HP+1%", player.Show("FashionShowPopup"));
+            }
+        }
+
+        /// <summary>J68 and J67: the castle's idle reward is granted and shown in CommonRewardPopup; a tap on a reward shows its details.</summary>
+        [Fact]
+        public void TheIdleRewardIsShownWithItsDetails()
+        {
+            hero.Prepare(100, 0, "");
+            var stored = hero.Server.App.Store.FindAccount("0@equip").Heroes.Single();
+            stored.Saved["gameStatisticData"] = GameServer.GameSession.Obj("GameStatisticData", "{\"MaxStage\":30}");
+            stored.Saved["offlineRewardData"] = GameServer.GameSession.Obj("OfflineRewardData",
+                "{\"LastGetTime\":\"" + DateTime.Now.AddDays(-1).ToString("s") + "\",\"TodayGetTimes\":0}");
+            stored.DailyResetDay = DateTime.UtcNow.ToString("yyyy-MM-dd");
+            using (var player = hero.Enter())
+            {
+                player.Send("click MenuFixWindow/btn_castle");
+                player.ShowWith("CastleWindow", "label: Claim now");
+                player.Send("click CastleWindow/btn_offLineReward");
+                Assert.Contains("label: Gold\n  label: x", player.Show("CommonRewardPopup").Replace("\r", ""));
+                player.Send("click CommonRewardPopup/rewardPanel/CommonRewardItem(Clone)");
+                Assert.Contains("label: Owned: ", player.Show("EDCommonTipsPopup"));
             }
         }
 
