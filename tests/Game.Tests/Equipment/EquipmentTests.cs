@@ -37,7 +37,7 @@ namespace Game.Tests.Equipment
                     + (e.StartsWith("41") ? 5 : 1) + ",\"IsEquiped\":false,\"ColorName\":\"" + e.Split(' ')[1] + "\"}")) + "]";
                 Saved("heroEquipData")["WearEquipData"] = "[]";
                 var counts = items.Split(' ', StringSplitOptions.RemoveEmptyEntries).ToDictionary(i => i.Split('#')[0], i => i.Split('#')[1]);
-                Saved("heroItemData")["ItemData"] = string.Join(",", Enumerable.Range(1, 45).Select(i => i + "#" + (counts.ContainsKey(i.ToString()) ? counts[i.ToString()] : "0")));
+                Saved("heroItemData")["ItemData"] = string.Join(",", Enumerable.Range(1, 46).Select(i => i + "#" + (counts.ContainsKey(i.ToString()) ? counts[i.ToString()] : "0")));
             }
 
             /// <summary>Waits until the server has got, since Prepare, a save of that event that holds.</summary>
@@ -109,6 +109,23 @@ namespace Game.Tests.Equipment
                 player.Send("click BagWindow/item_17/btn_use");
                 player.ShowWith("ShortPopUpWindow", "Reset done.");
                 hero.WaitForSave("heroItemData", e => e["ItemData"].ToString().Contains(",17#0,") && e["ItemData"].ToString().Contains(",26#0,"));
+            }
+        }
+
+        /// <summary>J65: a choice box (item 46) opens ChooseRewardPopup; the reward picked is granted and shown, and the box is spent.</summary>
+        [Fact]
+        public void AChoiceBoxGrantsThePickedReward()
+        {
+            hero.Prepare(100, 0, "46#1");
+            using (var player = hero.Enter())
+            {
+                player.Send("click BagWindow/item_46/btn_use");
+                Assert.Contains("label: Choice box", player.Show("ChooseRewardPopup"));
+                player.Send("click ChooseRewardPopup/oneReward2");
+                player.Send("click ChooseRewardPopup/btn_sell");
+                player.Send("click ChooseRewardPopup/btn_sell");
+                Assert.Contains("label: Material 5\n  label: x3", player.Show("CommonRewardPopup").Replace("\r", ""));
+                hero.WaitForSave("heroItemData", e => e["ItemData"].ToString().EndsWith(",46#0") && e["ItemData"].ToString().Contains(",5#3,"));
             }
         }
 
