@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests.Equipment
 {
-    /// <summary>J59-J64, J68: the bag, melt and make, refine, selling and using items. One Mage, prepared in the server's store before each run.</summary>
+    /// <summary>J59-J61, J63-J70: the bag, melt and make, refine, items, rewards, fashion and the dress store. One Mage, prepared in the server's store before each run.</summary>
     public class EquipmentTests : IClassFixture<EquipmentTests.Hero>
     {
         public sealed class Hero : IDisposable
