@@ -270,7 +270,7 @@ namespace IxdeZo.UI
 				Action noAction = ()=>{
 					Singleton<MMUIManager>.Instance.OpenWindow("HeroDetailWindow");
 				};
-				MessageHelper.ShowNormalMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_501"),noAction,yesAction);
+				MessageHelper.ShowNormalMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_501"),yesAction,noAction);
 			}else{
 				yesAction.Invoke();
 			}

@@ -139,9 +139,9 @@ namespace Game.Tests.Equipment
                 player.Send("click BagWindow/btn_melt");
                 player.Show("MeltWindow");
                 player.Send("click MeltWindow/btn_startMelt");
-                // New gear is among them: btn_yes looks at the hero first, btn_no melts.
-                player.ShowWith("NormalMessagePopup", "Look at your hero first?");
-                player.Send("click NormalMessagePopup/btn_no");
+                // New gear is among them: btn_yes melts, btn_no looks at the hero instead.
+                player.ShowWith("NormalMessagePopup", "Melt it anyway?");
+                player.Send("click NormalMessagePopup/btn_yes");
                 hero.WaitForSave("heroCommonData", e => (int)e["MeltValue"] > 1000);
                 player.Send("click MeltWindow/btn_make");
                 player.ShowWith("MeltWindow", "btn_startMake");
@@ -200,7 +200,7 @@ namespace Game.Tests.Equipment
                 player.Send("click ItemFromDetailPopup/btn_close");
                 player.Send("click BagWindow/btn_melt");
                 player.Send("click MeltWindow/btn_startMelt");
-                player.Send("click NormalMessagePopup/btn_yes");
+                player.Send("click NormalMessagePopup/btn_no");
                 Assert.Contains("label: 50\n", player.Show("HeroDetailWindow").Replace("\r", ""));
                 player.Send("click HeroDetailWindow/btn_enlargeBag");
                 player.ShowWith("HeroDetailWindow", "label: 60\n");
