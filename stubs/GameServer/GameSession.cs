@@ -1,6 +1,7 @@
 // Stand-in for the game server's district WebSocket: answers the client's events from the store (in memory, or kept in a file).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.WebSockets;
 using System.Security.Cryptography;
 using System.Text;
@@ -184,6 +185,13 @@ namespace GameServer
                 case "getFriendList":
                     // No friendships are kept here: the lists are empty.
                     await Reply("getFriendList", Obj("isSuccess", true, "friendList", EmptyArray(), "requestList", EmptyArray(), "recommendList", EmptyArray()));
+                    break;
+                case "getPvpOpponents":
+                case "startPvp":
+                case "pvpResult":
+                case "getPvpRecord":
+                case "getPvpRank":
+                    await Pvp(eventName, data);
                     break;
                 case "getServerStatus":
                     await Reply("getServerStatus", new JsonData(true));
@@ -417,6 +425,72 @@ namespace GameServer
             reply["purchaseValue"] = 0;
             reply["vipValue"] = 0;
             return reply;
+        }
+
+        /// <summary>
+        /// The arena: every hero of the store stands on one ladder (a hero not placed yet joins at its foot); the opponents
+        /// are the three nearest above the hero (or below, at the top), a won fight against a higher one swaps the two
+        /// places, and both heroes keep the fight in their records. No rank reward is paid here.
+        /// </summary>
+        private async Task Pvp(string eventName, JsonData data)
+        {
+            var ladder = app.Store.AllHeroes();
+            foreach (var h in ladder.FindAll(h => h.PvpRank == 0))
+            {
+                h.PvpRank = ladder.Max(o => o.PvpRank) + 1;
+            }
+            ladder.Sort((a, b) => a.PvpRank.CompareTo(b.PvpRank));
+            var rows = EmptyArray();
+            var target = app.Store.FindHero(Field(data, "TargetUUID"));
+            switch (eventName)
+            {
+                case "getPvpOpponents":
+                    foreach (var h in ladder.Where(o => o != hero).OrderBy(o => o.PvpRank < hero.PvpRank ? hero.PvpRank - o.PvpRank : o.PvpRank).Take(3).OrderBy(o => o.PvpRank))
+                    {
+                        rows.Add(PvpRow(h));
+                    }
+                    await Reply(eventName, Obj("isSuccess", true, "opponents", rows, "myRank", hero.PvpRank, "rewardDiamond", 0, "rewardHonour", 0));
+                    break;
+                case "startPvp":
+                    var opponent = PvpRow(target);
+                    foreach (var part in new[] { "heroTotalAttri", "heroSkillData", "heroGeniusData", "heroFashionData", "petSlot" })
+                    {
+                        if (target.Saved.ContainsKey(part))
+                        {
+                            opponent[part] = target.Saved[part];
+                        }
+                    }
+                    await Reply(eventName, Obj("isSuccess", true, "opponent", opponent));
+                    break;
+                case "pvpResult":
+                    bool isWin = (bool)data["IsWin"];
+                    if (isWin && target.PvpRank < hero.PvpRank)
+                    {
+                        int rank = target.PvpRank;
+                        target.PvpRank = hero.PvpRank;
+                        hero.PvpRank = rank;
+                    }
+                    hero.PvpRecords.Add(Obj("Name", target.UserHeroName, "IsAttack", true, "IsWin", isWin, "Rank", hero.PvpRank).ToJson());
+                    target.PvpRecords.Add(Obj("Name", hero.UserHeroName, "IsAttack", false, "IsWin", !isWin, "Rank", target.PvpRank).ToJson());
+                    app.Store.Write();
+                    await Reply(eventName, Obj("isSuccess", true, "myRank", hero.PvpRank));
+                    break;
+                case "getPvpRecord":
+                    hero.PvpRecords.ForEach(r => rows.Add(JsonMapper.ToObject(r)));
+                    await Reply(eventName, Obj("isSuccess", true, "recordList", rows));
+                    break;
+                case "getPvpRank":
+                    ladder.Take(50).ToList().ForEach(h => rows.Add(PvpRow(h)));
+                    await Reply(eventName, Obj("isSuccess", true, "pvpRank", rows, "myRank", hero.PvpRank));
+                    break;
+            }
+        }
+
+        /// <summary>A hero as the arena lists it.</summary>
+        private static JsonData PvpRow(HeroRecord h)
+        {
+            return Obj("HeroUUID", h.HeroUUID, "Name", h.UserHeroName, "HeroType", h.HeroType, "CurLevel", h.UserHeroLevel,
+                "Power", h.UserHeroPower, "PvpRank", h.PvpRank);
         }
 
         public static JsonData EmptyArray()

@@ -27,6 +27,9 @@ namespace GameServer
         };
         /// <summary>The newest payload of each save event, sent back as recoveryData.</summary>
         public Dictionary<string, JsonData> Saved = new Dictionary<string, JsonData>();
+        /// <summary>The hero's place on the arena ladder (0: not placed yet) and its arena fights, newest last (JSON texts).</summary>
+        public int PvpRank;
+        public List<string> PvpRecords = new List<string>();
     }
 
     public class AccountRecord
@@ -135,6 +138,20 @@ namespace GameServer
         {
             AccountRecord owner;
             return FindHero(heroUUID, out owner);
+        }
+
+        /// <summary>Every hero of every account.</summary>
+        public List<HeroRecord> AllHeroes()
+        {
+            lock (gate)
+            {
+                var heroes = new List<HeroRecord>();
+                foreach (var account in accounts.Values)
+                {
+                    heroes.AddRange(account.Heroes);
+                }
+                return heroes;
+            }
         }
 
         public bool NameTaken(string heroName)
