@@ -1,9 +1,7 @@
-using System;
 using System.Linq;
 using System.Threading;
 using Game.Tests.Helpers;
 using Game.Tests.Start;
-using GameServer;
 using Xunit;
 
 namespace Game.Tests.Fight
@@ -11,17 +9,10 @@ namespace Game.Tests.Fight
     /// <summary>J123: the arena of a hero at stage 12, with three other heroes in the server's store as its opponents.</summary>
     public class ArenaTests : IClassFixture<ArenaTests.Hero>
     {
-        public sealed class Hero : IDisposable
+        public sealed class Hero : FightHero
         {
-            public readonly ServerHost Server = new ServerHost();
-            public readonly HeroRecord Record;
-
-            public Hero()
+            public Hero() : base("arena", 12)
             {
-                StartSteps.NewHeroOnServer(Server, "arena", "Arena");
-                Record = Server.App.Store.FindAccount("0@arena").Heroes.Single();
-                Record.Saved["gameStatisticData"] = GameSession.Obj("GameStatisticData", "{\"MaxStage\":12}");
-                Record.DailyResetDay = DateTime.UtcNow.ToString("yyyy-MM-dd");
                 foreach (var name in new[] { "Foe1", "Foe2", "Foe3" })
                 {
                     bool created;
@@ -29,21 +20,14 @@ namespace Game.Tests.Fight
                 }
             }
 
-            /// <summary>Enters with the hero, its arena chances left set to that number, and opens the arena from the castle.</summary>
+            /// <summary>Enters with that many arena chances left and opens the arena from the castle.</summary>
             public PlayerProcess EnterArena(int chancesLeft)
             {
-                Record.Saved["dailyResetData"] = GameSession.Obj("DailyResetData", "{\"LeftPvpRushTime\":" + chancesLeft + ",\"PvpBuyTimes_Num\":1}");
-                var player = new PlayerProcess(Server.Url, "arena");
-                StartSteps.EnterWithFirstHero(player);
+                var player = Enter("\"LeftPvpRushTime\":" + chancesLeft + ",\"PvpBuyTimes_Num\":1");
                 player.Send("click MenuFixWindow/btn_castle");
                 player.Show("CastleWindow");
                 player.Send("click CastleWindow/btn_pvp");
                 return player;
-            }
-
-            public void Dispose()
-            {
-                Server.Dispose();
             }
         }
 
