@@ -45,6 +45,12 @@ namespace GameServer
         /// <summary>This session's place in the login queue (-1: not queued yet, 0: its turn has come).</summary>
         private volatile int queuePlace = -1;
 
+        /// <summary>The hero this session plays (null before selectHero).</summary>
+        public HeroRecord Hero
+        {
+            get { return hero; }
+        }
+
         public GameSession(WebSocket socket, ServerApp app)
         {
             this.socket = socket;
@@ -192,6 +198,12 @@ namespace GameServer
                 case "getPvpRecord":
                 case "getPvpRank":
                     await Pvp(eventName, data);
+                    break;
+                case "getInvadeInfo":
+                case "getAnInvade":
+                case "invadePlayer":
+                case "invadeResult":
+                    await Invade(eventName, data);
                     break;
                 case "getServerStatus":
                     await Reply("getServerStatus", new JsonData(true));
@@ -416,7 +428,7 @@ namespace GameServer
             reply["createdTime"] = account.CreatedTime.ToString("yyyy-MM-dd HH:mm:ss");
             reply["DressLastRefreshTime"] = "";
             reply["emailData"] = EmptyArray();
-            reply["invadeInfo"] = Obj("BonusScore", 0, "WinCount", 0, "LoseCount", 0);
+            reply["invadeInfo"] = Obj("BonusScore", hero.BonusScore, "WinCount", hero.WinCount, "LoseCount", hero.LoseCount);
             reply["guildSimpleData"] = Obj("isInGuild", false);
             reply["RoomId"] = 1;
             reply["RoomName"] = "World";
@@ -452,15 +464,7 @@ namespace GameServer
                     await Reply(eventName, Obj("isSuccess", true, "opponents", rows, "myRank", hero.PvpRank, "rewardDiamond", 0, "rewardHonour", 0));
                     break;
                 case "startPvp":
-                    var opponent = PvpRow(target);
-                    foreach (var part in new[] { "heroTotalAttri", "heroSkillData", "heroGeniusData", "heroFashionData", "petSlot" })
-                    {
-                        if (target.Saved.ContainsKey(part))
-                        {
-                            opponent[part] = target.Saved[part];
-                        }
-                    }
-                    await Reply(eventName, Obj("isSuccess", true, "opponent", opponent));
+                    await Reply(eventName, Obj("isSuccess", true, "opponent", FightRow(target)));
                     break;
                 case "pvpResult":
                     bool isWin = (bool)data["IsWin"];
@@ -491,6 +495,62 @@ namespace GameServer
         {
             return Obj("HeroUUID", h.HeroUUID, "Name", h.UserHeroName, "HeroType", h.HeroType, "CurLevel", h.UserHeroLevel,
                 "Power", h.UserHeroPower, "PvpRank", h.PvpRank);
+        }
+
+        /// <summary>A hero as another hero fights it: its arena row and the parts of its saves the fight reads.</summary>
+        public static JsonData FightRow(HeroRecord h)
+        {
+            var row = PvpRow(h);
+            foreach (var part in new[] { "heroTotalAttri", "heroSkillData", "heroGeniusData", "heroFashionData", "petSlot" })
+            {
+                if (h.Saved.ContainsKey(part))
+                {
+                    row[part] = h.Saved[part];
+                }
+            }
+            return row;
+        }
+
+        /// <summary>
+        /// Invasions: the ghost offered is another hero of the store; invading one that is online pushes "invaded" to it,
+        /// so it defends; the winner of a fight gains 10 score and a win, the loser a loss.
+        /// </summary>
+        private async Task Invade(string eventName, JsonData data)
+        {
+            switch (eventName)
+            {
+                case "getInvadeInfo":
+                    await Reply(eventName, Obj("isSuccess", true, "invadeInfo", Obj("BonusScore", hero.BonusScore, "WinCount", hero.WinCount, "LoseCount", hero.LoseCount)));
+                    break;
+                case "getAnInvade":
+                    var others = app.Store.AllHeroes().FindAll(h => h != hero);
+                    if (others.Count == 0)
+                    {
+                        await Reply(eventName, Obj("isSuccess", false, "errorCode", 2));
+                        break;
+                    }
+                    await Reply(eventName, Obj("isSuccess", true, "invader", FightRow(others[new Random().Next(others.Count)])));
+                    break;
+                case "invadePlayer":
+                    var defender = app.SessionOf(app.Store.FindHero(Field(data, "TargetUUID")));
+                    if (defender != null)
+                    {
+                        await defender.Reply("invaded", FightRow(hero));
+                    }
+                    break;
+                case "invadeResult":
+                    var other = app.Store.FindHero(Field(data, "PassiveUUID"));
+                    bool isWin = (bool)data["InvadeResult"];
+                    var winner = isWin ? hero : other;
+                    var loser = isWin ? other : hero;
+                    winner.BonusScore += 10;
+                    winner.WinCount++;
+                    loser.LoseCount++;
+                    app.Store.Write();
+                    await Reply(eventName, Obj("isSuccess", true, "isDefend", (bool)data["IsInvaded"], "isWin", isWin, "myScore", hero.BonusScore,
+                        "deltaScore", isWin ? 10 : 0, "enemyScore", other.BonusScore));
+                    break;
+            }
         }
 
         public static JsonData EmptyArray()

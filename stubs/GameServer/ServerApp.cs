@@ -156,6 +156,12 @@ namespace GameServer
             }
         }
 
+        /// <summary>The open game session playing that hero, or null.</summary>
+        public GameSession SessionOf(HeroRecord hero)
+        {
+            return Sessions().Find(s => s.Hero == hero);
+        }
+
         private List<GameSession> Sessions()
         {
             lock (sessions)

@@ -30,6 +30,10 @@ namespace GameServer
         /// <summary>The hero's place on the arena ladder (0: not placed yet) and its arena fights, newest last (JSON texts).</summary>
         public int PvpRank;
         public List<string> PvpRecords = new List<string>();
+        /// <summary>The hero's invasion score and its won and lost invasion fights.</summary>
+        public int BonusScore;
+        public int WinCount;
+        public int LoseCount;
     }
 
     public class AccountRecord
