@@ -76,10 +76,10 @@ namespace Game.Tests.Castle
                     Assert.True(DateTime.UtcNow < until, "no idle reward claim reached the server");
                     System.Threading.Thread.Sleep(100);
                 }
-                player.Send("click CastleWindow/btn_pvp");
-                server.WaitForEvent("getPvpOpponents");
                 player.Send("click CastleWindow/btn_worldBoss");
                 server.WaitForEvent("getWorldBossData");
+                player.Send("click CastleWindow/btn_pvp");
+                server.WaitForEvent("getPvpOpponents");
             }
         }
 
