@@ -40,7 +40,7 @@ namespace Game.Tests.Fight
 
         /// <summary>
         /// btn_pvp lists the three opponents in PvpWindow (the rules in pvprulePopup); a challenge fights the opponent from
-        /// FightWindow, and the server keeps the fight in the hero's record.
+        /// FightWindow, and the server keeps the fight in the hero's record, which btn_record lists (PvpRecordPopup).
         /// </summary>
         [Fact]
         public void AChallengeFightsTheOpponentAndTheServerKeepsTheResult()
@@ -55,6 +55,12 @@ namespace Game.Tests.Fight
                 player.ShowWith("FightWindow", "label: Get ready to fight Foe1");
                 Assert.True(SpinWait.SpinUntil(() => hero.Record.PvpRecords.Count > 0, 60000));
                 Assert.Contains("\"Name\":\"Foe1\"", hero.Record.PvpRecords.Last());
+                player.Send("click MenuFixWindow/btn_castle");
+                player.Show("CastleWindow");
+                player.Send("click CastleWindow/btn_pvp");
+                player.Show("PvpWindow");
+                player.Send("click PvpWindow/btn_record");
+                Assert.Contains("label: Foe1", player.Show("PvpRecordPopup"));
             }
         }
 
