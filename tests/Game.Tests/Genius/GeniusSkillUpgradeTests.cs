@@ -44,26 +44,25 @@ namespace Game.Tests.Genius
         }
 
         /// <summary>
-        /// Puts the hero at stage and level 45 with 100 honour and 500000 gold, Mage skill 1 unequipped and skill 2 in
+        /// Puts the hero at stage 30 and level 45 with 100 honour and 500000 gold, Mage skill 1 unequipped and skill 2 in
         /// slot 2, Plunder (level 1, 50 fragments) in genius slot 1 and Master unequipped, and the class progress given.
         /// </summary>
         private PlayerProcess Enter(string upgrade = "{\"CurrentLevel\":0,\"OnReborn\":false,\"TaskIDList\":[1,2],\"TaskValueList\":[0,0]}",
-            int stage = 30, int level = 45, int totalHonour = 100, string geniusSlots = "[{\"SlotID\":1,\"GeniusID\":1}]")
+            int totalHonour = 100)
         {
             var common = hero.Saved("heroCommonData");
-            common["CurMaxStage"] = stage;
-            common["CurLevel"] = level;
+            common["CurMaxStage"] = 30;
+            common["CurLevel"] = 45;
             common["CurrentHonour"] = 100;
             common["TotalHonour"] = totalHonour;
             common["Gold"] = 500000.0;
             common["Diamond"] = 1000;
             var saved = hero.Server.App.Store.FindAccount("0@gen").Heroes.Single().Saved;
-            saved["gameStatisticData"] = GameSession.Obj("GameStatisticData", "{\"MaxStage\":" + stage + "}");
+            saved["gameStatisticData"] = GameSession.Obj("GameStatisticData", "{\"MaxStage\":30}");
             saved["heroSkillData"] = GameSession.Obj("SkillData", "[{\"ID\":401,\"CurrentLevel\":1,\"IsSelect\":false},{\"ID\":402,\"CurrentLevel\":1,\"IsSelect\":true}]",
                 "SkillSlotData", "[{\"SlotID\":2,\"SkillID\":402}]");
-            bool equiped = geniusSlots.Contains("\"GeniusID\":1");
-            saved["heroGeniusData"] = GameSession.Obj("GeniusData", "[{\"ID\":1,\"CurLevel\":1,\"IsEquiped\":" + (equiped ? "true" : "false") + "},{\"ID\":4,\"CurLevel\":1,\"IsEquiped\":false}]",
-                "GeniusSlotData", geniusSlots, "GeniusFragData", "[{\"GeniusID\":1,\"CurNum\":50}]", "GeniusChestData", "[]");
+            saved["heroGeniusData"] = GameSession.Obj("GeniusData", "[{\"ID\":1,\"CurLevel\":1,\"IsEquiped\":true},{\"ID\":4,\"CurLevel\":1,\"IsEquiped\":false}]",
+                "GeniusSlotData", "[{\"SlotID\":1,\"GeniusID\":1}]", "GeniusFragData", "[{\"GeniusID\":1,\"CurNum\":50}]", "GeniusChestData", "[]");
             saved["upgradeData"] = GameSession.Obj("UpgradeData", upgrade);
             var player = new PlayerProcess(hero.Server.Url, "gen");
             StartSteps.EnterWithFirstHero(player);
