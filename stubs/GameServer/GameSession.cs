@@ -1,6 +1,7 @@
 // Stand-in for the game server's district WebSocket: answers the client's events from the store (in memory, or kept in a file).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.WebSockets;
 using System.Security.Cryptography;
 using System.Text;
@@ -43,6 +44,12 @@ namespace GameServer
         private string passStamp;
         /// <summary>This session's place in the login queue (-1: not queued yet, 0: its turn has come).</summary>
         private volatile int queuePlace = -1;
+
+        /// <summary>The hero this session plays (null before selectHero).</summary>
+        public HeroRecord Hero
+        {
+            get { return hero; }
+        }
 
         public GameSession(WebSocket socket, ServerApp app)
         {
@@ -244,6 +251,19 @@ namespace GameServer
                     break;
                 case "getGuildBattleTotalRank":
                     await Reply(eventName, Obj("isSuccess", true, "guildBattleRank", EmptyArray(), "myRank", Obj("Rank", 0)));
+                    break;
+                case "getPvpOpponents":
+                case "startPvp":
+                case "pvpResult":
+                case "getPvpRecord":
+                case "getPvpRank":
+                    await Pvp(eventName, data);
+                    break;
+                case "getInvadeInfo":
+                case "getAnInvade":
+                case "invadePlayer":
+                case "invadeResult":
+                    await Invade(eventName, data);
                     break;
                 case "getServerStatus":
                     await Reply("getServerStatus", new JsonData(true));
@@ -475,7 +495,7 @@ namespace GameServer
             reply["createdTime"] = account.CreatedTime.ToString("yyyy-MM-dd HH:mm:ss");
             reply["DressLastRefreshTime"] = "";
             reply["emailData"] = EmptyArray();
-            reply["invadeInfo"] = Obj("BonusScore", 0, "WinCount", 0, "LoseCount", 0);
+            reply["invadeInfo"] = Obj("BonusScore", hero.BonusScore, "WinCount", hero.WinCount, "LoseCount", hero.LoseCount);
             reply["guildSimpleData"] = Obj("isInGuild", false);
             reply["RoomId"] = 1;
             reply["RoomName"] = "World";
@@ -485,6 +505,120 @@ namespace GameServer
             reply["purchaseValue"] = 0;
             reply["vipValue"] = 0;
             return reply;
+        }
+
+        /// <summary>
+        /// The arena: every hero of the store stands on one ladder (a hero not placed yet joins at its foot); the opponents
+        /// are the three nearest above the hero (or below, at the top), a won fight against a higher one swaps the two
+        /// places, and both heroes keep the fight in their records. No rank reward is paid here.
+        /// </summary>
+        private async Task Pvp(string eventName, JsonData data)
+        {
+            var ladder = app.Store.AllHeroes();
+            foreach (var h in ladder.FindAll(h => h.PvpRank == 0))
+            {
+                h.PvpRank = ladder.Max(o => o.PvpRank) + 1;
+            }
+            ladder.Sort((a, b) => a.PvpRank.CompareTo(b.PvpRank));
+            var rows = EmptyArray();
+            var target = app.Store.FindHero(Field(data, "TargetUUID"));
+            switch (eventName)
+            {
+                case "getPvpOpponents":
+                    foreach (var h in ladder.Where(o => o != hero).OrderBy(o => o.PvpRank < hero.PvpRank ? hero.PvpRank - o.PvpRank : o.PvpRank).Take(3).OrderBy(o => o.PvpRank))
+                    {
+                        rows.Add(PvpRow(h));
+                    }
+                    await Reply(eventName, Obj("isSuccess", true, "opponents", rows, "myRank", hero.PvpRank, "rewardDiamond", 0, "rewardHonour", 0));
+                    break;
+                case "startPvp":
+                    await Reply(eventName, Obj("isSuccess", true, "opponent", FightRow(target)));
+                    break;
+                case "pvpResult":
+                    bool isWin = (bool)data["IsWin"];
+                    if (isWin && target.PvpRank < hero.PvpRank)
+                    {
+                        int rank = target.PvpRank;
+                        target.PvpRank = hero.PvpRank;
+                        hero.PvpRank = rank;
+                    }
+                    hero.PvpRecords.Add(Obj("Name", target.UserHeroName, "IsAttack", true, "IsWin", isWin, "Rank", hero.PvpRank).ToJson());
+                    target.PvpRecords.Add(Obj("Name", hero.UserHeroName, "IsAttack", false, "IsWin", !isWin, "Rank", target.PvpRank).ToJson());
+                    app.Store.Write();
+                    await Reply(eventName, Obj("isSuccess", true, "myRank", hero.PvpRank));
+                    break;
+                case "getPvpRecord":
+                    hero.PvpRecords.ForEach(r => rows.Add(JsonMapper.ToObject(r)));
+                    await Reply(eventName, Obj("isSuccess", true, "recordList", rows));
+                    break;
+                case "getPvpRank":
+                    ladder.Take(50).ToList().ForEach(h => rows.Add(PvpRow(h)));
+                    await Reply(eventName, Obj("isSuccess", true, "pvpRank", rows, "myRank", hero.PvpRank));
+                    break;
+            }
+        }
+
+        /// <summary>A hero as the arena lists it.</summary>
+        private static JsonData PvpRow(HeroRecord h)
+        {
+            return Obj("HeroUUID", h.HeroUUID, "Name", h.UserHeroName, "HeroType", h.HeroType, "CurLevel", h.UserHeroLevel,
+                "Power", h.UserHeroPower, "PvpRank", h.PvpRank);
+        }
+
+        /// <summary>A hero as another hero fights it: its arena row and the parts of its saves the fight reads.</summary>
+        public static JsonData FightRow(HeroRecord h)
+        {
+            var row = PvpRow(h);
+            foreach (var part in new[] { "heroTotalAttri", "heroSkillData", "heroGeniusData", "heroFashionData", "petSlot" })
+            {
+                if (h.Saved.ContainsKey(part))
+                {
+                    row[part] = h.Saved[part];
+                }
+            }
+            return row;
+        }
+
+        /// <summary>
+        /// Invasions: the ghost offered is another hero of the store; invading one that is online pushes "invaded" to it,
+        /// so it defends; the winner of a fight gains 10 score and a win, the loser a loss.
+        /// </summary>
+        private async Task Invade(string eventName, JsonData data)
+        {
+            switch (eventName)
+            {
+                case "getInvadeInfo":
+                    await Reply(eventName, Obj("isSuccess", true, "invadeInfo", Obj("BonusScore", hero.BonusScore, "WinCount", hero.WinCount, "LoseCount", hero.LoseCount)));
+                    break;
+                case "getAnInvade":
+                    var others = app.Store.AllHeroes().FindAll(h => h != hero);
+                    if (others.Count == 0)
+                    {
+                        await Reply(eventName, Obj("isSuccess", false, "errorCode", 2));
+                        break;
+                    }
+                    await Reply(eventName, Obj("isSuccess", true, "invader", FightRow(others[new Random().Next(others.Count)])));
+                    break;
+                case "invadePlayer":
+                    var defender = app.SessionOf(app.Store.FindHero(Field(data, "TargetUUID")));
+                    if (defender != null)
+                    {
+                        await defender.Reply("invaded", FightRow(hero));
+                    }
+                    break;
+                case "invadeResult":
+                    var other = app.Store.FindHero(Field(data, "PassiveUUID"));
+                    bool isWin = (bool)data["InvadeResult"];
+                    var winner = isWin ? hero : other;
+                    var loser = isWin ? other : hero;
+                    winner.BonusScore += 10;
+                    winner.WinCount++;
+                    loser.LoseCount++;
+                    app.Store.Write();
+                    await Reply(eventName, Obj("isSuccess", true, "isDefend", (bool)data["IsInvaded"], "isWin", isWin, "myScore", hero.BonusScore,
+                        "deltaScore", isWin ? 10 : 0, "enemyScore", other.BonusScore));
+                    break;
+            }
         }
 
         public static JsonData EmptyArray()

@@ -1,4 +1,5 @@
-// Stand-in for the game server's leaderboards: the heroes the store holds, ordered by power, stage or bonus score.
+// Stand-in for the game server's leaderboards: the heroes the store holds, ordered by power, stage, invasion bonus score,
+// pet lottery score or diamonds spent.
 using System;
 using System.Collections.Generic;
 using LitJson;
@@ -22,7 +23,7 @@ namespace GameServer
                     myRank = i + 1;
                 }
                 rows.Add(GameSession.Obj("HeroUUID", h.HeroUUID, "Name", h.UserHeroName, "CurLevel", h.UserHeroLevel, "HeroType", h.HeroType,
-                    "Power", h.UserHeroPower, "PvpRank", 0, "CurMaxStage", MaxStage(h), "BonusScore", 0, "CurrentRank", i + 1));
+                    "Power", h.UserHeroPower, "PvpRank", h.PvpRank, "CurMaxStage", MaxStage(h), "BonusScore", h.BonusScore, "CurrentRank", i + 1));
             }
             return GameSession.Obj("isSuccess", true, "pvpRank", rows, "myRank", myRank);
         }
@@ -83,7 +84,7 @@ namespace GameServer
 
         private static int Value(HeroRecord hero, string board)
         {
-            return board == "stage" ? MaxStage(hero) : board == "power" ? hero.UserHeroPower : 0;
+            return board == "stage" ? MaxStage(hero) : board == "power" ? hero.UserHeroPower : hero.BonusScore;
         }
 
         /// <summary>The best stage the hero's client saved (heroCommonData.CurMaxStage).</summary>

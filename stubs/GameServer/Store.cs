@@ -36,6 +36,13 @@ namespace GameServer
         public List<string> CodesUsed = new List<string>();
         /// <summary>The hero's pet lottery score (recordPetActivity).</summary>
         public int PetActivityScore;
+        /// <summary>The hero's place on the arena ladder (0: not placed yet) and its arena fights, newest last (JSON texts).</summary>
+        public int PvpRank;
+        public List<string> PvpRecords = new List<string>();
+        /// <summary>The hero's invasion score and its won and lost invasion fights.</summary>
+        public int BonusScore;
+        public int WinCount;
+        public int LoseCount;
     }
 
     public class AccountRecord
@@ -146,6 +153,7 @@ namespace GameServer
             return FindHero(heroUUID, out owner);
         }
 
+        /// <summary>Every hero of every account.</summary>
         public List<HeroRecord> AllHeroes()
         {
             lock (gate)
