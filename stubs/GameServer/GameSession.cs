@@ -182,8 +182,29 @@ namespace GameServer
                     }
                     break;
                 case "getFriendList":
-                    // No friendships are kept here: the lists are empty.
-                    await Reply("getFriendList", Obj("isSuccess", true, "friendList", EmptyArray(), "requestList", EmptyArray(), "recommendList", EmptyArray()));
+                    await Reply("getFriendList", FriendLists());
+                    break;
+                case "sendFriendRequest":
+                    await SendFriendRequest(Field(data, "TargetUUID"));
+                    break;
+                case "deleteFriend":
+                    if (hero != null && data != null && data.ContainsKey("TargetUUIDList"))
+                    {
+                        for (int i = 0; i < data["TargetUUIDList"].Count; i++)
+                        {
+                            var other = app.Store.FindHero(data["TargetUUIDList"][i].ToString());
+                            hero.Friends.Remove(data["TargetUUIDList"][i].ToString());
+                            if (other != null)
+                            {
+                                other.Friends.Remove(hero.HeroUUID);
+                            }
+                        }
+                        app.Store.Write();
+                    }
+                    await Reply("deleteFriend", FriendLists());
+                    break;
+                case "getPlayerInfo":
+                    await PlayerInfo(Field(data, "TargetUUID"));
                     break;
                 case "getServerStatus":
                     await Reply("getServerStatus", new JsonData(true));
@@ -272,6 +293,90 @@ namespace GameServer
                 baseData[name] = value;
             }
             return baseData;
+        }
+
+        /// <summary>
+        /// A friend request: to oneself or a hero that is not there it is refused; to a hero whose own request waits for this
+        /// one the two become friends; otherwise it waits in the target's requests.
+        /// </summary>
+        private async Task SendFriendRequest(string targetUUID)
+        {
+            var target = targetUUID == null ? null : app.Store.FindHero(targetUUID);
+            if (hero == null || target == null || target == hero)
+            {
+                await Reply("sendFriendRequest", Obj("isSuccess", false, "error", target == hero && hero != null ? "You cannot add yourself." : "No such player."));
+                return;
+            }
+            if (hero.FriendRequests.Remove(target.HeroUUID))
+            {
+                hero.Friends.Add(target.HeroUUID);
+                target.Friends.Add(hero.HeroUUID);
+            }
+            else if (!target.FriendRequests.Contains(hero.HeroUUID) && !target.Friends.Contains(hero.HeroUUID))
+            {
+                target.FriendRequests.Add(hero.HeroUUID);
+            }
+            app.Store.Write();
+            await Reply("sendFriendRequest", FriendLists());
+        }
+
+        /// <summary>The hero's friends, the requests waiting for it and the other heroes as recommended players.</summary>
+        private JsonData FriendLists()
+        {
+            var friends = EmptyArray();
+            var requests = EmptyArray();
+            var recommends = EmptyArray();
+            if (hero != null)
+            {
+                foreach (var other in app.Store.AllHeroes())
+                {
+                    if (hero.Friends.Contains(other.HeroUUID))
+                    {
+                        var friend = FriendData(other);
+                        friend["IsSendToday"] = false;
+                        friend["ReceiveState"] = 0;
+                        friend["Likability"] = 0;
+                        friends.Add(friend);
+                    }
+                    else if (hero.FriendRequests.Contains(other.HeroUUID))
+                    {
+                        var request = FriendData(other);
+                        request["RequestId"] = other.HeroUUID;
+                        requests.Add(request);
+                    }
+                    else if (other != hero)
+                    {
+                        var recommend = FriendData(other);
+                        recommend["IsApply"] = other.FriendRequests.Contains(hero.HeroUUID);
+                        recommends.Add(recommend);
+                    }
+                }
+            }
+            return Obj("isSuccess", true, "friendList", friends, "requestList", requests, "recommendList", recommends);
+        }
+
+        private static JsonData FriendData(HeroRecord other)
+        {
+            return Obj("UUID", other.HeroUUID, "Name", other.UserHeroName, "HeroType", other.HeroType, "Power", other.UserHeroPower,
+                "CurLevel", other.UserHeroLevel, "OfflineTime", other.LastTime, "CardType", 0, "Privilege", 0, "UpgradeLevel", 0);
+        }
+
+        private async Task PlayerInfo(string targetUUID)
+        {
+            var target = targetUUID == null ? null : app.Store.FindHero(targetUUID);
+            if (target == null)
+            {
+                await Reply("getPlayerInfo", Obj("isSuccess", false, "error", "No such player."));
+                return;
+            }
+            int stage = 0;
+            if (target.Saved.ContainsKey("heroCommonData") && target.Saved["heroCommonData"].ContainsKey("CurMaxStage"))
+            {
+                int.TryParse(target.Saved["heroCommonData"]["CurMaxStage"].ToString(), out stage);
+            }
+            await Reply("getPlayerInfo", Obj("isSuccess", true, "playerInfo", Obj("HeroUUID", target.HeroUUID, "Power", target.UserHeroPower,
+                "Name", target.UserHeroName, "HeroType", target.HeroType, "CurLevel", target.UserHeroLevel, "PvpRank", 0, "CardType", 0,
+                "Privilege", 0, "UpgradeLevel", 0, "CurMaxStage", stage, "BonusScore", 0, "guildSimpleData", Obj("isInGuild", false))));
         }
 
         private async Task WaitingStatus(JsonData data)

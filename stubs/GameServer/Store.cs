@@ -20,6 +20,9 @@ namespace GameServer
         public string DailyResetDay = "";
         public int FriendCoinReceiveLeft = 20;
         public int FriendCoinSendLeft = 20;
+        /// <summary>The heroes (UUIDs) this hero is friends with, and those whose friend request waits for it.</summary>
+        public List<string> Friends = new List<string>();
+        public List<string> FriendRequests = new List<string>();
         /// <summary>The hero's activity and turn-plate saves (JSON texts), sent back as recoveryData.heroOtherRewardsData.</summary>
         public Dictionary<string, string> OtherRewards = new Dictionary<string, string>
         {
@@ -135,6 +138,20 @@ namespace GameServer
         {
             AccountRecord owner;
             return FindHero(heroUUID, out owner);
+        }
+
+        /// <summary>Every hero of every account.</summary>
+        public List<HeroRecord> AllHeroes()
+        {
+            lock (gate)
+            {
+                var all = new List<HeroRecord>();
+                foreach (var account in accounts.Values)
+                {
+                    all.AddRange(account.Heroes);
+                }
+                return all;
+            }
         }
 
         public bool NameTaken(string heroName)
