@@ -13,12 +13,13 @@ namespace IxdeZo.UI
         private UILabel label_roomName;
         private UILabel label_chat;
         private GameObject extraPanel;
+        private UIInput input_chat;
 
         private bool isListening;
 
         /// <summary>
         /// Every child is optional: the room name, the chat lines, the extra panel (emotions,
-        /// red packs) and the close button.
+        /// red packs), the input with its send button and the close button.
         /// </summary>
         private void Awake()
         {
@@ -26,6 +27,12 @@ namespace IxdeZo.UI
             label_chat = FensaVel.UI.MMUIHelper.FindDeepChild<UILabel>(gameObject, "label_chat");
             Transform extra = FensaVel.UI.MMUIHelper.FindDeepChild(gameObject, "extraPanel");
             extraPanel = extra == null ? null : extra.gameObject;
+            input_chat = FensaVel.UI.MMUIHelper.FindDeepChild<UIInput>(gameObject, "input_chat");
+            Transform send = FensaVel.UI.MMUIHelper.FindDeepChild(gameObject, "btn_send");
+            if (send != null)
+            {
+                UIEventListener.Get(send.gameObject).onClick = SendLine;
+            }
             Transform close = FensaVel.UI.MMUIHelper.FindDeepChild(gameObject, "btn_close");
             if (close != null)
             {
@@ -76,6 +83,21 @@ namespace IxdeZo.UI
                 IxdeZo.Utils.Singleton<StageShell>.Instance.OnChatRoomClose();
             }
             Singleton<MessageManager>.Instance.CastEvent("Data", "CloseChatRoomUI");
+        }
+
+        /// <summary>
+        /// Sends the typed line as the hero's own; it shows once the server hands it back.
+        /// </summary>
+        private void SendLine(GameObject btn)
+        {
+            if (input_chat == null || string.IsNullOrEmpty(input_chat.value))
+            {
+                return;
+            }
+            ChatLineData line = new ChatLineData(User.Me.CurHero.UserHeroName, 0, input_chat.value, User.Me.CurHero.HeroUUID, System.DateTime.Now,
+                Singleton<ChatRoomDataManager>.Instance.isInGuildRoom, User.Me.CurHero.HeroType, false, string.Empty, 0);
+            Singleton<ChatRoomDataManager>.Instance.SendAChatMessage(line);
+            input_chat.value = string.Empty;
         }
 
         private void DataEventHandler(string key, Hashtable hash)
