@@ -369,7 +369,8 @@ namespace GameServer
                 await Reply("getPlayerInfo", Obj("isSuccess", false, "error", "No such player."));
                 return;
             }
-            int stage = 0;
+            // A hero that has saved no stage is on the first.
+            int stage = 1;
             if (target.Saved.ContainsKey("heroCommonData") && target.Saved["heroCommonData"].ContainsKey("CurMaxStage"))
             {
                 int.TryParse(target.Saved["heroCommonData"]["CurMaxStage"].ToString(), out stage);

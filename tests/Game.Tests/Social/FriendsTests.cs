@@ -21,7 +21,8 @@ namespace Game.Tests.Social
         }
 
         /// <summary>
-        /// J104, J105: castle btn_friend opens FriendsWindow on the friend list (its friend from the server's store);
+        /// J104, J105, J107: castle btn_friend opens FriendsWindow on the friend list (its friend from the server's store), a row
+        /// the friend's profile;
         /// btn_delete, a row's btn_select and btn_sureDelete remove the friend on both sides of the store.
         /// </summary>
         [Fact]
@@ -40,6 +41,13 @@ namespace Game.Tests.Social
                 player.Send("click CastleWindow/btn_friend");
                 var window = player.ShowWith("FriendsWindow", "label: Ben");
                 Assert.Contains("label: 1/", window);
+                // J107: a friend's row opens the profile (getPlayerInfo): name, level, stage; no request to a friend.
+                player.Send("click FriendsWindow/FriendInfoItem0");
+                var profile = player.ShowWith("CommonHeroInfoPopup", "label: Ben").Split("[CommonHeroInfoPopup]")[1];
+                Assert.Contains("label: Lv.1", profile);
+                Assert.DoesNotContain("btn_apply", profile);
+                player.Send("click CommonHeroInfoPopup/btn_close");
+                player.ShowWithout("CommonHeroInfoPopup");
                 player.Send("click FriendsWindow/btn_delete");
                 player.Send("click FriendsWindow/FriendInfoItem0/btn_select");
                 player.Send("click FriendsWindow/btn_sureDelete");
