@@ -58,7 +58,10 @@ namespace GameServer
                     {
                         foreach (var line in RoomLines(roomId))
                         {
-                            cache.Add(line);
+                            // Lines from the room's record, not new ones.
+                            var recorded = JsonMapper.ToObject(line.ToJson());
+                            recorded["isRecord"] = true;
+                            cache.Add(recorded);
                         }
                     }
                     await Send(eventName, GameSession.Obj("isSuccess", true, "cacheList", cache));

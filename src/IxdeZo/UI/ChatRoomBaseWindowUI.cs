@@ -14,12 +14,14 @@ namespace IxdeZo.UI
         private UILabel label_chat;
         private GameObject extraPanel;
         private UIInput input_chat;
+        private FensaVel.UI.LoopScrollView lineRows;
 
         private bool isListening;
 
         /// <summary>
         /// Every child is optional: the room name, the chat lines, the extra panel (emotions,
-        /// red packs), the input with its send button and the close button.
+        /// red packs), the lines as chat rows (RedPackColumnUI, whose sender opens the profile), the
+        /// input with its send button, the black list button and the close button.
         /// </summary>
         private void Awake()
         {
@@ -27,11 +29,17 @@ namespace IxdeZo.UI
             label_chat = FensaVel.UI.MMUIHelper.FindDeepChild<UILabel>(gameObject, "label_chat");
             Transform extra = FensaVel.UI.MMUIHelper.FindDeepChild(gameObject, "extraPanel");
             extraPanel = extra == null ? null : extra.gameObject;
+            lineRows = FensaVel.UI.MMUIHelper.FindDeepChild<FensaVel.UI.LoopScrollView>(gameObject, "lines");
             input_chat = FensaVel.UI.MMUIHelper.FindDeepChild<UIInput>(gameObject, "input_chat");
             Transform send = FensaVel.UI.MMUIHelper.FindDeepChild(gameObject, "btn_send");
             if (send != null)
             {
                 UIEventListener.Get(send.gameObject).onClick = SendLine;
+            }
+            Transform blackList = FensaVel.UI.MMUIHelper.FindDeepChild(gameObject, "btn_blackList");
+            if (blackList != null)
+            {
+                UIEventListener.Get(blackList.gameObject).onClick = go => Singleton<FensaVel.UI.MMUIManager>.Instance.OpenWindow("BlackListPopup");
             }
             Transform close = FensaVel.UI.MMUIHelper.FindDeepChild(gameObject, "btn_close");
             if (close != null)
@@ -135,6 +143,15 @@ namespace IxdeZo.UI
                     text.Append(line.SenderName).Append(": ").Append(line.Content);
                 }
                 label_chat.text = text.ToString();
+            }
+            if (lineRows != null)
+            {
+                List<FensaVel.UI.LoopItemData> rows = new List<FensaVel.UI.LoopItemData>();
+                foreach (ChatLineData line in lines)
+                {
+                    rows.Add(new ChatLineScrollData(line));
+                }
+                lineRows.CommonInitOrReset(rows, (row, data) => row.widget.GetComponent<RedPackColumnUI>().InitializeChatColumn(((ChatLineScrollData)data).thisLine));
             }
         }
     }

@@ -57,5 +57,70 @@ namespace Game.Tests.Social
                 Assert.Empty(ben.Friends);
             }
         }
+
+        private static void Until(System.Func<bool> done)
+        {
+            var until = System.DateTime.UtcNow.AddSeconds(40);
+            while (!done())
+            {
+                Assert.True(System.DateTime.UtcNow < until, "the server's store did not change");
+                System.Threading.Thread.Sleep(50);
+            }
+        }
+
+        private static void Say(PlayerProcess player, string line)
+        {
+            player.Send("type FightWindow/input_chat " + line);
+            player.Send("click FightWindow/btn_send");
+        }
+
+        /// <summary>
+        /// J106, J109: a chat line's sender opens the profile (btn_apply, btn_black); a request each way makes the two friends
+        /// in the server's store; black-listing the sender hides that sender's lines, old and new, from the one who did, and
+        /// the black list (BlackListPopup) takes him off again.
+        /// </summary>
+        [Fact]
+        public void FromAChatLineTwoPlayersBecomeFriendsAndABlackListedSenderIsHidden()
+        {
+            using (var ann = new PlayerProcess(server.Url, "ch3"))
+            using (var ben = new PlayerProcess(server.Url, "ch4"))
+            {
+                StartSteps.CreateHero(ann, "Cara");
+                StartSteps.CreateHero(ben, "Dan");
+                foreach (var player in new[] { ann, ben })
+                {
+                    player.Send("click MenuFixWindow/btn_fight");
+                    player.Show("FightWindow");
+                    player.Send("click FightWindow/btn_ChatRoom");
+                    player.ShowWith("FightWindow", "label: World");
+                }
+                Say(ben, "Hi Cara");
+                ann.ShowWith("FightWindow", "label: Dan: Hi Cara");
+                ann.Send("click FightWindow/RedPackColumn0/SenderName");
+                Assert.Contains("btn_apply, btn_black", ann.ShowWith("CommonHeroInfoPopup", "label: Dan"));
+                ann.Send("click CommonHeroInfoPopup/btn_apply");
+                var cara = server.App.Store.FindAccount("0@ch3").Heroes.Single();
+                var dan = server.App.Store.FindAccount("0@ch4").Heroes.Single();
+                Until(() => dan.FriendRequests.Contains(cara.HeroUUID));
+                Say(ann, "Hello Dan");
+                ben.ShowWith("FightWindow", "label: Cara: Hello Dan");
+                ben.Send("click FightWindow/RedPackColumn1/SenderName");
+                ben.ShowWith("CommonHeroInfoPopup", "label: Cara");
+                ben.Send("click CommonHeroInfoPopup/btn_apply");
+                Until(() => cara.Friends.Contains(dan.HeroUUID) && dan.Friends.Contains(cara.HeroUUID));
+                ann.Send("click CommonHeroInfoPopup/btn_black");
+                server.WaitForEvent("saveBlackListData");
+                Say(ben, "Secret");
+                ben.ShowWith("FightWindow", "label: Dan: Secret");
+                // The room is entered again on black-listing: its recent lines come back without Dan's (his rows' content labels).
+                Until(() => !ann.Show("FightWindow").Replace("\r", "").Contains("label: Hi Cara\n"));
+                Assert.DoesNotContain("label: Secret", ann.ShowWith("FightWindow", "label: Cara: Hello Dan"));
+                // The black list (btn_blackList) lists Dan; his row's deleteButton takes him off it.
+                ann.Send("click FightWindow/btn_blackList");
+                Assert.Contains("label: 1/100", ann.ShowWith("BlackListPopup", "label: Dan"));
+                ann.Send("click BlackListPopup/deleteButton");
+                ann.ShowWith("BlackListPopup", "label: 0/100");
+            }
+        }
     }
 }
