@@ -30,7 +30,7 @@ namespace GameServer
             this.app = app;
         }
 
-        private List<JsonData> RoomLines(string id)
+        private static List<JsonData> RoomLines(ServerApp app, string id)
         {
             lock (rooms)
             {
@@ -56,7 +56,7 @@ namespace GameServer
                     var cache = GameSession.EmptyArray();
                     lock (rooms)
                     {
-                        foreach (var line in RoomLines(roomId))
+                        foreach (var line in RoomLines(app, roomId))
                         {
                             // Lines from the room's record, not new ones.
                             var recorded = JsonMapper.ToObject(line.ToJson());
@@ -70,25 +70,31 @@ namespace GameServer
                     var chatLine = GameSession.Obj("senderName", data["senderName"], "senderVipLevel", data["senderVipLevel"], "content", data["content"],
                         "heroUUID", data["heroUUID"], "isRecord", false, "sendTime", Clock.Now(), "isVoiceMsg", data["isVoiceMsg"], "fileId", data["fileId"],
                         "voiceMsgLength", data["voiceMsgLength"], "senderHeroType", data["senderHeroType"], "chatLineType", "normal");
-                    var lines = RoomLines(data["roomID"].ToString());
-                    lock (rooms)
-                    {
-                        lines.Add(chatLine);
-                        if (lines.Count > KeptLines)
-                        {
-                            lines.RemoveAt(0);
-                        }
-                    }
-                    List<ChatSession> inRoom;
-                    lock (open)
-                    {
-                        inRoom = open.FindAll(s => s.app == app && s.roomId == data["roomID"].ToString());
-                    }
-                    foreach (var session in inRoom)
-                    {
-                        await session.Send("roomChat", GameSession.Obj("isSuccess", true, "chatLineData", chatLine));
-                    }
+                    await ToRoom(app, data["roomID"].ToString(), chatLine);
                     break;
+            }
+        }
+
+        /// <summary>Keeps the line in the room's recent lines and sends it to every client in the room.</summary>
+        public static async Task ToRoom(ServerApp app, string roomId, JsonData chatLine)
+        {
+            List<ChatSession> inRoom;
+            lock (open)
+            {
+                inRoom = open.FindAll(s => s.app == app && s.roomId == roomId);
+            }
+            var lines = RoomLines(app, roomId);
+            lock (rooms)
+            {
+                lines.Add(chatLine);
+                if (lines.Count > KeptLines)
+                {
+                    lines.RemoveAt(0);
+                }
+            }
+            foreach (var session in inRoom)
+            {
+                await session.Send("roomChat", GameSession.Obj("isSuccess", true, "chatLineData", chatLine));
             }
         }
 

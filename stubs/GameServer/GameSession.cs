@@ -41,6 +41,8 @@ namespace GameServer
         private HeroRecord hero;
         private string passKey;
         private string passStamp;
+        /// <summary>The chat room the client says it is in (enterRoomSuccess).</summary>
+        private string chatRoomId = "";
         /// <summary>This session's place in the login queue (-1: not queued yet, 0: its turn has come).</summary>
         private volatile int queuePlace = -1;
 
@@ -205,6 +207,30 @@ namespace GameServer
                     break;
                 case "getPlayerInfo":
                     await PlayerInfo(Field(data, "TargetUUID"));
+                    break;
+                case "enterRoomSuccess":
+                    chatRoomId = Field(data, "RoomId") ?? "";
+                    break;
+                case "sendRedPack":
+                    await SendRedPack(data);
+                    break;
+                case "openRedPack":
+                    await OpenRedPack(Field(data, "PackID"));
+                    break;
+                case "checkAllRedPack":
+                    var packs = EmptyArray();
+                    lock (app.Store.RedPacks)
+                    {
+                        foreach (var pack in app.Store.RedPacks.FindAll(r => r.RoomId == chatRoomId && r.Opened.Count < r.TotalNum))
+                        {
+                            packs.Add(RedPackLine(pack));
+                        }
+                    }
+                    await Reply("checkAllRedPack", Obj("isSuccess", true, "resultList", packs));
+                    break;
+                case "getRedPackDiamond":
+                    // The share was taken when the pack was opened.
+                    await Reply("getRedPackDiamond", Obj("isSuccess", true));
                     break;
                 case "getServerStatus":
                     await Reply("getServerStatus", new JsonData(true));
@@ -378,6 +404,76 @@ namespace GameServer
             await Reply("getPlayerInfo", Obj("isSuccess", true, "playerInfo", Obj("HeroUUID", target.HeroUUID, "Power", target.UserHeroPower,
                 "Name", target.UserHeroName, "HeroType", target.HeroType, "CurLevel", target.UserHeroLevel, "PvpRank", 0, "CardType", 0,
                 "Privilege", 0, "UpgradeLevel", 0, "CurMaxStage", stage, "BonusScore", 0, "guildSimpleData", Obj("isInGuild", false))));
+        }
+
+        /// <summary>A red pack: its diamonds go out in TotalNum equal shares (the last takes what is left); its line goes to the room.</summary>
+        private async Task SendRedPack(JsonData data)
+        {
+            int total, num;
+            if (hero == null || !int.TryParse(Field(data, "TotalDiamond"), out total) || !int.TryParse(Field(data, "TotalNum"), out num) || total <= 0 || num <= 0)
+            {
+                await Reply("sendRedPack", Obj("isSuccess", false));
+                return;
+            }
+            var pack = new RedPackRecord { RoomId = chatRoomId, SenderUUID = hero.HeroUUID, SenderName = hero.UserHeroName, SenderHeroType = hero.HeroType,
+                Content = Field(data, "Content") ?? "", Type = Field(data, "Type") ?? "small", TotalDiamond = total, TotalNum = num, SendTime = Clock.Now() };
+            lock (app.Store.RedPacks)
+            {
+                pack.ID = app.Store.RedPacks.Count + 1;
+                app.Store.RedPacks.Add(pack);
+            }
+            await Reply("sendRedPack", Obj("isSuccess", true, "value", total));
+            await ChatSession.ToRoom(app, pack.RoomId, RedPackLine(pack));
+        }
+
+        public static JsonData RedPackLine(RedPackRecord pack)
+        {
+            return Obj("senderName", pack.SenderName, "senderVipLevel", 0, "content", pack.Content, "heroUUID", pack.SenderUUID, "isRecord", false,
+                "sendTime", pack.SendTime, "isVoiceMsg", false, "fileId", "", "voiceMsgLength", 0, "senderHeroType", pack.SenderHeroType,
+                "isGuildMessage", false, "chatLineType", "redpack", "diamondTotal", pack.TotalDiamond, "attenderTotal", pack.TotalNum,
+                "redpackType", pack.Type, "redpackID", pack.ID);
+        }
+
+        /// <summary>Opening takes the hero's share once; a pack with every share taken gives nothing (myDiamond 0).</summary>
+        private async Task OpenRedPack(string packId)
+        {
+            RedPackRecord pack;
+            lock (app.Store.RedPacks)
+            {
+                pack = app.Store.RedPacks.Find(r => r.ID.ToString() == packId);
+            }
+            if (hero == null || pack == null)
+            {
+                await Reply("openRedPack", Obj("isSuccess", false));
+                return;
+            }
+            int mine = 0;
+            bool got = false;
+            int given = 0;
+            var records = EmptyArray();
+            lock (app.Store.RedPacks)
+            {
+                var opened = pack.Opened.Find(o => o[0] == hero.HeroUUID);
+                pack.Opened.ForEach(o => given += int.Parse(o[2]));
+                if (opened != null)
+                {
+                    mine = int.Parse(opened[2]);
+                    got = true;
+                }
+                else if (pack.Opened.Count < pack.TotalNum)
+                {
+                    mine = pack.Opened.Count == pack.TotalNum - 1 ? pack.TotalDiamond - given : pack.TotalDiamond / pack.TotalNum;
+                    pack.Opened.Add(new[] { hero.HeroUUID, hero.UserHeroName, mine.ToString() });
+                    given += mine;
+                }
+                foreach (var o in pack.Opened)
+                {
+                    records.Add(Obj("name", o[1], "value", int.Parse(o[2])));
+                }
+            }
+            await Reply("openRedPack", Obj("isSuccess", true, "redPackDetail", Obj("senderName", pack.SenderName, "content", pack.Content, "myDiamond", mine,
+                "totalDiamond", pack.TotalDiamond, "curAttender", pack.Opened.Count, "curDiamond", given, "totalAttender", pack.TotalNum,
+                "packType", pack.Type, "isDiamondGet", got, "recordData", records)));
         }
 
         private async Task WaitingStatus(JsonData data)

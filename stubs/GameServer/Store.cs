@@ -32,6 +32,23 @@ namespace GameServer
         public Dictionary<string, JsonData> Saved = new Dictionary<string, JsonData>();
     }
 
+    /// <summary>A red pack sent to a chat room: its diamonds split in TotalNum shares, and who opened which.</summary>
+    public class RedPackRecord
+    {
+        public int ID;
+        public string RoomId;
+        public string SenderUUID;
+        public string SenderName;
+        public string SenderHeroType;
+        public string Content;
+        public string Type;
+        public int TotalDiamond;
+        public int TotalNum;
+        public long SendTime;
+        /// <summary>(hero UUID, hero name, diamonds) of each opening, in order.</summary>
+        public List<string[]> Opened = new List<string[]>();
+    }
+
     public class AccountRecord
     {
         public string UserId;
@@ -87,6 +104,9 @@ namespace GameServer
 
         /// <summary>Every event the WebSocket sessions received, in order: (event name, data).</summary>
         public List<KeyValuePair<string, JsonData>> Received = new List<KeyValuePair<string, JsonData>>();
+
+        /// <summary>The red packs sent since the server started (kept in memory only).</summary>
+        public List<RedPackRecord> RedPacks = new List<RedPackRecord>();
 
         public AccountRecord GetOrCreateAccount(string userName, out bool created)
         {

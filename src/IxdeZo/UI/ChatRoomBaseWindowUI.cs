@@ -21,7 +21,7 @@ namespace IxdeZo.UI
         /// <summary>
         /// Every child is optional: the room name, the chat lines, the extra panel (emotions,
         /// red packs), the lines as chat rows (RedPackColumnUI, whose sender opens the profile), the
-        /// input with its send button, the black list button and the close button.
+        /// input with its send button, the black list and red pack buttons and the close button.
         /// </summary>
         private void Awake()
         {
@@ -40,6 +40,11 @@ namespace IxdeZo.UI
             if (blackList != null)
             {
                 UIEventListener.Get(blackList.gameObject).onClick = go => Singleton<FensaVel.UI.MMUIManager>.Instance.OpenWindow("BlackListPopup");
+            }
+            Transform redPacks = FensaVel.UI.MMUIHelper.FindDeepChild(gameObject, "btn_checkRedPack");
+            if (redPacks != null)
+            {
+                UIEventListener.Get(redPacks.gameObject).onClick = go => Singleton<ChatRoomDataManager>.Instance.CheckRedPackRemain();
             }
             Transform close = FensaVel.UI.MMUIHelper.FindDeepChild(gameObject, "btn_close");
             if (close != null)

@@ -21,8 +21,8 @@ namespace Game.Tests.Social
         }
 
         /// <summary>
-        /// J104, J105, J107: castle btn_friend opens FriendsWindow on the friend list (its friend from the server's store), a row
-        /// the friend's profile;
+        /// J104, J105, J107, J108: castle btn_friend opens FriendsWindow on the friend list (its friend from the server's store), a row
+        /// the friend's profile, the gift tab the invite rewards;
         /// btn_delete, a row's btn_select and btn_sureDelete remove the friend on both sides of the store.
         /// </summary>
         [Fact]
@@ -48,6 +48,11 @@ namespace Game.Tests.Social
                 Assert.DoesNotContain("btn_apply", profile);
                 player.Send("click CommonHeroInfoPopup/btn_close");
                 player.ShowWithout("CommonHeroInfoPopup");
+                // J108: the gift tab lists the Facebook invite rewards (local data) with their progress.
+                player.Send("click FriendsWindow/btn_gift");
+                Assert.Contains("label: 0/1", player.ShowWith("FriendsWindow", "label: Invite 1 friend"));
+                player.Send("click FriendsWindow/btn_list");
+                player.ShowWith("FriendsWindow", "label: Ben");
                 player.Send("click FriendsWindow/btn_delete");
                 player.Send("click FriendsWindow/FriendInfoItem0/btn_select");
                 player.Send("click FriendsWindow/btn_sureDelete");
