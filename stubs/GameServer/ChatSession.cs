@@ -66,6 +66,10 @@ namespace GameServer
                     }
                     await Send(eventName, GameSession.Obj("isSuccess", true, "cacheList", cache));
                     break;
+                case "banAPlayer":
+                    // Only a room admin bans; every hero here is a normal chatter (selectHero's Author).
+                    await Send("banAPlayer", GameSession.Obj("isSuccess", false));
+                    break;
                 case "roomChat":
                     var chatLine = GameSession.Obj("senderName", data["senderName"], "senderVipLevel", data["senderVipLevel"], "content", data["content"],
                         "heroUUID", data["heroUUID"], "isRecord", false, "sendTime", Clock.Now(), "isVoiceMsg", data["isVoiceMsg"], "fileId", data["fileId"],

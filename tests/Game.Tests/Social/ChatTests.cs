@@ -15,7 +15,8 @@ namespace Game.Tests.Social
 
         /// <summary>
         /// J110: FightWindow btn_ChatRoom opens the chat room page on the hero's room; a line sent with btn_send ("roomChat")
-        /// comes back from the server to the sender and to a second player in the same room.
+        /// comes back from the server to the sender and to a second player in the same room; a friend request to
+        /// oneself (from one's own line) is refused.
         /// </summary>
         [Fact]
         public void ALineSentInTheRoomReachesBothPlayers()
@@ -36,6 +37,11 @@ namespace Game.Tests.Social
                 ann.Send("click FightWindow/btn_send");
                 ann.ShowWith("FightWindow", "label: ChAnn: Hello there");
                 ben.ShowWith("FightWindow", "label: ChAnn: Hello there");
+                // Her own line's sender opens her own profile; the server refuses a friend request to oneself.
+                ann.Send("click FightWindow/RedPackColumn0/SenderName");
+                ann.ShowWith("CommonHeroInfoPopup", "label: ChAnn");
+                ann.Send("click CommonHeroInfoPopup/btn_apply");
+                ann.ShowWith("ShortPopUpWindow", "label: You cannot add yourself.", 10);
             }
         }
     }
