@@ -1,4 +1,4 @@
-// The chat room page inside the fight window: the current room's name and lines, refreshed as the chat data changes.
+// The chat room page inside the fight window: the current room's name and lines (as chat rows), refreshed as the chat data changes; a typed line is sent from it, and it opens the black list and the room's red packs.
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
