@@ -20,6 +20,9 @@ namespace GameServer
         public string DailyResetDay = "";
         public int FriendCoinReceiveLeft = 20;
         public int FriendCoinSendLeft = 20;
+        /// <summary>The heroes (UUIDs) this hero is friends with, and those whose friend request waits for it.</summary>
+        public List<string> Friends = new List<string>();
+        public List<string> FriendRequests = new List<string>();
         /// <summary>The hero's activity and turn-plate saves (JSON texts), sent back as recoveryData.heroOtherRewardsData.</summary>
         public Dictionary<string, string> OtherRewards = new Dictionary<string, string>
         {
@@ -43,6 +46,23 @@ namespace GameServer
         public int BonusScore;
         public int WinCount;
         public int LoseCount;
+    }
+
+    /// <summary>A red pack sent to a chat room: its diamonds split in TotalNum shares, and who opened which.</summary>
+    public class RedPackRecord
+    {
+        public int ID;
+        public string RoomId;
+        public string SenderUUID;
+        public string SenderName;
+        public string SenderHeroType;
+        public string Content;
+        public string Type;
+        public int TotalDiamond;
+        public int TotalNum;
+        public long SendTime;
+        /// <summary>(hero UUID, hero name, diamonds) of each opening, in order.</summary>
+        public List<string[]> Opened = new List<string[]>();
     }
 
     public class AccountRecord
@@ -100,6 +120,9 @@ namespace GameServer
 
         /// <summary>Every event the WebSocket sessions received, in order: (event name, data).</summary>
         public List<KeyValuePair<string, JsonData>> Received = new List<KeyValuePair<string, JsonData>>();
+
+        /// <summary>The red packs sent since the server started (kept in memory only).</summary>
+        public List<RedPackRecord> RedPacks = new List<RedPackRecord>();
 
         public AccountRecord GetOrCreateAccount(string userName, out bool created)
         {
