@@ -1221,7 +1221,9 @@ namespace IxdeZo.UI
             // until it reaches y = -4. That is 25 steps, about 0.75 seconds.
             while (nextMsgScrollLine.transform.localPosition.y < -4.0f)
             {
-                curMsgScrollLine.transform.localPosition += new Vector3(0, 1.3f, 0);
+                // The first line of a room with no earlier line has none to push out.
+                if (curMsgScrollLine != null)
+                    curMsgScrollLine.transform.localPosition += new Vector3(0, 1.3f, 0);
                 nextMsgScrollLine.transform.localPosition += new Vector3(0, 1.3f, 0);
 
                 yield return new WaitForSeconds(0.03f);
