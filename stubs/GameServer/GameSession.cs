@@ -195,6 +195,17 @@ namespace GameServer
                         app.Store.Write();
                     }
                     break;
+                case "getGuildList":
+                case "searchGuild":
+                case "createGuild":
+                case "joinGuild":
+                case "getGuildMainData":
+                case "guildDonate":
+                    await GuildEvent(eventName, data);
+                    break;
+                case "getWorldBossData":
+                    await Reply(eventName, WorldBossState());
+                    break;
                 case "cheatSuspection":
                     if (account != null)
                     {
@@ -409,7 +420,9 @@ namespace GameServer
             reply["DressLastRefreshTime"] = "";
             reply["emailData"] = EmptyArray();
             reply["invadeInfo"] = Obj("BonusScore", 0, "WinCount", 0, "LoseCount", 0);
-            reply["guildSimpleData"] = Obj("isInGuild", false);
+            var guild = app.Store.GuildOf(hero.HeroUUID);
+            reply["guildSimpleData"] = guild == null ? Obj("isInGuild", false) : Obj("isInGuild", true, "GuildName", guild.GuildName,
+                "GuildIconID", guild.GuildIconID, "GuildLevel", guild.GuildLevel, "Author", Author(guild, hero.HeroUUID));
             reply["RoomId"] = 1;
             reply["RoomName"] = "World";
             reply["Author"] = "normal";
@@ -418,6 +431,166 @@ namespace GameServer
             reply["vipValue"] = 0;
             return reply;
         }
+
+        /// <summary>
+        /// The guild events: the list of guilds (all, or those whose name holds the search text), founding one (a name no
+        /// guild has), joining one that takes members, the guild's state, and the day's donation (one per hero).
+        /// </summary>
+        private async Task GuildEvent(string eventName, JsonData data)
+        {
+            if (hero == null)
+            {
+                await Reply(eventName, Obj("isSuccess", false, "error", "not logged in"));
+                return;
+            }
+            var guild = app.Store.GuildOf(hero.HeroUUID);
+            string error = null;
+            switch (eventName)
+            {
+                case "getGuildList":
+                case "searchGuild":
+                    string search = Field(data, "GuildName") ?? "";
+                    var list = EmptyArray();
+                    foreach (var g in app.Store.Guilds)
+                    {
+                        if (g.GuildName.Contains(search))
+                        {
+                            list.Add(Obj("GuildID", g.GuildID, "GuildName", g.GuildName, "GuildIconID", g.GuildIconID, "GuildLevel", g.GuildLevel,
+                                "MemberNum", g.Members.Count, "MaxMemberNum", MaxMembers, "NeedPower", g.NeedPower, "TermsOfEntry", g.TermsOfEntry,
+                                "Description", g.Description));
+                        }
+                    }
+                    await Reply(eventName, Obj("isSuccess", true, "guildList", list));
+                    return;
+                case "createGuild":
+                    string name = Field(data, "GuildName");
+                    if (guild != null)
+                    {
+                        error = "already in a guild";
+                    }
+                    else if (string.IsNullOrEmpty(name) || app.Store.Guilds.Exists(g => g.GuildName == name))
+                    {
+                        error = "this guild name cannot be used";
+                    }
+                    else
+                    {
+                        guild = new GuildRecord
+                        {
+                            GuildID = (app.Store.Guilds.Count + 1).ToString(), GuildName = name, GuildIconID = int.Parse(Field(data, "GuildIconID")),
+                            TermsOfEntry = Field(data, "TermsOfEntry"), NeedPower = int.Parse(Field(data, "NeedPower")), Description = Field(data, "Description") ?? ""
+                        };
+                        guild.Members.Add(hero.HeroUUID);
+                        app.Store.Guilds.Add(guild);
+                    }
+                    break;
+                case "joinGuild":
+                    var joining = app.Store.Guilds.Find(g => g.GuildID == Field(data, "GuildID"));
+                    int power;
+                    int.TryParse(Field(data, "Power"), out power);
+                    if (guild != null)
+                    {
+                        error = "already in a guild";
+                    }
+                    else if (joining == null || joining.TermsOfEntry == "ReceiveNone" || joining.Members.Count >= MaxMembers
+                        || (joining.TermsOfEntry == "NeedPower" && power < joining.NeedPower))
+                    {
+                        error = "this guild does not take you";
+                    }
+                    else
+                    {
+                        guild = joining;
+                        guild.Members.Add(hero.HeroUUID);
+                    }
+                    break;
+                case "guildDonate":
+                    if (guild == null || DonatedToday(guild, hero.UserHeroName) > 0)
+                    {
+                        error = "no donation left today";
+                    }
+                    else
+                    {
+                        guild.DonateNames.Add(hero.UserHeroName);
+                        guild.DonateLevels.Add(int.Parse(Field(data, "DonateLevel")));
+                        guild.GuildEXP += int.Parse(Field(data, "GuildEXP"));
+                        for (; guild.GuildEXP >= ExpNeeded(guild) && guild.GuildLevel < MaxGuildLevel; guild.GuildLevel++)
+                        {
+                            guild.GuildEXP -= ExpNeeded(guild);
+                        }
+                    }
+                    break;
+            }
+            if (error != null)
+            {
+                await Reply(eventName, Obj("isSuccess", false, "error", error));
+                return;
+            }
+            app.Store.Write();
+            await Reply(eventName, Obj("isSuccess", true, "guildData", GuildData(guild)));
+        }
+
+        private const int MaxMembers = 30;
+        private const int MaxGuildLevel = 5;
+
+        private static int ExpNeeded(GuildRecord guild)
+        {
+            return guild.GuildLevel * 100;
+        }
+
+        private static string Author(GuildRecord guild, string heroUUID)
+        {
+            return guild.Members[0] == heroUUID ? "President" : "Member";
+        }
+
+        /// <summary>The hero's donation level of today in the guild (0: none yet); a new day clears the guild's log.</summary>
+        private static int DonatedToday(GuildRecord guild, string heroName)
+        {
+            string today = DateTime.UtcNow.ToString("yyyy-MM-dd");
+            if (guild.DonateDay != today)
+            {
+                guild.DonateDay = today;
+                guild.DonateNames.Clear();
+                guild.DonateLevels.Clear();
+            }
+            int i = guild.DonateNames.IndexOf(heroName);
+            return i < 0 ? 0 : guild.DonateLevels[i];
+        }
+
+        /// <summary>The "guildData" of every guild reply: the guild's card, its members and the day's donations.</summary>
+        private JsonData GuildData(GuildRecord guild)
+        {
+            if (guild == null)
+            {
+                return Obj("IsInGuild", false);
+            }
+            int donated = DonatedToday(guild, hero.UserHeroName);
+            var log = EmptyArray();
+            for (int i = 0; i < guild.DonateNames.Count; i++)
+            {
+                log.Add(Obj("DonateLevel", guild.DonateLevels[i], "Name", guild.DonateNames[i]));
+            }
+            var members = EmptyArray();
+            foreach (var uuid in guild.Members)
+            {
+                var member = app.Store.FindHero(uuid);
+                var common = member.Saved.ContainsKey("heroCommonData") ? member.Saved["heroCommonData"] : EmptyObject();
+                members.Add(Obj("HeroUUID", uuid, "Name", member.UserHeroName, "HeroType", member.HeroType, "CurLevel", member.UserHeroLevel,
+                    "Power", member.UserHeroPower, "Author", Author(guild, uuid), "OfflineTime", member.LastTime, "CardType", 0, "Privilege", 0,
+                    "GuildBossDamage", 0, "UpgradeLevel", 0, "CurMaxStage", common.ContainsKey("CurMaxStage") ? common["CurMaxStage"].ToString() : "1"));
+            }
+            return Obj("IsInGuild", true, "GuildID", guild.GuildID, "GuildName", guild.GuildName, "GuildIconID", guild.GuildIconID,
+                "GuildLevel", guild.GuildLevel, "MyAuthor", Author(guild, hero.HeroUUID), "GuildEXP", guild.GuildEXP, "EXPNeeded", ExpNeeded(guild),
+                "IsMaxLevel", guild.GuildLevel >= MaxGuildLevel, "DonateRemainChance", donated > 0 ? 0 : 1, "MyDonateLevelToday", donated,
+                "DonateLog", log, "memberList", members);
+        }
+
+        /// <summary>The world boss of today: the first boss, whole (no damage is kept here yet), and an empty ranking.</summary>
+        private JsonData WorldBossState()
+        {
+            return Obj("isSuccess", true, "bossData", Obj("BossID", 1, "HPRemain", WorldBossHP, "TotalHP", WorldBossHP, "MyTotalDamage", 0,
+                "EncourageCount", 0), "rankList", EmptyArray());
+        }
+
+        private const long WorldBossHP = 1000000;
 
         public static JsonData EmptyArray()
         {

@@ -39,11 +39,31 @@ namespace GameServer
         public List<HeroRecord> Heroes = new List<HeroRecord>();
     }
 
+    /// <summary>A guild: its card, its members (hero UUIDs, the founder first) and the donations of the day.</summary>
+    public class GuildRecord
+    {
+        public string GuildID;
+        public string GuildName;
+        public int GuildIconID;
+        public int GuildLevel = 1;
+        public int GuildEXP;
+        public string TermsOfEntry;
+        public int NeedPower;
+        public string Description;
+        public List<string> Members = new List<string>();
+        /// <summary>Today's donations (hero name, level), newest last; DonateDay is the UTC day they belong to.</summary>
+        public List<string> DonateNames = new List<string>();
+        public List<int> DonateLevels = new List<int>();
+        public string DonateDay = "";
+    }
+
     public class Store
     {
         private readonly object gate = new object();
         private readonly Dictionary<string, AccountRecord> accounts = new Dictionary<string, AccountRecord>();
         private int nextUserId = 10000;
+        /// <summary>The guilds heroes founded, in the order they were founded.</summary>
+        public List<GuildRecord> Guilds = new List<GuildRecord>();
         /// <summary>The JSON file the store is kept in (null: memory only).</summary>
         private readonly string file;
 
@@ -63,6 +83,7 @@ namespace GameServer
                 {
                     accounts[account.UserName] = account;
                 }
+                Guilds = saved.Guilds ?? Guilds;
             }
         }
 
@@ -76,7 +97,7 @@ namespace GameServer
             lock (gate)
             {
                 var writer = new JsonWriter { PrettyPrint = true };
-                JsonMapper.ToJson(new StoreFile { NextUserId = nextUserId, Accounts = new List<AccountRecord>(accounts.Values) }, writer);
+                JsonMapper.ToJson(new StoreFile { NextUserId = nextUserId, Accounts = new List<AccountRecord>(accounts.Values), Guilds = Guilds }, writer);
                 File.WriteAllText(file + ".tmp", writer.ToString());
                 File.Move(file + ".tmp", file, true);
             }
@@ -166,6 +187,15 @@ namespace GameServer
                 account.Heroes.Add(hero);
                 Write();
                 return hero;
+            }
+        }
+
+        /// <summary>The guild the hero is a member of, or null.</summary>
+        public GuildRecord GuildOf(string heroUUID)
+        {
+            lock (gate)
+            {
+                return Guilds.Find(g => g.Members.Contains(heroUUID));
             }
         }
 
@@ -302,6 +332,7 @@ namespace GameServer
     {
         public int NextUserId;
         public List<AccountRecord> Accounts = new List<AccountRecord>();
+        public List<GuildRecord> Guilds = new List<GuildRecord>();
     }
 
     public static class Clock

@@ -1,0 +1,93 @@
+using System.Linq;
+using Game.Tests.Helpers;
+using Game.Tests.Start;
+using Xunit;
+
+namespace Game.Tests.Guild
+{
+    /// <summary>The guild and the world boss (J88-J103) of heroes at stage 30 (the guild opens at 20, the world boss at 30).</summary>
+    public class GuildTests : IClassFixture<GuildTests.Heroes>
+    {
+        public class Heroes
+        {
+            public readonly ServerHost Server = new ServerHost();
+
+            public Heroes()
+            {
+                foreach (var user in new[] { "gu1", "gu2", "gu3" })
+                {
+                    StartSteps.NewHeroOnServer(Server, user, "Hero" + user);
+                    var hero = Server.App.Store.FindAccount("0@" + user).Heroes.Single();
+                    hero.Saved["gameStatisticData"] = GameServer.GameSession.Obj("GameStatisticData", "{\"MaxStage\":30}");
+                    hero.Saved["heroCommonData"]["CurMaxStage"] = 30;
+                    hero.Saved["heroCommonData"]["Diamond"] = user == "gu3" ? 10 : 2000;
+                }
+            }
+        }
+
+        private readonly ServerHost server;
+
+        public GuildTests(Heroes heroes)
+        {
+            server = heroes.Server;
+        }
+
+        private static PlayerProcess Guild(ServerHost server, string user)
+        {
+            var player = new PlayerProcess(server.Url, user);
+            StartSteps.EnterWithFirstHero(player);
+            player.Send("click MenuFixWindow/btn_castle");
+            player.Send("click CastleWindow/btn_consorita");
+            return player;
+        }
+
+        /// <summary>
+        /// J88, J89: the castle's btn_consorita opens GuildCreateJoinWindow; on its create page a badge is chosen and the
+        /// guild founded for diamonds, which opens GuildMainWindow; a second hero finds it in the list and joins it.
+        /// </summary>
+        [Fact]
+        public void AHeroFoundsAGuildWithABadgeAndAnotherJoinsIt()
+        {
+            using (var player = Guild(server, "gu1"))
+            {
+                player.Show("GuildCreateJoinWindow");
+                player.Send("click GuildCreateJoinWindow/btn_create");
+                player.Send("click GuildCreateJoinWindow/btn_chooseBadge");
+                player.Show("ChooseGuildBadgePopup");
+                player.Send("click ChooseGuildBadgePopup/ChooseGuildIconButton");
+                player.ShowWithout("ChooseGuildBadgePopup");
+                player.Send("type GuildCreateJoinWindow/inputName Lions");
+                player.Send("click GuildCreateJoinWindow/btn_createGuild");
+                player.ShowWith("NormalMessagePopup", "Found this guild for diamonds?");
+                player.Send("click NormalMessagePopup/btn_yes");
+                player.ShowWith("GuildMainWindow", "label: Lions");
+            }
+            Assert.Equal("Lions", server.App.Store.Guilds.Single().GuildName);
+            using (var player = Guild(server, "gu2"))
+            {
+                player.ShowWith("GuildCreateJoinWindow", "label: Lions");
+                player.Send("click GuildCreateJoinWindow/GuildInfoShowBar/btn_join");
+                var main = player.ShowWith("GuildMainWindow", "Herogu2");
+                Assert.Contains("Herogu1", main);
+            }
+        }
+
+        /// <summary>J88: founding a guild with an empty name, or without the diamonds it costs, is refused with the code's message.</summary>
+        [Fact]
+        public void AGuildWithoutANameOrDiamondsIsRefused()
+        {
+            using (var player = Guild(server, "gu3"))
+            {
+                player.Show("GuildCreateJoinWindow");
+                int asked = StartSteps.Events(server, "createGuild").Count;
+                player.Send("click GuildCreateJoinWindow/btn_create");
+                player.Send("click GuildCreateJoinWindow/btn_createGuild");
+                player.ShowWith("ShortPopUpWindow", "Enter a guild name.");
+                player.Send("type GuildCreateJoinWindow/inputName Poor");
+                player.Send("click GuildCreateJoinWindow/btn_createGuild");
+                player.ShowWith("ShortPopUpWindow", "Not enough diamonds.");
+                Assert.Equal(asked, StartSteps.Events(server, "createGuild").Count);
+            }
+        }
+    }
+}
