@@ -14,14 +14,20 @@ namespace Game.Tests.Guild
 
             public Heroes()
             {
-                foreach (var user in new[] { "gu1", "gu2", "gu3" })
+                foreach (var user in new[] { "gu1", "gu2", "gu3", "gu4" })
                 {
                     StartSteps.NewHeroOnServer(Server, user, "Hero" + user);
                     var hero = Server.App.Store.FindAccount("0@" + user).Heroes.Single();
                     hero.Saved["gameStatisticData"] = GameServer.GameSession.Obj("GameStatisticData", "{\"MaxStage\":30}");
                     hero.Saved["heroCommonData"]["CurMaxStage"] = 30;
                     hero.Saved["heroCommonData"]["Diamond"] = user == "gu3" ? 10 : 2000;
+                    hero.Saved["heroCommonData"]["Gold"] = 50000.0;
                 }
+                // gu4 is the founder of a guild of its own.
+                var founder = Server.App.Store.FindAccount("0@gu4").Heroes.Single();
+                var guild = new GameServer.GuildRecord { GuildID = "99", GuildName = "Owls", GuildIconID = 2, TermsOfEntry = "ReceiveAll", Description = "" };
+                guild.Members.Add(founder.HeroUUID);
+                Server.App.Store.Guilds.Add(guild);
             }
         }
 
@@ -87,6 +93,30 @@ namespace Game.Tests.Guild
                 player.Send("click GuildCreateJoinWindow/btn_createGuild");
                 player.ShowWith("ShortPopUpWindow", "Not enough diamonds.");
                 Assert.Equal(asked, StartSteps.Events(server, "createGuild").Count);
+            }
+        }
+    
+        /// <summary>
+        /// J90, J103: in the guild's main window btn_donate opens GuildDonateWindow, whose gold tier is given once a day (the
+        /// guild gains its experience, the log names the hero); a second donation is refused by the server. btn_worldBoss
+        /// opens WorldBossWindow with the boss and its HP.
+        /// </summary>
+        [Fact]
+        public void AMemberDonatesOnceADayAndOpensTheWorldBoss()
+        {
+            using (var player = Guild(server, "gu4"))
+            {
+                player.ShowWith("GuildMainWindow", "label: Owls");
+                player.Send("click GuildMainWindow/btn_donate");
+                player.ShowWith("GuildDonateWindow", "Donations left today: 1");
+                player.Send("click GuildDonateWindow/btn_donate1");
+                player.ShowWith("GuildDonateWindow", "label: Herogu4 donated gold.");
+                Assert.Equal(10, server.App.Store.Guilds.Single(g => g.GuildName == "Owls").GuildEXP);
+                player.Send("click GuildDonateWindow/btn_donate2");
+                player.ShowWith("ShortPopUpWindow", "no donation left today");
+                player.Send("click GuildDonateWindow/btn_back");
+                player.Send("click GuildMainWindow/btn_worldBoss");
+                player.ShowWith("WorldBossWindow", "label: 1000000/1000000");
             }
         }
     }
