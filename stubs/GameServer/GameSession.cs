@@ -201,6 +201,9 @@ namespace GameServer
                 case "joinGuild":
                 case "getGuildMainData":
                 case "guildDonate":
+                case "getGuildBossData":
+                case "startGuildBossFight":
+                case "uploadGuildBossDamage":
                     await GuildEvent(eventName, data);
                     break;
                 case "getWorldBossData":
@@ -519,17 +522,79 @@ namespace GameServer
                     }
                     break;
             }
+            if (eventName.Contains("GuildBoss"))
+            {
+                if (guild == null)
+                {
+                    error = "not in a guild";
+                }
+                else if (eventName == "startGuildBossFight" && BossChances(guild) == 0)
+                {
+                    error = "no guild boss challenge left today";
+                }
+                else if (eventName == "startGuildBossFight")
+                {
+                    guild.BossFights.Add(hero.HeroUUID);
+                }
+                else if (eventName == "uploadGuildBossDamage")
+                {
+                    string boss = Field(data, "BossID");
+                    long damage = long.Parse(Field(data, "Damage"));
+                    guild.BossDamage[boss] = Math.Min(BossHP(int.Parse(boss)), (guild.BossDamage.ContainsKey(boss) ? guild.BossDamage[boss] : 0) + damage);
+                    guild.MemberBossDamage[hero.HeroUUID] = (guild.MemberBossDamage.ContainsKey(hero.HeroUUID) ? guild.MemberBossDamage[hero.HeroUUID] : 0) + damage;
+                }
+            }
             if (error != null)
             {
                 await Reply(eventName, Obj("isSuccess", false, "error", error));
                 return;
             }
             app.Store.Write();
+            if (eventName.Contains("GuildBoss"))
+            {
+                await Reply(eventName, Obj("isSuccess", true, "bossData", BossData(guild)));
+                return;
+            }
             await Reply(eventName, Obj("isSuccess", true, "guildData", GuildData(guild)));
         }
 
         private const int MaxMembers = 30;
         private const int MaxGuildLevel = 5;
+
+        private const int GuildBossCount = 3;
+        private const int BossChancesADay = 2;
+
+        /// <summary>A guild boss's HP: the later the boss, the stronger.</summary>
+        private static long BossHP(int bossID)
+        {
+            return 100000L * bossID;
+        }
+
+        /// <summary>The hero's guild boss fights left today; a new day clears the guild's fights.</summary>
+        private int BossChances(GuildRecord guild)
+        {
+            string today = DateTime.UtcNow.ToString("yyyy-MM-dd");
+            if (guild.BossDay != today)
+            {
+                guild.BossDay = today;
+                guild.BossFights.Clear();
+            }
+            return Math.Max(0, BossChancesADay - guild.BossFights.FindAll(f => f == hero.HeroUUID).Count);
+        }
+
+        /// <summary>The "bossData" of the guild: the damage dealt, the hero's chances and each boss's HP.</summary>
+        private JsonData BossData(GuildRecord guild)
+        {
+            long total = 0;
+            var bosses = EmptyArray();
+            for (int id = 1; id <= GuildBossCount; id++)
+            {
+                long damage = guild.BossDamage.ContainsKey(id.ToString()) ? guild.BossDamage[id.ToString()] : 0;
+                total += damage;
+                bosses.Add(Obj("BossID", id, "HPRemain", BossHP(id) - damage, "TotalHP", BossHP(id)));
+            }
+            return Obj("TotalDamage", total, "ChallengeChanceRemain", BossChances(guild), "EncourageCount", 0, "IsFightAvailable", true, "bossList", bosses);
+        }
 
         private static int ExpNeeded(GuildRecord guild)
         {
@@ -575,12 +640,12 @@ namespace GameServer
                 var common = member.Saved.ContainsKey("heroCommonData") ? member.Saved["heroCommonData"] : EmptyObject();
                 members.Add(Obj("HeroUUID", uuid, "Name", member.UserHeroName, "HeroType", member.HeroType, "CurLevel", member.UserHeroLevel,
                     "Power", member.UserHeroPower, "Author", Author(guild, uuid), "OfflineTime", member.LastTime, "CardType", 0, "Privilege", 0,
-                    "GuildBossDamage", 0, "UpgradeLevel", 0, "CurMaxStage", common.ContainsKey("CurMaxStage") ? common["CurMaxStage"].ToString() : "1"));
+                    "GuildBossDamage", guild.MemberBossDamage.ContainsKey(uuid) ? guild.MemberBossDamage[uuid] : 0L, "UpgradeLevel", 0, "CurMaxStage", common.ContainsKey("CurMaxStage") ? common["CurMaxStage"].ToString() : "1"));
             }
             return Obj("IsInGuild", true, "GuildID", guild.GuildID, "GuildName", guild.GuildName, "GuildIconID", guild.GuildIconID,
                 "GuildLevel", guild.GuildLevel, "MyAuthor", Author(guild, hero.HeroUUID), "GuildEXP", guild.GuildEXP, "EXPNeeded", ExpNeeded(guild),
                 "IsMaxLevel", guild.GuildLevel >= MaxGuildLevel, "DonateRemainChance", donated > 0 ? 0 : 1, "MyDonateLevelToday", donated,
-                "DonateLog", log, "memberList", members);
+                "DonateLog", log, "memberList", members, "bossData", BossData(guild));
         }
 
         /// <summary>The world boss of today: the first boss, whole (no damage is kept here yet), and an empty ranking.</summary>

@@ -55,6 +55,12 @@ namespace GameServer
         public List<string> DonateNames = new List<string>();
         public List<int> DonateLevels = new List<int>();
         public string DonateDay = "";
+        /// <summary>Damage dealt to each guild boss (key: boss ID) and by each member (key: hero UUID).</summary>
+        public Dictionary<string, long> BossDamage = new Dictionary<string, long>();
+        public Dictionary<string, long> MemberBossDamage = new Dictionary<string, long>();
+        /// <summary>The guild boss fights started today (one hero UUID each); BossDay is the UTC day they belong to.</summary>
+        public List<string> BossFights = new List<string>();
+        public string BossDay = "";
     }
 
     public class Store

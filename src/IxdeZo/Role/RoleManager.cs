@@ -29,7 +29,8 @@ namespace IxdeZo.Role
 
         /// <summary>
         /// Builds a role from its model and data: heroes (the player's, a team mate, a ghost) get
-        /// a Hero, enemies a Monster; every role gets its AI, heroes' models their outfit.
+        /// a Hero, enemies a Monster; every role gets its AI, heroes' and bosses' models their outfit (the stage dresses
+        /// the guild boss).
         /// </summary>
         public GameObject CreateRole(IRoleBehaviorData data, bool isBoss)
         {
@@ -58,7 +59,7 @@ namespace IxdeZo.Role
             {
                 roleObject.AddComponent<AI.GhostAI>();
             }
-            if (data.RoleType == RoleTypeEnum.Hero)
+            if (data.RoleType == RoleTypeEnum.Hero || isBoss)
             {
                 roleObject.AddComponent<Fashion.FashionCpt>();
             }

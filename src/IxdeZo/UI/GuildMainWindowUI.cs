@@ -1,7 +1,8 @@
 // First-commit code opens this window (GuildDataManager once the player is in a guild; GuildDonateWindowUI and
-// GuildBattleMainWindowUI return to it) and no file held it: the guild's badge, name, level and members, and the
-// buttons to donate, to the guild battle map and to the world boss.
+// GuildBattleMainWindowUI return to it) and no file held it: the guild's badge, name, level and members, the guild
+// boss bars (GuildBossBarUI), and the buttons to donate, to the guild battle map and to the world boss.
 using System.Collections;
+using System.Collections.Generic;
 using FensaVel.UI;
 using IxdeZo.Data;
 using UnityEngine;
@@ -10,6 +11,7 @@ namespace IxdeZo.UI
 {
     public class GuildMainWindowUI : MMUIBaseWindow
     {
+        public GameObject bossBarPrefab;
         UISprite guildIcon;
         UILabel label_name;
         UILabel label_level;
@@ -18,6 +20,8 @@ namespace IxdeZo.UI
         GameObject btn_battle;
         GameObject btn_worldBoss;
         GameObject btn_close;
+        GameObject bossParent;
+        List<GameObject> bossBars = new List<GameObject>();
 
         public override void LoadContent()
         {
@@ -30,6 +34,7 @@ namespace IxdeZo.UI
             btn_battle = MMUIHelper.FindDeepChild(gameObject, "btn_battle").gameObject;
             btn_worldBoss = MMUIHelper.FindDeepChild(gameObject, "btn_worldBoss").gameObject;
             btn_close = MMUIHelper.FindDeepChild(gameObject, "btn_close").gameObject;
+            bossParent = MMUIHelper.FindDeepChild(gameObject, "bossParent").gameObject;
         }
 
         public override void OnInitialize()
@@ -69,6 +74,10 @@ namespace IxdeZo.UI
             {
                 RefreshGuildUI();
             }
+            if (gameObject.activeSelf && key == "RefreshGuildBossData")
+            {
+                RefreshBossBars();
+            }
         }
 
         /// <summary>
@@ -86,6 +95,26 @@ namespace IxdeZo.UI
                 members += (members == "" ? "" : "\n") + member.UserHeroName + " Lv" + member.CurLevel + " " + member.FightPower;
             }
             label_members.text = members;
+            RefreshBossBars();
+        }
+
+        /// <summary>
+        /// One GuildBossBarUI per boss of the guild's boss data.
+        /// </summary>
+        void RefreshBossBars()
+        {
+            foreach (GameObject bar in bossBars)
+            {
+                Destroy(bar);
+            }
+            bossBars.Clear();
+            foreach (GuildBossSimpleData boss in GuildDataManager.Instance.MyCurrentGuildStatus.BossInfo.GuildBossDataList)
+            {
+                GameObject bar = (GameObject)Instantiate(bossBarPrefab);
+                bar.transform.parent = bossParent.transform;
+                bar.GetComponent<GuildBossBarUI>().InitBar(boss);
+                bossBars.Add(bar);
+            }
         }
     }
 }

@@ -49,7 +49,7 @@ namespace Game.Tests.Guild
 
         /// <summary>
         /// J88, J89: the castle's btn_consorita opens GuildCreateJoinWindow; on its create page a badge is chosen and the
-        /// guild founded for diamonds, which opens GuildMainWindow; a second hero finds it in the list and joins it.
+        /// guild founded for diamonds, which opens GuildMainWindow; a second hero finds it in the list, searches it and joins it.
         /// </summary>
         [Fact]
         public void AHeroFoundsAGuildWithABadgeAndAnotherJoinsIt()
@@ -68,10 +68,17 @@ namespace Game.Tests.Guild
                 player.Send("click NormalMessagePopup/btn_yes");
                 player.ShowWith("GuildMainWindow", "label: Lions");
             }
-            Assert.Equal("Lions", server.App.Store.Guilds.Single().GuildName);
+            Assert.Contains(server.App.Store.Guilds, g => g.GuildName == "Lions" && g.GuildIconID == 1);
             using (var player = Guild(server, "gu2"))
             {
                 player.ShowWith("GuildCreateJoinWindow", "label: Lions");
+                player.Send("type GuildCreateJoinWindow/SearchGuild Lions");
+                player.Send("click GuildCreateJoinWindow/btn_search");
+                var until = System.DateTime.UtcNow.AddSeconds(30);
+                while (player.Show("GuildCreateJoinWindow").Contains("label: Owls"))
+                {
+                    Assert.True(System.DateTime.UtcNow < until, "the search still lists Owls");
+                }
                 player.Send("click GuildCreateJoinWindow/GuildInfoShowBar/btn_join");
                 var main = player.ShowWith("GuildMainWindow", "Herogu2");
                 Assert.Contains("Herogu1", main);
@@ -117,6 +124,26 @@ namespace Game.Tests.Guild
                 player.Send("click GuildDonateWindow/btn_back");
                 player.Send("click GuildMainWindow/btn_worldBoss");
                 player.ShowWith("WorldBossWindow", "label: 1000000/1000000");
+            }
+        }
+    
+        /// <summary>
+        /// J100: a guild boss bar of GuildMainWindow starts the guild boss fight (FightWindow); when its 30 s are over the
+        /// damage reaches the server and GuildBossAttendRewardPopup shows it.
+        /// </summary>
+        [Fact]
+        public void AMemberFightsTheGuildBossAndSeesTheAttendReward()
+        {
+            using (var player = Guild(server, "gu4"))
+            {
+                player.ShowWith("GuildMainWindow", "label: Owls");
+                player.Send("click GuildMainWindow/GuildBossBar/btn_challenge");
+                player.ShowWith("NormalMessagePopup", "Start the guild boss fight");
+                player.Send("click NormalMessagePopup/btn_yes");
+                player.Show("FightWindow");
+                player.ShowWith("GuildBossAttendRewardPopup", "btn_quit", 90);
+                var damage = server.WaitForEvent("uploadGuildBossDamage")["Damage"].ToString();
+                Assert.Equal(long.Parse(damage), server.App.Store.Guilds.Single(g => g.GuildName == "Owls").BossDamage["1"]);
             }
         }
     }
