@@ -209,6 +209,10 @@ namespace GameServer
                 case "getWorldBossData":
                     await Reply(eventName, WorldBossState());
                     break;
+                case "getGuildBattleBasicData":
+                case "uploadEnlistInfo":
+                    await GuildBattleEvent(eventName, data);
+                    break;
                 case "cheatSuspection":
                     if (account != null)
                     {
@@ -646,6 +650,44 @@ namespace GameServer
                 "GuildLevel", guild.GuildLevel, "MyAuthor", Author(guild, hero.HeroUUID), "GuildEXP", guild.GuildEXP, "EXPNeeded", ExpNeeded(guild),
                 "IsMaxLevel", guild.GuildLevel >= MaxGuildLevel, "DonateRemainChance", donated > 0 ? 0 : 1, "MyDonateLevelToday", donated,
                 "DonateLog", log, "memberList", members, "bossData", BossData(guild));
+        }
+
+        private const int MaxEnlisted = 15;
+
+        /// <summary>
+        /// The guild battle: it is in its enlisting stage (until the next UTC midnight); the guild's enlisted members are
+        /// kept (at most 15, each a member of the guild).
+        /// </summary>
+        private async Task GuildBattleEvent(string eventName, JsonData data)
+        {
+            var guild = hero == null ? null : app.Store.GuildOf(hero.HeroUUID);
+            if (guild == null)
+            {
+                await Reply(eventName, Obj("isSuccess", false, "error", "not in a guild"));
+                return;
+            }
+            if (eventName == "uploadEnlistInfo")
+            {
+                var chosen = new List<string>();
+                JsonData list = data["UUIDList"];
+                for (int i = 0; i < list.Count; i++)
+                {
+                    chosen.Add(list[i]["UUID"].ToString());
+                }
+                if (chosen.Count > MaxEnlisted || !chosen.TrueForAll(guild.Members.Contains))
+                {
+                    await Reply(eventName, Obj("isSuccess", false, "error", "at most 15 members of the guild can be enlisted"));
+                    return;
+                }
+                guild.Enlisted = chosen;
+                app.Store.Write();
+                await Reply(eventName, Obj("isSuccess", true));
+                return;
+            }
+            int remain = (int)(DateTime.UtcNow.Date.AddDays(1) - DateTime.UtcNow).TotalSeconds;
+            await Reply(eventName, Obj("isSuccess", true, "basicData", Obj("myScore", 0, "myGuildMMR", 1000, "myGuildRank", 0,
+                "currentRemainSecond", remain, "isEnlisted", guild.Enlisted.Contains(hero.HeroUUID), "curAtkEncCount", 0, "curHPEncCount", 0,
+                "mySoulCoinNumber", 0, "currentState", "Enlisting")));
         }
 
         /// <summary>The world boss of today: the first boss, whole (no damage is kept here yet), and an empty ranking.</summary>

@@ -61,6 +61,8 @@ namespace GameServer
         /// <summary>The guild boss fights started today (one hero UUID each); BossDay is the UTC day they belong to.</summary>
         public List<string> BossFights = new List<string>();
         public string BossDay = "";
+        /// <summary>The members the guild enlisted for the guild battle (hero UUIDs).</summary>
+        public List<string> Enlisted = new List<string>();
     }
 
     public class Store

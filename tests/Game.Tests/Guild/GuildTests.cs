@@ -146,5 +146,21 @@ namespace Game.Tests.Guild
                 Assert.Equal(long.Parse(damage), server.App.Store.Guilds.Single(g => g.GuildName == "Owls").BossDamage["1"]);
             }
         }
+    
+        /// <summary>
+        /// J91 (and J92 refused): GuildMainWindow's btn_battle asks for the battle (getGuildBattleBasicData) and opens the battle map in its
+        /// enlisting stage; EnlistBtn of a level-1 guild shows the code's message instead of the enlist popup.
+        /// </summary>
+        [Fact]
+        public void TheBattleMapOpensInItsEnlistingStage()
+        {
+            using (var player = Guild(server, "gu4"))
+            {
+                player.Send("click GuildMainWindow/btn_battle");
+                player.ShowWith("GuildBattleMainWindow", "EnlistBtn");
+                player.Send("click GuildBattleMainWindow/EnlistBtn");
+                player.ShowWith("ShortPopUpWindow", "The guild battle opens at guild level 3.");
+            }
+        }
     }
 }
