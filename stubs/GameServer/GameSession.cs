@@ -201,6 +201,7 @@ namespace GameServer
                 case "joinGuild":
                 case "getGuildMainData":
                 case "guildDonate":
+                case "getGuildMemberList":
                 case "getGuildBossData":
                 case "startGuildBossFight":
                 case "uploadGuildBossDamage":
@@ -441,7 +442,8 @@ namespace GameServer
 
         /// <summary>
         /// The guild events: the list of guilds (all, or those whose name holds the search text), founding one (a name no
-        /// guild has), joining one that takes members, the guild's state, and the day's donation (one per hero).
+        /// guild has), joining one that takes members, the guild's state and members, the day's donation (one per hero),
+        /// and the guild bosses (two fights a day per hero, the damage dealt).
         /// </summary>
         private async Task GuildEvent(string eventName, JsonData data)
         {
@@ -557,6 +559,11 @@ namespace GameServer
             if (eventName.Contains("GuildBoss"))
             {
                 await Reply(eventName, Obj("isSuccess", true, "bossData", BossData(guild)));
+                return;
+            }
+            if (eventName == "getGuildMemberList")
+            {
+                await Reply(eventName, Obj("isSuccess", true, "memberList", GuildData(guild)["memberList"]));
                 return;
             }
             await Reply(eventName, Obj("isSuccess", true, "guildData", GuildData(guild)));

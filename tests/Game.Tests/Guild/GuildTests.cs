@@ -23,10 +23,18 @@ namespace Game.Tests.Guild
                     hero.Saved["heroCommonData"]["Diamond"] = user == "gu3" ? 10 : 2000;
                     hero.Saved["heroCommonData"]["Gold"] = 50000.0;
                 }
-                // gu4 is the founder of a guild of its own.
+                // gu4 is the founder of a level-3 guild of its own, with fifteen more members.
                 var founder = Server.App.Store.FindAccount("0@gu4").Heroes.Single();
-                var guild = new GameServer.GuildRecord { GuildID = "99", GuildName = "Owls", GuildIconID = 2, TermsOfEntry = "ReceiveAll", Description = "" };
+                var guild = new GameServer.GuildRecord { GuildID = "99", GuildName = "Owls", GuildIconID = 2, GuildLevel = 3, TermsOfEntry = "ReceiveAll", Description = "" };
                 guild.Members.Add(founder.HeroUUID);
+                bool created;
+                var others = Server.App.Store.GetOrCreateAccount("0@owls", out created);
+                for (int i = 1; i <= 15; i++)
+                {
+                    var owl = Server.App.Store.AddHero(others, "Mage", "Owl" + i);
+                    owl.Saved["heroCommonData"] = GameServer.GameSession.Obj("CurMaxStage", 30);
+                    guild.Members.Add(owl.HeroUUID);
+                }
                 Server.App.Store.Guilds.Add(guild);
             }
         }
@@ -148,18 +156,27 @@ namespace Game.Tests.Guild
         }
     
         /// <summary>
-        /// J91 (and J92 refused): GuildMainWindow's btn_battle asks for the battle (getGuildBattleBasicData) and opens the battle map in its
-        /// enlisting stage; EnlistBtn of a level-1 guild shows the code's message instead of the enlist popup.
+        /// J91, J92: GuildMainWindow's btn_battle asks for the battle (getGuildBattleBasicData) and opens the battle map in its
+        /// enlisting stage; its EnlistBtn opens GuildBattleEnlistPopup, where a sixteenth pick is refused and the fifteen
+        /// are enlisted on the server ("uploadEnlistInfo"), after which the map waits for the battle.
         /// </summary>
         [Fact]
-        public void TheBattleMapOpensInItsEnlistingStage()
+        public void ThePresidentEnlistsFifteenMembersOnTheBattleMap()
         {
             using (var player = Guild(server, "gu4"))
             {
                 player.Send("click GuildMainWindow/btn_battle");
                 player.ShowWith("GuildBattleMainWindow", "EnlistBtn");
                 player.Send("click GuildBattleMainWindow/EnlistBtn");
-                player.ShowWith("ShortPopUpWindow", "The guild battle opens at guild level 3.");
+                player.ShowWith("GuildBattleEnlistPopup", "Chosen: 0/15");
+                for (int i = 0; i < 16; i++)
+                {
+                    player.Send("click GuildBattleEnlistPopup/EnlistMemberColumn" + i + "/btn_choose");
+                }
+                Assert.Contains("btn_choose", player.ShowWith("GuildBattleEnlistPopup", "Chosen: 15/15"));
+                player.Send("click GuildBattleEnlistPopup/enlistBtn");
+                player.ShowWithout("GuildBattleEnlistPopup");
+                Assert.Equal(15, server.App.Store.Guilds.Single(g => g.GuildName == "Owls").Enlisted.Count);
             }
         }
     }
