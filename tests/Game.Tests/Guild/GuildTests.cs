@@ -179,5 +179,19 @@ namespace Game.Tests.Guild
                 Assert.Equal(15, server.App.Store.Guilds.Single(g => g.GuildName == "Owls").Enlisted.Count);
             }
         }
+    
+        /// <summary>J99: the battle map's btn_shop opens StoreWindow on its Battle page; buying without soul coins shows the code's message.</summary>
+        [Fact]
+        public void TheBattleStoreRefusesAPurchaseWithoutSoulCoins()
+        {
+            using (var player = Guild(server, "gu4"))
+            {
+                player.Send("click GuildMainWindow/btn_battle");
+                player.Send("click GuildBattleMainWindow/btn_shop");
+                player.ShowWith("StoreWindow", "btn_buy");
+                player.Send("click StoreWindow/page_Battle/BattleStoreItem/btn_buy");
+                player.ShowWith("ShortPopUpWindow", "Not enough soul coins.");
+            }
+        }
     }
 }
