@@ -88,7 +88,7 @@ namespace IxdeZo.Data
                     return RewardHelper.IsCostAvailable(UsedItemType.Diamond, Singleton<GuildStoreManager>.Instance.GuildRefreshPrice, LocalizationHelper.FormatString("LOCAL_TEXT_CS_366"), IxviVexDataLog.ConsumeChangeType.GuildStoreRefresh);
 
                 case PurchaseTimesType.WorldStore:
-                    if (((int) this.LeftGuildStoreRefresh) <= 0)
+                    if (((int) this.LeftWorldStoreRefresh) <= 0)
                     {
                         MessageHelper.ShowTimesUsedUpMessage(type);
                         return false;
@@ -227,6 +227,7 @@ namespace IxdeZo.Data
             this.guildTaskRefreshTimes = 1;
             this.guildStoreRefreshTime = 1;
             this.worldStoreRefreshTime = 1;
+            this.battleStoreRefreshTime = 1;
             this.dressStoreRefreshTime = 1;
         }
 
@@ -258,6 +259,7 @@ namespace IxdeZo.Data
             this.guildTaskRefreshTimes = 1;
             this.guildStoreRefreshTime = 1;
             this.worldStoreRefreshTime = 1;
+            this.battleStoreRefreshTime = 1;
             this.dressStoreRefreshTime = 1;
         }
 
@@ -296,6 +298,7 @@ namespace IxdeZo.Data
             this.guildStoreRefreshTime = 1;
             this.dressStoreRefreshTime = 1;
             this.worldStoreRefreshTime = 1;
+            this.battleStoreRefreshTime = 1;
             // This single save runs after the fields are written directly. Going through the
             // property setters would save once per counter.
             this.Save();
@@ -638,7 +641,7 @@ namespace IxdeZo.Data
         }
 
         public ObscuredInt LeftWorldStoreRefresh =>
-            ((int) this.PrivilegeData.GuildStoreRefreshTime) - ((int) this.GuildStoreRefreshTime) + 1;
+            ((int) this.PrivilegeData.GuildStoreRefreshTime) - ((int) this.WorldStoreRefreshTime) + 1;
 
         public ObscuredInt WorldStoreRefreshTime
         {
