@@ -114,7 +114,7 @@ namespace Game.Tests.Guild
         /// <summary>
         /// J90, J103: in the guild's main window btn_donate opens GuildDonateWindow, whose gold tier is given once a day (the
         /// guild gains its experience, the log names the hero); a second donation is refused by the server. btn_worldBoss
-        /// opens WorldBossWindow with the boss and its HP.
+        /// opens WorldBossWindow with the boss and its HP; the world store (StoreWindow's World page) is refreshed for diamonds.
         /// </summary>
         [Fact]
         public void AMemberDonatesOnceADayAndOpensTheWorldBoss()
@@ -132,6 +132,12 @@ namespace Game.Tests.Guild
                 player.Send("click GuildDonateWindow/btn_back");
                 player.Send("click GuildMainWindow/btn_worldBoss");
                 player.ShowWith("WorldBossWindow", "label: 1000000/1000000");
+                player.Send("click WorldBossWindow/btn_close");
+                player.Send("click MenuFixWindow/btn_castle");
+                player.Send("click CastleWindow/btn_store");
+                player.Send("click StoreWindow/btn_World");
+                player.Send("click StoreWindow/page_World/btn_refresh");
+                player.ShowWith("ShortPopUpWindow", "The store is refreshed.");
             }
         }
     
