@@ -322,6 +322,25 @@ namespace GameServer
                         app.Store.Write();
                     }
                     break;
+                case "getGuildList":
+                case "searchGuild":
+                case "createGuild":
+                case "joinGuild":
+                case "getGuildMainData":
+                case "guildDonate":
+                case "getGuildMemberList":
+                case "getGuildBossData":
+                case "startGuildBossFight":
+                case "uploadGuildBossDamage":
+                    await GuildEvent(eventName, data);
+                    break;
+                case "getWorldBossData":
+                    await Reply(eventName, WorldBossState());
+                    break;
+                case "getGuildBattleBasicData":
+                case "uploadEnlistInfo":
+                    await GuildBattleEvent(eventName, data);
+                    break;
                 case "cheatSuspection":
                     if (account != null)
                     {
@@ -698,7 +717,9 @@ namespace GameServer
             reply["DressLastRefreshTime"] = "";
             reply["emailData"] = EmptyArray();
             reply["invadeInfo"] = Obj("BonusScore", hero.BonusScore, "WinCount", hero.WinCount, "LoseCount", hero.LoseCount);
-            reply["guildSimpleData"] = Obj("isInGuild", false);
+            var guild = app.Store.GuildOf(hero.HeroUUID);
+            reply["guildSimpleData"] = guild == null ? Obj("isInGuild", false) : Obj("isInGuild", true, "GuildName", guild.GuildName,
+                "GuildIconID", guild.GuildIconID, "GuildLevel", guild.GuildLevel, "Author", Author(guild, hero.HeroUUID));
             reply["RoomId"] = 1;
             reply["RoomName"] = "World";
             reply["Author"] = "normal";
@@ -822,6 +843,271 @@ namespace GameServer
                     break;
             }
         }
+
+        /// The guild events: the list of guilds (all, or those whose name holds the search text), founding one (a name no
+        /// guild has), joining one that takes members, the guild's state and members, the day's donation (one per hero),
+        /// and the guild bosses (two fights a day per hero, the damage dealt).
+        /// </summary>
+        private async Task GuildEvent(string eventName, JsonData data)
+        {
+            if (hero == null)
+            {
+                await Reply(eventName, Obj("isSuccess", false, "error", "not logged in"));
+                return;
+            }
+            var guild = app.Store.GuildOf(hero.HeroUUID);
+            string error = null;
+            switch (eventName)
+            {
+                case "getGuildList":
+                case "searchGuild":
+                    string search = Field(data, "GuildName") ?? "";
+                    var list = EmptyArray();
+                    foreach (var g in app.Store.Guilds)
+                    {
+                        if (g.GuildName.Contains(search))
+                        {
+                            list.Add(Obj("GuildID", g.GuildID, "GuildName", g.GuildName, "GuildIconID", g.GuildIconID, "GuildLevel", g.GuildLevel,
+                                "MemberNum", g.Members.Count, "MaxMemberNum", MaxMembers, "NeedPower", g.NeedPower, "TermsOfEntry", g.TermsOfEntry,
+                                "Description", g.Description));
+                        }
+                    }
+                    await Reply(eventName, Obj("isSuccess", true, "guildList", list));
+                    return;
+                case "createGuild":
+                    string name = Field(data, "GuildName");
+                    if (guild != null)
+                    {
+                        error = "already in a guild";
+                    }
+                    else if (string.IsNullOrEmpty(name) || app.Store.Guilds.Exists(g => g.GuildName == name))
+                    {
+                        error = "this guild name cannot be used";
+                    }
+                    else
+                    {
+                        guild = new GuildRecord
+                        {
+                            GuildID = (app.Store.Guilds.Count + 1).ToString(), GuildName = name, GuildIconID = int.Parse(Field(data, "GuildIconID")),
+                            TermsOfEntry = Field(data, "TermsOfEntry"), NeedPower = int.Parse(Field(data, "NeedPower")), Description = Field(data, "Description") ?? ""
+                        };
+                        guild.Members.Add(hero.HeroUUID);
+                        app.Store.Guilds.Add(guild);
+                    }
+                    break;
+                case "joinGuild":
+                    var joining = app.Store.Guilds.Find(g => g.GuildID == Field(data, "GuildID"));
+                    int power;
+                    int.TryParse(Field(data, "Power"), out power);
+                    if (guild != null)
+                    {
+                        error = "already in a guild";
+                    }
+                    else if (joining == null || joining.TermsOfEntry == "ReceiveNone" || joining.Members.Count >= MaxMembers
+                        || (joining.TermsOfEntry == "NeedPower" && power < joining.NeedPower))
+                    {
+                        error = "this guild does not take you";
+                    }
+                    else
+                    {
+                        guild = joining;
+                        guild.Members.Add(hero.HeroUUID);
+                    }
+                    break;
+                case "guildDonate":
+                    if (guild == null || DonatedToday(guild, hero.UserHeroName) > 0)
+                    {
+                        error = "no donation left today";
+                    }
+                    else
+                    {
+                        guild.DonateNames.Add(hero.UserHeroName);
+                        guild.DonateLevels.Add(int.Parse(Field(data, "DonateLevel")));
+                        guild.GuildEXP += int.Parse(Field(data, "GuildEXP"));
+                        for (; guild.GuildEXP >= ExpNeeded(guild) && guild.GuildLevel < MaxGuildLevel; guild.GuildLevel++)
+                        {
+                            guild.GuildEXP -= ExpNeeded(guild);
+                        }
+                    }
+                    break;
+            }
+            if (eventName.Contains("GuildBoss"))
+            {
+                if (guild == null)
+                {
+                    error = "not in a guild";
+                }
+                else if (eventName == "startGuildBossFight" && BossChances(guild) == 0)
+                {
+                    error = "no guild boss challenge left today";
+                }
+                else if (eventName == "startGuildBossFight")
+                {
+                    guild.BossFights.Add(hero.HeroUUID);
+                }
+                else if (eventName == "uploadGuildBossDamage")
+                {
+                    string boss = Field(data, "BossID");
+                    long damage = long.Parse(Field(data, "Damage"));
+                    guild.BossDamage[boss] = Math.Min(BossHP(int.Parse(boss)), (guild.BossDamage.ContainsKey(boss) ? guild.BossDamage[boss] : 0) + damage);
+                    guild.MemberBossDamage[hero.HeroUUID] = (guild.MemberBossDamage.ContainsKey(hero.HeroUUID) ? guild.MemberBossDamage[hero.HeroUUID] : 0) + damage;
+                }
+            }
+            if (error != null)
+            {
+                await Reply(eventName, Obj("isSuccess", false, "error", error));
+                return;
+            }
+            app.Store.Write();
+            if (eventName.Contains("GuildBoss"))
+            {
+                await Reply(eventName, Obj("isSuccess", true, "bossData", BossData(guild)));
+                return;
+            }
+            if (eventName == "getGuildMemberList")
+            {
+                await Reply(eventName, Obj("isSuccess", true, "memberList", GuildData(guild)["memberList"]));
+                return;
+            }
+            await Reply(eventName, Obj("isSuccess", true, "guildData", GuildData(guild)));
+        }
+
+        private const int MaxMembers = 30;
+        private const int MaxGuildLevel = 5;
+
+        private const int GuildBossCount = 3;
+        private const int BossChancesADay = 2;
+
+        /// <summary>A guild boss's HP: the later the boss, the stronger.</summary>
+        private static long BossHP(int bossID)
+        {
+            return 100000L * bossID;
+        }
+
+        /// <summary>The hero's guild boss fights left today; a new day clears the guild's fights.</summary>
+        private int BossChances(GuildRecord guild)
+        {
+            string today = DateTime.UtcNow.ToString("yyyy-MM-dd");
+            if (guild.BossDay != today)
+            {
+                guild.BossDay = today;
+                guild.BossFights.Clear();
+            }
+            return Math.Max(0, BossChancesADay - guild.BossFights.FindAll(f => f == hero.HeroUUID).Count);
+        }
+
+        /// <summary>The "bossData" of the guild: the damage dealt, the hero's chances and each boss's HP.</summary>
+        private JsonData BossData(GuildRecord guild)
+        {
+            long total = 0;
+            var bosses = EmptyArray();
+            for (int id = 1; id <= GuildBossCount; id++)
+            {
+                long damage = guild.BossDamage.ContainsKey(id.ToString()) ? guild.BossDamage[id.ToString()] : 0;
+                total += damage;
+                bosses.Add(Obj("BossID", id, "HPRemain", BossHP(id) - damage, "TotalHP", BossHP(id)));
+            }
+            return Obj("TotalDamage", total, "ChallengeChanceRemain", BossChances(guild), "EncourageCount", 0, "IsFightAvailable", true, "bossList", bosses);
+        }
+
+        private static int ExpNeeded(GuildRecord guild)
+        {
+            return guild.GuildLevel * 100;
+        }
+
+        private static string Author(GuildRecord guild, string heroUUID)
+        {
+            return guild.Members[0] == heroUUID ? "President" : "Member";
+        }
+
+        /// <summary>The hero's donation level of today in the guild (0: none yet); a new day clears the guild's log.</summary>
+        private static int DonatedToday(GuildRecord guild, string heroName)
+        {
+            string today = DateTime.UtcNow.ToString("yyyy-MM-dd");
+            if (guild.DonateDay != today)
+            {
+                guild.DonateDay = today;
+                guild.DonateNames.Clear();
+                guild.DonateLevels.Clear();
+            }
+            int i = guild.DonateNames.IndexOf(heroName);
+            return i < 0 ? 0 : guild.DonateLevels[i];
+        }
+
+        /// <summary>The "guildData" of every guild reply: the guild's card, its members and the day's donations.</summary>
+        private JsonData GuildData(GuildRecord guild)
+        {
+            if (guild == null)
+            {
+                return Obj("IsInGuild", false);
+            }
+            int donated = DonatedToday(guild, hero.UserHeroName);
+            var log = EmptyArray();
+            for (int i = 0; i < guild.DonateNames.Count; i++)
+            {
+                log.Add(Obj("DonateLevel", guild.DonateLevels[i], "Name", guild.DonateNames[i]));
+            }
+            var members = EmptyArray();
+            foreach (var uuid in guild.Members)
+            {
+                var member = app.Store.FindHero(uuid);
+                var common = member.Saved.ContainsKey("heroCommonData") ? member.Saved["heroCommonData"] : EmptyObject();
+                members.Add(Obj("HeroUUID", uuid, "Name", member.UserHeroName, "HeroType", member.HeroType, "CurLevel", member.UserHeroLevel,
+                    "Power", member.UserHeroPower, "Author", Author(guild, uuid), "OfflineTime", member.LastTime, "CardType", 0, "Privilege", 0,
+                    "GuildBossDamage", guild.MemberBossDamage.ContainsKey(uuid) ? guild.MemberBossDamage[uuid] : 0L, "UpgradeLevel", 0, "CurMaxStage", common.ContainsKey("CurMaxStage") ? common["CurMaxStage"].ToString() : "1"));
+            }
+            return Obj("IsInGuild", true, "GuildID", guild.GuildID, "GuildName", guild.GuildName, "GuildIconID", guild.GuildIconID,
+                "GuildLevel", guild.GuildLevel, "MyAuthor", Author(guild, hero.HeroUUID), "GuildEXP", guild.GuildEXP, "EXPNeeded", ExpNeeded(guild),
+                "IsMaxLevel", guild.GuildLevel >= MaxGuildLevel, "DonateRemainChance", donated > 0 ? 0 : 1, "MyDonateLevelToday", donated,
+                "DonateLog", log, "memberList", members, "bossData", BossData(guild));
+        }
+
+        private const int MaxEnlisted = 15;
+
+        /// <summary>
+        /// The guild battle: it is in its enlisting stage (until the next UTC midnight); the guild's enlisted members are
+        /// kept (at most 15, each a member of the guild).
+        /// </summary>
+        private async Task GuildBattleEvent(string eventName, JsonData data)
+        {
+            var guild = hero == null ? null : app.Store.GuildOf(hero.HeroUUID);
+            if (guild == null)
+            {
+                await Reply(eventName, Obj("isSuccess", false, "error", "not in a guild"));
+                return;
+            }
+            if (eventName == "uploadEnlistInfo")
+            {
+                var chosen = new List<string>();
+                JsonData list = data["UUIDList"];
+                for (int i = 0; i < list.Count; i++)
+                {
+                    chosen.Add(list[i]["UUID"].ToString());
+                }
+                if (chosen.Count > MaxEnlisted || !chosen.TrueForAll(guild.Members.Contains))
+                {
+                    await Reply(eventName, Obj("isSuccess", false, "error", "at most 15 members of the guild can be enlisted"));
+                    return;
+                }
+                guild.Enlisted = chosen;
+                app.Store.Write();
+                await Reply(eventName, Obj("isSuccess", true));
+                return;
+            }
+            int remain = (int)(DateTime.UtcNow.Date.AddDays(1) - DateTime.UtcNow).TotalSeconds;
+            await Reply(eventName, Obj("isSuccess", true, "basicData", Obj("myScore", 0, "myGuildMMR", 1000, "myGuildRank", 0,
+                "currentRemainSecond", remain, "isEnlisted", guild.Enlisted.Contains(hero.HeroUUID), "curAtkEncCount", 0, "curHPEncCount", 0,
+                "mySoulCoinNumber", 0, "currentState", "Enlisting")));
+        }
+
+        /// <summary>The world boss of today: the first boss, whole (no damage is kept here yet), and an empty ranking.</summary>
+        private JsonData WorldBossState()
+        {
+            return Obj("isSuccess", true, "bossData", Obj("BossID", 1, "HPRemain", WorldBossHP, "TotalHP", WorldBossHP, "MyTotalDamage", 0,
+                "EncourageCount", 0), "rankList", EmptyArray());
+        }
+
+        private const long WorldBossHP = 1000000;
 
         public static JsonData EmptyArray()
         {
