@@ -42,8 +42,9 @@ namespace Game.Tests.Castle
 
         /// <summary>
         /// J31-J35 at a hero whose best stage is 30 (the server's gameStatisticData, loaded on a new device) and whose idle reward
-        /// is due: no lock shows; btn_signIn, btn_map and btn_monthcard open their windows, btn_pvp and btn_worldBoss ask the
-        /// server (PvpManager.EnterPvp, WorldBossManager.OpenBaseWindow), and btn_offLineReward claims the first reward tier.
+        /// is due: no lock shows; btn_signIn, btn_map and btn_monthcard open their windows, btn_offLineReward claims the first
+        /// reward tier, btn_worldBoss opens WorldBossWindow (WorldBossManager.OpenBaseWindow) and btn_pvp asks the server for
+        /// the arena (PvpManager.EnterPvp).
         /// </summary>
         [Fact]
         public void AtStageThirtyTheCastleButtonsReachTheirWindowsAndManagers()
@@ -77,7 +78,8 @@ namespace Game.Tests.Castle
                     System.Threading.Thread.Sleep(100);
                 }
                 player.Send("click CastleWindow/btn_worldBoss");
-                server.WaitForEvent("getWorldBossData");
+                player.Show("WorldBossWindow");
+                player.Send("click MenuFixWindow/btn_castle");
                 player.Send("click CastleWindow/btn_pvp");
                 server.WaitForEvent("getPvpOpponents");
             }
