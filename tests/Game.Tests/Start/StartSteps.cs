@@ -28,7 +28,7 @@ namespace Game.Tests.Start
             player.ShowWithout("CreateHeroWindow", "LoadingPopup");
         }
 
-        /// <summary>Runs the Player once to create the hero on the server, then quits; returns that run's data folder (the device).</summary>
+        /// <summary>Runs the Player once to create the hero on the server and quits, until the server has handled its saves; returns that run's data folder (the device).</summary>
         public static string NewHeroOnServer(ServerHost server, string user, string heroName)
         {
             using (var player = new PlayerProcess(server.Url, user))
@@ -36,6 +36,9 @@ namespace Game.Tests.Start
                 CreateHero(player, heroName);
                 player.Send("quit");
                 player.WaitForExit();
+                // The saves the quit sent are all handled once the server has closed the hero's session.
+                var hero = server.App.Store.FindAccount("0@" + user).Heroes.Single();
+                SpinWait.SpinUntil(() => server.App.SessionOf(hero) == null, 10000);
                 return player.DataDir;
             }
         }
