@@ -3,6 +3,7 @@ using Xunit;
 
 namespace Game.Tests.Lua
 {
+    [Collection("Game in this process")]
     public class HotfixTests
     {
         /// <summary>J161: xlua.hotfix replaces GeniusInfo.GetTotalFragNum with a Lua function until it is set back to nil.</summary>

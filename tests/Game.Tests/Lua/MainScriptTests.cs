@@ -3,6 +3,7 @@ using Xunit;
 
 namespace Game.Tests.Lua
 {
+    [Collection("Game in this process")]
     public class MainScriptTests
     {
         /// <summary>J155/J158: RunLua requires Main through the "lua" bundle; LuaDataManager's functions are there.</summary>

@@ -6,6 +6,7 @@ using Xunit;
 namespace Game.Tests.Lua
 {
     /// <summary>J160: Lua reaches each of the nine wraps in XLua.CSObjectWrap through CS.IxdeZo.Data.</summary>
+    [Collection("Game in this process")]
     public class WrapTests
     {
         [Fact]
