@@ -44,6 +44,8 @@ namespace GameServer
         private string passStamp;
         /// <summary>The chat room the client says it is in (enterRoomSuccess).</summary>
         private string chatRoomId = "";
+        /// <summary>The day (UTC, yyyy-MM-dd) this session last told the client a new day had begun for the hero.</summary>
+        private string toldDay = "";
         /// <summary>This session's place in the login queue (-1: not queued yet, 0: its turn has come).</summary>
         private volatile int queuePlace = -1;
 
@@ -62,6 +64,7 @@ namespace GameServer
         public async Task Run(CancellationToken stop)
         {
             var heartBeat = HeartBeatLoop(stop);
+            var newDay = NewDayLoop(stop);
             var buffer = new byte[1 << 16];
             var message = new List<byte>();
             try
@@ -115,6 +118,31 @@ namespace GameServer
                 {
                     await Task.Delay(app.HeartBeatSeconds * 1000, stop);
                     await Reply("heartBeat", new JsonData(true), false);
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        /// <summary>
+        /// A new day for the hero in play (its daily reset not confirmed today) is pushed once a day: "needRefreshCommonData"
+        /// (the client resets its daily counters and confirms) and "needRefreshSignUp" (the client asks for a refresh).
+        /// </summary>
+        private async Task NewDayLoop(CancellationToken stop)
+        {
+            try
+            {
+                while (socket.State == WebSocketState.Open && !stop.IsCancellationRequested)
+                {
+                    await Task.Delay(1000, stop);
+                    string today = DateTime.UtcNow.ToString("yyyy-MM-dd");
+                    if (hero != null && hero.DailyResetDay != today && toldDay != today)
+                    {
+                        toldDay = today;
+                        await Reply("needRefreshCommonData", Obj("isSuccess", true));
+                        await Reply("needRefreshSignUp", Obj("isSuccess", true));
+                    }
                 }
             }
             catch (Exception)
@@ -189,6 +217,26 @@ namespace GameServer
                         hero.DailyResetDay = DateTime.UtcNow.ToString("yyyy-MM-dd");
                         app.Store.Write();
                     }
+                    break;
+                case "recordDrawing":
+                case "recordStore":
+                    if (hero != null && data != null)
+                    {
+                        hero.Records.Add(data.ToJson());
+                        app.Store.Write();
+                    }
+                    break;
+                case "changeName":
+                    await ChangeName(Field(data, "NewName"));
+                    break;
+                case "getMailList":
+                    await Reply(eventName, Obj("isSuccess", hero != null, "emailData", MailList()));
+                    break;
+                case "receiveMailReward":
+                    await ReceiveMail(Field(data, "mailId"));
+                    break;
+                case "batchReceive":
+                    await BatchReceive();
                     break;
                 case "getFriendList":
                     await Reply("getFriendList", FriendLists());
@@ -418,6 +466,69 @@ namespace GameServer
                 baseData[name] = value;
             }
             return baseData;
+        }
+
+        /// <summary>A new name for the hero: refused when empty or another hero's. The client takes the price in diamonds once it is done.</summary>
+        private async Task ChangeName(string newName)
+        {
+            if (hero == null || string.IsNullOrEmpty(newName) || app.Store.NameTaken(newName))
+            {
+                await Reply("changeName", Obj("isSuccess", false, "error", hero == null ? "no hero" : string.IsNullOrEmpty(newName) ? "Enter a name." : "This name is taken."));
+                return;
+            }
+            hero.UserHeroName = newName;
+            app.Store.Write();
+            await Reply("changeName", Obj("isSuccess", true, "newName", newName));
+        }
+
+        /// <summary>A mail as the client reads it.</summary>
+        private static JsonData MailData(MailRecord mail)
+        {
+            var rewards = EmptyArray();
+            mail.Rewards.ForEach(r => rewards.Add(JsonMapper.ToObject(r)));
+            return Obj("MailId", mail.MailId, "MailTitle", mail.MailTitle, "MailText", mail.MailText, "SenderName", mail.SenderName,
+                "SendTime", mail.SendTime, "IsReceived", mail.IsReceived, "Tag", mail.Tag, "RewardInMailList", rewards);
+        }
+
+        /// <summary>The hero's mails (emailData).</summary>
+        private JsonData MailList()
+        {
+            var list = EmptyArray();
+            if (hero != null)
+            {
+                hero.Mails.ForEach(m => list.Add(MailData(m)));
+            }
+            return list;
+        }
+
+        /// <summary>A mail's rewards are given once: a mail not there or already received is refused.</summary>
+        private async Task ReceiveMail(string mailId)
+        {
+            var mail = hero == null ? null : hero.Mails.Find(m => m.MailId == mailId);
+            if (mail == null || mail.IsReceived)
+            {
+                await Reply("receiveMailReward", Obj("isSuccess", false, "error", mail == null ? "No such mail." : "This mail was already received."));
+                return;
+            }
+            mail.IsReceived = true;
+            app.Store.Write();
+            await Reply("receiveMailReward", Obj("isSuccess", true, "mail", MailData(mail)));
+        }
+
+        /// <summary>Receives every normal mail not received yet (purchase and compensation mails are received one by one).</summary>
+        private async Task BatchReceive()
+        {
+            var received = EmptyArray();
+            if (hero != null)
+            {
+                foreach (var mail in hero.Mails.FindAll(m => !m.IsReceived && m.Tag == "Normal"))
+                {
+                    mail.IsReceived = true;
+                    received.Add(MailData(mail));
+                }
+                app.Store.Write();
+            }
+            await Reply("batchReceive", Obj("isSuccess", hero != null, "MailList", received));
         }
 
         /// <summary>
@@ -699,6 +810,8 @@ namespace GameServer
             bool newDay = hero.DailyResetDay != today;
             if (newDay)
             {
+                // The reply tells the client of the new day; it is not pushed again today.
+                toldDay = today;
                 hero.FriendCoinReceiveLeft = 20;
                 hero.FriendCoinSendLeft = 20;
                 app.Store.Write();
@@ -715,7 +828,7 @@ namespace GameServer
             reply["FCSendTime"] = hero.FriendCoinSendLeft;
             reply["createdTime"] = account.CreatedTime.ToString("yyyy-MM-dd HH:mm:ss");
             reply["DressLastRefreshTime"] = "";
-            reply["emailData"] = EmptyArray();
+            reply["emailData"] = MailList();
             reply["invadeInfo"] = Obj("BonusScore", hero.BonusScore, "WinCount", hero.WinCount, "LoseCount", hero.LoseCount);
             var guild = app.Store.GuildOf(hero.HeroUUID);
             reply["guildSimpleData"] = guild == null ? Obj("isInGuild", false) : Obj("isInGuild", true, "GuildName", guild.GuildName,

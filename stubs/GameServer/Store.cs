@@ -46,6 +46,24 @@ namespace GameServer
         public int BonusScore;
         public int WinCount;
         public int LoseCount;
+        /// <summary>The draws and buys the client recorded (recordDrawing, recordStore), as the JSON texts it sent, newest last.</summary>
+        public List<string> Records = new List<string>();
+        /// <summary>The hero's mails, oldest first.</summary>
+        public List<MailRecord> Mails = new List<MailRecord>();
+    }
+
+    /// <summary>A mail to a hero: its text, its tag (Normal, Purchase, Compensate) and its rewards, each {Type, Value, ID}.</summary>
+    public class MailRecord
+    {
+        public string MailId;
+        public string MailTitle;
+        public string MailText;
+        public string SenderName;
+        public string SendTime;
+        public string Tag = "Normal";
+        public bool IsReceived;
+        /// <summary>The rewards as JSON objects {"Type":"Diamond","Value":50,"ID":0} (CommonRewardType names).</summary>
+        public List<string> Rewards = new List<string>();
     }
 
     /// <summary>A red pack sent to a chat room: its diamonds split in TotalNum shares, and who opened which.</summary>

@@ -32,11 +32,14 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Asks for the friends, the requests and the recommended players.
+        /// Asks for the friends, the requests and the recommended players, at each login and refresh. It waits for no reply,
+        /// so it does not take the place of the request a refresh sends again (ServerManager.CachedRequest).
         /// </summary>
         public void GetFriendList()
         {
-            Send("getFriendList", new JsonData());
+            JsonData data = new JsonData();
+            data["HeroUUID"] = User.Me.CurHero.HeroUUID;
+            MonoSingleton<ServerManager>.Instance.Send("getFriendList", data);
         }
 
         public void SendFriendRequest(FriendInfo friend)
