@@ -174,6 +174,8 @@ namespace Game.Tests.Pets
                 var drawn = server.WaitForEvent("recordDrawing");
                 Assert.Equal("PetOnce", drawn["DrawingKey"].ToString());
                 Assert.Single(StartSteps.Events(server, "recordDrawing"));
+                // J148: the server keeps the draw with the hero.
+                Assert.True(SpinWait.SpinUntil(() => server.App.Store.FindAccount("0@pet4").Heroes.Single().Records.Exists(r => r.Contains("PetOnce")), 5000));
             }
         }
 
@@ -194,6 +196,7 @@ namespace Game.Tests.Pets
                 player.Send("click PetWindow/btn_petDrawing");
                 player.Send("click StoreWindow/storeGrid/PetStoreItem/btn_buy");
                 Assert.Equal("petStore", server.WaitForEvent("recordStore")["PurchaseKey"].ToString());
+                Assert.True(SpinWait.SpinUntil(() => server.App.Store.FindAccount("0@pet5").Heroes.Single().Records.Exists(r => r.Contains("petStore")), 5000));
             }
         }
     }
