@@ -797,6 +797,8 @@ namespace GameServer
             }
             account = owner;
             hero = found;
+            // The refresh that follows tells the client of a new day (needRefreshCommonData).
+            toldDay = DateTime.UtcNow.ToString("yyyy-MM-dd");
             await Reply("reConnect", Obj("isSuccess", true));
         }
 
