@@ -229,6 +229,7 @@ namespace Game.Tests.Sync
             game.RunUntil(() => box.GetMailDataByID("m2").IsReceived);
             Assert.True(Me.Gold >= gold + 500);
             Assert.Equal(diamonds + 50, (int)Me.Diamond);
+            Assert.True(hero.Record.Mails.Single(m => m.MailId == "m2").IsReceived);
             Assert.False(hero.Record.Mails.Single(m => m.MailId == "m3").IsReceived);
         }
 
