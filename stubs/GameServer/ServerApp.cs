@@ -33,6 +33,8 @@ namespace GameServer
         public bool BadSignature;
         /// <summary>The app signature a login must carry (androidSign); null accepts any. A login without it gets error -1.</summary>
         public string AppSign;
+        /// <summary>The channels' account verify paths refuse every sign-in, as for a token the channel did not issue (default off).</summary>
+        public bool RefuseSignIn;
         /// <summary>The names of the districts listed (DisId 1, 2, ...); every one is served here.</summary>
         public List<string> DistrictNames = new List<string> { "Local" };
         /// <summary>The district the player is in when he asks for the list (MyCurDistrict).</summary>
@@ -199,7 +201,17 @@ namespace GameServer
                     reply = GameSession.Obj("text1", BulletinTitle, "text2", BulletinText);
                     break;
                 case "verify/verify-quicksdk-account":
-                    reply = GameSession.Obj("isSuccess", VerifyQuickSdk(Get(fields, "token"), Get(fields, "uid")));
+                    reply = GameSession.Obj("isSuccess", !RefuseSignIn && VerifyToken(Get(fields, "token"), Get(fields, "uid")));
+                    break;
+                case "verify/verify-ixvivexsdk-account":
+                    reply = GameSession.Obj("isSuccess", !RefuseSignIn && VerifyToken(Get(fields, "sessionId"), Get(fields, "uid")));
+                    break;
+                case "verify/verify-linyousdk-account":
+                case "verify/verify-sanxiangsdk-account":
+                    reply = VerifyChannel(Get(fields, "data"));
+                    break;
+                case "verify/verify-yuewensdk-account":
+                    reply = VerifyChannel(Get(fields, "token"));
                     break;
                 case "user/binding":
                     reply = GameSession.Obj("isSuccess", !string.IsNullOrEmpty(Get(fields, "userName")), "message", "");
@@ -236,9 +248,20 @@ namespace GameServer
         }
 
         /// <summary>The sign-in stand-in's token is "standin:" followed by the user id it signed in.</summary>
-        public static bool VerifyQuickSdk(string token, string uid)
+        public static bool VerifyToken(string token, string uid)
         {
             return !string.IsNullOrEmpty(uid) && token == "standin:" + uid;
+        }
+
+        /// <summary>A channel's login data is the token its sign-in stand-in issued; the reply names the account's uId and session.</summary>
+        private JsonData VerifyChannel(string token)
+        {
+            string uid = token != null && token.StartsWith("standin:") ? token.Substring("standin:".Length) : null;
+            if (RefuseSignIn || !VerifyToken(token, uid))
+            {
+                return GameSession.Obj("isSuccess", false);
+            }
+            return GameSession.Obj("isSuccess", true, "uId", uid, "sessionId", token);
         }
 
         /// <summary>Waits while replies under this event name are held.</summary>

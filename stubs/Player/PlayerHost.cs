@@ -12,6 +12,9 @@ namespace Player
     {
         public string ServerUrl = "http://127.0.0.1:7272/";
         public string UserName = "player";
+        /// <summary>The main scene's MMSDKBrige.AndroidSdkType (an inspector value a build sets): the channel the game signs in with.</summary>
+        public string Sdk = "QuickSDK";
+        private AndroidChannels.ChannelActivity channel;
 
         /// <summary>Sets the server addresses and the sign-in user, registers the scenes and builds the splash scene.</summary>
         public void Boot()
@@ -24,6 +27,13 @@ namespace Player
             ServerManager.MainServerUri = ServerUrl;
             ServerManager.ServerUri = "ws://" + server.Host + ":" + server.Port + "/game";
             quicksdk.QuickSDK.StandInUserName = UserName;
+            U8SDKInterface.StandInUserName = UserName;
+            AndroidChannels.ChannelActivity.UserName = UserName;
+            channel = AndroidChannels.ChannelActivity.Create(Sdk);
+            if (channel != null)
+            {
+                AndroidJavaObject.CurrentActivity = channel.Call;
+            }
 
             EngineHost.SceneBuilders["Intro"] = BuildIntroScene;
             EngineHost.SceneBuilders["Main"] = BuildMainScene;
@@ -60,8 +70,20 @@ namespace Player
             player.SetActive(true);
         }
 
-        private static void BuildMainScene()
+        private void BuildMainScene()
         {
+            // The SDK bridge comes first, with its channel set before Awake, as the scene file holds it.
+            var bridge = Node("MMSDKBrige", null);
+            bridge.SetActive(false);
+            bridge.AddComponent<MMSDKBrige>().AndroidSdkType = (MMSDKBrige.AndroidSDKType)Enum.Parse(typeof(MMSDKBrige.AndroidSDKType), Sdk);
+            bridge.SetActive(true);
+            // The channels' message receivers, each named as its Java side addresses it (UnitySendMessage).
+            Node("IxviVexReceiver", null, typeof(IxviVexReceiver));
+            foreach (var receiver in new[] { typeof(FanSDKBrige), typeof(LinYouSDKBrige), typeof(YueWenSDKBrige), typeof(SamsungSDKBrige), typeof(SanxiangSDK), typeof(BrateZoSDKBrige), typeof(EwanBrige) })
+            {
+                Node(receiver.Name, null, receiver);
+            }
+
             // NGUI's root object carries the root panel (GameManager.ReloadGame refreshes it).
             var uiRoot = Node("UIRoot", null, typeof(UIPanel));
             // NGUI's UI camera looks straight at the widgets, without perspective.
@@ -85,7 +107,6 @@ namespace Player
 
             Node("SDKMessageManager", null, typeof(SDKMessageManager));
             Node("DataAnalysisManager", null, typeof(DataAnalysisManager));
-            Node("MMSDKBrige", null, typeof(MMSDKBrige));
             Node("QuickSDKEventListener", null, typeof(QuickSDKEventListener));
 
             var entry = Node("GameEntry", null);
@@ -169,14 +190,54 @@ namespace Player
                 case "resume":
                     EngineHost.SetPaused(false);
                     return "";
+                case "sdk":
+                    // The person signs in or logs out (switches account) on the channel SDK's own screen.
+                    return SdkScreen(words.Length > 1 ? words[1] : "");
                 case "show":
                     return Show();
                 case "quit":
                     Application.Quit();
                     return "";
                 default:
-                    return "commands: click <path>, tap <path>, type <path> <text>, key <KeyCode>, pause, resume, show, quit";
+                    return "commands: click <path>, tap <path>, type <path> <text>, key <KeyCode>, pause, resume, sdk login|logout, show, quit";
             }
+        }
+
+        private string SdkScreen(string action)
+        {
+            if (action == "login")
+            {
+                if (channel != null)
+                {
+                    channel.SignIn();
+                }
+                else if (Sdk == "U8")
+                {
+                    U8SDKInterface.Instance.Login();
+                }
+                else
+                {
+                    quicksdk.QuickSDK.getInstance().login();
+                }
+                return "";
+            }
+            if (action == "logout")
+            {
+                if (channel != null)
+                {
+                    channel.SignOut();
+                }
+                else if (Sdk == "U8")
+                {
+                    U8SDKInterface.Instance.Logout();
+                }
+                else
+                {
+                    quicksdk.QuickSDK.getInstance().logout();
+                }
+                return "";
+            }
+            return "sdk login|logout";
         }
 
         /// <summary>The object at a path under the UI root: each step is a child's name ("(Clone)" aside), or else a deeper descendant of that name.</summary>

@@ -1,5 +1,5 @@
-// Stand-in for the Unity player: `dotnet run --project stubs/Player [--server URL] [--user NAME] [--data DIR]`.
-// Reads commands from standard input: click <path>, type <path> <text>, key <KeyCode>, pause, resume, show, quit.
+// Stand-in for the Unity player: `dotnet run --project stubs/Player [--server URL] [--user NAME] [--data DIR] [--sdk AndroidSDKType]`.
+// Reads commands from standard input: click <path>, type <path> <text>, key <KeyCode>, pause, resume, sdk login|logout, show, quit.
 // A URL the game opens (Application.OpenURL) is printed as "open url: <url>".
 using System;
 using System.Collections.Concurrent;
@@ -23,6 +23,9 @@ namespace Player
                         break;
                     case "--user":
                         host.UserName = args[++i];
+                        break;
+                    case "--sdk":
+                        host.Sdk = args[++i];
                         break;
                     case "--data":
                         EngineHost.PersistentDataPath = args[++i];

@@ -45,6 +45,20 @@ public class U8SDKInterface
     }
 
     /// <summary>
+    /// The person logs out in the SDK's own screen: answers on the game's thread through OnLogout.
+    /// </summary>
+    public void Logout()
+    {
+        EngineHost.Post(() =>
+        {
+            if (U8SDKCallback.Ready && OnLogout != null)
+            {
+                OnLogout();
+            }
+        });
+    }
+
+    /// <summary>
     /// The stand-in channel has no account center.
     /// </summary>
     public bool IsSupportAccountCenter()

@@ -1,4 +1,5 @@
-// Stand-in for Unity's AndroidJavaObject (a Java object on the device; no device exists, so calls are recorded and answer default values).
+// Stand-in for Unity's AndroidJavaObject (a Java object on the device; no device exists, so calls are recorded and answer default values,
+// except those on the app's activity, which the channel build's activity stand-in answers when one is set).
 using System;
 using System.Collections.Generic;
 
@@ -19,6 +20,11 @@ namespace UnityEngine
                 }
             }
         }
+
+        /// <summary>The Java side of UnityPlayer.currentActivity (the channel SDK build's own activity): gets every call made on it and gives its answer; null answers nothing.</summary>
+        public static Func<string, object[], object> CurrentActivity;
+
+        private const string ActivityName = "com.unity3d.player.UnityPlayer.currentActivity";
 
         private readonly string m_ClassName;
 
@@ -50,12 +56,20 @@ namespace UnityEngine
         public void Call(string methodName, params object[] args)
         {
             Record(methodName, args ?? new object[0]);
+            Activity(methodName, args);
         }
 
         public T Call<T>(string methodName, params object[] args)
         {
             Record(methodName, args ?? new object[0]);
-            return Answer<T>(methodName);
+            object answer = Activity(methodName, args);
+            return answer is T ? (T)answer : Answer<T>(methodName);
+        }
+
+        private object Activity(string methodName, object[] args)
+        {
+            Func<string, object[], object> activity = CurrentActivity;
+            return m_ClassName == ActivityName && activity != null ? activity(methodName, args ?? new object[0]) : null;
         }
 
         public T GetStatic<T>(string fieldName)
