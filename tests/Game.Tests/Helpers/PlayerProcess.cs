@@ -16,7 +16,7 @@ namespace Game.Tests.Helpers
 
         public string DataDir { get; }
 
-        public PlayerProcess(string serverUrl, string user, string dataDir = null)
+        public PlayerProcess(string serverUrl, string user, string dataDir = null, string sdk = "QuickSDK")
         {
             DataDir = dataDir ?? Directory.CreateTempSubdirectory("player-").FullName;
             var dll = Path.Combine(AppContext.BaseDirectory, "Player.dll");
@@ -29,7 +29,7 @@ namespace Game.Tests.Helpers
                 // The checkout (Resources/, AssetBundles/), for a build whose output lies outside it.
                 WorkingDirectory = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(SourceFile()), "..", "..", ".."))
             };
-            foreach (var arg in new[] { dll, "--server", serverUrl, "--user", user, "--data", DataDir })
+            foreach (var arg in new[] { dll, "--server", serverUrl, "--user", user, "--data", DataDir, "--sdk", sdk })
             {
                 info.ArgumentList.Add(arg);
             }

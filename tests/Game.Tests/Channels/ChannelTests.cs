@@ -1,0 +1,81 @@
+using System.Linq;
+using System.Threading;
+using Game.Tests.Helpers;
+using Game.Tests.Start;
+using Xunit;
+
+namespace Game.Tests.Channels
+{
+    public class ChannelTests : IClassFixture<ServerHost>
+    {
+        private readonly ServerHost server;
+
+        public ChannelTests(ServerHost server)
+        {
+            this.server = server;
+        }
+
+        /// <summary>
+        /// J130-J141, J143, J145: with --sdk the channel's Java side signs the user in through the bridge's own message (Ewan's
+        /// game never asks: the person signs in on the SDK's screen), the server verifies what it issued, and the game account
+        /// is the bridge's name for it; a new hero reaches MenuFixWindow and its login record reaches the server. The SDK's
+        /// logout goes back to LoginWindow where the bridge has one; the back key opens the quit popup (LinYou's through its
+        /// ExitGameMenu), whose yes quits, or (Sanxiang, BrateZo) the SDK's exit answers ExitGameSuccess and quits.
+        /// </summary>
+        [Theory]
+        [InlineData("QuickSDK", "0@", true, true)]
+        [InlineData("IxviVex", "-1@", false, true)]
+        [InlineData("FanSDK", "", false, true)]
+        [InlineData("LinYou", "-3@", true, true)]
+        [InlineData("YueWen", "212@", true, true)]
+        [InlineData("Samsung", "353@", false, true)]
+        [InlineData("Sanxiang", "-4@", true, false)]
+        [InlineData("BrateZo", "", true, false)]
+        [InlineData("Ewan", "-5@", true, true)]
+        public void TheChannelSignsInEntersLogsOutAndExits(string sdk, string account, bool logsOut, bool quitPopup)
+        {
+            var user = "u" + sdk.ToLowerInvariant();
+            using (var player = new PlayerProcess(server.Url, user, sdk: sdk))
+            {
+                if (sdk == "Ewan")
+                {
+                    player.Show("LoginWindow");
+                    player.Send("sdk login");
+                }
+                StartSteps.CreateHero(player, "H" + sdk);
+                Assert.Contains("[MenuFixWindow]", player.Show("MenuFixWindow"));
+                Assert.Single(server.App.Store.FindAccount(account + user).Heroes);
+                Assert.True(SpinWait.SpinUntil(() => StartSteps.Events(server, "ixviVexLogLoginOff").Any(e => (string)e["accountid"] == account + user), 10000));
+                if (logsOut)
+                {
+                    player.Send("sdk logout");
+                    Assert.Contains("[LoginWindow]", player.ShowWithout("MenuFixWindow"));
+                }
+                player.Send("key Escape");
+                if (quitPopup)
+                {
+                    player.ShowWith("NormalMessagePopup", "label: Quit the game?");
+                    player.Send("click NormalMessagePopup/btn_yes");
+                }
+                Assert.True(player.WaitForExit());
+            }
+        }
+
+        /// <summary>J136: a sign-in whose verify the server refuses stays at LoginWindow with the code's own message, whose confirm quits.</summary>
+        [Fact]
+        public void ARefusedSignInStaysAtLoginWindowWithTheWarning()
+        {
+            using (var refusing = new ServerHost())
+            {
+                refusing.App.RefuseSignIn = true;
+                using var player = new PlayerProcess(refusing.Url, "mallory", sdk: "LinYou");
+                var listing = player.ShowWith("WarnMessagePopup", "label: Your account could not be verified. The game will close.");
+                Assert.Contains("[LoginWindow]", listing);
+                Assert.DoesNotContain("btn_quickLogin", listing);
+                Assert.Empty(refusing.App.GameConnections);
+                player.Send("click WarnMessagePopup/btn_confirm");
+                Assert.True(player.WaitForExit());
+            }
+        }
+    }
+}
