@@ -190,6 +190,18 @@ namespace GameServer
                         app.Store.Write();
                     }
                     break;
+                case "getOrderID":
+                case "getMiOrderID":
+                case "getIxviVexOrderID":
+                case "getLinYouOrderID":
+                case "getYueWenOrderID":
+                case "getSamsungOrderID":
+                case "getSanxiangOrderID":
+                case "getEwanOrderID":
+                case "getFanSDKOrderID":
+                case "getBratezoOrderID":
+                    await Reply(eventName, ChannelOrder(data));
+                    break;
                 case "getFriendList":
                     await Reply("getFriendList", FriendLists());
                     break;
@@ -424,6 +436,23 @@ namespace GameServer
         /// A friend request: to oneself or a hero that is not there it is refused; to a hero whose own request waits for this
         /// one the two become friends; otherwise it waits in the target's requests.
         /// </summary>
+        /// <summary>
+        /// A channel order: the request's product, price, role and server with a new order id and the address the channel's
+        /// billing would notify; the channels' billing stand-ins never pay, so no order is kept.
+        /// </summary>
+        private JsonData ChannelOrder(JsonData data)
+        {
+            var order = Obj("isSuccess", hero != null && data != null, "orderID", Guid.NewGuid().ToString("N"), "notifyUrl", app.BaseUrl + "order/notify", "gameID", "standin", "data", "");
+            foreach (var field in new[] { "userID", "productID", "productName", "productDesc", "money", "roleID", "roleName", "serverID", "serverName", "extension" })
+            {
+                if (data != null && data.ContainsKey(field))
+                {
+                    order[field] = data[field];
+                }
+            }
+            return order;
+        }
+
         private async Task SendFriendRequest(string targetUUID)
         {
             var target = targetUUID == null ? null : app.Store.FindHero(targetUUID);

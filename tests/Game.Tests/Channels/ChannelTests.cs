@@ -18,21 +18,23 @@ namespace Game.Tests.Channels
         /// <summary>
         /// J130-J141, J143, J145: with --sdk the channel's Java side signs the user in through the bridge's own message (Ewan's
         /// game never asks: the person signs in on the SDK's screen), the server verifies what it issued, and the game account
-        /// is the bridge's name for it; a new hero reaches MenuFixWindow and its login record reaches the server. The SDK's
-        /// logout goes back to LoginWindow where the bridge has one; the back key opens the quit popup (LinYou's through its
-        /// ExitGameMenu), whose yes quits, or (Sanxiang, BrateZo) the SDK's exit answers ExitGameSuccess and quits.
+        /// is the bridge's name for it; a new hero reaches MenuFixWindow and its login record reaches the server. A purchase from
+        /// EDPurchasePopup gets the channel's order id and goes to the SDK's pay, which answers failed: nothing is bought
+        /// (QuickSDK's order path is the purchase tests'). The SDK's logout goes back to LoginWindow where the bridge has one;
+        /// the back key opens the quit popup (LinYou's through its ExitGameMenu), whose yes quits, or (Sanxiang, BrateZo) the
+        /// SDK's exit answers ExitGameSuccess and quits.
         /// </summary>
         [Theory]
-        [InlineData("QuickSDK", "0@", true, true)]
-        [InlineData("IxviVex", "-1@", false, true)]
-        [InlineData("FanSDK", "", false, true)]
-        [InlineData("LinYou", "-3@", true, true)]
-        [InlineData("YueWen", "212@", true, true)]
-        [InlineData("Samsung", "353@", false, true)]
-        [InlineData("Sanxiang", "-4@", true, false)]
-        [InlineData("BrateZo", "", true, false)]
-        [InlineData("Ewan", "-5@", true, true)]
-        public void TheChannelSignsInEntersLogsOutAndExits(string sdk, string account, bool logsOut, bool quitPopup)
+        [InlineData("QuickSDK", "0@", null, true, true)]
+        [InlineData("IxviVex", "-1@", "getIxviVexOrderID", false, true)]
+        [InlineData("FanSDK", "", "getFanSDKOrderID", false, true)]
+        [InlineData("LinYou", "-3@", "getLinYouOrderID", true, true)]
+        [InlineData("YueWen", "212@", "getYueWenOrderID", true, true)]
+        [InlineData("Samsung", "353@", "getSamsungOrderID", false, true)]
+        [InlineData("Sanxiang", "-4@", "getSanxiangOrderID", true, false)]
+        [InlineData("BrateZo", "", "getBratezoOrderID", true, false)]
+        [InlineData("Ewan", "-5@", "getEwanOrderID", true, true)]
+        public void TheChannelSignsInEntersPaysLogsOutAndExits(string sdk, string account, string orderEvent, bool logsOut, bool quitPopup)
         {
             var user = "u" + sdk.ToLowerInvariant();
             using (var player = new PlayerProcess(server.Url, user, sdk: sdk))
@@ -46,6 +48,15 @@ namespace Game.Tests.Channels
                 Assert.Contains("[MenuFixWindow]", player.Show("MenuFixWindow"));
                 Assert.Single(server.App.Store.FindAccount(account + user).Heroes);
                 Assert.True(SpinWait.SpinUntil(() => StartSteps.Events(server, "ixviVexLogLoginOff").Any(e => (string)e["accountid"] == account + user), 10000));
+                if (orderEvent != null)
+                {
+                    player.Send("click MenuFixWindow/btn_castle");
+                    player.Send("click CastleWindow/btn_purchase");
+                    player.Send("click EDPurchasePopup/PurchaseItem1/btn_purchase");
+                    Assert.Equal(account + user, (string)server.WaitForEvent(orderEvent)["userID"]);
+                    player.ShowWithout("WaitingObj");
+                    Assert.Empty(StartSteps.Events(server, "buy"));
+                }
                 if (logsOut)
                 {
                     player.Send("sdk logout");
