@@ -47,6 +47,7 @@ public class SDKMessageManager : MonoBehaviour
                     IsTryingSDKLogin = false;
                     timer = 0;
                     MMSDKBrige.SDKUserName = "mi" + jsonObject.GetLong("AccountUID");
+                    MMSDKBrige.Instance.StateChange(true);
                 }
                 else
                 {

@@ -16,7 +16,7 @@ namespace Game.Tests.Channels
         }
 
         /// <summary>
-        /// J130-J141, J143, J145: with --sdk the channel's Java side signs the user in through the bridge's own message (Ewan's
+        /// J130-J132, J134-J141, J143, J145: with --sdk the channel's Java side signs the user in through the bridge's own message (Ewan's
         /// game never asks: the person signs in on the SDK's screen), the server verifies what it issued, and the game account
         /// is the bridge's name for it; a new hero reaches MenuFixWindow and its login record reaches the server. A purchase from
         /// EDPurchasePopup gets the channel's order id and goes to the SDK's pay, which answers failed: nothing is bought
@@ -26,6 +26,7 @@ namespace Game.Tests.Channels
         /// </summary>
         [Theory]
         [InlineData("QuickSDK", "0@", null, true, true)]
+        [InlineData("MiSDK", "mi", "getMiOrderID", false, true)]
         [InlineData("IxviVex", "-1@", "getIxviVexOrderID", false, true)]
         [InlineData("FanSDK", "", "getFanSDKOrderID", false, true)]
         [InlineData("LinYou", "-3@", "getLinYouOrderID", true, true)]
@@ -36,7 +37,8 @@ namespace Game.Tests.Channels
         [InlineData("Ewan", "-5@", "getEwanOrderID", true, true)]
         public void TheChannelSignsInEntersPaysLogsOutAndExits(string sdk, string account, string orderEvent, bool logsOut, bool quitPopup)
         {
-            var user = "u" + sdk.ToLowerInvariant();
+            // A Mi account id is a number.
+            var user = sdk == "MiSDK" ? "417" : "u" + sdk.ToLowerInvariant();
             using (var player = new PlayerProcess(server.Url, user, sdk: sdk))
             {
                 if (sdk == "Ewan")
