@@ -91,6 +91,11 @@ namespace IxdeZo.Role
             {
                 return;
             }
+            // A role hit in the frame it was made has not run Start yet: its HP is set first.
+            if (!hpSet)
+            {
+                RestoreHP(RoleData != null ? RoleData.CurHPRatio : 1f);
+            }
             CurHP -= damage;
             if (CurHP <= 0f)
             {

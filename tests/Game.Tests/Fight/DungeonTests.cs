@@ -1,4 +1,5 @@
 using System.Threading;
+using LitJson;
 using Xunit;
 
 namespace Game.Tests.Fight
@@ -27,6 +28,7 @@ namespace Game.Tests.Fight
         [Fact]
         public void ABeatenDungeonBossMovesTheProgressAndUnlocksTheArtifact()
         {
+            hero.Record.Saved["heroDungeonData"] = JsonMapper.ToObject("[{\"DungeonId\":1,\"PassStageId\":1}]");
             using (var player = hero.Enter())
             {
                 player.Send("click MenuFixWindow/btn_castle");
@@ -41,6 +43,29 @@ namespace Game.Tests.Fight
                     && (int)hero.Record.Saved["heroDungeonData"][0]["PassStageId"] == 2, 60000));
                 Assert.True(SpinWait.SpinUntil(() => hero.Record.Saved["heroArtifactData"].Count > 0, 5000));
                 Assert.Equal(1, (int)hero.Record.Saved["heroArtifactData"][0]["ArtifactId"]);
+            }
+        }
+
+        /// <summary>
+        /// The second level's boss (a Demon Lord) beats the hero: the stage goes on (FightWindow's stage title again),
+        /// and the server keeps the dungeon at that level (PassStageId 2).
+        /// </summary>
+        [Fact]
+        public void ALostDungeonBossKeepsTheProgress()
+        {
+            hero.Record.Saved["heroDungeonData"] = JsonMapper.ToObject("[{\"DungeonId\":1,\"PassStageId\":2}]");
+            using (var player = hero.Enter())
+            {
+                player.Send("click MenuFixWindow/btn_castle");
+                player.Show("CastleWindow");
+                player.Send("click CastleWindow/btn_dungeon");
+                player.ShowWith("DungeonWindow", "label: 1/5");
+                player.Send("click DungeonWindow/dungeon_1/btn_enter");
+                player.ShowWith("DungeonDetailWindow", "label: Demon Lord 13 Lv20");
+                player.Send("click DungeonDetailWindow/btn_challenge");
+                player.Show("BossShowPopup");
+                player.ShowWith("FightWindow", "label: Forest 11", 60);
+                Assert.Equal("[{\"DungeonId\":1,\"PassStageId\":2}]", hero.Record.Saved["heroDungeonData"].ToJson());
             }
         }
     }

@@ -38,16 +38,21 @@ namespace Game.Tests.Fight
             }
         }
 
-        /// <summary>With no fast fight left today, confirm shows the used-up notice, whose yes leads to the VIP privileges.</summary>
+        /// <summary>
+        /// With no fast fight left today, confirm grants nothing and shows the used-up notice, whose yes offers the VIP
+        /// privileges (PrivilegePopup, btn_buy) that buy more fast fights.
+        /// </summary>
         [Fact]
-        public void WithNoFastFightLeftTheUsedUpNoticeShows()
+        public void WithNoFastFightLeftTheNoticeOffersThePrivileges()
         {
             using (var player = hero.Enter("\"FastFightTime_Num\":3"))
             {
                 player.Send("click FightWindow/btn_quickFight");
                 player.Send("click FastFightPopup/btn_confirm");
                 player.ShowWith("NormalMessagePopup", "label: No fast fights are left today.");
-                Assert.DoesNotContain("[OfflineBonusPopup]", player.Show("FastFightPopup"));
+                player.Send("click NormalMessagePopup/btn_yes");
+                var offer = player.ShowWith("PrivilegePopup", "btn_buy");
+                Assert.DoesNotContain("[OfflineBonusPopup]", offer);
             }
         }
     }

@@ -1,5 +1,6 @@
 using System.Threading;
 using GameServer;
+using LitJson;
 using Xunit;
 
 namespace Game.Tests.Fight
@@ -38,6 +39,26 @@ namespace Game.Tests.Fight
                 Assert.True(SpinWait.SpinUntil(() => hero.Record.BonusScore == 10, 5000));
                 Assert.Equal(1, hero.Record.WinCount);
                 Assert.Equal(1, invader.LoseCount);
+            }
+        }
+
+        /// <summary>
+        /// An invader whose saved total attributes far outmatch the defender wins the defence fought on the stage:
+        /// InvadeResultPopup shows the loss, and the server gives the invader the win and 10 score, the defender the loss.
+        /// </summary>
+        [Fact]
+        public void ALostDefenceGivesTheInvaderItsScore()
+        {
+            bool created;
+            var invader = hero.Server.App.Store.AddHero(hero.Server.App.Store.GetOrCreateAccount("0@raider", out created), "Warrior", "Raider");
+            invader.Saved["heroTotalAttri"] = JsonMapper.ToObject("{\"Strength\":5000,\"Agility\":5000,\"Intelligence\":5000,\"Stamina\":50000,\"Spirit\":5000,\"Luck\":5000}");
+            using (var player = hero.Enter())
+            {
+                hero.Server.App.Push("invaded", GameSession.FightRow(invader));
+                player.ShowWith("InvadeResultPopup", "label: You lost", 60);
+                Assert.True(SpinWait.SpinUntil(() => invader.BonusScore == 10, 5000));
+                Assert.Equal(1, invader.WinCount);
+                Assert.Equal(1, hero.Record.LoseCount);
             }
         }
     }
