@@ -41,7 +41,7 @@ namespace Game.Tests.Fight
             return player;
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             Server.Dispose();
         }
