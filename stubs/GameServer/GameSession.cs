@@ -733,7 +733,8 @@ namespace GameServer
         /// <summary>
         /// The arena: every hero of the store stands on one ladder (a hero not placed yet joins at its foot); the opponents
         /// are the three nearest above the hero (or below, at the top), a won fight against a higher one swaps the two
-        /// places, and both heroes keep the fight in their records. No rank reward is paid here.
+        /// places, and both heroes keep the fight in their records. The rank reward (rewardDiamond, rewardHonour) is 0:
+        /// the client holds no table for it (RankPrizeData has no fields or rows) and this stand-in invents none.
         /// </summary>
         private async Task Pvp(string eventName, JsonData data)
         {
