@@ -1,9 +1,10 @@
 using System.Threading;
+using GameServer;
 using Xunit;
 
 namespace Game.Tests.Fight
 {
-    /// <summary>J114 and J125: the battle HUD over the stage run of a hero at stage 9 (auto skill opens beyond stage 8).</summary>
+    /// <summary>J114, J117 and J125: the battle HUD over the stage run of a hero at stage 9 (auto skill opens beyond stage 8).</summary>
     public class StageRunTests : IClassFixture<StageRunTests.Hero>
     {
         public sealed class Hero : FightHero
@@ -35,6 +36,25 @@ namespace Game.Tests.Fight
                 Assert.DoesNotContain("Unlocks at stage 8", fight);
                 player.Send("click FightWindow/btn_autoSkill");
                 Assert.True(SpinWait.SpinUntil(() => double.Parse(hero.Common["Gold"].ToString()) > 0 && double.Parse(hero.Common["CurExp"].ToString()) > 0, 60000));
+            }
+        }
+
+        /// <summary>
+        /// J117: a stage chest the server holds for the hero shows FightWindow's geniusChestBtn; it opens GeniusChestPopup
+        /// with the chest's rewards, and btn_get takes them: the server keeps the hero's chests without it.
+        /// </summary>
+        [Fact]
+        public void AStageChestIsOpenedAndClaimed()
+        {
+            var chests = GameSession.EmptyArray();
+            chests.Add(GameSession.Obj("ID", 1, "ChestListSaveKey", "[{\"RewardType\":\"Gold\",\"Value\":500,\"ID\":0}]"));
+            hero.Record.Saved["edStageChestData"] = GameSession.Obj("EDStageChestData", chests.ToJson());
+            using (var player = hero.Enter())
+            {
+                player.Send("click FightWindow/geniusChestBtn");
+                Assert.Contains("label: 500gold", player.Show("GeniusChestPopup"));
+                player.Send("click GeniusChestPopup/btn_get");
+                Assert.True(SpinWait.SpinUntil(() => hero.Record.Saved["edStageChestData"]["EDStageChestData"].ToString() == "[]", 10000));
             }
         }
     }
