@@ -55,7 +55,7 @@ public class GuildBattleGuardStatusUI : MonoBehaviour
     /// </summary>
     public void Init(BuildingDetailInfo buildInfo, GuardPlayerInfo info)
     {
-        bool isLeaderOrVice = (Singleton<GuildDataManager>.Instance.MyCurrentGuildStatus.MyAuthor == GuildAuthor.Leader || Singleton<GuildDataManager>.Instance.MyCurrentGuildStatus.MyAuthor == GuildAuthor.ViceLeader);
+        bool isLeaderOrVice = (Singleton<GuildDataManager>.Instance.MyCurrentGuildStatus.MyAuthor == GuildAuthor.Leader || Singleton<GuildDataManager>.Instance.MyCurrentGuildStatus.MyAuthor == GuildAuthor.ViceLeader || Singleton<GuildDataManager>.Instance.MyCurrentGuildStatus.MyAuthor == GuildAuthor.President);
         this.thisBuildInfo = buildInfo;
         this.thisGuardInfo = info;
         this.EmptyFlag.SetActive(false);
@@ -115,7 +115,7 @@ public class GuildBattleGuardStatusUI : MonoBehaviour
     public void InitEmpty(BuildingDetailInfo buildInfo)
     {
         this.thisGuardInfo = null;
-        bool isLeaderOrVice = (Singleton<GuildDataManager>.Instance.MyCurrentGuildStatus.MyAuthor == GuildAuthor.Leader || Singleton<GuildDataManager>.Instance.MyCurrentGuildStatus.MyAuthor == GuildAuthor.ViceLeader);
+        bool isLeaderOrVice = (Singleton<GuildDataManager>.Instance.MyCurrentGuildStatus.MyAuthor == GuildAuthor.Leader || Singleton<GuildDataManager>.Instance.MyCurrentGuildStatus.MyAuthor == GuildAuthor.ViceLeader || Singleton<GuildDataManager>.Instance.MyCurrentGuildStatus.MyAuthor == GuildAuthor.President);
         this.thisBuildInfo = buildInfo;
         this.FullPart.SetActive(false);
         this.AttackBtn.SetActive(false);
@@ -155,7 +155,7 @@ public class GuildBattleGuardStatusUI : MonoBehaviour
 
     public void OnButtonClick(GameObject btn)
     {
-        bool isLeaderOrVice = (Singleton<GuildDataManager>.Instance.MyCurrentGuildStatus.MyAuthor == GuildAuthor.Leader || Singleton<GuildDataManager>.Instance.MyCurrentGuildStatus.MyAuthor == GuildAuthor.ViceLeader);
+        bool isLeaderOrVice = (Singleton<GuildDataManager>.Instance.MyCurrentGuildStatus.MyAuthor == GuildAuthor.Leader || Singleton<GuildDataManager>.Instance.MyCurrentGuildStatus.MyAuthor == GuildAuthor.ViceLeader || Singleton<GuildDataManager>.Instance.MyCurrentGuildStatus.MyAuthor == GuildAuthor.President);
         if (btn == RetreatBtn)
         {
             if (!isLeaderOrVice)

@@ -339,6 +339,19 @@ namespace GameServer
                     break;
                 case "getGuildBattleBasicData":
                 case "uploadEnlistInfo":
+                case "getPrepareStageInfo":
+                case "getFightStageInfo":
+                case "getReportStageInfo":
+                case "getLastReportDetailInfo":
+                case "getEncourageLogInfo":
+                case "getPlayerDetailInfo":
+                case "uploadMyCurrentInfo":
+                case "attackAGuard":
+                case "uploadAttackResult":
+                case "addGuardToBuild":
+                case "retreatGuardFromBuild":
+                case "doHPEncourage":
+                case "doAtkEncourage":
                     await GuildBattleEvent(eventName, data);
                     break;
                 case "cheatSuspection":
@@ -1062,42 +1075,10 @@ namespace GameServer
                 "DonateLog", log, "memberList", members, "bossData", BossData(guild));
         }
 
-        private const int MaxEnlisted = 15;
-
-        /// <summary>
-        /// The guild battle: it is in its enlisting stage (until the next UTC midnight); the guild's enlisted members are
-        /// kept (at most 15, each a member of the guild).
-        /// </summary>
+        /// <summary>The guild battle events, answered from the battle the store keeps (GuildBattle.cs).</summary>
         private async Task GuildBattleEvent(string eventName, JsonData data)
         {
-            var guild = hero == null ? null : app.Store.GuildOf(hero.HeroUUID);
-            if (guild == null)
-            {
-                await Reply(eventName, Obj("isSuccess", false, "error", "not in a guild"));
-                return;
-            }
-            if (eventName == "uploadEnlistInfo")
-            {
-                var chosen = new List<string>();
-                JsonData list = data["UUIDList"];
-                for (int i = 0; i < list.Count; i++)
-                {
-                    chosen.Add(list[i]["UUID"].ToString());
-                }
-                if (chosen.Count > MaxEnlisted || !chosen.TrueForAll(guild.Members.Contains))
-                {
-                    await Reply(eventName, Obj("isSuccess", false, "error", "at most 15 members of the guild can be enlisted"));
-                    return;
-                }
-                guild.Enlisted = chosen;
-                app.Store.Write();
-                await Reply(eventName, Obj("isSuccess", true));
-                return;
-            }
-            int remain = (int)(DateTime.UtcNow.Date.AddDays(1) - DateTime.UtcNow).TotalSeconds;
-            await Reply(eventName, Obj("isSuccess", true, "basicData", Obj("myScore", 0, "myGuildMMR", 1000, "myGuildRank", 0,
-                "currentRemainSecond", remain, "isEnlisted", guild.Enlisted.Contains(hero.HeroUUID), "curAtkEncCount", 0, "curHPEncCount", 0,
-                "mySoulCoinNumber", 0, "currentState", "Enlisting")));
+            await Reply(eventName, GuildBattle.Event(app, hero, eventName, data));
         }
 
         /// <summary>The world boss of today: the first boss, whole (no damage is kept here yet), and an empty ranking.</summary>

@@ -39,6 +39,8 @@ namespace GameServer
         public int CurrentDistrict = 1;
         /// <summary>The activities served (Activities' ids): login, spend, top-up, growth fund and the lucky wheel; the others only when named.</summary>
         public HashSet<int> ActivityIds = new HashSet<int> { 1, 2, 3, 4, 5, 6, 7, 17 };
+        /// <summary>The seconds each guild battle stage lasts: enlisting, matching, preparing, fighting, and the report until the next battle (a week in all).</summary>
+        public int[] GuildBattleStageSeconds = { 86400, 28800, 172800, 86400, 230400 };
         public string BulletinTitle = "Welcome";
         public string BulletinText = "This server is a local stand-in.";
         /// <summary>The district of each game socket opened, in order.</summary>

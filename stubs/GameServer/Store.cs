@@ -99,6 +99,8 @@ namespace GameServer
         public string BossDay = "";
         /// <summary>The members the guild enlisted for the guild battle (hero UUIDs).</summary>
         public List<string> Enlisted = new List<string>();
+        /// <summary>The guild's part in the current guild battle (GuildBattle.cs).</summary>
+        public GuildBattleRecord Battle = new GuildBattleRecord();
     }
 
     public class Store
@@ -108,6 +110,8 @@ namespace GameServer
         private int nextUserId = 10000;
         /// <summary>The guilds heroes founded, in the order they were founded.</summary>
         public List<GuildRecord> Guilds = new List<GuildRecord>();
+        /// <summary>When the first guild battle began (Unix seconds; 0: not yet asked for); the battles follow one another from it.</summary>
+        public long GuildBattleStart;
         /// <summary>The JSON file the store is kept in (null: memory only).</summary>
         private readonly string file;
 
@@ -128,6 +132,7 @@ namespace GameServer
                     accounts[account.UserName] = account;
                 }
                 Guilds = saved.Guilds ?? Guilds;
+                GuildBattleStart = saved.GuildBattleStart;
             }
         }
 
@@ -141,7 +146,7 @@ namespace GameServer
             lock (gate)
             {
                 var writer = new JsonWriter { PrettyPrint = true };
-                JsonMapper.ToJson(new StoreFile { NextUserId = nextUserId, Accounts = new List<AccountRecord>(accounts.Values), Guilds = Guilds }, writer);
+                JsonMapper.ToJson(new StoreFile { NextUserId = nextUserId, Accounts = new List<AccountRecord>(accounts.Values), Guilds = Guilds, GuildBattleStart = GuildBattleStart }, writer);
                 File.WriteAllText(file + ".tmp", writer.ToString());
                 File.Move(file + ".tmp", file, true);
             }
@@ -394,6 +399,7 @@ namespace GameServer
         public int NextUserId;
         public List<AccountRecord> Accounts = new List<AccountRecord>();
         public List<GuildRecord> Guilds = new List<GuildRecord>();
+        public long GuildBattleStart;
     }
 
     public static class Clock

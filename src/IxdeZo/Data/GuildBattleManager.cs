@@ -126,7 +126,7 @@ namespace IxdeZo.Data
                     this.OpenMainUIWindow();
                     break;
 
-                case BattleStateEnum.Resting:
+                case BattleStateEnum.WaitingNext:
                     if (this.IsEnlisted)
                     {
                         this.GetReportStageInfo();
