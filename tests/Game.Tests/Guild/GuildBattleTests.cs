@@ -122,15 +122,19 @@ namespace Game.Tests.Guild
             }
         }
 
-        /// <summary>J97: during the fight the map's ReportBtn asks for the fight log ("getLastReportDetailInfo") and GuildBattleReportPopup lists it.</summary>
+        /// <summary>
+        /// J97: after the fight the map shows the battle's report ("getReportStageInfo"); its LastReportBtn asks for the fight
+        /// log ("getLastReportDetailInfo") and GuildBattleReportPopup lists it.
+        /// </summary>
         [Fact]
         public void TheReportListsTheBattlesFights()
         {
-            using (var player = hero.Map("Fighting"))
+            using (var player = hero.Map("WaitingNext"))
             {
-                player.Send("click GuildBattleMainWindow/ReportBtn");
+                player.ShowWith("GuildBattleMainWindow", "label: Bears");
+                player.Send("click GuildBattleMainWindow/LastReportBtn");
                 var report = player.ShowWith("GuildBattleReportPopup", "label: Bruin");
-                Assert.Contains("label: Bears", report);
+                Assert.Contains("label: District 1", report);
             }
         }
 
