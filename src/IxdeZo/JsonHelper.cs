@@ -131,6 +131,23 @@ namespace IxdeZo
             {
                 return JsonMapper.ToObject<List<T>>("[" + json + "]")[0];
             }
+            Type type = typeof(T);
+            if (type.IsClass && text.StartsWith("{") && type.GetConstructor(Type.EmptyTypes) == null)
+            {
+                // A class without a parameterless constructor (CachedOrder) is made without one; its
+                // public fields are then read by name.
+                object obj = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+                JsonData data = JsonMapper.ToObject(json);
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
+                {
+                    if (data.ContainsKey(field.Name) && data[field.Name] != null)
+                    {
+                        Array value = (Array)JsonMapper.ToObject("[" + data[field.Name].ToJson() + "]", field.FieldType.MakeArrayType());
+                        field.SetValue(obj, value.GetValue(0));
+                    }
+                }
+                return (T)obj;
+            }
             return JsonMapper.ToObject<T>(json);
         }
 

@@ -341,6 +341,33 @@ namespace GameServer
                 case "uploadEnlistInfo":
                     await GuildBattleEvent(eventName, data);
                     break;
+                case "getQuickSDKOrderID":
+                    await Reply(eventName, Purchases.IssueOrder(hero, data));
+                    app.Store.Write();
+                    break;
+                case "buy":
+                    // The client's SDK says it paid for the product: a paid order of it not delivered yet is sent again.
+                    var bought = Purchases.PaidOrder(hero, o => !o.Received && o.ProductId == Field(data, "ProductId"));
+                    if (bought != null)
+                    {
+                        await Reply("buy", Purchases.BuyData(hero, bought));
+                    }
+                    break;
+                case "queryOrder":
+                case "queryIOSOrder":
+                case "queryGooglePlayOrder":
+                    // A paid order is confirmed (its mail is sent again while unclaimed); an unpaid or unknown one is not.
+                    var queried = Purchases.PaidOrder(hero, o => o.OrderId == Field(data, "cpOrderId"));
+                    if (queried != null && !queried.Received)
+                    {
+                        await Reply("buy", Purchases.BuyData(hero, queried));
+                    }
+                    await Reply(eventName, Obj("isSuccess", queried != null));
+                    break;
+                case "receiveMailReward":
+                    await Reply(eventName, hero == null ? Obj("isSuccess", false) : Purchases.ReceiveMail(hero, Field(data, "mailId")));
+                    app.Store.Write();
+                    break;
                 case "cheatSuspection":
                     if (account != null)
                     {
@@ -715,7 +742,7 @@ namespace GameServer
             reply["FCSendTime"] = hero.FriendCoinSendLeft;
             reply["createdTime"] = account.CreatedTime.ToString("yyyy-MM-dd HH:mm:ss");
             reply["DressLastRefreshTime"] = "";
-            reply["emailData"] = EmptyArray();
+            reply["emailData"] = Purchases.Mails(hero);
             reply["invadeInfo"] = Obj("BonusScore", hero.BonusScore, "WinCount", hero.WinCount, "LoseCount", hero.LoseCount);
             var guild = app.Store.GuildOf(hero.HeroUUID);
             reply["guildSimpleData"] = guild == null ? Obj("isInGuild", false) : Obj("isInGuild", true, "GuildName", guild.GuildName,
@@ -725,9 +752,7 @@ namespace GameServer
             reply["Author"] = "normal";
             reply["turnPlateData"] = Activities.TurnPlateData();
             reply["PetActivity"] = Obj("MyScore", hero.PetActivityScore, "MyRank", (int)Ranks.PetBoard(app.Store, hero)["myRank"]);
-            reply["purchaseValue"] = 0;
-            reply["vipValue"] = 0;
-            return reply;
+            return Purchases.Totals(hero, reply);
         }
 
         /// <summary>

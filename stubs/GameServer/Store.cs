@@ -46,6 +46,8 @@ namespace GameServer
         public int BonusScore;
         public int WinCount;
         public int LoseCount;
+        /// <summary>The orders issued for the hero's purchases, oldest first (see Purchases).</summary>
+        public List<OrderRecord> Orders = new List<OrderRecord>();
     }
 
     /// <summary>A red pack sent to a chat room: its diamonds split in TotalNum shares, and who opened which.</summary>
