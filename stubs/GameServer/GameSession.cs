@@ -414,6 +414,29 @@ namespace GameServer
                 case "doAtkEncourage":
                     await GuildBattleEvent(eventName, data);
                     break;
+                case "getQuickSDKOrderID":
+                    await Reply(eventName, Purchases.IssueOrder(hero, data));
+                    app.Store.Write();
+                    break;
+                case "buy":
+                    // The client's SDK says it paid for the product: a paid order of it not delivered yet is sent again.
+                    var bought = Purchases.PaidOrder(hero, o => !o.Received && o.ProductId == Field(data, "ProductId"));
+                    if (bought != null)
+                    {
+                        await Reply("buy", Purchases.BuyData(hero, bought));
+                    }
+                    break;
+                case "queryOrder":
+                case "queryIOSOrder":
+                case "queryGooglePlayOrder":
+                    // A paid order is confirmed (its mail is sent again while unclaimed); an unpaid or unknown one is not.
+                    var queried = Purchases.PaidOrder(hero, o => o.OrderId == Field(data, "cpOrderId"));
+                    if (queried != null && !queried.Received)
+                    {
+                        await Reply("buy", Purchases.BuyData(hero, queried));
+                    }
+                    await Reply(eventName, Obj("isSuccess", queried != null));
+                    break;
                 case "cheatSuspection":
                     if (account != null)
                     {
@@ -536,6 +559,11 @@ namespace GameServer
                 return;
             }
             mail.IsReceived = true;
+            // A purchase mail received delivers its order.
+            lock (hero.Orders)
+            {
+                hero.Orders.FindAll(o => o.Paid && o.MailId.ToString() == mailId).ForEach(o => o.Received = true);
+            }
             app.Store.Write();
             await Reply("receiveMailReward", Obj("isSuccess", true, "mail", MailData(mail)));
         }
@@ -882,9 +910,7 @@ namespace GameServer
             reply["Author"] = "normal";
             reply["turnPlateData"] = Activities.TurnPlateData();
             reply["PetActivity"] = Obj("MyScore", hero.PetActivityScore, "MyRank", (int)Ranks.PetBoard(app.Store, hero)["myRank"]);
-            reply["purchaseValue"] = 0;
-            reply["vipValue"] = 0;
-            return reply;
+            return Purchases.Totals(hero, reply);
         }
 
         /// <summary>

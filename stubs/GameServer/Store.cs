@@ -46,6 +46,8 @@ namespace GameServer
         public int BonusScore;
         public int WinCount;
         public int LoseCount;
+        /// <summary>The orders issued for the hero's purchases, oldest first (see Purchases).</summary>
+        public List<OrderRecord> Orders = new List<OrderRecord>();
         /// <summary>The draws and buys the client recorded (recordDrawing, recordStore), as the JSON texts it sent, newest last.</summary>
         public List<string> Records = new List<string>();
         /// <summary>The hero's mails, oldest first.</summary>
