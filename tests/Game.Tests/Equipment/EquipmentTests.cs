@@ -29,6 +29,8 @@ namespace Game.Tests.Equipment
             /// <summary>The bag holds these equipment (ID and colour, quality 1 or 5 as the table has them); the items are set to the counts.</summary>
             public void Prepare(int gold, int meltValue, string items, params string[] bag)
             {
+                // The saves of the last run's quit are all handled once its session is closed.
+                SpinWait.SpinUntil(() => Server.App.SessionOf(Server.App.Store.FindAccount("0@equip").Heroes.Single()) == null, 10000);
                 seen = Server.App.Store.ReceivedSnapshot().Count;
                 Saved("heroCommonData")["Diamond"] = 1000;
                 Saved("heroCommonData")["Gold"] = (double)gold;

@@ -35,6 +35,8 @@ namespace Game.Tests.Fight
         /// <summary>Sets the day's counters (the client's DailyResetData fields given) and enters the game on a new device.</summary>
         public PlayerProcess Enter(string dailyFields = "")
         {
+            // The saves of the last run's quit are all handled once its session is closed.
+            System.Threading.SpinWait.SpinUntil(() => Server.App.SessionOf(Record) == null, 10000);
             Record.Saved["dailyResetData"] = GameSession.Obj("DailyResetData", "{" + dailyFields + "}");
             var player = new PlayerProcess(Server.Url, user);
             StartSteps.EnterWithFirstHero(player);
