@@ -293,11 +293,8 @@ namespace GameServer
                     await Reply(eventName, Ranks.Board(app.Store, hero, eventName.Substring(3, eventName.Length - 7).ToLower()));
                     break;
                 case "getGuildTotalPowerRank":
-                    // No guilds are kept here: the board is empty and the hero's guild has no rank.
-                    await Reply(eventName, Obj("isSuccess", true, "guildTotalPowerRank", EmptyArray(), "myRank", Obj("Rank", 0)));
-                    break;
                 case "getGuildBattleTotalRank":
-                    await Reply(eventName, Obj("isSuccess", true, "guildBattleRank", EmptyArray(), "myRank", Obj("Rank", 0)));
+                    await Reply(eventName, Ranks.GuildBoard(app.Store, hero, eventName));
                     break;
                 case "getPvpOpponents":
                 case "startPvp":
@@ -332,10 +329,13 @@ namespace GameServer
                 case "getGuildBossData":
                 case "startGuildBossFight":
                 case "uploadGuildBossDamage":
+                case "sendGeniusFrag":
                     await GuildEvent(eventName, data);
                     break;
                 case "getWorldBossData":
-                    await Reply(eventName, WorldBossState());
+                case "startWorldBossFight":
+                case "uploadWorldBossDamage":
+                    await Reply(eventName, WorldBoss.Event(app.Store, hero, eventName, data));
                     break;
                 case "getGuildBattleBasicData":
                 case "uploadEnlistInfo":
@@ -844,9 +844,10 @@ namespace GameServer
             }
         }
 
+        /// <summary>
         /// The guild events: the list of guilds (all, or those whose name holds the search text), founding one (a name no
         /// guild has), joining one that takes members, the guild's state and members, the day's donation (one per hero),
-        /// and the guild bosses (two fights a day per hero, the damage dealt).
+        /// the guild bosses (two fights a day per hero, the damage dealt) and the genius fragments given to members.
         /// </summary>
         private async Task GuildEvent(string eventName, JsonData data)
         {
@@ -930,6 +931,9 @@ namespace GameServer
                         }
                     }
                     break;
+                case "sendGeniusFrag":
+                    error = guild == null ? "not in a guild" : GuildGifts.Send(app.Store, guild, hero, data);
+                    break;
             }
             if (eventName.Contains("GuildBoss"))
             {
@@ -962,6 +966,11 @@ namespace GameServer
             if (eventName.Contains("GuildBoss"))
             {
                 await Reply(eventName, Obj("isSuccess", true, "bossData", BossData(guild)));
+                return;
+            }
+            if (eventName == "sendGeniusFrag")
+            {
+                await Reply(eventName, Obj("isSuccess", true, "GeniusID", Field(data, "GeniusID"), "Num", Field(data, "Num"), "guildData", GuildData(guild)));
                 return;
             }
             if (eventName == "getGuildMemberList")
@@ -1034,7 +1043,7 @@ namespace GameServer
             return i < 0 ? 0 : guild.DonateLevels[i];
         }
 
-        /// <summary>The "guildData" of every guild reply: the guild's card, its members and the day's donations.</summary>
+        /// <summary>The "guildData" of every guild reply: the guild's card, its members, the day's donations and genius requests.</summary>
         private JsonData GuildData(GuildRecord guild)
         {
             if (guild == null)
@@ -1059,7 +1068,7 @@ namespace GameServer
             return Obj("IsInGuild", true, "GuildID", guild.GuildID, "GuildName", guild.GuildName, "GuildIconID", guild.GuildIconID,
                 "GuildLevel", guild.GuildLevel, "MyAuthor", Author(guild, hero.HeroUUID), "GuildEXP", guild.GuildEXP, "EXPNeeded", ExpNeeded(guild),
                 "IsMaxLevel", guild.GuildLevel >= MaxGuildLevel, "DonateRemainChance", donated > 0 ? 0 : 1, "MyDonateLevelToday", donated,
-                "DonateLog", log, "memberList", members, "bossData", BossData(guild));
+                "DonateLog", log, "memberList", members, "bossData", BossData(guild), "geniusRequestList", GuildGifts.Requests(app.Store, guild, hero));
         }
 
         private const int MaxEnlisted = 15;
@@ -1099,15 +1108,6 @@ namespace GameServer
                 "currentRemainSecond", remain, "isEnlisted", guild.Enlisted.Contains(hero.HeroUUID), "curAtkEncCount", 0, "curHPEncCount", 0,
                 "mySoulCoinNumber", 0, "currentState", "Enlisting")));
         }
-
-        /// <summary>The world boss of today: the first boss, whole (no damage is kept here yet), and an empty ranking.</summary>
-        private JsonData WorldBossState()
-        {
-            return Obj("isSuccess", true, "bossData", Obj("BossID", 1, "HPRemain", WorldBossHP, "TotalHP", WorldBossHP, "MyTotalDamage", 0,
-                "EncourageCount", 0), "rankList", EmptyArray());
-        }
-
-        private const long WorldBossHP = 1000000;
 
         public static JsonData EmptyArray()
         {

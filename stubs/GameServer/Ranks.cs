@@ -1,5 +1,5 @@
 // Stand-in for the game server's leaderboards: the heroes the store holds, ordered by power, stage, invasion bonus score,
-// pet lottery score or diamonds spent.
+// pet lottery score or diamonds spent, and the guilds, by their members' power or their guild battle MMR.
 using System;
 using System.Collections.Generic;
 using LitJson;
@@ -67,6 +67,48 @@ namespace GameServer
                 rows.Add(GameSession.Obj("HeroUUID", heroes[i].HeroUUID, "Name", heroes[i].UserHeroName, "PvpDamage", 0, "PvpRank", i + 1));
             }
             return GameSession.Obj("isSuccess", true, "pvpRank", rows, "myRank", heroes.IndexOf(me) + 1);
+        }
+
+        /// <summary>
+        /// A guild board: getGuildTotalPowerRank ("guildTotalPowerRank" rows, the guilds by their members' power summed) or
+        /// getGuildBattleTotalRank ("guildBattleRank" rows, the guilds by MMR: no battle is fought here, every guild keeps the
+        /// 1000 it starts with, in the order they were founded); "myRank" is the row of the hero's guild, or a rank of 0.
+        /// </summary>
+        public static JsonData GuildBoard(Store store, HeroRecord me, string board)
+        {
+            bool power = board == "getGuildTotalPowerRank";
+            var guilds = new List<GuildRecord>(store.Guilds);
+            if (power)
+            {
+                guilds.Sort((a, b) => GuildPower(store, b).CompareTo(GuildPower(store, a)));
+            }
+            var rows = GameSession.EmptyArray();
+            var myRank = GameSession.Obj("Rank", 0);
+            for (int i = 0; i < guilds.Count; i++)
+            {
+                var g = guilds[i];
+                var row = power
+                    ? GameSession.Obj("GuildName", g.GuildName, "GuildIcon", g.GuildIconID, "GuildLevel", g.GuildLevel, "GuildMember", g.Members.Count,
+                        "Power", GuildPower(store, g), "Rank", i + 1)
+                    : GameSession.Obj("GuildName", g.GuildName, "GuildIcon", g.GuildIconID, "GuildDistrict", 1, "GuildMMR", 1000, "Rank", i + 1);
+                rows.Add(row);
+                if (me != null && g.Members.Contains(me.HeroUUID))
+                {
+                    myRank = row;
+                }
+            }
+            return GameSession.Obj("isSuccess", true, power ? "guildTotalPowerRank" : "guildBattleRank", rows, "myRank", myRank);
+        }
+
+        private static int GuildPower(Store store, GuildRecord guild)
+        {
+            int power = 0;
+            foreach (var uuid in guild.Members)
+            {
+                var member = store.FindHero(uuid);
+                power += member == null ? 0 : member.UserHeroPower;
+            }
+            return power;
         }
 
         private static int Spent(HeroRecord hero, string board)

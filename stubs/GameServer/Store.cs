@@ -91,6 +91,10 @@ namespace GameServer
         public List<string> DonateNames = new List<string>();
         public List<int> DonateLevels = new List<int>();
         public string DonateDay = "";
+        /// <summary>Today's genius fragment gifts: fragments each member received (key: hero UUID) and the givers, one entry a gift; GiftDay is their UTC day.</summary>
+        public Dictionary<string, int> GiftsReceived = new Dictionary<string, int>();
+        public List<string> Givers = new List<string>();
+        public string GiftDay = "";
         /// <summary>Damage dealt to each guild boss (key: boss ID) and by each member (key: hero UUID).</summary>
         public Dictionary<string, long> BossDamage = new Dictionary<string, long>();
         public Dictionary<string, long> MemberBossDamage = new Dictionary<string, long>();
@@ -101,6 +105,14 @@ namespace GameServer
         public List<string> Enlisted = new List<string>();
     }
 
+    /// <summary>The world boss of the day (UTC, Day): the boss fought and the damage each hero dealt to it (key: hero UUID).</summary>
+    public class WorldBossRecord
+    {
+        public string Day = "";
+        public int BossID = 1;
+        public Dictionary<string, long> Damage = new Dictionary<string, long>();
+    }
+
     public class Store
     {
         private readonly object gate = new object();
@@ -108,6 +120,7 @@ namespace GameServer
         private int nextUserId = 10000;
         /// <summary>The guilds heroes founded, in the order they were founded.</summary>
         public List<GuildRecord> Guilds = new List<GuildRecord>();
+        public WorldBossRecord WorldBoss = new WorldBossRecord();
         /// <summary>The JSON file the store is kept in (null: memory only).</summary>
         private readonly string file;
 
@@ -128,6 +141,7 @@ namespace GameServer
                     accounts[account.UserName] = account;
                 }
                 Guilds = saved.Guilds ?? Guilds;
+                WorldBoss = saved.WorldBoss ?? WorldBoss;
             }
         }
 
@@ -141,7 +155,7 @@ namespace GameServer
             lock (gate)
             {
                 var writer = new JsonWriter { PrettyPrint = true };
-                JsonMapper.ToJson(new StoreFile { NextUserId = nextUserId, Accounts = new List<AccountRecord>(accounts.Values), Guilds = Guilds }, writer);
+                JsonMapper.ToJson(new StoreFile { NextUserId = nextUserId, Accounts = new List<AccountRecord>(accounts.Values), Guilds = Guilds, WorldBoss = WorldBoss }, writer);
                 File.WriteAllText(file + ".tmp", writer.ToString());
                 File.Move(file + ".tmp", file, true);
             }
@@ -394,6 +408,7 @@ namespace GameServer
         public int NextUserId;
         public List<AccountRecord> Accounts = new List<AccountRecord>();
         public List<GuildRecord> Guilds = new List<GuildRecord>();
+        public WorldBossRecord WorldBoss;
     }
 
     public static class Clock

@@ -143,10 +143,16 @@ namespace IxdeZo.Data
         /// </summary>
         public void RefreshStore()
         {
-            // Availability is decided by the daily refresh allowance, which is shared with the
-            // WorldStore purchase type.
-            if (Singleton<DailyDataManager>.Instance.IsRefreshTimeAvailable(PurchaseTimesType.WorldStore))
+            // The battle store's own daily counter sets the refreshes left and the price shown
+            // (BattleStoreRefreshPrice, on the WorldStore price tiers).
+            if ((int)Singleton<DailyDataManager>.Instance.LeftBattleStoreRefresh <= 0)
             {
+                MessageHelper.ShowTimesUsedUpMessage(PurchaseTimesType.WorldStore);
+                return;
+            }
+            if (RewardHelper.IsCostAvailable(UsedItemType.Diamond, BattleStoreRefreshPrice, LocalizationHelper.FormatString("LOCAL_TEXT_CS_367"), IxviVexDataLog.ConsumeChangeType.WorldStoreRefresh))
+            {
+                Singleton<DailyDataManager>.Instance.BattleStoreRefreshTime = (int)Singleton<DailyDataManager>.Instance.BattleStoreRefreshTime + 1;
                 ResetBattleStore();
                 Singleton<MessageManager>.Instance.CastEvent("Data", "RefreshBattleStore");
                 MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_322"));

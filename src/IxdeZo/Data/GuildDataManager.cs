@@ -21,6 +21,11 @@ namespace IxdeZo.Data
         /// </summary>
         public List<GuildShowData> CurShowDataList = new List<GuildShowData>();
 
+        /// <summary>
+        /// The members' genius fragment requests of today, from the last guild reply.
+        /// </summary>
+        public List<GeniusGiftRequestData> GeniusRequestList = new List<GeniusGiftRequestData>();
+
         public List<GuildBossInfo> AllGuildBossInfoList = new List<GuildBossInfo>();
         public GuildBossInfo CurSelectGuildBoss;
 
@@ -380,8 +385,10 @@ namespace IxdeZo.Data
                     }
                     int geniusID = int.Parse(data["GeniusID"].ToString());
                     int num = int.Parse(data["Num"].ToString());
-                    User.Me.CurHero.GeniusFragList[geniusID] = (int)User.Me.CurHero.GeniusFragList[geniusID] - num;
+                    User.Me.CurHero.ExpendGeniusFrag(geniusID, num);
                     Singleton<MessageManager>.Instance.CastEvent("Data", null, geniusID, "successfulGuildGift");
+                    DealGuildData(data["guildData"]);
+                    Singleton<MessageManager>.Instance.CastEvent("Data", "RefreshGuildData");
                     break;
             }
         }
@@ -443,6 +450,14 @@ namespace IxdeZo.Data
             if (data.ContainsKey("bossData"))
             {
                 DealBossData(data["bossData"]);
+            }
+            if (data.ContainsKey("geniusRequestList"))
+            {
+                GeniusRequestList.Clear();
+                for (int i = 0; i < data["geniusRequestList"].Count; i++)
+                {
+                    GeniusRequestList.Add(new GeniusGiftRequestData(data["geniusRequestList"][i]));
+                }
             }
             RefreshTechInfo();
         }

@@ -43,6 +43,14 @@ namespace IxdeZo.Data
             return new GuildTaskInfo(data);
         }
 
+        /// <summary>
+        /// A guild task takes its progress from the guild task counters, whatever the event.
+        /// </summary>
+        public override void GetData(object value, string key)
+        {
+            Singleton<GuildTaskManager>.Instance.GetTaskData(this);
+        }
+
         public GuildTaskSaveData GetSaveData()
         {
             return new GuildTaskSaveData { ID = ID };

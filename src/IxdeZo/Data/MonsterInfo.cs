@@ -655,10 +655,13 @@ namespace IxdeZo.Data
         /// <returns></returns>
         public MonsterInfo GetCopy()
         {
-            // MemberwiseClone is shallow. The copy shares the skill, genius, jewel and pet lists,
-            // the drop table and the FLAttribute object with this instance, so SetLevel or
-            // SetAttribute on one affects both.
-            return MemberwiseClone() as MonsterInfo;
+            // MemberwiseClone is shallow. The copy gets its own skill list and monster skills, so
+            // AddMSkill and SetLevel on it leave this instance alone; it shares the genius, jewel
+            // and pet lists, the drop table and the FLAttribute object, so SetAttribute on one
+            // affects both.
+            MonsterInfo copy = MemberwiseClone() as MonsterInfo;
+            copy.mSkillList = mSkillList.ConvertAll(skill => skill is MonsterSkillInfo ? (skill as MonsterSkillInfo).GetCopy() : skill);
+            return copy;
         }
 
         /// <summary>

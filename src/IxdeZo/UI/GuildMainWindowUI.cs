@@ -1,6 +1,7 @@
 // First-commit code opens this window (GuildDataManager once the player is in a guild; GuildDonateWindowUI and
 // GuildBattleMainWindowUI return to it) and no file held it: the guild's badge, name, level and members, the guild
-// boss bars (GuildBossBarUI), and the buttons to donate, to the guild battle map and to the world boss.
+// boss bars (GuildBossBarUI), the guild tasks of GuildTaskManager (finish, diamond refresh, auto refresh), the members'
+// genius fragment requests (GeniusRequestItemUI), and the buttons to donate, to the guild battle map and to the world boss.
 using System.Collections;
 using System.Collections.Generic;
 using FensaVel.UI;
@@ -12,6 +13,7 @@ namespace IxdeZo.UI
     public class GuildMainWindowUI : MMUIBaseWindow
     {
         public GameObject bossBarPrefab;
+        public GameObject requestItemPrefab;
         UISprite guildIcon;
         UILabel label_name;
         UILabel label_level;
@@ -21,7 +23,12 @@ namespace IxdeZo.UI
         GameObject btn_worldBoss;
         GameObject btn_close;
         GameObject bossParent;
+        GameObject requestParent;
+        GameObject btn_refreshTask;
+        GameObject btn_autoRefresh;
+        UILabel label_refreshPrice;
         List<GameObject> bossBars = new List<GameObject>();
+        List<GameObject> requestItems = new List<GameObject>();
 
         public override void LoadContent()
         {
@@ -35,6 +42,10 @@ namespace IxdeZo.UI
             btn_worldBoss = MMUIHelper.FindDeepChild(gameObject, "btn_worldBoss").gameObject;
             btn_close = MMUIHelper.FindDeepChild(gameObject, "btn_close").gameObject;
             bossParent = MMUIHelper.FindDeepChild(gameObject, "bossParent").gameObject;
+            requestParent = MMUIHelper.FindDeepChild(gameObject, "requestParent").gameObject;
+            btn_refreshTask = MMUIHelper.FindDeepChild(gameObject, "btn_refreshTask").gameObject;
+            btn_autoRefresh = MMUIHelper.FindDeepChild(gameObject, "btn_autoRefresh").gameObject;
+            label_refreshPrice = MMUIHelper.FindDeepChild<UILabel>(gameObject, "label_refreshPrice");
         }
 
         public override void OnInitialize()
@@ -53,6 +64,22 @@ namespace IxdeZo.UI
             UIEventListener.Get(btn_worldBoss).onClick = (GameObject button) =>
             {
                 WorldBossManager.Instance.OpenBaseWindow();
+            };
+            for (int i = 1; i <= 3; i++)
+            {
+                int slot = i;
+                UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "task" + slot).Find("btn_finish").gameObject).onClick = (GameObject button) =>
+                {
+                    GuildTaskManager.Instance.FinishTask(GuildTaskManager.Instance.CurrentGuildTaskDic[slot]);
+                };
+            }
+            UIEventListener.Get(btn_refreshTask).onClick = (GameObject button) =>
+            {
+                GuildTaskManager.Instance.RefreshAllTask();
+            };
+            UIEventListener.Get(btn_autoRefresh).onClick = (GameObject button) =>
+            {
+                GuildTaskManager.Instance.AutoRefreshTask();
             };
             // As GuildCreateJoinWindow's back button, closing returns to the castle.
             UIEventListener.Get(btn_close).onClick = (GameObject button) =>
@@ -78,6 +105,10 @@ namespace IxdeZo.UI
             {
                 RefreshBossBars();
             }
+            if (gameObject.activeSelf && (key == "ReceiveGuildTask" || key == "RefreshGuildTask" || key == "AutoRefreshGuildTask"))
+            {
+                RefreshTasks();
+            }
         }
 
         /// <summary>
@@ -96,6 +127,36 @@ namespace IxdeZo.UI
             }
             label_members.text = members;
             RefreshBossBars();
+            RefreshTasks();
+            foreach (GameObject item in requestItems)
+            {
+                Destroy(item);
+            }
+            requestItems.Clear();
+            foreach (GeniusGiftRequestData request in GuildDataManager.Instance.GeniusRequestList)
+            {
+                GameObject item = (GameObject)Instantiate(requestItemPrefab);
+                item.transform.parent = requestParent.transform;
+                item.GetComponent<GeniusRequestItemUI>().InitItem(request);
+                requestItems.Add(item);
+            }
+        }
+
+        /// <summary>
+        /// The three guild tasks (name, level, progress; btn_finish while one is completed and not yet received) and the
+        /// price of the next refresh.
+        /// </summary>
+        void RefreshTasks()
+        {
+            GuildTaskManager.Instance.RefreshData();
+            foreach (KeyValuePair<int, GuildTaskInfo> pair in GuildTaskManager.Instance.CurrentGuildTaskDic)
+            {
+                Transform slot = MMUIHelper.FindDeepChild(gameObject, "task" + pair.Key);
+                GuildTaskInfo task = pair.Value;
+                slot.Find("label_task").GetComponent<UILabel>().text = task.LocalName + " Lv" + task.Level + " " + (int)task.CurrentValue + "/" + (int)task.TargetValue;
+                slot.Find("btn_finish").gameObject.SetActive(task.ThisTaskCompleteType == TaskCompleteType.Complete);
+            }
+            label_refreshPrice.text = GuildTaskManager.Instance.GuildRefreshPrice.ToString();
         }
 
         /// <summary>
