@@ -77,12 +77,13 @@ namespace IxdeZo.Role
             {
                 return;
             }
-            target.TakeDamage(damage, this);
-            // Only the heroes' hits are counted (damage totals of PVP and boss fights).
+            // Only the heroes' hits are counted (damage totals of PVP and boss fights), before the hit lands: a killing
+            // blow ends the fight, after which it would no longer count.
             if (this is Hero)
             {
                 Singleton<MessageManager>.Instance.CastEvent("Stage", null, new cilex.CombatLog(this, target, damage), "NewCombatLog");
             }
+            target.TakeDamage(damage, this);
         }
 
         public virtual void TakeDamage(float damage, RoleCpt source)

@@ -156,8 +156,9 @@ namespace Game.Tests.Guild
                 player.Send("click NormalMessagePopup/btn_yes");
                 player.Show("FightWindow");
                 player.ShowWith("GuildBossAttendRewardPopup", "btn_quit", 90);
-                var damage = server.WaitForEvent("uploadGuildBossDamage")["Damage"].ToString();
-                Assert.Equal(long.Parse(damage), server.App.Store.Guilds.Single(g => g.GuildName == "Owls").BossDamage["1"]);
+                long damage = long.Parse(server.WaitForEvent("uploadGuildBossDamage")["Damage"].ToString());
+                Assert.True(damage > 0);
+                Assert.Equal(damage, server.App.Store.Guilds.Single(g => g.GuildName == "Owls").BossDamage["1"]);
             }
         }
     
