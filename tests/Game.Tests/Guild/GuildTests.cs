@@ -187,9 +187,12 @@ namespace Game.Tests.Guild
             }
         }
     
-        /// <summary>J99: the battle map's btn_shop opens StoreWindow on its Battle page; buying without soul coins shows the code's message.</summary>
+        /// <summary>
+        /// J99: the battle map's btn_shop opens StoreWindow on its Battle page; buying without soul coins shows the code's
+        /// message; each refresh charges the price the page shows, which its own counter raises (20, then 50 diamonds).
+        /// </summary>
         [Fact]
-        public void TheBattleStoreRefusesAPurchaseWithoutSoulCoins()
+        public void TheBattleStoreRefusesAPurchaseWithoutSoulCoinsAndChargesTheRefreshPriceItShows()
         {
             using (var player = Guild(server, "gu4"))
             {
@@ -198,6 +201,16 @@ namespace Game.Tests.Guild
                 player.ShowWith("StoreWindow", "btn_buy");
                 player.Send("click StoreWindow/page_Battle/BattleStoreItem/btn_buy");
                 player.ShowWith("ShortPopUpWindow", "Not enough soul coins.");
+                int spent = StartSteps.Events(server, "logConsumeMoney").Count;
+                player.Send("click StoreWindow/page_Battle/btn_refresh");
+                player.Send("click StoreWindow/page_Battle/btn_refresh");
+                var until = System.DateTime.UtcNow.AddSeconds(30);
+                while (StartSteps.Events(server, "logConsumeMoney").Count < spent + 2)
+                {
+                    Assert.True(System.DateTime.UtcNow < until, "two refreshes were not charged");
+                    System.Threading.Thread.Sleep(100);
+                }
+                Assert.Equal(new[] { 20, 50 }, StartSteps.Events(server, "logConsumeMoney").Skip(spent).Select(e => (int)e["count"]));
             }
         }
     }
