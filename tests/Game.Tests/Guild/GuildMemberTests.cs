@@ -71,7 +71,8 @@ namespace Game.Tests.Guild
         {
             using (var player = Guild())
             {
-                player.ShowWith("GuildMainWindow", "label: Monster hunt Lv1 100/100");
+                // Monsters the hero kills in the other tests' fights count too: the hunt may be past 100.
+                Assert.Contains("label: Monster hunt Lv1 ", player.ShowWith("GuildMainWindow", "btn_finish"));
                 player.Send("click GuildMainWindow/task1/btn_finish");
                 player.Show("CommonRewardPopup");
                 player.ShowWith("GuildMainWindow", "label: 20");
@@ -79,7 +80,7 @@ namespace Game.Tests.Guild
                 player.ShowWith("GuildMainWindow", "label: 50");
                 player.Send("click GuildMainWindow/btn_autoRefresh");
                 var tasks = player.ShowWith("GuildMainWindow", " Lv3 ");
-                Assert.Equal(3, tasks.Split('\n').Count(line => line.Contains(" Lv3 ")));
+                Assert.Equal(3, tasks.Split('\n').Count(line => line.Contains(" Lv3 ") && line.Contains("/")));
                 player.Send("click GuildMainWindow/btn_autoRefresh");
                 player.ShowWith("ShortPopUpWindow", "All guild tasks are already three-star.");
             }
