@@ -111,6 +111,10 @@ namespace GameServer
         public List<string> DonateNames = new List<string>();
         public List<int> DonateLevels = new List<int>();
         public string DonateDay = "";
+        /// <summary>Today's genius fragment gifts: fragments each member received (key: hero UUID) and the givers, one entry a gift; GiftDay is their UTC day.</summary>
+        public Dictionary<string, int> GiftsReceived = new Dictionary<string, int>();
+        public List<string> Givers = new List<string>();
+        public string GiftDay = "";
         /// <summary>Damage dealt to each guild boss (key: boss ID) and by each member (key: hero UUID).</summary>
         public Dictionary<string, long> BossDamage = new Dictionary<string, long>();
         public Dictionary<string, long> MemberBossDamage = new Dictionary<string, long>();
@@ -123,6 +127,14 @@ namespace GameServer
         public GuildBattleRecord Battle = new GuildBattleRecord();
     }
 
+    /// <summary>The world boss of the day (UTC, Day): the boss fought and the damage each hero dealt to it (key: hero UUID).</summary>
+    public class WorldBossRecord
+    {
+        public string Day = "";
+        public int BossID = 1;
+        public Dictionary<string, long> Damage = new Dictionary<string, long>();
+    }
+
     public class Store
     {
         private readonly object gate = new object();
@@ -132,6 +144,7 @@ namespace GameServer
         public List<GuildRecord> Guilds = new List<GuildRecord>();
         /// <summary>When the first guild battle began (Unix seconds; 0: not yet asked for); the battles follow one another from it.</summary>
         public long GuildBattleStart;
+        public WorldBossRecord WorldBoss = new WorldBossRecord();
         /// <summary>The JSON file the store is kept in (null: memory only).</summary>
         private readonly string file;
 
@@ -153,6 +166,7 @@ namespace GameServer
                 }
                 Guilds = saved.Guilds ?? Guilds;
                 GuildBattleStart = saved.GuildBattleStart;
+                WorldBoss = saved.WorldBoss ?? WorldBoss;
             }
         }
 
@@ -166,7 +180,7 @@ namespace GameServer
             lock (gate)
             {
                 var writer = new JsonWriter { PrettyPrint = true };
-                JsonMapper.ToJson(new StoreFile { NextUserId = nextUserId, Accounts = new List<AccountRecord>(accounts.Values), Guilds = Guilds, GuildBattleStart = GuildBattleStart }, writer);
+                JsonMapper.ToJson(new StoreFile { NextUserId = nextUserId, Accounts = new List<AccountRecord>(accounts.Values), Guilds = Guilds, GuildBattleStart = GuildBattleStart, WorldBoss = WorldBoss }, writer);
                 File.WriteAllText(file + ".tmp", writer.ToString());
                 File.Move(file + ".tmp", file, true);
             }
@@ -420,6 +434,7 @@ namespace GameServer
         public List<AccountRecord> Accounts = new List<AccountRecord>();
         public List<GuildRecord> Guilds = new List<GuildRecord>();
         public long GuildBattleStart;
+        public WorldBossRecord WorldBoss;
     }
 
     public static class Clock
