@@ -33,7 +33,7 @@ namespace IxdeZo.UI
             for (int i = 0; i < pets.Length; i++)
             {
                 PetInfo pet;
-                totem.InsidePetList.TryGetValue(i + 1, out pet);
+                totem.InsidePetList.TryGetValue(i, out pet);
                 pets[i].Refresh(pet);
             }
         }
