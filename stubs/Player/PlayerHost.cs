@@ -87,6 +87,10 @@ namespace Player
             Node("DataAnalysisManager", null, typeof(DataAnalysisManager));
             Node("MMSDKBrige", null, typeof(MMSDKBrige));
             Node("QuickSDKEventListener", null, typeof(QuickSDKEventListener));
+            // The scene's anti-cheat: ObscuredCheatingDetector (started with the scene) calls CheatDeteManager on an obscured
+            // value altered in memory.
+            var cheat = Node("CheatDeteManager", null, typeof(IxdeZo.CheatDeteManager)).GetComponent<IxdeZo.CheatDeteManager>();
+            CodeStage.AntiCheat.Detectors.ObscuredCheatingDetector.StartDetection(cheat.HandleObscuredCheating);
 
             var entry = Node("GameEntry", null);
             entry.SetActive(false);

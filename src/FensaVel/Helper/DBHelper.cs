@@ -1,5 +1,7 @@
-// The game's local store of objects: each kept as JSON text in PlayerPrefs under its key.
+// The game's local store of objects: each kept as JSON text under its key through ObscuredPrefs, whose check reports
+// a value edited outside the game (ObscuredPrefs.onAlterationDetected).
 using System.Collections.Generic;
+using CodeStage.AntiCheat.ObscuredTypes;
 using IxdeZo;
 using UnityEngine;
 
@@ -10,13 +12,13 @@ namespace FensaVel.Helper
         /// <summary>Writes value as JSON under key.</summary>
         public void SavePlayerPrefs(string key, object value)
         {
-            PlayerPrefs.SetString(key, JsonHelper.Serialize(value));
+            ObscuredPrefs.SetString(key, JsonHelper.Serialize(value));
         }
 
         /// <summary>The object saved under key; null when nothing is saved there.</summary>
         public T LoadPlayerPref<T>(string key)
         {
-            string json = PlayerPrefs.GetString(key, string.Empty);
+            string json = ObscuredPrefs.GetString(key, string.Empty);
             if (string.IsNullOrEmpty(json))
             {
                 return default(T);
@@ -27,7 +29,7 @@ namespace FensaVel.Helper
         /// <summary>The list saved under key; null when nothing is saved there.</summary>
         public List<T> LoadPlayerPrefs<T>(string key)
         {
-            string json = PlayerPrefs.GetString(key, string.Empty);
+            string json = ObscuredPrefs.GetString(key, string.Empty);
             if (string.IsNullOrEmpty(json))
             {
                 return null;
