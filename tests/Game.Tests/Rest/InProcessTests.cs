@@ -1,0 +1,101 @@
+using System.Collections;
+using System.Collections.Generic;
+using IxdeZo;
+using IxdeZo.Data;
+using Player;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Rest
+{
+    /// <summary>Jobs whose methods no screen calls, run in the game running in this process with a new hero.</summary>
+    [Collection("Game in this process")]
+    public class InProcessTests : IClassFixture<GameInProcess>
+    {
+        private readonly GameInProcess game;
+
+        public InProcessTests(GameInProcess game)
+        {
+            this.game = game;
+        }
+
+        private static AudioSource Music(string name)
+        {
+            return GameObject.Find("BGMManager/" + name).GetComponent<AudioSource>();
+        }
+
+        /// <summary>
+        /// J162: ChangeLanguage to another language makes every UILocalLabel (the guide step's) take its row's text again;
+        /// to the language already set it does nothing.
+        /// </summary>
+        [Fact]
+        public void ChangeLanguageRelabelsTheLocalLabels()
+        {
+            game.Click("MenuFixWindow/btn_castle");
+            game.Until(() => PlayerHost.FindUI("GuiderPanel/label_tips") != null);
+            game.Wait(0.2);
+            var label = PlayerHost.FindUI("GuiderPanel/label_tips").GetComponent<UILabel>();
+            label.text = "";
+            LocalizationHelper.Instance.ChangeLanguage(Language.Chinese);
+            Assert.Equal("", label.text);
+            LocalizationHelper.Instance.ChangeLanguage(Language.English);
+            Assert.Equal("Welcome to your castle! Its buildings open as you clear stages.", label.text);
+            LocalizationHelper.Instance.ChangeLanguage(Language.Chinese);
+        }
+
+        /// <summary>J165: the pre-game music plays at the login, the normal one once the stage starts; every source keeps the saved volume.</summary>
+        [Fact]
+        public void TheMusicFollowsTheGameAndKeepsTheSavedVolume()
+        {
+            Assert.True(game.PreBgmAtLogin);
+            Assert.True(Music("BGM2").isPlaying);
+            Assert.False(Music("Pre_BGM").isPlaying);
+            foreach (var name in new[] { "Pre_BGM", "BGM1", "BGM2", "BGM3", "BossFight1", "BossFight2", "BossFight3", "WinBGM" })
+            {
+                Assert.Equal(0.5f, Music(name).volume);
+            }
+        }
+
+        /// <summary>J171: Refresh recomputes every flag and raises each group's key; the castle's badges follow the flags.</summary>
+        [Fact]
+        public void RefreshRaisesEachGroupAndTheCastleBadgesFollow()
+        {
+            var keys = new List<string>();
+            NewLogicManager.NewLogicEventHandler handler = key => keys.Add(key);
+            NewLogicManager.Instance.AddEventListener(handler);
+            NewLogicManager.Instance.Refresh();
+            NewLogicManager.Instance.RemoveEventListener(handler);
+            foreach (var key in new[] { "NewEquipDataChange", "NewSkillLogicDataChange", "NewTaskGet", "NewCard", "NewBigMapChest", "NewGuild", "UpdateActivityNew" })
+            {
+                Assert.Contains(key, keys);
+            }
+            game.Click("MenuFixWindow/btn_castle");
+            Assert.Equal(NewLogicManager.Instance.HasNewHappySeven, PlayerHost.FindUI("CastleWindow/btn_sevenDay/haveNew") != null);
+            Assert.Equal(NewLogicManager.Instance.HasNewChestInBigMap, PlayerHost.FindUI("CastleWindow/btn_map/haveNew") != null);
+        }
+
+        /// <summary>
+        /// J172: a listener on the "Stage" channel gets the kills the fight casts (CastEvent), and the daily task that counts
+        /// kills (EDTaskManager, a listener of the same channel) moves on.
+        /// </summary>
+        [Fact]
+        public void TheFightsEventsReachTheListenersOfTheirChannel()
+        {
+            var kills = 0;
+            MessageDelegate listener = (key, hash) =>
+            {
+                if (key == "NormalMonsterKill")
+                {
+                    kills++;
+                }
+            };
+            MessageManager.Instance.AddListener(listener, "Stage");
+            var task = EDTaskManager.Instance.CurrentDailyTaskInfo.Find(t => t.ID == 1);
+            int before = task.CurrentValue;
+            game.Click("MenuFixWindow/btn_fight");
+            game.Until(() => kills > 0);
+            MessageManager.Instance.RemoveListener(listener, "Stage");
+            Assert.True(task.CurrentValue > before);
+        }
+    }
+}
