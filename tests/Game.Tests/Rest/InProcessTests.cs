@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using IxdeZo;
 using IxdeZo.Data;
+using IxdeZo.UI;
 using Player;
 using UnityEngine;
 using Xunit;
@@ -96,6 +97,31 @@ namespace Game.Tests.Rest
             game.Until(() => kills > 0);
             MessageManager.Instance.RemoveListener(listener, "Stage");
             Assert.True(task.CurrentValue > before);
+        }
+    
+
+        /// <summary>
+        /// J168: TaskWindow (JumpHelper.JumpTo) lists the daily tasks and the achievements; after a fast fight the daily task
+        /// that counts them is claimed with its row's btn_Get (EDTaskManager.ReceiveTask: its liveness, then the finished mark),
+        /// and an open task's btn_go jumps to its window.
+        /// </summary>
+        [Fact]
+        public void TheTaskRowsClaimTheirRewardAndJump()
+        {
+            JumpHelper.JumpTo("TaskWindow");
+            game.Until(() => PlayerHost.FindUI("TaskWindow/dailyPanel") != null);
+            Assert.Contains("label: Explorer", PlayerHost.Show());
+            OfflineBonusManager.Instance.GetFastFightBonus();
+            var fastFight = EDTaskManager.Instance.CurrentDailyTaskInfo.Find(t => t.ID == 3);
+            var rows = PlayerHost.FindUI("TaskWindow/dailyPanel").GetComponentsInChildren<DailyTaskItem>();
+            var row = System.Array.Find(rows, r => r.GetComponentInChildren<UILabel>().text == fastFight.LocalName);
+            row.transform.Find("btn_Get").gameObject.SendMessage("OnClick");
+            game.Until(() => fastFight.IsReceived);
+            Assert.Contains("label: Liveness: 20", PlayerHost.Show());
+            Assert.True(row.transform.Find("bg_finish").gameObject.activeSelf);
+            var open = System.Array.Find(rows, r => r.transform.Find("btn_go").gameObject.activeSelf);
+            open.transform.Find("btn_go").gameObject.SendMessage("OnClick");
+            game.Until(() => PlayerHost.FindUI("FightWindow") != null && PlayerHost.FindUI("TaskWindow") == null);
         }
     }
 }
