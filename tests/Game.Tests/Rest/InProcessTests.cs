@@ -1,5 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
+using CodeStage.AntiCheat.ObscuredTypes;
 using IxdeZo;
 using IxdeZo.Data;
 using IxdeZo.UI;
@@ -122,6 +124,31 @@ namespace Game.Tests.Rest
             var open = System.Array.Find(rows, r => r.transform.Find("btn_go").gameObject.activeSelf);
             open.transform.Find("btn_go").gameObject.SendMessage("OnClick");
             game.Until(() => PlayerHost.FindUI("FightWindow") != null && PlayerHost.FindUI("TaskWindow") == null);
+        }
+    
+
+        /// <summary>
+        /// J163: an obscured value edited in memory (the plain copy a scanner finds) is caught when next read; the scene's
+        /// detector calls CheatDeteManager, which blocks the game (its "ObscuredCheating" report waits in the throttled
+        /// cache, which the block then drops).
+        /// </summary>
+        [Fact]
+        public void AnObscuredValueEditedInMemoryBlocksTheGame()
+        {
+            var hero = User.Me.CurHero;
+            var diamond = typeof(HeroInfo).GetField("diamond", BindingFlags.Instance | BindingFlags.NonPublic);
+            object value = diamond.GetValue(hero);
+            typeof(ObscuredInt).GetField("fakeValue", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(value, 99999);
+            diamond.SetValue(hero, value);
+            try
+            {
+                Assert.NotEqual(99999, (int)hero.Diamond);
+                Assert.True(GameManager.BlockGame);
+            }
+            finally
+            {
+                GameManager.BlockGame = false;
+            }
         }
     }
 }
