@@ -1,8 +1,8 @@
-// No file held a window for the daily tasks and achievements, and nothing in the code opens one by name; JumpHelper.JumpTo
-// opens it as "TaskWindow" (added to the window table). It hosts the first-commit task list items and page left without
-// a host: a DailyTaskItem row per daily task (EDTaskManager.CurrentDailyTaskInfo), the liveness they gathered, and
-// AchieveTaskPageUI with its AchieveTaskItem rows; the rows' btn_Get claim (EDTaskManager.ReceiveTask) and btn_go
-// jump (JumpHelper.JumpTo).
+// No file held a window for the daily tasks and achievements, and nothing in the code opens one by name (JumpHelper.JumpTo
+// opens any window of the table by its key, here "TaskWindow", added to the table). It hosts the first-commit task items
+// and page left without a host: a DailyTaskItem row per daily task (EDTaskManager.CurrentDailyTaskInfo), the liveness
+// they gathered, and AchieveTaskPageUI with its AchieveTaskItem rows; the rows' btn_Get claim (EDTaskManager.ReceiveTask)
+// and btn_go jump (JumpHelper.JumpTo).
 using System.Collections;
 using System.Collections.Generic;
 using FensaVel.UI;
