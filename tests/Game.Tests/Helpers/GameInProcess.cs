@@ -3,6 +3,8 @@
 // "Game in this process".
 using System;
 using System.IO;
+using System.Reflection;
+using IxdeZo;
 using System.Threading;
 using Player;
 using UnityEngine;
@@ -18,11 +20,38 @@ namespace Game.Tests.Helpers
         public GameInProcess(string serverUrl, string user)
         {
             EngineHost.Reset();
+            ForgetManagers();
             EngineHost.ContentRoot = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(SourceFile()), "..", "..", ".."));
             DataDir = Directory.CreateTempSubdirectory("game-").FullName;
             EngineHost.PersistentDataPath = DataDir;
             host = new PlayerHost { ServerUrl = serverUrl, UserName = user };
             host.Boot();
+        }
+
+        /// <summary>
+        /// The game's managers are static singletons (Singleton&lt;T&gt;, MonoSingleton&lt;T&gt;): a game run before in this
+        /// process would leave them holding its destroyed windows and their listeners, and the game marked as started, as a new
+        /// app start does not.
+        /// </summary>
+        private static void ForgetManagers()
+        {
+            foreach (Type type in typeof(GameManager).Assembly.GetTypes())
+            {
+                for (Type t = type.BaseType; t != null; t = t.BaseType)
+                {
+                    if (t.IsGenericType && !t.ContainsGenericParameters && t.GetGenericArguments()[0] == type)
+                    {
+                        foreach (FieldInfo field in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+                        {
+                            if (field.FieldType == type)
+                            {
+                                field.SetValue(null, null);
+                            }
+                        }
+                    }
+                }
+            }
+            GameManager.IsGameStart = false;
         }
 
         private static string SourceFile([System.Runtime.CompilerServices.CallerFilePath] string path = "")

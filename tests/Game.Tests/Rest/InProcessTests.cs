@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using CodeStage.AntiCheat.ObscuredTypes;
+using Game.Tests.Helpers;
 using IxdeZo;
 using IxdeZo.Data;
 using IxdeZo.UI;
@@ -13,13 +14,15 @@ namespace Game.Tests.Rest
 {
     /// <summary>Jobs whose methods no screen calls, run in the game running in this process with a new hero.</summary>
     [Collection("Game in this process")]
-    public class InProcessTests : IClassFixture<GameInProcess>
+    public class InProcessTests : IClassFixture<NewHeroInProcess>
     {
+        private readonly NewHeroInProcess hero;
         private readonly GameInProcess game;
 
-        public InProcessTests(GameInProcess game)
+        public InProcessTests(NewHeroInProcess hero)
         {
-            this.game = game;
+            this.hero = hero;
+            game = hero.Game;
         }
 
         private static AudioSource Music(string name)
@@ -35,8 +38,8 @@ namespace Game.Tests.Rest
         public void ChangeLanguageRelabelsTheLocalLabels()
         {
             game.Click("MenuFixWindow/btn_castle");
-            game.Until(() => PlayerHost.FindUI("GuiderPanel/label_tips") != null);
-            game.Wait(0.2);
+            game.RunUntil(() => PlayerHost.FindUI("GuiderPanel/label_tips") != null);
+            game.RunFor(0.2f);
             var label = PlayerHost.FindUI("GuiderPanel/label_tips").GetComponent<UILabel>();
             label.text = "";
             LocalizationHelper.Instance.ChangeLanguage(Language.Chinese);
@@ -50,7 +53,7 @@ namespace Game.Tests.Rest
         [Fact]
         public void TheMusicFollowsTheGameAndKeepsTheSavedVolume()
         {
-            Assert.True(game.PreBgmAtLogin);
+            Assert.True(hero.PreBgmAtLogin);
             Assert.True(Music("BGM2").isPlaying);
             Assert.False(Music("Pre_BGM").isPlaying);
             foreach (var name in new[] { "Pre_BGM", "BGM1", "BGM2", "BGM3", "BossFight1", "BossFight2", "BossFight3", "WinBGM" })
@@ -96,7 +99,7 @@ namespace Game.Tests.Rest
             var task = EDTaskManager.Instance.CurrentDailyTaskInfo.Find(t => t.ID == 1);
             int before = task.CurrentValue;
             game.Click("MenuFixWindow/btn_fight");
-            game.Until(() => kills > 0);
+            game.RunUntil(() => kills > 0);
             MessageManager.Instance.RemoveListener(listener, "Stage");
             Assert.True(task.CurrentValue > before);
         }
@@ -111,19 +114,19 @@ namespace Game.Tests.Rest
         public void TheTaskRowsClaimTheirRewardAndJump()
         {
             JumpHelper.JumpTo("TaskWindow");
-            game.Until(() => PlayerHost.FindUI("TaskWindow/dailyPanel") != null);
+            game.RunUntil(() => PlayerHost.FindUI("TaskWindow/dailyPanel") != null);
             Assert.Contains("label: Explorer", PlayerHost.Show());
             OfflineBonusManager.Instance.GetFastFightBonus();
             var fastFight = EDTaskManager.Instance.CurrentDailyTaskInfo.Find(t => t.ID == 3);
             var rows = PlayerHost.FindUI("TaskWindow/dailyPanel").GetComponentsInChildren<DailyTaskItem>();
             var row = System.Array.Find(rows, r => r.GetComponentInChildren<UILabel>().text == fastFight.LocalName);
             row.transform.Find("btn_Get").gameObject.SendMessage("OnClick");
-            game.Until(() => fastFight.IsReceived);
+            game.RunUntil(() => fastFight.IsReceived);
             Assert.Contains("label: Liveness: 20", PlayerHost.Show());
             Assert.True(row.transform.Find("bg_finish").gameObject.activeSelf);
             var open = System.Array.Find(rows, r => r.transform.Find("btn_go").gameObject.activeSelf);
             open.transform.Find("btn_go").gameObject.SendMessage("OnClick");
-            game.Until(() => PlayerHost.FindUI("FightWindow") != null && PlayerHost.FindUI("TaskWindow") == null);
+            game.RunUntil(() => PlayerHost.FindUI("FightWindow") != null && PlayerHost.FindUI("TaskWindow") == null);
         }
     
 
@@ -135,14 +138,14 @@ namespace Game.Tests.Rest
         [Fact]
         public void AnObscuredValueEditedInMemoryBlocksTheGame()
         {
-            var hero = User.Me.CurHero;
+            var curHero = User.Me.CurHero;
             var diamond = typeof(HeroInfo).GetField("diamond", BindingFlags.Instance | BindingFlags.NonPublic);
-            object value = diamond.GetValue(hero);
+            object value = diamond.GetValue(curHero);
             typeof(ObscuredInt).GetField("fakeValue", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(value, 99999);
-            diamond.SetValue(hero, value);
+            diamond.SetValue(curHero, value);
             try
             {
-                Assert.NotEqual(99999, (int)hero.Diamond);
+                Assert.NotEqual(99999, (int)curHero.Diamond);
                 Assert.True(GameManager.BlockGame);
             }
             finally
