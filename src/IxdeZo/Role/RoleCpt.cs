@@ -91,6 +91,11 @@ namespace IxdeZo.Role
             {
                 return;
             }
+            // Hit before its first frame (a skill as it appears): its HP is read now, as Start would.
+            if (!hpSet)
+            {
+                RestoreHP(RoleData != null ? RoleData.CurHPRatio : 1f);
+            }
             CurHP -= damage;
             if (CurHP <= 0f)
             {

@@ -48,17 +48,17 @@ namespace Game.Tests.Genius
         /// slot 2, Plunder (level 1, 50 fragments) in genius slot 1 and Master unequipped, and the class progress given.
         /// </summary>
         private PlayerProcess Enter(string upgrade = "{\"CurrentLevel\":0,\"OnReborn\":false,\"TaskIDList\":[1,2],\"TaskValueList\":[0,0]}",
-            int totalHonour = 100)
+            int totalHonour = 100, int stage = 30)
         {
             var common = hero.Saved("heroCommonData");
-            common["CurMaxStage"] = 30;
+            common["CurMaxStage"] = stage;
             common["CurLevel"] = 45;
             common["CurrentHonour"] = 100;
             common["TotalHonour"] = totalHonour;
             common["Gold"] = 500000.0;
             common["Diamond"] = 1000;
             var saved = hero.Server.App.Store.FindAccount("0@gen").Heroes.Single().Saved;
-            saved["gameStatisticData"] = GameSession.Obj("GameStatisticData", "{\"MaxStage\":30}");
+            saved["gameStatisticData"] = GameSession.Obj("GameStatisticData", "{\"MaxStage\":" + stage + "}");
             saved["heroSkillData"] = GameSession.Obj("SkillData", "[{\"ID\":401,\"CurrentLevel\":1,\"IsSelect\":false},{\"ID\":402,\"CurrentLevel\":1,\"IsSelect\":true}]",
                 "SkillSlotData", "[{\"SlotID\":2,\"SkillID\":402}]");
             saved["heroGeniusData"] = GameSession.Obj("GeniusData", "[{\"ID\":1,\"CurLevel\":1,\"IsEquiped\":true},{\"ID\":4,\"CurLevel\":1,\"IsEquiped\":false}]",
@@ -176,6 +176,27 @@ namespace Game.Tests.Genius
                 player.Send("click GeniusHandBookWindow/GeniusBookItem");
                 player.Send("click GeniusGeneratePopup/btn_go");
                 player.Show("BigMapWindow");
+            }
+        }
+
+        /// <summary>
+        /// J51: while a boss fight runs (the last stage's boss holds out for a while), ChooseGeniusPopup refuses to put a
+        /// genius into a slot: the code's message shows and the slots stay as they were.
+        /// </summary>
+        [Fact]
+        public void EquippingAGeniusDuringABossFightIsRefused()
+        {
+            using (var player = Enter(stage: 124))
+            {
+                player.Send("click FightWindow/btn_challenge");
+                player.Show("BossShowPopup");
+                player.Send("click MenuFixWindow/btn_castle");
+                player.Send("click CastleWindow/btn_genius");
+                player.Send("click GeniusWindow/genius2/btn_selectGenius");
+                player.ShowWith("ChooseGeniusPopup", "label: Master  1 level");
+                player.Send("click ChooseGeniusPopup/ChangeGeniusItem0/btn_choose");
+                player.ShowWith("ShortPopUpWindow", "Geniuses cannot be changed during a boss fight.");
+                Assert.Equal("[{\"SlotID\":1,\"GeniusID\":1}]", hero.Saved("heroGeniusData")["GeniusSlotData"].ToString());
             }
         }
 
