@@ -1,6 +1,7 @@
 // First-commit code opens this window (MeltWindowUI, SkillWindowUI, StrengthenPopup, UpgradeWindowUI) and no file held
 // it: the hero's power, level, attribute points and bag size, the equipment and fashion it wears (an equipment opens
-// EquipDetailPopup, which takes it off), and the calls HeroInfo offers for attribute points and the bag's size.
+// EquipDetailPopup, which takes it off), the jewels in the bag (a jewel goes into a free socket of the worn equipment:
+// JewelBaseInfo.EquipJewel), and the calls HeroInfo offers for attribute points and the bag's size.
 using System.Collections;
 using FensaVel.UI;
 using IxdeZo.Data;
@@ -18,6 +19,7 @@ namespace IxdeZo.UI
         private UILabel label_bagCap;
         private Transform equipList;
         private Transform fashionList;
+        private Transform jewelList;
         private GameObject btn_recom;
         private GameObject btn_confirm;
         private GameObject btn_enlargeBag;
@@ -27,6 +29,8 @@ namespace IxdeZo.UI
         private GameObject equipPrefab;
         [SerializeField]
         private GameObject fashionPrefab;
+        [SerializeField]
+        private GameObject jewelPrefab;
 
         public override void LoadContent()
         {
@@ -39,6 +43,7 @@ namespace IxdeZo.UI
             label_bagCap = MMUIHelper.FindDeepChild<UILabel>(gameObject, "label_bagCap");
             equipList = MMUIHelper.FindDeepChild(gameObject, "equipList");
             fashionList = MMUIHelper.FindDeepChild(gameObject, "fashionList");
+            jewelList = MMUIHelper.FindDeepChild(gameObject, "jewelList");
             btn_recom = MMUIHelper.FindDeepChild(gameObject, "btn_recom").gameObject;
             btn_confirm = MMUIHelper.FindDeepChild(gameObject, "btn_confirm").gameObject;
             btn_enlargeBag = MMUIHelper.FindDeepChild(gameObject, "btn_enlargeBag").gameObject;
@@ -137,6 +142,52 @@ namespace IxdeZo.UI
                 fashionItem.name = "fashion_" + pair.Key;
                 fashionItem.transform.SetParent(fashionList);
                 fashionItem.GetComponent<FashionItemUI>().SetFashionItemInfo(pair.Value);
+            }
+            MMUIHelper.DestroyAllChildren(jewelList);
+            foreach (var pair in Singleton<JewelManager>.Instance.JewelsBag)
+            {
+                if ((int)pair.Value <= 0)
+                {
+                    continue;
+                }
+                JewelBaseInfo jewel = Singleton<JewelManager>.Instance.AllJewelList[pair.Key];
+                GameObject jewelItem = GameObject.Instantiate(jewelPrefab) as GameObject;
+                jewelItem.name = "jewel_" + pair.Key;
+                jewelItem.transform.SetParent(jewelList);
+                jewelItem.GetComponent<RewardJewelItemUI>().SetThisRewardInfo(new CommonRewardData(CommonRewardType.Jewel, jewel, pair.Value));
+                RewardHelper.AddButtonEvent(jewelItem);
+                UIEventListener.Get(jewelItem).onClick = (GameObject button) =>
+                {
+                    EquipJewel(jewel);
+                };
+            }
+        }
+
+        /// <summary>
+        /// The jewel leaves the bag for the first free socket of the worn equipment that takes it (a super jewel only a
+        /// weapon without one, as EquipInfo.IsJewelAvailable counts them).
+        /// </summary>
+        private void EquipJewel(JewelBaseInfo jewel)
+        {
+            foreach (var pair in User.Me.CurHero.EquipedList)
+            {
+                if (pair.Value == null || pair.Value.HasAvailableJewelNum == 0
+                    || (jewel.ThisJewelType == JewelType.Super && (pair.Key != EquipPos.Weapon || pair.Value.HasContainSuperJewel)))
+                {
+                    continue;
+                }
+                foreach (var socket in Singleton<JewelManager>.Instance.EquipJewelDic[pair.Key])
+                {
+                    if (socket.Value == null)
+                    {
+                        Singleton<JewelManager>.Instance.JewelsBag[jewel.Id] = (int)Singleton<JewelManager>.Instance.JewelsBag[jewel.Id] - 1;
+                        jewel.EquipJewel(pair.Key, socket.Key);
+                        Singleton<JewelManager>.Instance.SaveJewelList();
+                        Singleton<MessageManager>.Instance.CastEvent("TotalPower", "Jewel");
+                        RefreshUI();
+                        return;
+                    }
+                }
             }
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Game.Tests.Helpers;
@@ -248,6 +249,31 @@ namespace Game.Tests.Equipment
                 Assert.Contains("label: Mage Helmet", player.Show("ChangeFashionPopup"));
                 player.Send("click ChangeFashionPopup/btn_wear");
                 hero.WaitForSave("heroFashionData", e => e["WearFashionData"].ToString().Contains("FashionId"));
+            }
+        }
+
+        /// <summary>
+        /// J62 and J63: the power race page's btn_grow opens StrengthenPopup, whose btn_strengthenHero jumps to HeroDetailWindow;
+        /// a jewel of the bag goes there into the worn weapon's socket (the server keeps it socketed).
+        /// </summary>
+        [Fact]
+        public void TheGrowButtonLeadsToTheHeroWhoSocketsAJewel()
+        {
+            hero.Prepare(100, 0, "");
+            hero.Saved("heroEquipData")["WearEquipData"] = "[{\"ID\":4001,\"CurLevel\":1,\"IsEquiped\":true,\"ColorName\":\"White\"}]";
+            hero.Server.App.Store.FindAccount("0@equip").Heroes.Single().Saved["saveAllJewelData"] = GameServer.GameSession.Obj(
+                "EquipedJewelData", "[]", "BagJewelData", "{\"3\":2}");
+            hero.Server.App.ActivityIds = new HashSet<int> { 20 };
+            using (var player = hero.Enter())
+            {
+                player.Send("click MenuFixWindow/btn_castle");
+                player.Send("click CastleWindow/btn_activity");
+                player.Send("click EDActivityPopup/btn_grow");
+                player.Send("click StrengthenPopup/btn_strengthenHero");
+                Assert.Contains("label: Intelligence jewel\n  label: x2", player.Show("HeroDetailWindow").Replace("\r", ""));
+                player.Send("click HeroDetailWindow/jewel_3");
+                player.ShowWith("HeroDetailWindow", "label: x1");
+                hero.WaitForSave("saveAllJewelData", e => e["EquipedJewelData"].ToString().Contains("\"EquipPos\":\"Weapon\",\"JewelIDs\":\"1#3\""));
             }
         }
 
