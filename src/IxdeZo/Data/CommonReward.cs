@@ -195,14 +195,14 @@ namespace IxdeZo.Data
 					Item = ItemManager.Instance.AllItemDic[data.ID];
 					Value = data.Value;
 					break;
-				// GuildGold and SoulCoin are missing from this list, so Value is not restored for
-				// them.
 				case CommonRewardType.Gold:
 				case CommonRewardType.Diamond:
 				case CommonRewardType.Honour:
 				case CommonRewardType.Melten:
+				case CommonRewardType.GuildGold:
                 case CommonRewardType.VipValue:
 				case CommonRewardType.CourageEssence:
+				case CommonRewardType.SoulCoin:
 					Value = data.Value;
 					break;
 				case CommonRewardType.Equip:

@@ -72,7 +72,7 @@ namespace IxdeZo.Data
 
                     break;
                 case CommonRewardType.PetFrag:
-                    rewardData = new CommonRewardData(CommonRewardType.PetFrag, randomInfo.RewardNum);
+                    rewardData = RewardHelper.GetCommonReward(CommonRewardType.PetFrag, randomInfo.Id, randomInfo.RewardNum);
                     break;
                 case CommonRewardType.Pet:
                     rewardData = RewardHelper.GetCommonReward(CommonRewardType.Pet, randomInfo.Id, randomInfo.RewardNum);

@@ -839,7 +839,8 @@ namespace IxdeZo.Data
                 return new CommonRewardData(type, RewardID, value);
             }
             if (type == CommonRewardType.Gold || type == CommonRewardType.Diamond || type == CommonRewardType.Honour ||
-                type == CommonRewardType.Melten || type == CommonRewardType.GuildGold || type == CommonRewardType.VipValue || type == CommonRewardType.CourageEssence)
+                type == CommonRewardType.Melten || type == CommonRewardType.GuildGold || type == CommonRewardType.VipValue || type == CommonRewardType.CourageEssence ||
+                type == CommonRewardType.SoulCoin)
             {
                 var temp = new CommonRewardData(type, value);
                 return temp;
