@@ -149,6 +149,8 @@ namespace Player
                             return "no input at " + (words.Length > 1 ? words[1] : "");
                         }
                         input.value = words.Length > 2 ? words[2] : "";
+                        // The text is confirmed as the keyboard's Done (Enter) does.
+                        input.Submit();
                         return "";
                     }
                 case "key":

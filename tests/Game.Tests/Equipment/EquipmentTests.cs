@@ -90,7 +90,10 @@ namespace Game.Tests.Equipment
             }
         }
 
-        /// <summary>J64 and J68: an item sold in SellItemPopup pays its price; a jewel box used there shows its reward in CommonRewardPopup; item 17 resets the attributes.</summary>
+        /// <summary>
+        /// J64 and J68: an item sold in SellItemPopup pays its price; a count above what the bag holds is held to it (10 typed, the
+        /// 2 left sold, none beyond); a jewel box used there shows its reward in CommonRewardPopup; item 17 resets the attributes.
+        /// </summary>
         [Fact]
         public void ItemsAreSoldAndUsed()
         {
@@ -101,7 +104,11 @@ namespace Game.Tests.Equipment
                 Assert.Contains("label: Sell item", player.Show("SellItemPopup"));
                 player.Send("click SellItemPopup/btn_sell");
                 hero.WaitForSave("heroItemData", e => e["ItemData"].ToString().Contains(",5#2,"));
-                player.Send("click SellItemPopup/btn_close");
+                player.Send("type SellItemPopup/inputSellNum 10");
+                Assert.Contains("label: 2\n  label: 2\n", player.Show("SellItemPopup").Replace("\r", ""));
+                player.Send("click SellItemPopup/btn_sell");
+                hero.WaitForSave("heroItemData", e => e["ItemData"].ToString().Contains(",5#0,"));
+                player.ShowWithout("SellItemPopup");
                 player.Send("click BagWindow/item_26/btn_use");
                 player.ShowWith("SellItemPopup", "label: Use item");
                 player.Send("click SellItemPopup/btn_sell");
