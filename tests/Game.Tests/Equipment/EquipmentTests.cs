@@ -174,6 +174,27 @@ namespace Game.Tests.Equipment
             }
         }
 
+        /// <summary>J124's branch: with the bag full (50 equipment), closing OfflineBonusPopup asks to melt; btn_yes opens MeltWindow.</summary>
+        [Fact]
+        public void AFullBagSendsTheOfflineBonusToTheMelt()
+        {
+            hero.Prepare(100, 0, "", Enumerable.Repeat("4002 White", 50).ToArray());
+            using (var player = hero.Enter())
+            {
+                hero.Server.App.DropGameSockets();
+                SpinWait.SpinUntil(() => hero.Server.App.OpenGameSockets == 0, 5000);
+                Thread.Sleep(200);
+                hero.Server.App.Store.FindAccount("0@equip").Heroes.Single().LastTime = GameServer.Clock.Now() - 2 * 3600;
+                player.Send("pause");
+                player.Send("resume");
+                player.Show("OfflineBonusPopup");
+                player.Send("click OfflineBonusPopup/btn_ok");
+                player.ShowWith("NormalMessagePopup", "The bag is full.");
+                player.Send("click NormalMessagePopup/btn_yes");
+                player.Show("MeltWindow");
+            }
+        }
+
         /// <summary>Refining without the gold it costs shows the code's message and leaves the level.</summary>
         [Fact]
         public void RefiningWithoutGoldLeavesTheLevel()
