@@ -239,7 +239,10 @@ namespace Game.Tests.Equipment
             }
         }
 
-        /// <summary>J68 and J67: the castle's idle reward is granted and shown in CommonRewardPopup; a tap on a reward shows its details.</summary>
+        /// <summary>
+        /// J68 and J67: a stage chest (FightWindow's chest button) shows its rewards in GeniusChestPopup, whose btn_open takes
+        /// them; the castle's idle reward is granted and shown in CommonRewardPopup; a tap on a reward shows its details.
+        /// </summary>
         [Fact]
         public void TheIdleRewardIsShownWithItsDetails()
         {
@@ -249,8 +252,15 @@ namespace Game.Tests.Equipment
             stored.Saved["offlineRewardData"] = GameServer.GameSession.Obj("OfflineRewardData",
                 "{\"LastGetTime\":\"" + DateTime.Now.AddDays(-1).ToString("s") + "\",\"TodayGetTimes\":0}");
             stored.DailyResetDay = DateTime.UtcNow.ToString("yyyy-MM-dd");
+            stored.Saved["edStageChestData"] = GameServer.GameSession.Obj("EDStageChestData",
+                "[{\"ID\":1,\"ChestListSaveKey\":\"[{\\\"RewardType\\\":\\\"Diamond\\\",\\\"Value\\\":30,\\\"ID\\\":0}]\"}]");
             using (var player = hero.Enter())
             {
+                player.Send("click MenuFixWindow/btn_fight");
+                player.Send("click FightWindow/geniusChestBtn");
+                Assert.Contains("label: Diamonds\n  label: x30", player.Show("GeniusChestPopup").Replace("\r", ""));
+                player.Send("click GeniusChestPopup/btn_open");
+                hero.WaitForSave("heroCommonData", e => (int)e["Diamond"] == 1030);
                 player.Send("click MenuFixWindow/btn_castle");
                 player.ShowWith("CastleWindow", "label: Claim now");
                 player.Send("click CastleWindow/btn_offLineReward");
