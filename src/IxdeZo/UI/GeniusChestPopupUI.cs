@@ -1,6 +1,6 @@
-// First-commit code opens this popup (RewardHelper.ShowStageChest, when FightWindow's geniusChestBtn opens the first stage
-// chest the hero holds, with "StageChest") and no file held it: the chest's rewards, a label each; btn_get takes them
-// (EDStageChestManager.UseStageChest).
+// First-commit code opens this popup (RewardHelper.ShowStageChest, from FightWindow's stage chest button, with
+// "StageChest": the first chest of EDStageChestManager) and no file held it: the chest's rewards in a row of reward icons;
+// btn_open takes them (EDStageChestManager.UseStageChest) and closes it, btn_close only closes it.
 using System.Collections;
 using FensaVel.UI;
 using IxdeZo.Data;
@@ -10,43 +10,39 @@ namespace IxdeZo.UI
 {
     public class GeniusChestPopupUI : MMUIBaseWindow
     {
-        [SerializeField]
-        GameObject rewardItem;
-        Transform rewardGrid;
-        GameObject btn_get;
+        private EDStageChestInfo chest;
 
-        EDStageChestInfo chest;
+        private RewardPanelHelper rewardPanel;
+        private GameObject btn_open;
+        private GameObject btn_close;
 
         public override void LoadContent()
         {
             base.LoadContent();
-            rewardGrid = MMUIHelper.FindDeepChild(gameObject, "rewardGrid");
-            btn_get = MMUIHelper.FindDeepChild(gameObject, "btn_get").gameObject;
+            rewardPanel = MMUIHelper.FindDeepChild<RewardPanelHelper>(gameObject, "rewardPanel");
+            btn_open = MMUIHelper.FindDeepChild(gameObject, "btn_open").gameObject;
+            btn_close = MMUIHelper.FindDeepChild(gameObject, "btn_close").gameObject;
         }
 
         public override void OnInitialize()
         {
             base.OnInitialize();
-            UIEventListener.Get(btn_get).onClick = (GameObject button) =>
+            UIEventListener.Get(btn_open).onClick = (GameObject button) =>
             {
                 MMUIManager.Instance.CloseWindow("GeniusChestPopup");
                 Singleton<EDStageChestManager>.Instance.UseStageChest(chest);
             };
+            UIEventListener.Get(btn_close).onClick = (GameObject button) =>
+            {
+                MMUIManager.Instance.CloseWindow("GeniusChestPopup");
+            };
         }
 
-        /// <summary>
-        /// "StageChest" is the chest to open.
-        /// </summary>
         public override void OnWindowOpen(Hashtable hash, MMUIWindowInfo windowInfoData)
         {
             base.OnWindowOpen(hash, windowInfoData);
             chest = hash["StageChest"] as EDStageChestInfo;
-            MMUIHelper.DestroyAllChildren(rewardGrid);
-            for (int i = 0; i < chest.RewardList.Count; i++)
-            {
-                GameObject item = RewardHelper.AddPrefab(rewardGrid, Instantiate(rewardItem), Vector3.one, new Vector3(0, -40 * i, 0));
-                item.GetComponent<UILabel>().text = chest.RewardList[i].ToString();
-            }
+            rewardPanel.SetCurrentReward(chest.RewardList);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Game.Tests.Helpers;
@@ -91,7 +92,10 @@ namespace Game.Tests.Equipment
             }
         }
 
-        /// <summary>J64 and J68: an item sold in SellItemPopup pays its price; a jewel box used there shows its reward in CommonRewardPopup; item 17 resets the attributes.</summary>
+        /// <summary>
+        /// J64 and J68: an item sold in SellItemPopup pays its price; a count above what the bag holds is held to it (10 typed, the
+        /// 2 left sold, none beyond); a jewel box used there shows its reward in CommonRewardPopup; item 17 resets the attributes.
+        /// </summary>
         [Fact]
         public void ItemsAreSoldAndUsed()
         {
@@ -102,7 +106,11 @@ namespace Game.Tests.Equipment
                 Assert.Contains("label: Sell item", player.Show("SellItemPopup"));
                 player.Send("click SellItemPopup/btn_sell");
                 hero.WaitForSave("heroItemData", e => e["ItemData"].ToString().Contains(",5#2,"));
-                player.Send("click SellItemPopup/btn_close");
+                player.Send("type SellItemPopup/inputSellNum 10");
+                Assert.Contains("label: 2\n  label: 2\n", player.Show("SellItemPopup").Replace("\r", ""));
+                player.Send("click SellItemPopup/btn_sell");
+                hero.WaitForSave("heroItemData", e => e["ItemData"].ToString().Contains(",5#0,"));
+                player.ShowWithout("SellItemPopup");
                 player.Send("click BagWindow/item_26/btn_use");
                 player.ShowWith("SellItemPopup", "label: Use item");
                 player.Send("click SellItemPopup/btn_sell");
@@ -168,6 +176,27 @@ namespace Game.Tests.Equipment
             }
         }
 
+        /// <summary>J124's branch: with the bag full (50 equipment), closing OfflineBonusPopup asks to melt; btn_yes opens MeltWindow.</summary>
+        [Fact]
+        public void AFullBagSendsTheOfflineBonusToTheMelt()
+        {
+            hero.Prepare(100, 0, "", Enumerable.Repeat("4002 White", 50).ToArray());
+            using (var player = hero.Enter())
+            {
+                hero.Server.App.DropGameSockets();
+                SpinWait.SpinUntil(() => hero.Server.App.OpenGameSockets == 0, 5000);
+                Thread.Sleep(200);
+                hero.Server.App.Store.FindAccount("0@equip").Heroes.Single().LastTime = GameServer.Clock.Now() - 2 * 3600;
+                player.Send("pause");
+                player.Send("resume");
+                player.Show("OfflineBonusPopup");
+                player.Send("click OfflineBonusPopup/btn_ok");
+                player.ShowWith("NormalMessagePopup", "The bag is full.");
+                player.Send("click NormalMessagePopup/btn_yes");
+                player.Show("MeltWindow");
+            }
+        }
+
         /// <summary>Refining without the gold it costs shows the code's message and leaves the level.</summary>
         [Fact]
         public void RefiningWithoutGoldLeavesTheLevel()
@@ -212,7 +241,10 @@ namespace Game.Tests.Equipment
             }
         }
 
-        /// <summary>J68 and J67: the castle's idle reward is granted and shown in CommonRewardPopup; a tap on a reward shows its details.</summary>
+        /// <summary>
+        /// J117, J68 and J67: a stage chest (FightWindow's chest button) shows its rewards in GeniusChestPopup, whose btn_open takes
+        /// them; the castle's idle reward is granted and shown in CommonRewardPopup; a tap on a reward shows its details.
+        /// </summary>
         [Fact]
         public void TheIdleRewardIsShownWithItsDetails()
         {
@@ -222,8 +254,15 @@ namespace Game.Tests.Equipment
             stored.Saved["offlineRewardData"] = GameServer.GameSession.Obj("OfflineRewardData",
                 "{\"LastGetTime\":\"" + DateTime.Now.AddDays(-1).ToString("s") + "\",\"TodayGetTimes\":0}");
             stored.DailyResetDay = DateTime.UtcNow.ToString("yyyy-MM-dd");
+            stored.Saved["edStageChestData"] = GameServer.GameSession.Obj("EDStageChestData",
+                "[{\"ID\":1,\"ChestListSaveKey\":\"[{\\\"RewardType\\\":\\\"Diamond\\\",\\\"Value\\\":30,\\\"ID\\\":0}]\"}]");
             using (var player = hero.Enter())
             {
+                player.Send("click MenuFixWindow/btn_fight");
+                player.Send("click FightWindow/geniusChestBtn");
+                Assert.Contains("label: Diamonds\n  label: x30", player.Show("GeniusChestPopup").Replace("\r", ""));
+                player.Send("click GeniusChestPopup/btn_open");
+                hero.WaitForSave("heroCommonData", e => (int)e["Diamond"] == 1030);
                 player.Send("click MenuFixWindow/btn_castle");
                 player.ShowWith("CastleWindow", "label: Claim now");
                 player.Send("click CastleWindow/btn_offLineReward");
@@ -250,6 +289,31 @@ namespace Game.Tests.Equipment
                 Assert.Contains("label: Mage Helmet", player.Show("ChangeFashionPopup"));
                 player.Send("click ChangeFashionPopup/btn_wear");
                 hero.WaitForSave("heroFashionData", e => e["WearFashionData"].ToString().Contains("FashionId"));
+            }
+        }
+
+        /// <summary>
+        /// J62 and J63: the power race page's btn_grow opens StrengthenPopup, whose btn_strengthenHero jumps to HeroDetailWindow;
+        /// a jewel of the bag goes there into the worn weapon's socket (the server keeps it socketed).
+        /// </summary>
+        [Fact]
+        public void TheGrowButtonLeadsToTheHeroWhoSocketsAJewel()
+        {
+            hero.Prepare(100, 0, "");
+            hero.Saved("heroEquipData")["WearEquipData"] = "[{\"ID\":4001,\"CurLevel\":1,\"IsEquiped\":true,\"ColorName\":\"White\"}]";
+            hero.Server.App.Store.FindAccount("0@equip").Heroes.Single().Saved["saveAllJewelData"] = GameServer.GameSession.Obj(
+                "EquipedJewelData", "[]", "BagJewelData", "{\"3\":2}");
+            hero.Server.App.ActivityIds = new HashSet<int> { 20 };
+            using (var player = hero.Enter())
+            {
+                player.Send("click MenuFixWindow/btn_castle");
+                player.Send("click CastleWindow/btn_activity");
+                player.Send("click EDActivityPopup/btn_grow");
+                player.Send("click StrengthenPopup/btn_strengthenHero");
+                Assert.Contains("label: Intelligence jewel\n  label: x2", player.Show("HeroDetailWindow").Replace("\r", ""));
+                player.Send("click HeroDetailWindow/jewel_3");
+                player.ShowWith("HeroDetailWindow", "label: x1");
+                hero.WaitForSave("saveAllJewelData", e => e["EquipedJewelData"].ToString().Contains("\"EquipPos\":\"Weapon\",\"JewelIDs\":\"1#3\""));
             }
         }
 
