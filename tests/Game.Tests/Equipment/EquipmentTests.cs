@@ -135,7 +135,7 @@ namespace Game.Tests.Equipment
                 player.Send("click ChooseRewardPopup/btn_sell");
                 player.Send("click ChooseRewardPopup/btn_sell");
                 Assert.Contains("label: Material 5\n  label: x3", player.Show("CommonRewardPopup").Replace("\r", ""));
-                hero.WaitForSave("heroItemData", e => e["ItemData"].ToString().EndsWith(",46#0") && e["ItemData"].ToString().Contains(",5#3,"));
+                hero.WaitForSave("heroItemData", e => (e["ItemData"] + ",").Contains(",46#0,") && e["ItemData"].ToString().Contains(",5#3,"));
             }
         }
 
