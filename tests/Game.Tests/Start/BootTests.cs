@@ -13,7 +13,7 @@ namespace Game.Tests.Start
             using (var server = new ServerHost())
             using (var player = new PlayerProcess(server.Url, "boot"))
             {
-                player.Show("LoginWindow");
+                StartSteps.WaitForProgress(server, "1");
                 var start = StartSteps.HttpRequests(server, "log/log-game-progress")[0];
                 Assert.Equal("1", start["step"]);
                 Assert.Matches(new Regex("^[0-9a-f]{32}$"), start["deviceId"]);
@@ -29,6 +29,7 @@ namespace Game.Tests.Start
             {
                 var listing = player.Show("LoginWindow");
                 Assert.DoesNotContain("[UpdateConfigWindow]", listing);
+                StartSteps.WaitForProgress(server, "2");
                 Assert.Equal(new[] { "1", "2" }, StartSteps.ProgressSteps(server).GetRange(0, 2));
             }
         }
@@ -42,7 +43,7 @@ namespace Game.Tests.Start
             {
                 Assert.Contains("label: Ver1.1", player.Show("LoginWindow"));
                 StartSteps.LoginPanel(player);
-                Assert.Contains("3", StartSteps.ProgressSteps(server));
+                StartSteps.WaitForProgress(server, "3");
             }
         }
     }

@@ -45,8 +45,8 @@ namespace Game.Tests.Start
                 var create = server.WaitForEvent("createHero");
                 Assert.Equal(server.App.Store.FindAccount("0@lee").UserId, create["userId"].ToString());
                 StartSteps.WaitForProgress(server, "8");
-                Assert.Contains("6", StartSteps.ProgressSteps(server));
-                Assert.Contains("7", StartSteps.ProgressSteps(server));
+                StartSteps.WaitForProgress(server, "6");
+                StartSteps.WaitForProgress(server, "7");
                 Assert.Equal(hero.HeroUUID, server.WaitForEvent("heroCommonData")["HeroUUID"].ToString());
             }
         }

@@ -17,7 +17,7 @@ namespace Game.Tests.Start
                 var verify = StartSteps.HttpRequests(server, "verify/verify-quicksdk-account").Single();
                 Assert.Equal("alice", verify["uid"]);
                 Assert.Equal("standin:alice", verify["token"]);
-                Assert.Contains("4", StartSteps.ProgressSteps(server));
+                StartSteps.WaitForProgress(server, "4");
             }
         }
 
