@@ -175,7 +175,8 @@ namespace GameServer
 
         /// <summary>
         /// The value a step's goal is measured by: login days, the diamonds spent today or in all (logConsumeMoney), the
-        /// hero's level once the growth fund is bought, the hero's power, the pet lottery score; top-ups stay 0 (the billing stand-ins answer unpaid).
+        /// hero's level once the growth fund is bought, the hero's power, the pet lottery score, the diamonds bought in paid packs
+        /// today or in all (top-up and rebate).
         /// </summary>
         private static int CurrentValue(HeroRecord hero, string model)
         {
@@ -193,6 +194,11 @@ namespace GameServer
                         spent += day;
                     }
                     return spent;
+                case "每日充值":
+                    return Purchases.DiamondsBought(hero, true);
+                case "累计充值":
+                case "充值返利":
+                    return Purchases.DiamondsBought(hero, false);
                 case "宠物排行榜":
                     return hero.PetActivityScore;
                 case "战力排行":

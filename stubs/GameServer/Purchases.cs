@@ -147,6 +147,16 @@ namespace GameServer
             return reply;
         }
 
+        /// <summary>The diamonds bought in the hero's paid packs, in all or today: the top-up activities' and boards' measure.</summary>
+        public static int DiamondsBought(HeroRecord hero, bool today)
+        {
+            lock (hero.Orders)
+            {
+                return hero.Orders.Where(o => o.Paid && (!today || DateTimeOffset.FromUnixTimeSeconds(o.PaidTime).UtcDateTime.Date == DateTime.UtcNow.Date))
+                    .Sum(o => (int)Products[o.ProductId][1]);
+            }
+        }
+
         /// <summary>
         /// An order mail as the client reads it: a pack's text is twice the diamonds bought followed by "鑽石禮包" (the client
         /// counts half of it towards VIP), a card's is its name; the reward is the diamonds with the first-time or repeat bonus.

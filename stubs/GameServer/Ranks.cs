@@ -1,5 +1,5 @@
 // Stand-in for the game server's leaderboards: the heroes the store holds, ordered by power, stage, invasion bonus score,
-// pet lottery score or diamonds spent, and the guilds, by their members' power or their guild battle MMR.
+// pet lottery score or diamonds bought or spent, and the guilds, by their members' power or their guild battle MMR.
 using System;
 using System.Collections.Generic;
 using LitJson;
@@ -43,7 +43,7 @@ namespace GameServer
 
         /// <summary>
         /// A top-up or spending board ("Rank" rows with PurchaseValue, the hero's "Value" and "myRank"): every hero by the
-        /// diamonds spent today or in all (logConsumeMoney); top-ups are 0 (the billing stand-ins answer unpaid).
+        /// diamonds bought in paid packs (top-up boards) or spent (logConsumeMoney), today or in all.
         /// </summary>
         public static JsonData ValueBoard(Store store, HeroRecord me, string board)
         {
@@ -113,6 +113,10 @@ namespace GameServer
 
         private static int Spent(HeroRecord hero, string board)
         {
+            if (board == "getTotalPurchaseRank" || board == "getOnePurchaseRank")
+            {
+                return Purchases.DiamondsBought(hero, board == "getOnePurchaseRank");
+            }
             int spent = 0;
             foreach (var day in hero.DiamondsSpent)
             {

@@ -1,6 +1,6 @@
 // Stand-in for the Unity player: `dotnet run --project stubs/Player [--server URL] [--user NAME] [--data DIR] [--sdk AndroidSDKType]`.
 // Reads commands from standard input: click <path>, type <path> <text>, key <KeyCode>, pause, resume, sdk login|logout, show, quit.
-// A URL the game opens (Application.OpenURL) is printed as "open url: <url>".
+// A URL the game opens (Application.OpenURL) is printed as "open url: <url>", a role report to QuickSDK as "quicksdk: <call>".
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -47,6 +47,7 @@ namespace Player
 
             host.Boot();
             int urlsShown = 0;
+            int reportsShown = 0;
             var clock = Stopwatch.StartNew();
             while (true)
             {
@@ -56,6 +57,11 @@ namespace Player
                 while (urlsShown < EngineHost.OpenedUrls.Count)
                 {
                     Console.WriteLine("open url: " + EngineHost.OpenedUrls[urlsShown++]);
+                }
+                var reports = quicksdk.QuickSDK.RecordedCalls;
+                while (reportsShown < reports.Count)
+                {
+                    Console.WriteLine("quicksdk: " + reports[reportsShown++]);
                 }
                 if (EngineHost.QuitRequested)
                 {

@@ -1,4 +1,5 @@
-// Stand-in for QuickSDK (the Android channel SDK): signs in the user a setting names, and its billing answers unpaid.
+// Stand-in for QuickSDK (the Android channel SDK): signs in the user a setting names, keeps the role reports, and its billing answers unpaid.
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace quicksdk
@@ -21,6 +22,22 @@ namespace quicksdk
         public static string StandInToken(string uid)
         {
             return "standin:" + uid;
+        }
+
+        private static readonly List<string> s_Calls = new List<string>();
+
+        /// <summary>
+        /// The role reports made to the channel, oldest first: "method(serverID, gameRoleName, gameRoleLevel)".
+        /// </summary>
+        public static IReadOnlyList<string> RecordedCalls
+        {
+            get
+            {
+                lock (s_Calls)
+                {
+                    return s_Calls.ToArray();
+                }
+            }
         }
 
         private static QuickSDK instance;
@@ -71,25 +88,19 @@ namespace quicksdk
             Report(l => l.onLogoutSuccess());
         }
 
-        /// <summary>
-        /// Role reports go to the channel's own records, which the stand-in does not keep.
-        /// </summary>
         public void createRole(GameRoleInfo gameRoleInfo)
         {
+            Record("createRole", gameRoleInfo);
         }
 
-        /// <summary>
-        /// Role reports go to the channel's own records, which the stand-in does not keep.
-        /// </summary>
         public void enterGame(GameRoleInfo gameRoleInfo)
         {
+            Record("enterGame", gameRoleInfo);
         }
 
-        /// <summary>
-        /// Role reports go to the channel's own records, which the stand-in does not keep.
-        /// </summary>
         public void updateRole(GameRoleInfo gameRoleInfo)
         {
+            Record("updateRole", gameRoleInfo);
         }
 
         /// <summary>
@@ -123,6 +134,17 @@ namespace quicksdk
         public void exitGame()
         {
             Application.Quit();
+        }
+
+        /// <summary>
+        /// A role report goes to the channel's own records; the stand-in keeps it.
+        /// </summary>
+        private static void Record(string method, GameRoleInfo role)
+        {
+            lock (s_Calls)
+            {
+                s_Calls.Add(method + "(" + role.serverID + ", " + role.gameRoleName + ", " + role.gameRoleLevel + ")");
+            }
         }
 
         /// <summary>

@@ -18,8 +18,8 @@ namespace Game.Tests.Channels
         /// <summary>
         /// J130-J132, J134-J141, J143, J145: with --sdk the channel's Java side signs the user in through the bridge's own message (Ewan's
         /// game never asks: the person signs in on the SDK's screen), the server verifies what it issued, and the game account
-        /// is the bridge's name for it; a new hero reaches MenuFixWindow and its login record reaches the server. A purchase from
-        /// EDPurchasePopup gets the channel's order id and goes to the SDK's pay, which answers failed: nothing is bought
+        /// is the bridge's name for it; a new hero reaches MenuFixWindow (QuickSDK keeps its createRole) and its login record
+        /// reaches the server. A purchase from EDPurchasePopup gets the channel's order id and goes to the SDK's pay, which answers failed: nothing is bought
         /// (QuickSDK's order path is the purchase tests'). The SDK's logout goes back to LoginWindow where the bridge has one;
         /// the back key opens the quit popup (LinYou's through its ExitGameMenu), whose yes quits, or (Sanxiang, BrateZo) the
         /// SDK's exit answers ExitGameSuccess and quits.
@@ -49,6 +49,10 @@ namespace Game.Tests.Channels
                 StartSteps.CreateHero(player, "H" + sdk);
                 Assert.Contains("[MenuFixWindow]", player.Show("MenuFixWindow"));
                 Assert.Single(server.App.Store.FindAccount(account + user).Heroes);
+                if (sdk == "QuickSDK")
+                {
+                    Assert.Matches(@"quicksdk: createRole\(\d+, HQuickSDK, 1\)", player.Output);
+                }
                 Assert.True(SpinWait.SpinUntil(() => StartSteps.Events(server, "ixviVexLogLoginOff").Any(e => (string)e["accountid"] == account + user), 10000));
                 if (orderEvent != null)
                 {

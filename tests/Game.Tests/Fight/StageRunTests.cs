@@ -22,19 +22,23 @@ namespace Game.Tests.Fight
 
         /// <summary>
         /// FightWindow shows the stage with its skill and auto-skill buttons, no lock on auto skill; the hero fights the
-        /// stage's monsters by itself, and their gold and exp reach the server in heroCommonData.
+        /// stage's monsters by itself, and their gold and exp reach the server in heroCommonData; the level the exp brings is
+        /// logged (logLevelUp).
         /// </summary>
         [Fact]
         public void TheHeroFightsTheStageAndItsDropsReachTheServer()
         {
             hero.Common["Gold"] = 0;
+            // One kill's exp takes the hero past level 1's 100.
+            hero.Common["CurExp"] = 99.0;
             using (var player = hero.Enter())
             {
                 var fight = player.ShowWith("FightWindow", "label: Forest 9");
                 Assert.Contains("btn_skill1, btn_skill2, btn_skill3, btn_ChatRoom, btn_autoSkill", fight);
                 Assert.DoesNotContain("Unlocks at stage 8", fight);
                 player.Send("click FightWindow/btn_autoSkill");
-                Assert.True(SpinWait.SpinUntil(() => double.Parse(hero.Common["Gold"].ToString()) > 0 && double.Parse(hero.Common["CurExp"].ToString()) > 0, 60000));
+                Assert.True(SpinWait.SpinUntil(() => double.Parse(hero.Common["Gold"].ToString()) > 0 && int.Parse(hero.Common["CurLevel"].ToString()) > 1, 60000));
+                Assert.Equal("1", hero.Server.WaitForEvent("logLevelUp")["from"].ToString());
             }
         }
     }

@@ -60,8 +60,8 @@ namespace Game.Tests.Purchase
         /// <summary>
         /// J126: EDPurchasePopup lists the packs; a pack's btn_purchase gets a QuickSDK order id from the server and the
         /// channel's pay, which the billing stand-in refuses. When the channel then reports the order paid, the server sends
-        /// "buy": the purchase mail is claimed, the pack's diamonds and first-time bonus are granted, and the order the
-        /// device kept is cleared.
+        /// "buy": the purchase mail is claimed, the pack's diamonds and first-time bonus are granted, the total top-up
+        /// activity counts them, and the order the device kept is cleared.
         /// </summary>
         [Fact]
         public void APackTheChannelReportsPaidIsDeliveredByItsMail()
@@ -71,9 +71,14 @@ namespace Game.Tests.Purchase
             {
                 var order = Buy(player, "PurchaseItem1");
                 Assert.Equal("diamond_60", order.ProductId);
+                int topUp = Purchases.DiamondsBought(hero.Record, false) + 60;
                 Assert.True(Purchases.ChannelPaid(hero.Server.App, order.OrderId));
                 Assert.Contains("label: x120", player.Show("CommonRewardPopup").Replace("\r", ""));
                 Until(() => order.Received && Diamonds == before + 120);
+                // The client asks for its activity progress again: the total top-up counts the pack's 60 diamonds.
+                player.Send("click CastleWindow/btn_activity");
+                player.Send("click EDActivityPopup/btnSumDiamond");
+                player.ShowWith("EDActivityPopup", "label: " + topUp + "/300");
                 Quit(player);
                 Assert.Equal("", StartSteps.SavedPrefs(player)[hero.Record.HeroUUID + "_CurrentOrderId"]["string"].ToString());
             }
