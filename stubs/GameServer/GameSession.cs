@@ -354,6 +354,7 @@ namespace GameServer
                     break;
                 case "getGuildTotalPowerRank":
                 case "getGuildBattleTotalRank":
+                    GuildBattle.Settle(app);
                     await Reply(eventName, Ranks.GuildBoard(app.Store, hero, eventName));
                     break;
                 case "getPvpOpponents":
@@ -412,6 +413,9 @@ namespace GameServer
                 case "retreatGuardFromBuild":
                 case "doHPEncourage":
                 case "doAtkEncourage":
+                case "refreshSoulCoinNum":
+                case "battleStorePurchase":
+                case "cosumeSoulCoin":
                     await GuildBattleEvent(eventName, data);
                     break;
                 case "getQuickSDKOrderID":

@@ -1,6 +1,7 @@
 // Stand-in for the game server's guild battle: one schedule for every guild (enlisting, matching, preparing, fighting,
 // then the report until the next battle), run by the server's clock from the start kept in the store; each guild's
-// battle (guards, attacks, encouragements, fight log, uploaded lineups) is kept in its GuildRecord.
+// battle (guards, attacks, encouragements, fight log, uploaded lineups) is kept in its GuildRecord, and once its fighting
+// is over its result moves the guild's MMR. Each attack earns the hero soul coins, which the battle store spends.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,6 +28,8 @@ namespace GameServer
         public List<string> FightLog = new List<string>();
         /// <summary>The lineups the members uploaded (key: hero UUID), as JSON texts of the hero as others fight it.</summary>
         public Dictionary<string, string> Lineups = new Dictionary<string, string>();
+        /// <summary>Whether the battle's result has moved the guild's MMR.</summary>
+        public bool Settled;
     }
 
     public static class GuildBattle
@@ -36,7 +39,9 @@ namespace GameServer
         private const int MaxGuards = 3;
         private const int AttacksPerBattle = 2;
         private const int MaxEncourages = 20;
-        private const int GuildMMR = 1000;
+        private const int MMRDelta = 20;
+        /// <summary>The soul coins of the attend reward the client shows for each attack (GuildBattleManager.GetAttendReward).</summary>
+        private const int AttendSoulCoins = 100;
         private static readonly int[] BuildingScores = { 100, 100, 150, 150, 200 };
 
         /// <summary>The reply to a guild battle event of the hero.</summary>
@@ -49,12 +54,8 @@ namespace GameServer
             }
             long cycle;
             int remain;
+            Settle(app);
             string stage = Stage(app, out cycle, out remain);
-            foreach (var g in app.Store.Guilds.Where(g => g.Battle.Cycle != cycle))
-            {
-                g.Battle = new GuildBattleRecord { Cycle = cycle };
-                g.Enlisted.Clear();
-            }
             var battle = guild.Battle;
             var enemy = stage == "Enlisting" ? null : Enemy(app, guild);
             bool enlisted = guild.Enlisted.Contains(hero.HeroUUID);
@@ -62,9 +63,9 @@ namespace GameServer
             switch (eventName)
             {
                 case "getGuildBattleBasicData":
-                    return Ok("basicData", GameSession.Obj("myScore", Score(battle, hero.HeroUUID), "myGuildMMR", GuildMMR, "myGuildRank", 0,
+                    return Ok("basicData", GameSession.Obj("myScore", Score(battle, hero.HeroUUID), "myGuildMMR", guild.MMR, "myGuildRank", ByMMR(app.Store).IndexOf(guild) + 1,
                         "currentRemainSecond", remain, "isEnlisted", enlisted, "curAtkEncCount", battle.AtkEncourages, "curHPEncCount", battle.HPEncourages,
-                        "mySoulCoinNumber", 0, "currentState", stage));
+                        "mySoulCoinNumber", hero.SoulCoins, "currentState", stage));
                 case "uploadEnlistInfo":
                     var chosen = new List<string>();
                     for (int i = 0; i < data["UUIDList"].Count; i++)
@@ -175,6 +176,18 @@ namespace GameServer
                     string guard = app.Store.FindHero(uuid).UserHeroName;
                     battle.FightLog.Add(LogRow(hero.UserHeroName, guard, true, won, score));
                     enemy.Battle.FightLog.Add(LogRow(guard, hero.UserHeroName, false, !won, score));
+                    hero.SoulCoins += AttendSoulCoins;
+                    break;
+                case "refreshSoulCoinNum":
+                    return GameSession.Obj("isSuccess", true, "curSoulCoinNum", hero.SoulCoins);
+                case "battleStorePurchase":
+                case "cosumeSoulCoin":
+                    int cost = int.Parse(data[eventName == "cosumeSoulCoin" ? "value" : "price"].ToString());
+                    if (cost > hero.SoulCoins)
+                    {
+                        return Error("not enough soul coins");
+                    }
+                    hero.SoulCoins -= cost;
                     break;
             }
             app.Store.Write();
@@ -203,6 +216,46 @@ namespace GameServer
             }
             remain = (int)(seconds[stage] - into);
             return Stages[stage];
+        }
+
+        /// <summary>
+        /// Settles the battles the clock has moved past: once a battle's fighting is over (the report, or a later battle), its
+        /// result moves the MMR of each guild that had an enemy (a won battle raises it by MMRDelta, a lost one lowers it);
+        /// a new battle starts every guild's part afresh.
+        /// </summary>
+        public static void Settle(ServerApp app)
+        {
+            long cycle;
+            int remain;
+            string stage = Stage(app, out cycle, out remain);
+            var over = app.Store.Guilds.Where(g => !g.Battle.Settled && (g.Battle.Cycle != cycle || stage == "WaitingNext")).ToList();
+            var deltas = over.Select(g => Delta(g.Battle, Enemy(app, g))).ToList();
+            for (int i = 0; i < over.Count; i++)
+            {
+                over[i].MMR += deltas[i];
+                over[i].Battle.Settled = true;
+            }
+            foreach (var g in app.Store.Guilds.Where(g => g.Battle.Cycle != cycle))
+            {
+                g.Battle = new GuildBattleRecord { Cycle = cycle };
+                g.Enlisted.Clear();
+            }
+            if (over.Count > 0)
+            {
+                app.Store.Write();
+            }
+        }
+
+        /// <summary>The guilds by MMR, highest first (equal ones in the order they were founded).</summary>
+        public static List<GuildRecord> ByMMR(Store store)
+        {
+            return store.Guilds.OrderByDescending(g => g.MMR).ToList();
+        }
+
+        /// <summary>The MMR a battle against that enemy moves: MMRDelta for a win, less that for a loss, 0 for a draw or no enemy.</summary>
+        private static int Delta(GuildBattleRecord battle, GuildRecord enemy)
+        {
+            return enemy == null ? 0 : Math.Sign(battle.Scores.Values.Sum() - enemy.Battle.Scores.Values.Sum()) * MMRDelta;
         }
 
         /// <summary>The guilds that enlisted members are paired in the order they were founded: the first with the second, and so on.</summary>
@@ -275,7 +328,7 @@ namespace GameServer
             return GameSession.Obj("enemyIconID", enemy == null ? 0 : enemy.GuildIconID, "ourIconID", guild.GuildIconID,
                 "enemyName", enemy == null ? "" : enemy.GuildName, "ourName", guild.GuildName, "enemyDis", app.CurrentDistrict, "ourDis", app.CurrentDistrict,
                 "enemyGuardRemain", GuardsLeft(enemyBattle), "ourGuardRemain", GuardsLeft(battle), "enemyScore", theirs, "ourScore", ours,
-                "guildMMRDelta", ours == theirs ? 0 : 20, "bestName", best.Key == null ? "" : app.Store.FindHero(best.Key).UserHeroName,
+                "guildMMRDelta", ours == theirs ? 0 : MMRDelta, "bestName", best.Key == null ? "" : app.Store.FindHero(best.Key).UserHeroName,
                 "bestScore", best.Value, "encName", spent == null ? "" : spent.Name, "encCost", spent == null ? 0 : spent.Cost,
                 "result", ours > theirs ? "Success" : ours == theirs ? "Draw" : "Fail");
         }

@@ -71,13 +71,13 @@ namespace GameServer
 
         /// <summary>
         /// A guild board: getGuildTotalPowerRank ("guildTotalPowerRank" rows, the guilds by their members' power summed) or
-        /// getGuildBattleTotalRank ("guildBattleRank" rows, the guilds by MMR: no battle is fought here, every guild keeps the
-        /// 1000 it starts with, in the order they were founded); "myRank" is the row of the hero's guild, or a rank of 0.
+        /// getGuildBattleTotalRank ("guildBattleRank" rows, the guilds by the MMR their battles left them, GuildBattle.ByMMR);
+        /// "myRank" is the row of the hero's guild, or a rank of 0.
         /// </summary>
         public static JsonData GuildBoard(Store store, HeroRecord me, string board)
         {
             bool power = board == "getGuildTotalPowerRank";
-            var guilds = new List<GuildRecord>(store.Guilds);
+            var guilds = power ? new List<GuildRecord>(store.Guilds) : GuildBattle.ByMMR(store);
             if (power)
             {
                 guilds.Sort((a, b) => GuildPower(store, b).CompareTo(GuildPower(store, a)));
@@ -90,7 +90,7 @@ namespace GameServer
                 var row = power
                     ? GameSession.Obj("GuildName", g.GuildName, "GuildIcon", g.GuildIconID, "GuildLevel", g.GuildLevel, "GuildMember", g.Members.Count,
                         "Power", GuildPower(store, g), "Rank", i + 1)
-                    : GameSession.Obj("GuildName", g.GuildName, "GuildIcon", g.GuildIconID, "GuildDistrict", 1, "GuildMMR", 1000, "Rank", i + 1);
+                    : GameSession.Obj("GuildName", g.GuildName, "GuildIcon", g.GuildIconID, "GuildDistrict", 1, "GuildMMR", g.MMR, "Rank", i + 1);
                 rows.Add(row);
                 if (me != null && g.Members.Contains(me.HeroUUID))
                 {

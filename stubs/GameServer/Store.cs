@@ -52,6 +52,8 @@ namespace GameServer
         public List<string> Records = new List<string>();
         /// <summary>The hero's mails, oldest first.</summary>
         public List<MailRecord> Mails = new List<MailRecord>();
+        /// <summary>The hero's soul coins: the guild battle grants them, the battle store spends them (GuildBattle.cs).</summary>
+        public int SoulCoins;
     }
 
     /// <summary>A mail to a hero: its text, its tag (Normal, Purchase, Compensate) and its rewards, each {Type, Value, ID}.</summary>
@@ -125,6 +127,8 @@ namespace GameServer
         public List<string> Enlisted = new List<string>();
         /// <summary>The guild's part in the current guild battle (GuildBattle.cs).</summary>
         public GuildBattleRecord Battle = new GuildBattleRecord();
+        /// <summary>The guild's battle score: 1000 at first, moved by each battle's result (GuildBattle.cs).</summary>
+        public int MMR = 1000;
     }
 
     /// <summary>The world boss of the day (UTC, Day): the boss fought and the damage each hero dealt to it (key: hero UUID).</summary>

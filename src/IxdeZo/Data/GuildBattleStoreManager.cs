@@ -89,6 +89,7 @@ namespace IxdeZo.Data
                     // Saving after marking sold keeps local and server copies in step with the new
                     // purchase count.
                     Save();
+                    Singleton<GuildBattleManager>.Instance.RefreshSoulCoinNum();
                 }
                 else
                 {

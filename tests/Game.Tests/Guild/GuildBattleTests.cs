@@ -73,7 +73,7 @@ namespace Game.Tests.Guild
             }
         }
 
-        /// <summary>J94: in the fight, the enemy camp's guard is attacked ("attackAGuard"): FightWindow runs the guild battle fight, its result reaches the server ("uploadAttackResult") and the attend rewards show.</summary>
+        /// <summary>J94: in the fight, the enemy camp's guard is attacked ("attackAGuard"): FightWindow runs the guild battle fight, its result reaches the server ("uploadAttackResult") and the attend rewards show: the server grants their 100 soul coins.</summary>
         [Fact]
         public void AnAttackOnAnEnemyGuardIsFoughtAndRecorded()
         {
@@ -89,6 +89,7 @@ namespace Game.Tests.Guild
                 Assert.Equal(hero.Bears.Members[0], result["enemyUUID"].ToString());
                 Assert.Equal(new[] { hero.Record.HeroUUID }, hero.Wolves.Battle.Attacks);
                 Assert.Contains("\"enemyName\":\"Wolfie\"", hero.Bears.Battle.FightLog.Single());
+                Assert.Equal(100, hero.Record.SoulCoins);
             }
         }
 
@@ -138,7 +139,7 @@ namespace Game.Tests.Guild
             }
         }
 
-        /// <summary>J98: the map's LootBtn opens GuildBattleLootPopup on its result rewards; its tabs show the score and the rank rewards.</summary>
+        /// <summary>J98: the map's LootBtn opens GuildBattleLootPopup on its result rewards; its tabs show the score and the rank rewards, and the guild's MMR and rank.</summary>
         [Fact]
         public void TheLootTabsShowTheRewards()
         {
@@ -149,7 +150,9 @@ namespace Game.Tests.Guild
                 player.Send("click GuildBattleLootPopup/tag2state");
                 player.ShowWith("GuildBattleLootPopup", "label: Reach 600 points");
                 player.Send("click GuildBattleLootPopup/tag3state");
-                player.ShowWith("GuildBattleLootPopup", "label: 2-3");
+                var rank = player.ShowWith("GuildBattleLootPopup", "label: 2-3");
+                Assert.Contains("label: Guild score: " + hero.Wolves.MMR, rank);
+                Assert.Contains("label: Guild rank: " + (GuildBattle.ByMMR(hero.Server.App.Store).IndexOf(hero.Wolves) + 1), rank);
             }
         }
     }

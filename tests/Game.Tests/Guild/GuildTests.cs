@@ -188,17 +188,24 @@ namespace Game.Tests.Guild
         }
     
         /// <summary>
-        /// J99: the battle map's btn_shop opens StoreWindow on its Battle page; buying without soul coins shows the code's
-        /// message; each refresh charges the price the page shows, which its own counter raises (20, then 50 diamonds).
+        /// J99: the battle map's btn_shop opens StoreWindow on its Battle page with the hero's 60 soul coins; an item is
+        /// bought for 50 ("battleStorePurchase"), which leaves 10 and too few for another, so the code's message shows; each
+        /// refresh charges the price the page shows, which its own counter raises (20, then 50 diamonds).
         /// </summary>
         [Fact]
-        public void TheBattleStoreRefusesAPurchaseWithoutSoulCoinsAndChargesTheRefreshPriceItShows()
+        public void TheBattleStoreSellsForSoulCoinsAndChargesTheRefreshPriceItShows()
         {
+            var hero = server.App.Store.FindAccount("0@gu4").Heroes.Single();
+            hero.SoulCoins = 60;
             using (var player = Guild(server, "gu4"))
             {
                 player.Send("click GuildMainWindow/btn_battle");
                 player.Send("click GuildBattleMainWindow/btn_shop");
-                player.ShowWith("StoreWindow", "btn_buy");
+                player.ShowWith("StoreWindow", "[StoreWindow]\n  label: 60\n");
+                player.Send("click StoreWindow/page_Battle/BattleStoreItem/btn_buy");
+                player.Show("CommonRewardPopup");
+                player.ShowWith("StoreWindow", "[StoreWindow]\n  label: 10\n");
+                Assert.Equal(10, hero.SoulCoins);
                 player.Send("click StoreWindow/page_Battle/BattleStoreItem/btn_buy");
                 player.ShowWith("ShortPopUpWindow", "Not enough soul coins.");
                 int spent = StartSteps.Events(server, "logConsumeMoney").Count;
