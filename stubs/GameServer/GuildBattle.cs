@@ -252,7 +252,7 @@ namespace GameServer
             return store.Guilds.OrderByDescending(g => g.MMR).ToList();
         }
 
-        /// <summary>The MMR a battle against that enemy moves: MMRDelta for a win, less that for a loss, 0 for a draw or no enemy.</summary>
+        /// <summary>The MMR a battle against that enemy moves: MMRDelta for a win, minus MMRDelta for a loss, 0 for a draw or no enemy.</summary>
         private static int Delta(GuildBattleRecord battle, GuildRecord enemy)
         {
             return enemy == null ? 0 : Math.Sign(battle.Scores.Values.Sum() - enemy.Battle.Scores.Values.Sum()) * MMRDelta;
