@@ -88,7 +88,8 @@ namespace UnityEngine
             }
             writer.WriteObjectEnd();
             Directory.CreateDirectory(EngineHost.PersistentDataPath);
-            File.WriteAllText(FilePath, writer.ToString());
+            File.WriteAllText(FilePath + ".tmp", writer.ToString());
+            File.Move(FilePath + ".tmp", FilePath, true);
         }
 
         /// <summary>Forgets the values read so far (unsaved changes are lost); the next call reads the file again.</summary>

@@ -115,13 +115,13 @@ namespace Game.Tests.Pets
                 player.Send("click PetCultivateWindow/PetAttri1/btn_choose");
                 player.Send("click PetCultivateWindow/btn_refine");
                 player.ShowWith("PetCultivateWindow", "label: +");
+                WaitFor(() => SavedPet("pet3")["PetAssistSaveArray"].ToString().Contains("\"RefineTimes\":1"));
                 player.Send("click PetCultivateWindow/btn_Wash");
                 player.Send("click PetCultivateWindow/page_Wash/PetAttri1/btn_choose");
                 player.Send("click PetCultivateWindow/btn_wash");
                 player.Show("NormalMessagePopup");
-                var before = SavedPet("pet3")["PetAssistSaveArray"].ToString();
                 player.Send("click NormalMessagePopup/btn_yes");
-                WaitFor(() => SavedPet("pet3")["PetAssistSaveArray"].ToString() != before);
+                WaitFor(() => SavedPet("pet3")["PetAssistSaveArray"].ToString().Contains("\"RefineTimes\":0"));
             }
         }
 

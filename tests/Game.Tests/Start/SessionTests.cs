@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Threading;
 using Game.Tests.Helpers;
@@ -43,7 +44,9 @@ namespace Game.Tests.Start
                 var switchOut = server.WaitForEvent("switchOut");
                 Assert.Equal(hero.HeroUUID, switchOut["HeroUUID"].ToString());
                 Assert.Equal(1, (int)switchOut["DistrictId"]);
-                Assert.True(StartSteps.SavedPrefs(player).ContainsKey(hero.HeroUUID + "_CommonSaveData"));
+                // The prefs are written as the app goes to the background, beside the event.
+                Assert.True(SpinWait.SpinUntil(() => File.Exists(Path.Combine(player.DataDir, "PlayerPrefs.json"))
+                    && StartSteps.SavedPrefs(player).ContainsKey(hero.HeroUUID + "_CommonSaveData"), 10000));
                 player.Send("resume");
                 player.Send("quit");
                 Assert.True(player.WaitForExit());
