@@ -41,7 +41,7 @@ namespace IxdeZo.UI
                     return;
                 }
                 Singleton<DailyDataManager>.Instance.FastFightTime_Num = (int)Singleton<DailyDataManager>.Instance.FastFightTime_Num + 1;
-                GameStatisticsData.Instance.FastFightState = 2;
+                Singleton<GameStatisticsData>.Instance.FastFightState = 2;
                 MMUIManager.Instance.CloseWindow("FastFightPopup");
                 Singleton<OfflineBonusManager>.Instance.GetFastFightBonus();
             };
