@@ -107,7 +107,7 @@ namespace IxdeZo.UI
             {
                 return;
             }
-            ChatLineData line = new ChatLineData(User.Me.CurHero.UserHeroName, 0, input_chat.value, User.Me.CurHero.HeroUUID, System.DateTime.Now,
+            ChatLineData line = new ChatLineData(User.Me.CurHero.UserHeroName, (int)Singleton<PrivilegeManager>.Instance.UserPrivilege, input_chat.value, User.Me.CurHero.HeroUUID, System.DateTime.Now,
                 Singleton<ChatRoomDataManager>.Instance.isInGuildRoom, User.Me.CurHero.HeroType, false, string.Empty, 0);
             Singleton<ChatRoomDataManager>.Instance.SendAChatMessage(line);
             input_chat.value = string.Empty;
