@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Game.Tests.Helpers;
 using Game.Tests.Start;
+using GameServer;
 using Xunit;
 
 namespace Game.Tests.Activities
@@ -16,6 +17,30 @@ namespace Game.Tests.Activities
             this.server = server;
         }
 
+        /// <summary>Makes the user's hero (named as the user, capitalised) on the server and returns its record.</summary>
+        private HeroRecord NewHero(string user)
+        {
+            StartSteps.NewHeroOnServer(server, user, char.ToUpper(user[0]) + user.Substring(1));
+            return server.App.Store.FindAccount("0@" + user).Heroes.Single();
+        }
+
+        /// <summary>A Player that enters with the user's hero (or creates it, for a new user) and opens the activity hub.</summary>
+        private PlayerProcess OpenHub(string user, bool newUser = false)
+        {
+            var player = new PlayerProcess(server.Url, user);
+            if (newUser)
+            {
+                StartSteps.CreateHero(player, char.ToUpper(user[0]) + user.Substring(1));
+            }
+            else
+            {
+                StartSteps.EnterWithFirstHero(player);
+            }
+            player.Send("click MenuFixWindow/btn_castle");
+            player.Send("click CastleWindow/btn_activity");
+            return player;
+        }
+
         /// <summary>
         /// J78, J76, J75: on the gift code page a code the server does not know shows its error and a known one is redeemed
         /// once; the total top-up page shows what the account topped up and its btn_go, like the first top-up page's, leads to
@@ -25,11 +50,8 @@ namespace Game.Tests.Activities
         public void AGiftCodeIsRedeemedAndTheTopUpPagesLeadToThePurchase()
         {
             server.App.ActivityIds = new HashSet<int> { 14, 15, 16 };
-            using (var player = new PlayerProcess(server.Url, "actc"))
+            using (var player = OpenHub("actc", true))
             {
-                StartSteps.CreateHero(player, "Actc");
-                player.Send("click MenuFixWindow/btn_castle");
-                player.Send("click CastleWindow/btn_activity");
                 player.ShowWith("EDActivityPopup", "btnChangeCode, btnFirstBuy, btndiamond");
                 player.Send("type EDActivityPopup/input_changeCode NOPE");
                 player.Send("click EDActivityPopup/page_ChangeCode/btn_get");
@@ -55,14 +77,10 @@ namespace Game.Tests.Activities
         public void TheWheelsSpinWhileASpinIsLeft()
         {
             server.App.ActivityIds = new HashSet<int> { 17, 18 };
-            StartSteps.NewHeroOnServer(server, "actw", "Actw");
-            var hero = server.App.Store.FindAccount("0@actw").Heroes.Single();
+            var hero = NewHero("actw");
             hero.OtherRewards["plate"] = "{\"CurAvailableTimes\":1,\"TurnedTimes\":0,\"BossKilledNum\":0}";
-            using (var player = new PlayerProcess(server.Url, "actw"))
+            using (var player = OpenHub("actw"))
             {
-                StartSteps.EnterWithFirstHero(player);
-                player.Send("click MenuFixWindow/btn_castle");
-                player.Send("click CastleWindow/btn_activity");
                 player.ShowWith("EDActivityPopup", "label: Spins left: [FFF088FF]1[-]");
                 player.Send("click EDActivityPopup/page_Plate/btn_go");
                 player.ShowWith("EDActivityPopup", "label: Won");
@@ -83,11 +101,8 @@ namespace Game.Tests.Activities
         public void TheDiscountNoticeLeadsToItsStoreOnceUnlocked()
         {
             server.App.ActivityIds = new HashSet<int> { 11 };
-            using (var player = new PlayerProcess(server.Url, "actd"))
+            using (var player = OpenHub("actd", true))
             {
-                StartSteps.CreateHero(player, "Actd");
-                player.Send("click MenuFixWindow/btn_castle");
-                player.Send("click CastleWindow/btn_activity");
                 player.ShowWith("EDActivityPopup", "label: Ten genius draws at 80% of the price.");
                 player.Send("click EDActivityPopup/page_GeniusDiscount/btn_go");
                 player.ShowWith("ShortPopUpWindow", "The genius store is not unlocked yet.");
@@ -99,14 +114,10 @@ namespace Game.Tests.Activities
         public void AWeeklyTaskDoneIsReceived()
         {
             server.App.ActivityIds = new HashSet<int> { 19 };
-            StartSteps.NewHeroOnServer(server, "actk", "Actk");
-            var hero = server.App.Store.FindAccount("0@actk").Heroes.Single();
+            var hero = NewHero("actk");
             hero.OtherRewards["weekly_activity"] = "[{\"ID\":1,\"CurrentLevel\":1,\"CurrentValue\":20,\"IsReceved\":false}]";
-            using (var player = new PlayerProcess(server.Url, "actk"))
+            using (var player = OpenHub("actk"))
             {
-                StartSteps.EnterWithFirstHero(player);
-                player.Send("click MenuFixWindow/btn_castle");
-                player.Send("click CastleWindow/btn_activity");
                 player.ShowWith("EDActivityPopup", "label: 20/20");
                 player.Send("click EDActivityPopup/WeeklyActivityItem0/btn_get");
                 player.ShowWith("EDActivityPopup", "label: 20/50");
@@ -122,18 +133,15 @@ namespace Game.Tests.Activities
         public void ThePowerRaceRanksAndItsChestsOpen()
         {
             server.App.ActivityIds = new HashSet<int> { 20 };
-            StartSteps.NewHeroOnServer(server, "actp", "Actp");
-            using (var player = new PlayerProcess(server.Url, "actp"))
+            var hero = NewHero("actp");
+            using (var player = OpenHub("actp"))
             {
-                StartSteps.EnterWithFirstHero(player);
-                player.Send("click MenuFixWindow/btn_castle");
-                player.Send("click CastleWindow/btn_activity");
                 player.ShowWith("EDActivityPopup", "label: Actp");
                 player.Send("click EDActivityPopup/chest2");
                 Assert.Contains("label: x50", player.Show("ChestHintPopup"));
                 player.Send("click ChestHintPopup/btn_close");
                 player.Send("click EDActivityPopup/chest1");
-                Assert.True(System.Threading.SpinWait.SpinUntil(() => server.App.Store.FindAccount("0@actp").Heroes.Single().ActivityReceived.Contains("20:1"), 10000));
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => hero.ActivityReceived.Contains("20:1"), 10000));
             }
         }
 
@@ -145,14 +153,10 @@ namespace Game.Tests.Activities
         public void ThePetLotteryDrawsOnceAndTenTimes()
         {
             server.App.ActivityIds = new HashSet<int> { 21 };
-            StartSteps.NewHeroOnServer(server, "actl", "Actl");
-            var hero = server.App.Store.FindAccount("0@actl").Heroes.Single();
+            var hero = NewHero("actl");
             hero.Saved["heroCommonData"]["Diamond"] = 2000;
-            using (var player = new PlayerProcess(server.Url, "actl"))
+            using (var player = OpenHub("actl"))
             {
-                StartSteps.EnterWithFirstHero(player);
-                player.Send("click MenuFixWindow/btn_castle");
-                player.Send("click CastleWindow/btn_activity");
                 player.ShowWith("EDActivityPopup", "label: Draw once");
                 player.Send("click EDActivityPopup/page_PetActivity/btn_once");
                 player.Show("PetDrawingRewardPopup");
@@ -170,13 +174,10 @@ namespace Game.Tests.Activities
         public void TheDamageTopUpAndSpendRacesListTheServersHeroes()
         {
             server.App.ActivityIds = new HashSet<int> { 22, 23, 24, 25, 26 };
-            StartSteps.NewHeroOnServer(server, "actr", "Actr");
-            server.App.Store.FindAccount("0@actr").Heroes.Single().DiamondsSpent["2020-01-01"] = 80;
-            using (var player = new PlayerProcess(server.Url, "actr"))
+            var hero = NewHero("actr");
+            hero.DiamondsSpent["2020-01-01"] = 80;
+            using (var player = OpenHub("actr"))
             {
-                StartSteps.EnterWithFirstHero(player);
-                player.Send("click MenuFixWindow/btn_castle");
-                player.Send("click CastleWindow/btn_activity");
                 player.ShowWith("EDActivityPopup", "label: Damage: 0");
                 player.Send("click EDActivityPopup/btnAllCostRank");
                 var race = player.ShowWith("EDActivityPopup", "label: 80");

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Threading;
 using Game.Tests.Helpers;
-using Game.Tests.Start;
+using Game.Tests.Fight;
 using GameServer;
 using LitJson;
 using Xunit;
@@ -15,24 +15,10 @@ namespace Game.Tests.Genius
     /// </summary>
     public class GeniusSkillUpgradeTests : IClassFixture<GeniusSkillUpgradeTests.Hero>
     {
-        public sealed class Hero : IDisposable
+        public sealed class Hero : FightHero
         {
-            public readonly ServerHost Server = new ServerHost();
-
-            public Hero()
+            public Hero() : base("gen", 30)
             {
-                StartSteps.NewHeroOnServer(Server, "gen", "Gen");
-            }
-
-            /// <summary>The newest payload of a save event as the server keeps it.</summary>
-            public JsonData Saved(string eventName)
-            {
-                return Server.App.Store.FindAccount("0@gen").Heroes.Single().Saved[eventName];
-            }
-
-            public void Dispose()
-            {
-                Server.Dispose();
             }
         }
 
@@ -50,23 +36,23 @@ namespace Game.Tests.Genius
         private PlayerProcess Enter(string upgrade = "{\"CurrentLevel\":0,\"OnReborn\":false,\"TaskIDList\":[1,2],\"TaskValueList\":[0,0]}",
             int totalHonour = 100, int stage = 30)
         {
-            var common = hero.Saved("heroCommonData");
+            // The saves of the last run's quit are all handled once its session is closed.
+            SpinWait.SpinUntil(() => hero.Server.App.SessionOf(hero.Record) == null, 10000);
+            var common = hero.Common;
             common["CurMaxStage"] = stage;
             common["CurLevel"] = 45;
             common["CurrentHonour"] = 100;
             common["TotalHonour"] = totalHonour;
             common["Gold"] = 500000.0;
             common["Diamond"] = 1000;
-            var saved = hero.Server.App.Store.FindAccount("0@gen").Heroes.Single().Saved;
+            var saved = hero.Record.Saved;
             saved["gameStatisticData"] = GameSession.Obj("GameStatisticData", "{\"MaxStage\":" + stage + "}");
             saved["heroSkillData"] = GameSession.Obj("SkillData", "[{\"ID\":401,\"CurrentLevel\":1,\"IsSelect\":false},{\"ID\":402,\"CurrentLevel\":1,\"IsSelect\":true}]",
                 "SkillSlotData", "[{\"SlotID\":2,\"SkillID\":402}]");
             saved["heroGeniusData"] = GameSession.Obj("GeniusData", "[{\"ID\":1,\"CurLevel\":1,\"IsEquiped\":true},{\"ID\":4,\"CurLevel\":1,\"IsEquiped\":false}]",
                 "GeniusSlotData", "[{\"SlotID\":1,\"GeniusID\":1}]", "GeniusFragData", "[{\"GeniusID\":1,\"CurNum\":50}]", "GeniusChestData", "[]");
             saved["upgradeData"] = GameSession.Obj("UpgradeData", upgrade);
-            var player = new PlayerProcess(hero.Server.Url, "gen");
-            StartSteps.EnterWithFirstHero(player);
-            return player;
+            return hero.Enter();
         }
 
         private void Until(Func<JsonData> saved, Func<JsonData, bool> holds)
@@ -88,7 +74,7 @@ namespace Game.Tests.Genius
                 player.ShowWith("SkillWindow", "label: Mage Skill 1  Lv1");
                 player.Send("click SkillWindow/skill1/btn_upgrade");
                 Assert.Contains("label: 80", player.ShowWith("SkillWindow", "label: Mage Skill 1  Lv2"));
-                Until(() => hero.Saved("heroSkillData"), s => s["SkillData"].ToString().Contains("{\"ID\":401,\"CurrentLevel\":2,\"IsSelect\":true}")
+                Until(() => hero.Record.Saved["heroSkillData"], s => s["SkillData"].ToString().Contains("{\"ID\":401,\"CurrentLevel\":2,\"IsSelect\":true}")
                     && s["SkillSlotData"].ToString().Contains("{\"SlotID\":1,\"SkillID\":401}"));
             }
         }
@@ -110,8 +96,8 @@ namespace Game.Tests.Genius
                 player.Send("click UnlockSkillPopup/UnlockSkillItem0/btn_unlock");
                 Assert.True(SpinWait.SpinUntil(() => !player.Show("UnlockSkillPopup").Contains("Mage Skill 3"), 10000));
                 Assert.Contains("label: Mage Skill 4", player.Show("UnlockSkillPopup"));
-                Until(() => hero.Saved("heroSkillData"), s => s["SkillData"].ToString().Contains("\"ID\":403"));
-                Assert.DoesNotContain("\"ID\":404", hero.Saved("heroSkillData")["SkillData"].ToString());
+                Until(() => hero.Record.Saved["heroSkillData"], s => s["SkillData"].ToString().Contains("\"ID\":403"));
+                Assert.DoesNotContain("\"ID\":404", hero.Record.Saved["heroSkillData"]["SkillData"].ToString());
             }
         }
 
@@ -138,7 +124,7 @@ namespace Game.Tests.Genius
                 player.ShowWith("ChooseGeniusPopup", "label: Master  1 level");
                 player.Send("click ChooseGeniusPopup/ChangeGeniusItem1/btn_choose");
                 player.ShowWith("GeniusWindow", "label: Master  1 level");
-                Until(() => hero.Saved("heroGeniusData"), g => g["GeniusSlotData"].ToString() == "[{\"SlotID\":1,\"GeniusID\":4}]"
+                Until(() => hero.Record.Saved["heroGeniusData"], g => g["GeniusSlotData"].ToString() == "[{\"SlotID\":1,\"GeniusID\":4}]"
                     && g["GeniusData"].ToString().Contains("{\"ID\":1,\"CurLevel\":2"));
                 player.Send("click GeniusWindow/btn_getGenius");
                 player.Show("StoreWindow");
@@ -196,7 +182,7 @@ namespace Game.Tests.Genius
                 player.ShowWith("ChooseGeniusPopup", "label: Master  1 level");
                 player.Send("click ChooseGeniusPopup/ChangeGeniusItem0/btn_choose");
                 player.ShowWith("ShortPopUpWindow", "Geniuses cannot be changed during a boss fight.");
-                Assert.Equal("[{\"SlotID\":1,\"GeniusID\":1}]", hero.Saved("heroGeniusData")["GeniusSlotData"].ToString());
+                Assert.Equal("[{\"SlotID\":1,\"GeniusID\":1}]", hero.Record.Saved["heroGeniusData"]["GeniusSlotData"].ToString());
             }
         }
 
@@ -211,7 +197,7 @@ namespace Game.Tests.Genius
                 player.Send("click UpgradeWindow/btn_upgrade");
                 player.Send("click UpgradeWindow/UpgradeTaskItem1/btn_go");
                 Assert.DoesNotContain("[UpgradeRewardPopup]", player.Show("FightWindow"));
-                Assert.Contains("\"CurrentLevel\":0", hero.Saved("upgradeData")["UpgradeData"].ToString());
+                Assert.Contains("\"CurrentLevel\":0", hero.Record.Saved["upgradeData"]["UpgradeData"].ToString());
             }
         }
 
@@ -226,7 +212,7 @@ namespace Game.Tests.Genius
                 var popup = player.ShowWith("UpgradeRewardPopup", "label: Veteran");
                 Assert.Contains("label: 60\n  label: 80\n  label: 1\n  label: 2\n  label: Mage Skill 2", popup.Replace("\r", ""));
                 Assert.Contains("label: Finish every task to be reborn.", popup);
-                Until(() => hero.Saved("upgradeData"), u => u["UpgradeData"].ToString().Contains("\"CurrentLevel\":1"));
+                Until(() => hero.Record.Saved["upgradeData"], u => u["UpgradeData"].ToString().Contains("\"CurrentLevel\":1"));
             }
         }
 
@@ -246,7 +232,7 @@ namespace Game.Tests.Genius
                 player.ShowWithout("RevivalRulePopup");
                 player.Send("click UpgradeWindow/btn_upgrade");
                 Assert.Contains("label: x1", player.ShowWith("RebornPopup", "label: Master"));
-                Until(() => hero.Saved("heroCommonData"), c => (int)c["Diamond"] == 1050 && (int)c["CurMaxStage"] == 1);
+                Until(() => hero.Record.Saved["heroCommonData"], c => (int)c["Diamond"] == 1050 && (int)c["CurMaxStage"] == 1);
             }
         }
     }
