@@ -10,7 +10,7 @@ namespace Game.Tests.Guild
     /// <summary>The guild tasks, genius gifts and the world boss fight (J101-J103) of two heroes at stage 30 in one guild.</summary>
     public class GuildMemberTests : IClassFixture<GuildMemberTests.Heroes>
     {
-        public class Heroes
+        public sealed class Heroes : System.IDisposable
         {
             public readonly ServerHost Server = new ServerHost();
             public readonly HeroRecord Giver;
@@ -43,6 +43,11 @@ namespace Game.Tests.Guild
                 }
                 Giver.Saved["heroGeniusData"]["GeniusFragData"] = frags.ToJson();
                 Asker.Saved["heroGeniusData"]["GeniusData"] = "[{\"ID\":1,\"CurLevel\":1,\"IsUnlocked\":true,\"IsEquiped\":false}]";
+            }
+
+            public void Dispose()
+            {
+                Server.Dispose();
             }
         }
 

@@ -8,7 +8,7 @@ namespace Game.Tests.Guild
     /// <summary>The guild and the world boss (J88-J103) of heroes at stage 30 (the guild opens at 20, the world boss at 30).</summary>
     public class GuildTests : IClassFixture<GuildTests.Heroes>
     {
-        public class Heroes
+        public sealed class Heroes : System.IDisposable
         {
             public readonly ServerHost Server = new ServerHost();
 
@@ -36,6 +36,11 @@ namespace Game.Tests.Guild
                     guild.Members.Add(owl.HeroUUID);
                 }
                 Server.App.Store.Guilds.Add(guild);
+            }
+
+            public void Dispose()
+            {
+                Server.Dispose();
             }
         }
 
