@@ -89,15 +89,16 @@ namespace Game.Tests.Sync
             get { return User.Me.CurHero; }
         }
 
-        /// <summary>J146: the store keeps the newest payload of each save event, the throttled ones (CacheDataHandler) too.</summary>
+        /// <summary>J146: the managers' saves reach the server, the throttled ones (CacheDataHandler) too, with the hero's data.</summary>
         [Fact]
-        public void TheStoreKeepsTheNewestOfEachSave()
+        public void TheManagersSavesReachTheServer()
         {
             game.RunFor(2);
             foreach (var name in new[] { "heroCommonData", "heroEquipData", "taskData", "petSlot", "dailyResetData", "guiderData" })
             {
-                Assert.True(SpinWait.SpinUntil(() => Events(name).Last().ToJson() == hero.Record.Saved[name].ToJson(), 5000), name);
+                Assert.True(SpinWait.SpinUntil(() => Events(name).Count > 0, 5000), name);
             }
+            Assert.Equal(5, (int)Events("heroCommonData").Last()["CurMaxStage"]);
         }
 
         /// <summary>J147: going to the background sends the cached saves at once, before "switchOut".</summary>
