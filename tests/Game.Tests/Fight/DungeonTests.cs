@@ -28,6 +28,7 @@ namespace Game.Tests.Fight
         [Fact]
         public void ABeatenDungeonBossMovesTheProgressAndUnlocksTheArtifact()
         {
+            hero.WaitForLastRun();
             hero.Record.Saved["heroDungeonData"] = JsonMapper.ToObject("[{\"DungeonId\":1,\"PassStageId\":1}]");
             using (var player = hero.Enter())
             {
@@ -53,6 +54,7 @@ namespace Game.Tests.Fight
         [Fact]
         public void ALostDungeonBossKeepsTheProgress()
         {
+            hero.WaitForLastRun();
             hero.Record.Saved["heroDungeonData"] = JsonMapper.ToObject("[{\"DungeonId\":1,\"PassStageId\":2}]");
             using (var player = hero.Enter())
             {

@@ -35,12 +35,17 @@ namespace Game.Tests.Fight
         /// <summary>Sets the day's counters (the client's DailyResetData fields given) and enters the game on a new device.</summary>
         public PlayerProcess Enter(string dailyFields = "")
         {
-            // The saves of the last run's quit are all handled once its session is closed.
-            System.Threading.SpinWait.SpinUntil(() => Server.App.SessionOf(Record) == null, 10000);
+            WaitForLastRun();
             Record.Saved["dailyResetData"] = GameSession.Obj("DailyResetData", "{" + dailyFields + "}");
             var player = new PlayerProcess(Server.Url, user);
             StartSteps.EnterWithFirstHero(player);
             return player;
+        }
+
+        /// <summary>Waits until the server has handled the saves of the last run's quit: they are all in once its session is closed.</summary>
+        public void WaitForLastRun()
+        {
+            System.Threading.SpinWait.SpinUntil(() => Server.App.SessionOf(Record) == null, 10000);
         }
 
         public virtual void Dispose()

@@ -28,6 +28,7 @@ namespace Game.Tests.Fight
         [Fact]
         public void TheHeroFightsTheStageAndItsDropsReachTheServer()
         {
+            hero.WaitForLastRun();
             hero.Common["Gold"] = 0;
             // One kill's exp takes the hero past level 1's 100.
             hero.Common["CurExp"] = 99.0;

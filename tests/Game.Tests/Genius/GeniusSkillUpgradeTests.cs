@@ -36,8 +36,7 @@ namespace Game.Tests.Genius
         private PlayerProcess Enter(string upgrade = "{\"CurrentLevel\":0,\"OnReborn\":false,\"TaskIDList\":[1,2],\"TaskValueList\":[0,0]}",
             int totalHonour = 100, int stage = 30)
         {
-            // The saves of the last run's quit are all handled once its session is closed.
-            SpinWait.SpinUntil(() => hero.Server.App.SessionOf(hero.Record) == null, 10000);
+            hero.WaitForLastRun();
             var common = hero.Common;
             common["CurMaxStage"] = stage;
             common["CurLevel"] = 45;

@@ -54,7 +54,7 @@ namespace Game.Tests.Purchase
         {
             player.Send("quit");
             player.WaitForExit();
-            SpinWait.SpinUntil(() => hero.Server.App.SessionOf(hero.Record) == null, 10000);
+            hero.WaitForLastRun();
         }
 
         /// <summary>
