@@ -1,7 +1,8 @@
-// First-commit code opens this window (GuildDataManager once the player is in a guild; GuildDonateWindowUI and
-// GuildBattleMainWindowUI return to it) and no file held it: the guild's badge, name, level and members, the guild
-// boss bars (GuildBossBarUI), the guild tasks of GuildTaskManager (finish, diamond refresh, auto refresh), the members'
-// genius fragment requests (GeniusRequestItemUI), and the buttons to donate, to the guild battle map and to the world boss.
+// First-commit code opens this window (the castle's guild button through GuildDataManager once the player is in a
+// guild; GuildDonateWindowUI and GuildBattleMainWindowUI return to it) and no file held it: the guild's badge, name,
+// level and members, the guild boss bars (GuildBossBarUI), the guild tasks of GuildTaskManager (finish, diamond
+// refresh, auto refresh), the members' genius fragment requests (GeniusRequestItemUI), and the buttons to donate, to
+// the guild battle map and to the world boss.
 using System.Collections;
 using System.Collections.Generic;
 using FensaVel.UI;

@@ -58,7 +58,7 @@ namespace IxdeZo.UI
 
         void PurchaseOnce(GameObject btn)
         {
-            if (RewardHelper.IsCostAvailable(UsedItemType.Diamond, PetDrawingManager.Instance.PetOncePrice, "PetOnce", IxviVexDataLog.ConsumeChangeType.Other))
+            if (RewardHelper.IsCostAvailable(UsedItemType.Diamond, PetDrawingManager.Instance.PetOncePrice, "PetOnce", IxviVexDataLog.ConsumeChangeType.PetDrawingOne))
             {
                 PetDrawingItemInfo result = PetDrawingManager.Instance.PurchaseOnce();
                 RewardHelper.ShowPetDrawingPopUp(new List<CommonRewardData> { result.Reward }, () => PurchaseOnce(btn), "PetOnce");
@@ -68,7 +68,7 @@ namespace IxdeZo.UI
 
         void PurchaseTence(GameObject btn)
         {
-            if (RewardHelper.IsCostAvailable(UsedItemType.Diamond, PetDrawingManager.Instance.PetTencePrice, "PetTence", IxviVexDataLog.ConsumeChangeType.Other))
+            if (RewardHelper.IsCostAvailable(UsedItemType.Diamond, PetDrawingManager.Instance.PetTencePrice, "PetTence", IxviVexDataLog.ConsumeChangeType.PetDrawingTen))
             {
                 List<CommonRewardData> rewardList = new List<CommonRewardData>();
                 PetDrawingManager.Instance.PurchaseTence().ForEach(t => rewardList.Add(t.Reward));

@@ -1,5 +1,5 @@
-// First-commit code opens this popup (PvpManager, on the "getPvpRecord" reply that ArenaPageUI's btn_record asks for) and
-// no file held it: the arena fights PvpManager keeps (PvpRecordList), one line each: the other hero, won or lost, and
+// First-commit code opens this popup (ArenaPageUI's btn_record, through PvpManager on the "getPvpRecord" reply) and no
+// file held it: the arena fights PvpManager keeps (PvpRecordList), one line each: the other hero, won or lost, and
 // the rank after.
 using System.Collections;
 using FensaVel.UI;

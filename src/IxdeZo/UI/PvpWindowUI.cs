@@ -1,6 +1,6 @@
-// First-commit code opens this window (PvpManager, on the "getPvpOpponents" reply that the castle's btn_pvp and JumpTo
-// ask for) and no file held it: it hosts the arena page, ArenaPageUI (the opponents to challenge, the player's own card,
-// the rank reward), and refreshes it when PvpManager has new opponents.
+// First-commit code opens this window (the castle's btn_pvp and DoublePageUI's JumpTo, through PvpManager on the
+// "getPvpOpponents" reply) and no file held it: it hosts the arena page, ArenaPageUI (the opponents to challenge, the
+// player's own card, the rank reward), and refreshes it when PvpManager has new opponents.
 using System.Collections;
 using FensaVel.UI;
 using IxdeZo.Data;

@@ -1,5 +1,7 @@
-// The store window: shows the page the opener asks for ("Page": "Genius", "Pet", "Battle", "World"; a child "page_<name>"; none: the first page),
-// switches pages by its tab buttons ("btn_<name>" under "tabs") and remembers the window to return to ("Source").
+// First-commit code opens this window (CastleWindowUI, PetWindowUI, GeniusWindowUI, GuildBattleMainWindowUI, DoublePageUI and
+// the tips items) and no file held it: it shows the page the opener asks for ("Page": "Genius", "Pet", "Battle", "World"; a
+// child "page_<name>"; none: the first page), switches pages by its tab buttons ("btn_<name>" under "tabs") and remembers
+// the window to return to ("Source").
 using System.Collections;
 using FensaVel.UI;
 using UnityEngine;
@@ -25,7 +27,7 @@ namespace IxdeZo.UI
         {
             base.OnInitialize();
             Transform tabs = MMUIHelper.FindDeepChild(gameObject, "tabs");
-            for (int i = 0; tabs != null && i < tabs.childCount; i++)
+            for (int i = 0; i < tabs.childCount; i++)
             {
                 string page = tabs.GetChild(i).name.Substring("btn_".Length);
                 UIEventListener.Get(tabs.GetChild(i).gameObject).onClick = (GameObject button) =>

@@ -62,11 +62,8 @@ namespace IxdeZo.UI
         void RefreshBossUI()
         {
             WorldBossManager manager = WorldBossManager.Instance;
-            if (manager.CurSelectWorldBoss != null)
-            {
-                MonsterInfo boss = manager.CurSelectWorldBoss.GetWorldBoss();
-                label_name.text = boss.Name + " Lv" + (int)boss.MonsterLevel;
-            }
+            MonsterInfo boss = manager.CurSelectWorldBoss.GetWorldBoss();
+            label_name.text = boss.Name + " Lv" + (int)boss.MonsterLevel;
             label_hp.text = manager.CurWorldBossData.HPRemain + "/" + manager.CurWorldBossData.totalHP;
             label_damage.text = LocalizationHelper.FormatString("LOCAL_TEXT_CS_141", manager.MyTotalDamage.ToString());
             foreach (GameObject item in rankItems)
