@@ -84,11 +84,13 @@ namespace AndroidChannels
         }
 
         /// <summary>
-        /// The order id of a payment's parameters (the JSON the bridge passes to Pay).
+        /// The billing charges nothing: the bridge's PayResult answers failed (code -1) for the order id of the payment's
+        /// parameters (the JSON the bridge passes to Pay).
         /// </summary>
-        protected static string OrderId(object[] args)
+        protected static void PayFailed(string bridge, object[] args)
         {
-            return args.Length > 0 ? new JsonOrg.JsonObject(args[0].ToString()).GetString("orderId") : string.Empty;
+            string orderId = args.Length > 0 ? new JsonOrg.JsonObject(args[0].ToString()).GetString("orderId") : string.Empty;
+            UnitySendMessage(bridge, "PayResult", new JsonOrg.JsonObject().Put("code", -1).Put("orderId", orderId).ToString());
         }
     }
 }

@@ -12,7 +12,7 @@ namespace AndroidChannels
                     SignIn();
                     break;
                 case "Pay":
-                    UnitySendMessage("IxviVexReceiver", "PayResult", new JsonOrg.JsonObject().Put("code", -1).Put("orderId", OrderId(args)).ToString());
+                    PayFailed("IxviVexReceiver", args);
                     break;
             }
             return null;

@@ -5,6 +5,14 @@ namespace AndroidChannels
 {
     public class LinYouActivity : ChannelActivity
     {
+        /// <summary>
+        /// The scene object the bridge's answers go to.
+        /// </summary>
+        protected virtual string Bridge
+        {
+            get { return "LinYouSDKBrige"; }
+        }
+
         public override object Call(string method, object[] args)
         {
             switch (method)
@@ -13,14 +21,14 @@ namespace AndroidChannels
                     SignIn();
                     break;
                 case "Pay":
-                    UnitySendMessage("LinYouSDKBrige", "PayResult", new JsonOrg.JsonObject().Put("code", -1).Put("orderId", OrderId(args)).ToString());
+                    PayFailed(Bridge, args);
                     break;
                 case "Logout":
                 case "SwitchAccount":
                     SignOut();
                     break;
                 case "ExitGame":
-                    UnitySendMessage("LinYouSDKBrige", "ExitGameMenu", string.Empty);
+                    UnitySendMessage(Bridge, "ExitGameMenu", string.Empty);
                     break;
             }
             return null;
@@ -28,12 +36,12 @@ namespace AndroidChannels
 
         public override void SignIn()
         {
-            UnitySendMessage("LinYouSDKBrige", "LoginResult", Token(UserName));
+            UnitySendMessage(Bridge, "LoginResult", Token(UserName));
         }
 
         public override void SignOut()
         {
-            UnitySendMessage("LinYouSDKBrige", "LogoutSuccess", string.Empty);
+            UnitySendMessage(Bridge, "LogoutSuccess", string.Empty);
         }
     }
 }

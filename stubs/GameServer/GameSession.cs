@@ -680,14 +680,11 @@ namespace GameServer
                 return;
             }
             // A hero that has saved no stage is on the first.
-            int stage = 1;
-            if (target.Saved.ContainsKey("heroCommonData") && target.Saved["heroCommonData"].ContainsKey("CurMaxStage"))
-            {
-                int.TryParse(target.Saved["heroCommonData"]["CurMaxStage"].ToString(), out stage);
-            }
+            var guild = app.Store.GuildOf(target.HeroUUID);
             await Reply("getPlayerInfo", Obj("isSuccess", true, "playerInfo", Obj("HeroUUID", target.HeroUUID, "Power", target.UserHeroPower,
-                "Name", target.UserHeroName, "HeroType", target.HeroType, "CurLevel", target.UserHeroLevel, "PvpRank", 0, "CardType", 0,
-                "Privilege", 0, "UpgradeLevel", 0, "CurMaxStage", stage, "BonusScore", 0, "guildSimpleData", Obj("isInGuild", false))));
+                "Name", target.UserHeroName, "HeroType", target.HeroType, "CurLevel", target.UserHeroLevel, "PvpRank", target.PvpRank, "CardType", 0,
+                "Privilege", 0, "UpgradeLevel", 0, "CurMaxStage", Math.Max(Ranks.MaxStage(target), 1), "BonusScore", target.BonusScore,
+                "guildSimpleData", guild == null ? Obj("isInGuild", false) : Obj("isInGuild", true, "GuildName", guild.GuildName, "GuildIconID", guild.GuildIconID))));
         }
 
         /// <summary>A red pack: its diamonds go out in TotalNum equal shares (the last takes what is left); its line goes to the room.</summary>
@@ -1248,10 +1245,9 @@ namespace GameServer
             foreach (var uuid in guild.Members)
             {
                 var member = app.Store.FindHero(uuid);
-                var common = member.Saved.ContainsKey("heroCommonData") ? member.Saved["heroCommonData"] : EmptyObject();
                 members.Add(Obj("HeroUUID", uuid, "Name", member.UserHeroName, "HeroType", member.HeroType, "CurLevel", member.UserHeroLevel,
                     "Power", member.UserHeroPower, "Author", Author(guild, uuid), "OfflineTime", member.LastTime, "CardType", 0, "Privilege", 0,
-                    "GuildBossDamage", guild.MemberBossDamage.ContainsKey(uuid) ? guild.MemberBossDamage[uuid] : 0L, "UpgradeLevel", 0, "CurMaxStage", common.ContainsKey("CurMaxStage") ? common["CurMaxStage"].ToString() : "1"));
+                    "GuildBossDamage", guild.MemberBossDamage.ContainsKey(uuid) ? guild.MemberBossDamage[uuid] : 0L, "UpgradeLevel", 0, "CurMaxStage", Math.Max(Ranks.MaxStage(member), 1)));
             }
             return Obj("IsInGuild", true, "GuildID", guild.GuildID, "GuildName", guild.GuildName, "GuildIconID", guild.GuildIconID,
                 "GuildLevel", guild.GuildLevel, "MyAuthor", Author(guild, hero.HeroUUID), "GuildEXP", guild.GuildEXP, "EXPNeeded", ExpNeeded(guild),

@@ -133,8 +133,8 @@ namespace GameServer
             return board == "stage" ? MaxStage(hero) : board == "power" ? hero.UserHeroPower : hero.BonusScore;
         }
 
-        /// <summary>The best stage the hero's client saved (heroCommonData.CurMaxStage).</summary>
-        private static int MaxStage(HeroRecord hero)
+        /// <summary>The best stage the hero's client saved (heroCommonData.CurMaxStage); 0 when it saved none.</summary>
+        public static int MaxStage(HeroRecord hero)
         {
             JsonData common;
             int stage;
