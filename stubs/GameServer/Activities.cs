@@ -186,7 +186,7 @@ namespace GameServer
                 case "累计登陆":
                     return hero.LoginDays.Count;
                 case "每日消费":
-                    return hero.DiamondsSpent.TryGetValue(DateTime.UtcNow.ToString("yyyy-MM-dd"), out spent) ? spent : 0;
+                    return hero.DiamondsSpent.TryGetValue(Clock.Today(), out spent) ? spent : 0;
                 case "累计消费":
                     spent = 0;
                     foreach (int day in hero.DiamondsSpent.Values)

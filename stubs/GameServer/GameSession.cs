@@ -136,7 +136,7 @@ namespace GameServer
                 while (socket.State == WebSocketState.Open && !stop.IsCancellationRequested)
                 {
                     await Task.Delay(1000, stop);
-                    string today = DateTime.UtcNow.ToString("yyyy-MM-dd");
+                    string today = Clock.Today();
                     if (hero != null && hero.DailyResetDay != today && toldDay != today)
                     {
                         toldDay = today;
@@ -214,7 +214,7 @@ namespace GameServer
                     // The client has applied the daily reset; the next login of the day does not ask again.
                     if (hero != null)
                     {
-                        hero.DailyResetDay = DateTime.UtcNow.ToString("yyyy-MM-dd");
+                        hero.DailyResetDay = Clock.Today();
                         app.Store.Write();
                     }
                     break;
@@ -314,7 +314,7 @@ namespace GameServer
                 case "logConsumeMoney":
                     if (hero != null)
                     {
-                        string day = DateTime.UtcNow.ToString("yyyy-MM-dd");
+                        string day = Clock.Today();
                         int spent;
                         hero.DiamondsSpent.TryGetValue(day, out spent);
                         hero.DiamondsSpent[day] = spent + (int)data["count"];
@@ -680,11 +680,10 @@ namespace GameServer
                 return;
             }
             // A hero that has saved no stage is on the first.
-            var guild = app.Store.GuildOf(target.HeroUUID);
             await Reply("getPlayerInfo", Obj("isSuccess", true, "playerInfo", Obj("HeroUUID", target.HeroUUID, "Power", target.UserHeroPower,
                 "Name", target.UserHeroName, "HeroType", target.HeroType, "CurLevel", target.UserHeroLevel, "PvpRank", target.PvpRank, "CardType", 0,
                 "Privilege", 0, "UpgradeLevel", 0, "CurMaxStage", Math.Max(Ranks.MaxStage(target), 1), "BonusScore", target.BonusScore,
-                "guildSimpleData", guild == null ? Obj("isInGuild", false) : Obj("isInGuild", true, "GuildName", guild.GuildName, "GuildIconID", guild.GuildIconID))));
+                "guildSimpleData", GuildSimpleData(target))));
         }
 
         /// <summary>A red pack: its diamonds go out in TotalNum equal shares (the last takes what is left); its line goes to the room.</summary>
@@ -869,7 +868,7 @@ namespace GameServer
             account = owner;
             hero = found;
             // The refresh that follows tells the client of a new day (needRefreshCommonData).
-            toldDay = DateTime.UtcNow.ToString("yyyy-MM-dd");
+            toldDay = Clock.Today();
             await Reply("reConnect", Obj("isSuccess", true));
         }
 
@@ -879,7 +878,7 @@ namespace GameServer
         /// </summary>
         private JsonData HeroState(JsonData reply)
         {
-            string today = DateTime.UtcNow.ToString("yyyy-MM-dd");
+            string today = Clock.Today();
             bool newDay = hero.DailyResetDay != today;
             if (newDay)
             {
@@ -902,10 +901,8 @@ namespace GameServer
             reply["createdTime"] = account.CreatedTime.ToString("yyyy-MM-dd HH:mm:ss");
             reply["DressLastRefreshTime"] = "";
             reply["emailData"] = MailList();
-            reply["invadeInfo"] = Obj("BonusScore", hero.BonusScore, "WinCount", hero.WinCount, "LoseCount", hero.LoseCount);
-            var guild = app.Store.GuildOf(hero.HeroUUID);
-            reply["guildSimpleData"] = guild == null ? Obj("isInGuild", false) : Obj("isInGuild", true, "GuildName", guild.GuildName,
-                "GuildIconID", guild.GuildIconID, "GuildLevel", guild.GuildLevel, "Author", Author(guild, hero.HeroUUID));
+            reply["invadeInfo"] = InvadeInfo(hero);
+            reply["guildSimpleData"] = GuildSimpleData(hero);
             reply["RoomId"] = 1;
             reply["RoomName"] = "World";
             reply["Author"] = "normal";
@@ -987,6 +984,12 @@ namespace GameServer
             return row;
         }
 
+        /// <summary>The hero's invasion record ("invadeInfo").</summary>
+        private static JsonData InvadeInfo(HeroRecord h)
+        {
+            return Obj("BonusScore", h.BonusScore, "WinCount", h.WinCount, "LoseCount", h.LoseCount);
+        }
+
         /// <summary>
         /// Invasions: the ghost offered is another hero of the store; invading one that is online pushes "invaded" to it,
         /// so it defends; the winner of a fight gains 10 score and a win, the loser a loss.
@@ -996,7 +999,7 @@ namespace GameServer
             switch (eventName)
             {
                 case "getInvadeInfo":
-                    await Reply(eventName, Obj("isSuccess", true, "invadeInfo", Obj("BonusScore", hero.BonusScore, "WinCount", hero.WinCount, "LoseCount", hero.LoseCount)));
+                    await Reply(eventName, Obj("isSuccess", true, "invadeInfo", InvadeInfo(hero)));
                     break;
                 case "getAnInvade":
                     var others = app.Store.AllHeroes().FindAll(h => h != hero);
@@ -1181,7 +1184,7 @@ namespace GameServer
         /// <summary>The hero's guild boss fights left today; a new day clears the guild's fights.</summary>
         private int BossChances(GuildRecord guild)
         {
-            string today = DateTime.UtcNow.ToString("yyyy-MM-dd");
+            string today = Clock.Today();
             if (guild.BossDay != today)
             {
                 guild.BossDay = today;
@@ -1209,6 +1212,14 @@ namespace GameServer
             return guild.GuildLevel * 100;
         }
 
+        /// <summary>The hero's guild as its card shows it ("guildSimpleData").</summary>
+        private JsonData GuildSimpleData(HeroRecord h)
+        {
+            var guild = app.Store.GuildOf(h.HeroUUID);
+            return guild == null ? Obj("isInGuild", false) : Obj("isInGuild", true, "GuildName", guild.GuildName,
+                "GuildIconID", guild.GuildIconID, "GuildLevel", guild.GuildLevel, "Author", Author(guild, h.HeroUUID));
+        }
+
         private static string Author(GuildRecord guild, string heroUUID)
         {
             return guild.Members[0] == heroUUID ? "President" : "Member";
@@ -1217,7 +1228,7 @@ namespace GameServer
         /// <summary>The hero's donation level of today in the guild (0: none yet); a new day clears the guild's log.</summary>
         private static int DonatedToday(GuildRecord guild, string heroName)
         {
-            string today = DateTime.UtcNow.ToString("yyyy-MM-dd");
+            string today = Clock.Today();
             if (guild.DonateDay != today)
             {
                 guild.DonateDay = today;

@@ -54,7 +54,7 @@ namespace GameServer
         /// <summary>A new day (UTC) clears the guild's gifts.</summary>
         private static void Today(GuildRecord guild)
         {
-            string today = DateTime.UtcNow.ToString("yyyy-MM-dd");
+            string today = Clock.Today();
             if (guild.GiftDay != today)
             {
                 guild.GiftDay = today;

@@ -120,7 +120,7 @@ namespace GameServer
             int spent = 0;
             foreach (var day in hero.DiamondsSpent)
             {
-                if (board == "getAllCostRank" || (board == "getOneCostRank" && day.Key == DateTime.UtcNow.ToString("yyyy-MM-dd")))
+                if (board == "getAllCostRank" || (board == "getOneCostRank" && day.Key == Clock.Today()))
                 {
                     spent += day.Value;
                 }

@@ -448,5 +448,11 @@ namespace GameServer
         {
             return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         }
+
+        /// <summary>Today's date (UTC, yyyy-MM-dd), the day the daily counters and records belong to.</summary>
+        public static string Today()
+        {
+            return DateTime.UtcNow.ToString("yyyy-MM-dd");
+        }
     }
 }

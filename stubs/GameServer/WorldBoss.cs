@@ -49,7 +49,7 @@ namespace GameServer
         /// <summary>Today's boss; a new day (UTC) brings it back whole.</summary>
         private static WorldBossRecord Today(Store store)
         {
-            string today = DateTime.UtcNow.ToString("yyyy-MM-dd");
+            string today = Clock.Today();
             if (store.WorldBoss.Day != today)
             {
                 store.WorldBoss = new WorldBossRecord { Day = today };
