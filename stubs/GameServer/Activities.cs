@@ -180,20 +180,14 @@ namespace GameServer
         /// </summary>
         private static int CurrentValue(HeroRecord hero, string model)
         {
-            int spent;
             switch (model)
             {
                 case "累计登陆":
                     return hero.LoginDays.Count;
                 case "每日消费":
-                    return hero.DiamondsSpent.TryGetValue(Clock.Today(), out spent) ? spent : 0;
+                    return DiamondsSpent(hero, true);
                 case "累计消费":
-                    spent = 0;
-                    foreach (int day in hero.DiamondsSpent.Values)
-                    {
-                        spent += day;
-                    }
-                    return spent;
+                    return DiamondsSpent(hero, false);
                 case "每日充值":
                     return Purchases.DiamondsBought(hero, true);
                 case "累计充值":
@@ -207,6 +201,20 @@ namespace GameServer
                     return hero.OtherRewards["develop_fund"].Contains("\"IsPurchase\":true") ? hero.UserHeroLevel : 0;
             }
             return 0;
+        }
+
+        /// <summary>The diamonds the hero spent (logConsumeMoney), today or in all: the spending activities' and boards' measure.</summary>
+        public static int DiamondsSpent(HeroRecord hero, bool today)
+        {
+            int spent = 0;
+            foreach (var day in hero.DiamondsSpent)
+            {
+                if (!today || day.Key == Clock.Today())
+                {
+                    spent += day.Value;
+                }
+            }
+            return spent;
         }
     }
 }

@@ -117,15 +117,7 @@ namespace GameServer
             {
                 return Purchases.DiamondsBought(hero, board == "getOnePurchaseRank");
             }
-            int spent = 0;
-            foreach (var day in hero.DiamondsSpent)
-            {
-                if (board == "getAllCostRank" || (board == "getOneCostRank" && day.Key == Clock.Today()))
-                {
-                    spent += day.Value;
-                }
-            }
-            return spent;
+            return Activities.DiamondsSpent(hero, board == "getOneCostRank");
         }
 
         private static int Value(HeroRecord hero, string board)
