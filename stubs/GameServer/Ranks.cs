@@ -117,15 +117,7 @@ namespace GameServer
             {
                 return Purchases.DiamondsBought(hero, board == "getOnePurchaseRank");
             }
-            int spent = 0;
-            foreach (var day in hero.DiamondsSpent)
-            {
-                if (board == "getAllCostRank" || (board == "getOneCostRank" && day.Key == DateTime.UtcNow.ToString("yyyy-MM-dd")))
-                {
-                    spent += day.Value;
-                }
-            }
-            return spent;
+            return Activities.DiamondsSpent(hero, board == "getOneCostRank");
         }
 
         private static int Value(HeroRecord hero, string board)
@@ -133,8 +125,8 @@ namespace GameServer
             return board == "stage" ? MaxStage(hero) : board == "power" ? hero.UserHeroPower : hero.BonusScore;
         }
 
-        /// <summary>The best stage the hero's client saved (heroCommonData.CurMaxStage).</summary>
-        private static int MaxStage(HeroRecord hero)
+        /// <summary>The best stage the hero's client saved (heroCommonData.CurMaxStage); 0 when it saved none.</summary>
+        public static int MaxStage(HeroRecord hero)
         {
             JsonData common;
             int stage;
