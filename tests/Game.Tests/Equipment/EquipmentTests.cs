@@ -223,12 +223,7 @@ namespace Game.Tests.Equipment
             hero.Saved("heroFashionData")["WearFashionData"] = "[{\"FashionId\":401}]";
             using (var player = hero.Enter())
             {
-                player.Send("click BagWindow/item_5/btn_from");
-                player.ShowWith("ItemFromDetailPopup", "label: 20 diamonds for one");
-                player.Send("click ItemFromDetailPopup/btn_diamondTip");
-                player.ShowWith("ShortPopUpWindow", "Bought.");
-                hero.WaitForSave("heroItemData", e => e["ItemData"].ToString().Contains(",5#2,"));
-                player.Send("click ItemFromDetailPopup/btn_close");
+                // The melt question first, before the fight behind drops gear whose own question would take its place.
                 player.Send("click BagWindow/btn_melt");
                 player.Send("click MeltWindow/btn_startMelt");
                 player.Send("click NormalMessagePopup/btn_no");
@@ -238,6 +233,12 @@ namespace Game.Tests.Equipment
                 hero.WaitForSave("heroCommonData", e => (int)e["BagCapacity"] == 60);
                 player.Send("click HeroDetailWindow/fashion_Helmet");
                 Assert.Contains("label: HP+1%", player.Show("FashionShowPopup"));
+                player.Send("click MenuFixWindow/btn_bag");
+                player.Send("click BagWindow/item_5/btn_from");
+                player.ShowWith("ItemFromDetailPopup", "label: 20 diamonds for one");
+                player.Send("click ItemFromDetailPopup/btn_diamondTip");
+                player.ShowWith("ShortPopUpWindow", "Bought.");
+                hero.WaitForSave("heroItemData", e => e["ItemData"].ToString().Contains(",5#2,"));
             }
         }
 
