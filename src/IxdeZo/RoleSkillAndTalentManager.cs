@@ -29,12 +29,14 @@ namespace IxdeZo
         }
 
         /// <summary>
-        /// In PVP-like fights the hero gets the same extra HP as the opponent.
+        /// In PVP-like fights the hero gets the same extra HP as the opponent and, like the opponent, starts the fight
+        /// with full HP rather than what the stage left it.
         /// </summary>
         public void DealPVPHPBuff()
         {
             pvpHPBonus = (float)Singleton<CommonData>.Instance.PVPDefenceHPBonus;
             Apply();
+            IxdeZo.Utils.Singleton<RoleManager>.Instance.MyHero().RestoreHP(1f);
         }
 
         public void CancelPVPHPBuff()

@@ -914,8 +914,9 @@ namespace GameServer
         /// <summary>
         /// The arena: every hero of the store stands on one ladder (a hero not placed yet joins at its foot); the opponents
         /// are the three nearest above the hero (or below, at the top), a won fight against a higher one swaps the two
-        /// places, and both heroes keep the fight in their records. The rank reward (rewardDiamond, rewardHonour) is 0:
-        /// the client holds no table for it (RankPrizeData has no fields or rows) and this stand-in invents none.
+        /// places, both heroes keep the fight in their records, and the damage the attacker dealt is added to its PvP damage
+        /// (the damage race). The rank reward (rewardDiamond, rewardHonour) is 0: the client holds no table for it
+        /// (RankPrizeData has no fields or rows) and this stand-in invents none.
         /// </summary>
         private async Task Pvp(string eventName, JsonData data)
         {
@@ -947,6 +948,7 @@ namespace GameServer
                         target.PvpRank = hero.PvpRank;
                         hero.PvpRank = rank;
                     }
+                    hero.PvpDamage += long.Parse(data["Damage"].ToString());
                     hero.PvpRecords.Add(Obj("Name", target.UserHeroName, "IsAttack", true, "IsWin", isWin, "Rank", hero.PvpRank).ToJson());
                     target.PvpRecords.Add(Obj("Name", hero.UserHeroName, "IsAttack", false, "IsWin", !isWin, "Rank", target.PvpRank).ToJson());
                     app.Store.Write();

@@ -1,5 +1,5 @@
 // Stand-in for the game server's leaderboards: the heroes the store holds, ordered by power, stage, invasion bonus score,
-// pet lottery score or diamonds bought or spent, and the guilds, by their members' power or their guild battle MMR.
+// pet lottery score, arena damage or diamonds bought or spent, and the guilds, by their members' power or their guild battle MMR.
 using System;
 using System.Collections.Generic;
 using LitJson;
@@ -57,14 +57,15 @@ namespace GameServer
             return GameSession.Obj("isSuccess", true, "Rank", rows, "Value", me == null ? 0 : Spent(me, board), "myRank", heroes.IndexOf(me) + 1);
         }
 
-        /// <summary>The PvP damage board ("pvpRank" rows with PvpDamage, "myRank"): no PvP damage is kept here, every hero has 0.</summary>
+        /// <summary>The PvP damage board ("pvpRank" rows with PvpDamage, "myRank"): every hero by the damage its arena attacks dealt, highest first.</summary>
         public static JsonData PvpDamageBoard(Store store, HeroRecord me)
         {
             var heroes = store.AllHeroes();
+            heroes.Sort((a, b) => b.PvpDamage.CompareTo(a.PvpDamage));
             var rows = GameSession.EmptyArray();
             for (int i = 0; i < heroes.Count; i++)
             {
-                rows.Add(GameSession.Obj("HeroUUID", heroes[i].HeroUUID, "Name", heroes[i].UserHeroName, "PvpDamage", 0, "PvpRank", i + 1));
+                rows.Add(GameSession.Obj("HeroUUID", heroes[i].HeroUUID, "Name", heroes[i].UserHeroName, "PvpDamage", heroes[i].PvpDamage, "PvpRank", i + 1));
             }
             return GameSession.Obj("isSuccess", true, "pvpRank", rows, "myRank", heroes.IndexOf(me) + 1);
         }

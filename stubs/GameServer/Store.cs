@@ -39,9 +39,10 @@ namespace GameServer
         public List<string> CodesUsed = new List<string>();
         /// <summary>The hero's pet lottery score (recordPetActivity).</summary>
         public int PetActivityScore;
-        /// <summary>The hero's place on the arena ladder (0: not placed yet) and its arena fights, newest last (JSON texts).</summary>
+        /// <summary>The hero's place on the arena ladder (0: not placed yet), its arena fights, newest last (JSON texts), and the damage its attacks dealt.</summary>
         public int PvpRank;
         public List<string> PvpRecords = new List<string>();
+        public long PvpDamage;
         /// <summary>The hero's invasion score and its won and lost invasion fights.</summary>
         public int BonusScore;
         public int WinCount;

@@ -38,10 +38,16 @@ namespace IxdeZo.Data
         /// </summary>
         public PvpHeroInfo CurrentOpponent;
 
+        /// <summary>
+        /// The damage the player's hero dealt in the current fight (DamageAccount's "PvpDamageAccount").
+        /// </summary>
+        public long FightDamageCount;
+
         [SingletonData("InitEventListener", new string[0])]
         public override void InitEventListener()
         {
             MonoSingleton<ServerManager>.Instance.OnServerMessageEvent += OnServerMessage;
+            Singleton<MessageManager>.Instance.AddListener(DataEventHandler, "Data");
         }
 
         [SingletonData("NewHeroData", new string[0])]
@@ -53,6 +59,15 @@ namespace IxdeZo.Data
             RankRewardDiamond = 0;
             RankReawerdHonour = 0;
             CurrentOpponent = null;
+            FightDamageCount = 0;
+        }
+
+        private void DataEventHandler(string key, System.Collections.Hashtable hash)
+        {
+            if (key == "PvpDamageAccount")
+            {
+                FightDamageCount += (int)(float)hash["newValue"];
+            }
         }
 
         /// <summary>
@@ -83,7 +98,7 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Reports the fight's result; the reply brings the new rank.
+        /// Reports the fight's result and the damage dealt; the reply brings the new rank.
         /// </summary>
         public void OnPvpFightEnd(bool isWin)
         {
@@ -94,6 +109,7 @@ namespace IxdeZo.Data
             JsonData data = new JsonData();
             data["TargetUUID"] = CurrentOpponent.HeroUUID;
             data["IsWin"] = isWin;
+            data["Damage"] = FightDamageCount;
             Send("pvpResult", data);
         }
 
@@ -144,6 +160,7 @@ namespace IxdeZo.Data
                     HeroType type = (HeroType)Enum.Parse(typeof(HeroType), opponent["HeroType"].ToString());
                     CurrentOpponent = new PvpHeroInfo(Singleton<HeroManager>.Instance.HeroTypeDic[type].GetCopy());
                     CurrentOpponent.RefreshPVPData(opponent);
+                    FightDamageCount = 0;
                     Singleton<DailyDataManager>.Instance.LeftPvpRushTime = (int)Singleton<DailyDataManager>.Instance.LeftPvpRushTime - 1;
                     IxdeZo.Utils.Singleton<StageShell>.Instance.StartPVPFight();
                     Singleton<MMUIManager>.Instance.CloseWindow("PvpWindow");
