@@ -26,6 +26,16 @@ namespace IxdeZo.Data
                         Singleton<MMUIManager>.Instance.OpenWindow("GuildCreateJoinWindow");
                     }
                     break;
+                case "PetCultivateWindow":
+                    if (Singleton<PetManager>.Instance.CurrentPetList.Count == 0)
+                    {
+                        MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_642"));
+                    }
+                    else
+                    {
+                        Singleton<MMUIManager>.Instance.OpenWindow(windowKey);
+                    }
+                    break;
                 case "WorldBossWindow":
                     Singleton<WorldBossManager>.Instance.OpenBaseWindow();
                     break;

@@ -56,7 +56,7 @@ namespace IxdeZo.UI
             for (int i = 0; i < rewardList.Count; i++)
             {
                 GameObject item = RewardHelper.AddPrefab(rewardGrid, Instantiate(rewardItem), Vector3.one, new Vector3(0, -40 * i, 0));
-                item.GetComponent<UILabel>().text = rewardList[i].ToString();
+                item.GetComponent<UILabel>().text = LocalizationHelper.FormatString("LOCAL_TEXT_CS_333", rewardList[i].Value.ToString(), RewardIconHelper.GetRewardName(rewardList[i]));
             }
         }
     }

@@ -33,7 +33,9 @@ namespace IxdeZo.UI
             foreach (PetStoreItemInfo item in PetStoreManager.Instance.PetStoreItemList.Values)
             {
                 GameObject row = RewardHelper.AddPrefab(storeGrid, Instantiate(storeItem), Vector3.one, new Vector3(0, -60 * i++, 0));
-                MMUIHelper.FindDeepChild<UILabel>(row, "label_name").text = item.ToString();
+                StoreItemIconHelper.ShowReward(item, MMUIHelper.FindDeepChild<UISprite>(row, "icon"), MMUIHelper.FindDeepChild<UISprite>(row, "frame"),
+                    MMUIHelper.FindDeepChild<UILabel>(row, "label_name"));
+                MMUIHelper.FindDeepChild<UILabel>(row, "label_num").text = MMUIHelper.BuildString("x", item.Value);
                 MMUIHelper.FindDeepChild<UILabel>(row, "label_price").text = item.Price.ToString();
                 PetStoreItemInfo thisItem = item;
                 UIEventListener.Get(MMUIHelper.FindDeepChild(row, "btn_buy").gameObject).onClick = (GameObject button) =>

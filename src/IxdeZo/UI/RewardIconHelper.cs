@@ -60,50 +60,68 @@ namespace IxdeZo.UI
         /// </summary>
         public static void ShowReward(CommonRewardData reward, UISprite icon, UISprite frame, UILabel label_name)
         {
-            string name;
             switch (reward.RewardType)
             {
                 case CommonRewardType.Item:
                     icon.spriteName = ItemUIUtil.GetItemSpriteName(reward.Item);
                     frame.spriteName = ItemUIUtil.GetItemFrameSpriteName(reward.Item);
-                    name = reward.Item.LocalName;
                     break;
                 case CommonRewardType.Genius:
                 case CommonRewardType.GeniusFrag:
                     icon.spriteName = GeniusUIUtil.GetGeniusIconSprite(reward.Genius);
                     frame.spriteName = GeniusUIUtil.GetGeniusFrameSprite(reward.Genius);
-                    name = reward.Genius.LocalName;
                     break;
                 case CommonRewardType.Pet:
                 case CommonRewardType.PetFrag:
                     icon.spriteName = PetUIUtil.GetPetIconName(reward.pet);
                     frame.spriteName = PetUIUtil.GetPetFrameName(reward.pet);
-                    name = reward.pet.LocalName;
                     break;
                 case CommonRewardType.Fashion:
                     icon.spriteName = EquipUIUtil.GetFashionSpriteName(reward.fashion);
                     frame.spriteName = EquipUIUtil.GetFashionFrameName(reward.fashion);
-                    name = reward.fashion.LocalName;
                     break;
                 case CommonRewardType.Equip:
                     icon.spriteName = EquipUIUtil.GetEquipSpriteName(reward.Equip);
                     frame.spriteName = EquipUIUtil.GetEquipFrameSpriteName(reward.Equip);
-                    name = reward.Equip.LocalName;
                     break;
                 case CommonRewardType.Jewel:
                     icon.spriteName = JewelUIUtil.GetJewelSpriteName(reward.jewel);
                     frame.spriteName = JewelUIUtil.GetJewelFrameName(reward.jewel);
-                    name = reward.jewel.LocalName;
                     break;
                 default:
                     icon.spriteName = GetCurrencySpriteName(reward.RewardType);
                     frame.spriteName = GetCurrencyFrameName(reward.RewardType);
-                    name = GetCurrencyName(reward.RewardType);
                     break;
             }
             if (label_name != null)
             {
-                label_name.text = name;
+                label_name.text = GetRewardName(reward);
+            }
+        }
+
+        /// <summary>
+        /// Any reward's name: its item's, talent's, pet's, fashion's, equipment's or jewel's own, or its currency's.
+        /// </summary>
+        public static string GetRewardName(CommonRewardData reward)
+        {
+            switch (reward.RewardType)
+            {
+                case CommonRewardType.Item:
+                    return reward.Item.LocalName;
+                case CommonRewardType.Genius:
+                case CommonRewardType.GeniusFrag:
+                    return reward.Genius.LocalName;
+                case CommonRewardType.Pet:
+                case CommonRewardType.PetFrag:
+                    return reward.pet.LocalName;
+                case CommonRewardType.Fashion:
+                    return reward.fashion.LocalName;
+                case CommonRewardType.Equip:
+                    return reward.Equip.LocalName;
+                case CommonRewardType.Jewel:
+                    return reward.jewel.LocalName;
+                default:
+                    return GetCurrencyName(reward.RewardType);
             }
         }
     }

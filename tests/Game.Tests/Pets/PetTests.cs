@@ -199,5 +199,53 @@ namespace Game.Tests.Pets
                 Assert.True(SpinWait.SpinUntil(() => server.App.Store.FindAccount("0@pet5").Heroes.Single().Records.Exists(r => r.Contains("petStore")), 5000));
             }
         }
+
+        /// <summary>J46: a pet-store buy of the pet's fragments shows them in CommonRewardPopup, and the hero has them.</summary>
+        [Fact]
+        public void TheStoreBuyShowsThePetFragmentsInTheRewardPopup()
+        {
+            using (var player = Enter("pet7", 0, 0, (22, 50)))
+            {
+                player.Send("click MenuFixWindow/btn_pet");
+                player.Send("click PetWindow/btn_petDrawing");
+                player.Send("click StoreWindow/storeGrid/PetStoreItem/btn_buy");
+                var listing = player.Show("CommonRewardPopup").Replace("\r", "");
+                Assert.Contains("label: Wolf\n  label: x5", listing.Substring(listing.IndexOf("[CommonRewardPopup]")).Split("\n[")[0]);
+                var saved = server.App.Store.FindAccount("0@pet7").Heroes.Single().Saved;
+                WaitFor(() => saved["petFrag"]["PetFragData"].ToString().Contains("\"Value\":5"));
+            }
+        }
+
+        /// <summary>J67: a reward tapped in CommonRewardPopup shows its details in EDCommonTipsPopup, which a tap outside it (its mask) closes.</summary>
+        [Fact]
+        public void TheRewardDetailsCloseOnATapOutside()
+        {
+            using (var player = Enter("pet8", 0, 0, (22, 50)))
+            {
+                player.Send("click MenuFixWindow/btn_pet");
+                player.Send("click PetWindow/btn_petDrawing");
+                player.Send("click StoreWindow/storeGrid/PetStoreItem/btn_buy");
+                player.Send("click CommonRewardPopup/rewardPanel/RewardPetItem(Clone)");
+                player.ShowWith("EDCommonTipsPopup", "label: A loyal wolf.");
+                player.Send("tap EDCommonTipsPopup/mask");
+                Assert.Contains("[CommonRewardPopup]", player.ShowWithout("EDCommonTipsPopup"));
+            }
+        }
+
+        /// <summary>J62: with no pet, StrengthenPopup's btn_petCultvate says so, as PetWindow's btn_petCultivate does, and opens no PetCultivateWindow.</summary>
+        [Fact]
+        public void TheCultivateJumpWithNoPetSaysSo()
+        {
+            server.App.ActivityIds = new System.Collections.Generic.HashSet<int> { 20 };
+            using (var player = Enter("pet9", 0, 0))
+            {
+                player.Send("click MenuFixWindow/btn_castle");
+                player.Send("click CastleWindow/btn_activity");
+                player.Send("click EDActivityPopup/btn_grow");
+                player.Send("click StrengthenPopup/btn_petCultvate");
+                player.ShowWith("ShortPopUpWindow", "label: You have no pet yet.");
+                Assert.DoesNotContain("[PetCultivateWindow]", player.ShowWithout("StrengthenPopup"));
+            }
+        }
     }
 }
