@@ -1,5 +1,5 @@
-// The dress store's page of StoreWindow ("page_Dress"): DressStoreManager's six fashions with their price, each bought
-// with btn_buy (BuyFashion), and the diamond restock (RefreshDressStoreByDiamond). The store's own code has no caller
+// The dress store's page of StoreWindow ("page_Dress"): DressStoreManager's six fashions with their price, each bought while not
+// sold out with btn_buy (BuyFashion), and the diamond restock (RefreshDressStoreByDiamond). The store's own code has no caller
 // for them in the first commit; the page stands beside the other store pages.
 using FensaVel.UI;
 using IxdeZo.Data;
@@ -19,7 +19,12 @@ namespace IxdeZo.UI
                 int slot = i;
                 UIEventListener.Get(MMUIHelper.FindDeepChild(MMUIHelper.FindDeepChild(gameObject, "dress_" + i), "btn_buy").gameObject).onClick = (GameObject button) =>
                 {
-                    Singleton<DressStoreManager>.Instance.BuyFashion(Singleton<DressStoreManager>.Instance.AllDressItemDic[slot]);
+                    StoreItemInfo item = Singleton<DressStoreManager>.Instance.AllDressItemDic[slot];
+                    if (item.IsSoldOut)
+                    {
+                        return;
+                    }
+                    Singleton<DressStoreManager>.Instance.BuyFashion(item);
                     RefreshUI();
                 };
             }

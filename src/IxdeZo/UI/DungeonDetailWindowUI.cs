@@ -71,6 +71,29 @@ namespace IxdeZo.UI
             };
         }
 
+        public override void InitEventListener()
+        {
+            base.InitEventListener();
+            Singleton<MessageManager>.Instance.AddListener(DataEventHandler, "Data");
+        }
+
+        public override void RemoveEventListener()
+        {
+            base.RemoveEventListener();
+            Singleton<MessageManager>.Instance.RemoveListener(DataEventHandler, "Data");
+        }
+
+        /// <summary>
+        /// A bought rush shows in the rushes left at once.
+        /// </summary>
+        void DataEventHandler(string keyName, Hashtable hash)
+        {
+            if (keyName == "purchaseTimeSuccess")
+            {
+                RefreshUI();
+            }
+        }
+
         /// <summary>
         /// "DungeonId" is the dungeon to show.
         /// </summary>

@@ -169,7 +169,7 @@ namespace IxdeZo.UI
         {
             string title = LocalizationHelper.FormatString("LOCAL_TEXT_CS_666");
             string content = LocalizationHelper.FormatString("LOCAL_TEXT_CS_667");
-            MessageHelper.ShowNormalText(title, content);
+            MessageHelper.ShowNormalText(content, title);
         }
     }
 }

@@ -174,7 +174,7 @@ namespace IxdeZo.UI
         {
             string title = LocalizationHelper.FormatString("LOCAL_TEXT_CS_668");
             string content = LocalizationHelper.FormatString("LOCAL_TEXT_CS_669");
-            MessageHelper.ShowNormalText(title, content);
+            MessageHelper.ShowNormalText(content, title);
         }
     }
 

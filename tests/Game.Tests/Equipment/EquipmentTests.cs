@@ -41,6 +41,8 @@ namespace Game.Tests.Equipment
                 Saved("heroEquipData")["WearEquipData"] = "[]";
                 var counts = items.Split(' ', StringSplitOptions.RemoveEmptyEntries).ToDictionary(i => i.Split('#')[0], i => i.Split('#')[1]);
                 Saved("heroItemData")["ItemData"] = string.Join(",", Enumerable.Range(1, 46).Select(i => i + "#" + (counts.ContainsKey(i.ToString()) ? counts[i.ToString()] : "0")));
+                // The dress store restocks: nothing in it is sold out.
+                Saved("dressStoreData")["DressStoreData"] = "[]";
             }
 
             /// <summary>Waits until the server has got, since Prepare, a save of that event that holds.</summary>
@@ -273,24 +275,46 @@ namespace Game.Tests.Equipment
             }
         }
 
+        /// <summary>With 500 fashion coins, the dress store's page (castle btn_store, tab btn_Dress) buys its first fashion; the offer shows.</summary>
+        private PlayerProcess BuyTheFirstFashion()
+        {
+            hero.Prepare(100, 0, "1#500");
+            var player = hero.Enter();
+            player.Send("click MenuFixWindow/btn_castle");
+            player.Send("click CastleWindow/btn_store");
+            player.Send("click StoreWindow/tabs/btn_Dress");
+            player.ShowWith("StoreWindow", "label: Mage Helmet");
+            player.Send("click StoreWindow/dress_1/btn_buy");
+            player.ShowWith("NormalMessagePopup", "A new fashion has arrived.");
+            return player;
+        }
+
         /// <summary>J70 and J63: the dress store's page sells a fashion for fashion coins; its offer leads to ChangeFashionPopup, which wears it.</summary>
         [Fact]
         public void AFashionIsBoughtAndWorn()
         {
-            hero.Prepare(100, 0, "1#500");
-            using (var player = hero.Enter())
+            using (var player = BuyTheFirstFashion())
             {
-                player.Send("click MenuFixWindow/btn_castle");
-                player.Send("click CastleWindow/btn_store");
-                player.Send("click StoreWindow/tabs/btn_Dress");
-                player.ShowWith("StoreWindow", "label: Mage Helmet");
-                player.Send("click StoreWindow/dress_1/btn_buy");
-                player.ShowWith("NormalMessagePopup", "A new fashion has arrived.");
                 player.Send("click NormalMessagePopup/btn_yes");
                 Assert.Contains("label: Mage Helmet", player.Show("ChangeFashionPopup"));
                 player.Send("click ChangeFashionPopup/btn_wear");
                 hero.WaitForSave("heroFashionData", e => e["WearFashionData"].ToString().Contains("FashionId"));
             }
+        }
+
+        /// <summary>J70: a fashion bought on the dress store's page is sold out: a second btn_buy takes no more fashion coins.</summary>
+        [Fact]
+        public void ASoldOutFashionCannotBeBoughtAgain()
+        {
+            using (var player = BuyTheFirstFashion())
+            {
+                player.Send("click NormalMessagePopup/btn_no");
+                player.ShowWithout("NormalMessagePopup");
+                player.Send("click StoreWindow/dress_1/btn_buy");
+            }
+            // The coins left are saved at the quit, which is over once the session is closed.
+            Assert.True(SpinWait.SpinUntil(() => hero.Server.App.SessionOf(hero.Server.App.Store.FindAccount("0@equip").Heroes.Single()) == null, 10000));
+            Assert.StartsWith("1#400,", hero.Saved("heroItemData")["ItemData"].ToString());
         }
 
         /// <summary>

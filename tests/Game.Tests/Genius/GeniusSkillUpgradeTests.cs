@@ -31,10 +31,11 @@ namespace Game.Tests.Genius
 
         /// <summary>
         /// Puts the hero at stage 30 and level 45 with 100 honour and 500000 gold, Mage skill 1 unequipped and skill 2 in
-        /// slot 2, Plunder (level 1, 50 fragments) in genius slot 1 and Master unequipped, and the class progress given.
+        /// slot 2, Plunder (level 1, 50 fragments) in genius slot 1 and Master unequipped (or the geniuses given), and the
+        /// class progress given.
         /// </summary>
         private PlayerProcess Enter(string upgrade = "{\"CurrentLevel\":0,\"OnReborn\":false,\"TaskIDList\":[1,2],\"TaskValueList\":[0,0]}",
-            int totalHonour = 100, int stage = 30)
+            int totalHonour = 100, int stage = 30, string geniuses = "[{\"ID\":1,\"CurLevel\":1,\"IsEquiped\":true},{\"ID\":4,\"CurLevel\":1,\"IsEquiped\":false}]")
         {
             hero.WaitForLastRun();
             var common = hero.Common;
@@ -48,7 +49,7 @@ namespace Game.Tests.Genius
             saved["gameStatisticData"] = GameSession.Obj("GameStatisticData", "{\"MaxStage\":" + stage + "}");
             saved["heroSkillData"] = GameSession.Obj("SkillData", "[{\"ID\":401,\"CurrentLevel\":1,\"IsSelect\":false},{\"ID\":402,\"CurrentLevel\":1,\"IsSelect\":true}]",
                 "SkillSlotData", "[{\"SlotID\":2,\"SkillID\":402}]");
-            saved["heroGeniusData"] = GameSession.Obj("GeniusData", "[{\"ID\":1,\"CurLevel\":1,\"IsEquiped\":true},{\"ID\":4,\"CurLevel\":1,\"IsEquiped\":false}]",
+            saved["heroGeniusData"] = GameSession.Obj("GeniusData", geniuses,
                 "GeniusSlotData", "[{\"SlotID\":1,\"GeniusID\":1}]", "GeniusFragData", "[{\"GeniusID\":1,\"CurNum\":50}]", "GeniusChestData", "[]");
             saved["upgradeData"] = GameSession.Obj("UpgradeData", upgrade);
             return hero.Enter();
@@ -161,6 +162,28 @@ namespace Game.Tests.Genius
                 player.Send("click GeniusHandBookWindow/GeniusBookItem");
                 player.Send("click GeniusGeneratePopup/btn_go");
                 player.Show("BigMapWindow");
+            }
+        }
+
+        /// <summary>
+        /// J53: with no genius owned, the handbook's first genius is Plunder and its 50 fragments; GeniusGeneratePopup's
+        /// btn_generate unlocks it for the unlock step's 10 fragments, and the server keeps the 40 left.
+        /// </summary>
+        [Fact]
+        public void UnlockingAGeniusTakesItsFragments()
+        {
+            using (var player = Enter(geniuses: "[]"))
+            {
+                player.Send("click MenuFixWindow/btn_castle");
+                player.Send("click CastleWindow/btn_genius");
+                player.Send("click GeniusWindow/btn_allGenius");
+                player.ShowWith("GeniusHandBookWindow", "label: Plunder");
+                player.Send("click GeniusHandBookWindow/GeniusBookItem");
+                Assert.Contains("label: 50/10", player.ShowWith("GeniusGeneratePopup", "label: Unlock"));
+                player.Send("click GeniusGeneratePopup/btn_generate");
+                Assert.Contains("label: 40/10", player.ShowWith("GeniusGeneratePopup", "label: Plunder  1 level"));
+                Until(() => hero.Record.Saved["heroGeniusData"], g => g["GeniusFragData"].ToString().Contains("{\"GeniusID\":1,\"CurNum\":40}")
+                    && g["GeniusData"].ToString().Contains("{\"ID\":1,\"CurLevel\":1"));
             }
         }
 
