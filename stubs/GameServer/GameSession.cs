@@ -810,6 +810,7 @@ namespace GameServer
                 return;
             }
             hero = app.Store.AddHero(account, heroType, heroName);
+            app.KickEarlierSessions(this, account);
             await Reply("createHero", HeroState(Obj("isSuccess", true, "HeroType", hero.HeroType, "UserHeroName", hero.UserHeroName,
                 "HeroUUID", hero.HeroUUID, "curTime", Clock.Now().ToString(), "recoveryData", app.Store.RecoveryData(hero))));
         }
@@ -824,6 +825,7 @@ namespace GameServer
                 return;
             }
             hero = found;
+            app.KickEarlierSessions(this, account);
             // The client's local data is stale when it asks for all data itself, or when its save tick is not the last one
             // a device of this hero reported (setDataTick).
             string needAll = Field(data, "NeedAllData");

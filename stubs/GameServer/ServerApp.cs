@@ -168,6 +168,18 @@ namespace GameServer
             return Sessions().Find(s => s.Hero == hero);
         }
 
+        /// <summary>
+        /// Tells the account's other sessions in the game that the account has entered the game from a new session
+        /// ("loginElsewhere"), as a game server does; the client warns and quits.
+        /// </summary>
+        public void KickEarlierSessions(GameSession newer, AccountRecord account)
+        {
+            foreach (var session in Sessions().FindAll(s => s != newer && s.Hero != null && account.Heroes.Contains(s.Hero)))
+            {
+                _ = session.Reply("loginElsewhere", GameSession.Obj("isSuccess", true));
+            }
+        }
+
         private List<GameSession> Sessions()
         {
             lock (sessions)

@@ -1,8 +1,10 @@
 // Stand-in for the Unity player: `dotnet run --project stubs/Player [--server URL] [--user NAME] [--data DIR] [--sdk AndroidSDKType]`.
 // Reads commands from standard input: click <path>, type <path> <text>, key <KeyCode>, pause, resume, sdk login|logout, show, quit.
-// A URL the game opens (Application.OpenURL) is printed as "open url: <url>", a role report to QuickSDK as "quicksdk: <call>".
+// A URL the game opens (Application.OpenURL) is printed as "open url: <url>", a role report to QuickSDK as "quicksdk: <call>",
+// and a call a channel SDK's bridge makes into Java (AndroidJavaObject) as "channel: <call>".
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
 using UnityEngine;
@@ -48,21 +50,16 @@ namespace Player
             host.Boot();
             int urlsShown = 0;
             int reportsShown = 0;
+            int channelCallsShown = 0;
             var clock = Stopwatch.StartNew();
             while (true)
             {
                 var start = clock.Elapsed.TotalSeconds;
                 // The frame after Application.Quit sends OnApplicationQuit and saves PlayerPrefs.
                 host.Frame();
-                while (urlsShown < EngineHost.OpenedUrls.Count)
-                {
-                    Console.WriteLine("open url: " + EngineHost.OpenedUrls[urlsShown++]);
-                }
-                var reports = quicksdk.QuickSDK.RecordedCalls;
-                while (reportsShown < reports.Count)
-                {
-                    Console.WriteLine("quicksdk: " + reports[reportsShown++]);
-                }
+                urlsShown = PrintNew("open url: ", EngineHost.OpenedUrls, urlsShown);
+                reportsShown = PrintNew("quicksdk: ", quicksdk.QuickSDK.RecordedCalls, reportsShown);
+                channelCallsShown = PrintNew("channel: ", AndroidJavaObject.RecordedCalls, channelCallsShown);
                 if (EngineHost.QuitRequested)
                 {
                     break;
@@ -83,6 +80,16 @@ namespace Player
                     Thread.Sleep(TimeSpan.FromSeconds(wait));
                 }
             }
+        }
+
+        /// <summary>Prints, one a line after the prefix, the entries added since the first shown ones; returns how many are shown now.</summary>
+        private static int PrintNew(string prefix, IReadOnlyList<string> entries, int shown)
+        {
+            while (shown < entries.Count)
+            {
+                Console.WriteLine(prefix + entries[shown++]);
+            }
+            return shown;
         }
     }
 }

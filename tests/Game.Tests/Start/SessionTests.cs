@@ -110,6 +110,21 @@ namespace Game.Tests.Start
             }
         }
 
+        /// <summary>J19: the account's hero entering the game from a second session kicks the first: its WarnMessagePopup.</summary>
+        [Fact]
+        public void EnteringFromASecondSessionKicksTheFirst()
+        {
+            using (var server = new ServerHost())
+            using (var first = new PlayerProcess(server.Url, "tia"))
+            using (var second = new PlayerProcess(server.Url, "tia"))
+            {
+                StartSteps.CreateHero(first, "Tia");
+                StartSteps.EnterWithFirstHero(second);
+                Assert.Contains("label: Your account has signed in on another device. The game will close.", first.Show("WarnMessagePopup"));
+                Assert.DoesNotContain("[WarnMessagePopup]", second.Show("FightWindow"));
+            }
+        }
+
         /// <summary>
         /// Bad signature in the game: a signed heartBeat whose sign fails the check is not answered; the check opens
         /// NormalTextPopup (J24, MessageHelper.ShowNormalText) with its title and content, btn_go and no btn_close, and btn_go quits.
