@@ -41,6 +41,7 @@ namespace Game.Tests.Purchase
                 hero.Record.Orders.Add(new OrderRecord { OrderId = "vip2", ProductId = "diamond_300", Money = 30, Paid = true, PaidTime = Clock.Now(), MailId = 2 });
                 hero.Server.App.DropGameSockets();
                 SpinWait.SpinUntil(() => hero.Server.App.OpenGameSockets == 0, 10000);
+                Thread.Sleep(200);
                 player.Send("pause");
                 player.Send("resume");
                 hero.Server.WaitForEvent("refresh");
