@@ -36,6 +36,8 @@ namespace Game.Tests.Equipment
                 Saved("heroCommonData")["Diamond"] = 1000;
                 Saved("heroCommonData")["Gold"] = (double)gold;
                 Saved("heroCommonData")["MeltValue"] = meltValue;
+                // The bag is back at its first size (a run may have enlarged it).
+                Saved("heroCommonData")["BagCapacity"] = 50;
                 Saved("heroEquipData")["BagEquipData"] = "[" + string.Join(",", bag.Select(e => "{\"ID\":" + e.Split(' ')[0] + ",\"CurLevel\":"
                     + (e.StartsWith("41") ? 5 : 1) + ",\"IsEquiped\":false,\"ColorName\":\"" + e.Split(' ')[1] + "\"}")) + "]";
                 Saved("heroEquipData")["WearEquipData"] = "[]";
