@@ -950,7 +950,7 @@ namespace GameServer
                         target.PvpRank = hero.PvpRank;
                         hero.PvpRank = rank;
                     }
-                    hero.PvpDamage += long.Parse(data["Damage"].ToString());
+                    hero.PvpDamage += long.Parse(Field(data, "Damage"));
                     hero.PvpRecords.Add(Obj("Name", target.UserHeroName, "IsAttack", true, "IsWin", isWin, "Rank", hero.PvpRank).ToJson());
                     target.PvpRecords.Add(Obj("Name", hero.UserHeroName, "IsAttack", false, "IsWin", !isWin, "Rank", target.PvpRank).ToJson());
                     app.Store.Write();
