@@ -63,7 +63,7 @@ public class ActivityPowerRankPageUI : BaseSecondPage
     {
         LoadContent();
 
-        // The listener is added in Awake with nothing shown removing it, so each handler checks
+        // The listener is added in Awake and removed in OnDestroy; each handler checks
         // activeSelf.
         Register("Data");
 
@@ -73,6 +73,11 @@ public class ActivityPowerRankPageUI : BaseSecondPage
         };
 
         ActivityTips = LocalizationHelper.FormatString("LOCAL_TEXT_CS_457");
+    }
+
+    void OnDestroy()
+    {
+        MessageManager.Instance.RemoveListener(EventHandler, "Data");
     }
 
     public void LoadContent()
