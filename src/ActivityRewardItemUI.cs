@@ -166,7 +166,7 @@ using IxdeZo.UI;
                         label_name.text = fashionInfo.LocalName + 'x' + thisReward.Value.ToString();
                         if (label_detail != null)
                         {
-                            label_detail.text = thisReward.fashion.LocalName;
+                            label_detail.text = fashionInfo.LocalName;
                         }
                         break;
                     // Melten sets no frame, so the frame left by an earlier SetReward on this
