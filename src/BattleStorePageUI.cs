@@ -107,9 +107,14 @@ public class BattleStorePageUI : MonoBehaviour {
 				}
 			}
 		};
-		// The listener is added in Awake and nothing here removes it.
+		// The listener is added in Awake and removed in OnDestroy.
 		Register("Data");
 		UIEventListener.Get (btn_refresh).onClick = RefreshStore;
+	}
+
+	void OnDestroy()
+	{
+		Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
 	}
 
 	private void LoadContent()
