@@ -18,7 +18,7 @@ public class DailyCostPageUI : BaseSecondPage
     LoopScrollView contentPanel;
 
     /// <summary>
-    /// Listens on a MessageManager channel. Awake registers on "Data" and nothing here removes the
+    /// Listens on a MessageManager channel. Awake registers on "Data" and OnDestroy removes the
     /// listener.
     /// </summary>
     public void Register(string type)
@@ -60,6 +60,11 @@ public class DailyCostPageUI : BaseSecondPage
         Register("Data");
 
         ActivityTips = "1.活动期间每天消费即可获得丰厚奖励。\r\n2.本活动每天重置。";
+    }
+
+    void OnDestroy()
+    {
+        Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
     }
     #endregion
 
