@@ -59,6 +59,11 @@ public class DailyDiamondPageUI : BaseSecondPage
 
         ActivityTips = LocalizationHelper.FormatString("LOCAL_TEXT_CS_460");
     }
+
+    void OnDestroy()
+    {
+        Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
+    }
     #endregion
 
     public override void RefreshUI()
