@@ -74,6 +74,11 @@ public class DevelopFundPageUI : BaseSecondPage
         ActivityTips = LocalizationHelper.FormatString("LOCAL_TEXT_CS_461");
 
     }
+
+    void OnDestroy()
+    {
+        Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
+    }
     #endregion
 
     public override void RefreshUI()
