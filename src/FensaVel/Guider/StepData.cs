@@ -101,11 +101,11 @@ namespace FensaVel.Guider
 
                 GuiderPolling polling = new GameObject().AddComponent<GuiderPolling>();
 
-                // Only the first button name is used to find the logic; Find throws if that object
-                // is absent or inactive.
+                // Only the first button name is used to find the logic; no logic is found if that
+                // object is absent or inactive.
                 string nameTmp = ButtonNames[0];
                 GameObject btn = GameObject.Find(nameTmp);
-                IGuiderLogic logic = btn.GetComponentInParent<IGuiderLogic>();
+                IGuiderLogic logic = btn != null ? btn.GetComponentInParent<IGuiderLogic>() : null;
                 if (logic != null)
                 {
                     polling.StartPolling(logic, onReady);
