@@ -95,6 +95,10 @@ namespace IxdeZo
 		private void OnWebSocketOpen(WebSocket webSocket)
 		{
 			// Each open gets a fresh heart counter.
+			if(_heartCounter != null)
+			{
+				_heartCounter.Stop();
+			}
 			_heartCounter = TimeCounter.NewCounter(CounterTypeEnum.Down);
 			_heartCounter.SetValue(30);
 			_heartCounter.ClearEventList();
