@@ -51,6 +51,7 @@ namespace IxdeZo.Data
 			EquipDesTag = baseInfo.EquipDesTag;
 			EquipPosition = baseInfo.EquipPosition;
 			MatchedType = baseInfo.MatchedType;
+			SellPrice = baseInfo.SellPrice;
 			// Quality level and colour come from the save, so a loaded item can differ from its
 			// template.
 			QualityLevel = esData.CurLevel;
