@@ -329,8 +329,9 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Frees only the side that just ended. A defence result leaves IsNewRequireAble untouched,
-        /// including a false set by StartInvadePVP.
+        /// Frees the side that just ended; a raid result also reopens defence when none is pending.
+        /// A defence result leaves IsNewRequireAble untouched, including a false set by
+        /// StartInvadePVP.
         /// </summary>
         void ResetInvadeState(bool isdefend)
         {
@@ -342,6 +343,8 @@ namespace IxdeZo.Data
             else
             {
                 IsNewRequireAble = true;
+                if (CurInvaderHeroInfo == null)
+                    IsNewDefenseAble = true;
                 CurInvadeHeroInfo = null;
             }
 
