@@ -54,10 +54,18 @@ namespace IxdeZo.Data
             }
             List<MessageDelegate> list = BindingList[type];
             // Count is read on every pass, so listeners added during dispatch are called in the
-            // same dispatch, and removing one can skip the next.
+            // same dispatch; each listener is called at most once per dispatch.
+            HashSet<MessageDelegate> called = new HashSet<MessageDelegate>();
             for (int i = 0; i < list.Count; i++)
             {
-                list[i](keyName, hash);
+                MessageDelegate current = list[i];
+                if (!called.Add(current))
+                {
+                    continue;
+                }
+                current(keyName, hash);
+                int at = list.IndexOf(current);
+                i = at >= 0 ? at : -1;
             }
         }
 
