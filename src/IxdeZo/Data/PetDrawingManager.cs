@@ -384,6 +384,7 @@ namespace IxdeZo.Data
             Singleton<ServerDataManager>.Instance.SavePetGiftData(saveDateList);
         }
 
+        [SingletonDataAttribute("LoadData")]
         public void LoadPetGiftData()
         {
             CurrentPetGiftList.Clear();
