@@ -35,9 +35,9 @@ namespace IxdeZo.Data
         /// <returns></returns>
         public PetDropInfo GetRandomDrop(int ssId)
         {
-            // Find returns null for an unknown ssId, so this throws rather than reaching the -1
+            // Find returns null for an unknown ssId, which is treated as -1 so it reaches the -1
             // branch.
-            var groupId = AllDropEvent.Find(t => t.SSId == ssId).GetGroupID();
+            var groupId = AllDropEvent.Find(t => t.SSId == ssId)?.GetGroupID() ?? -1;
             if (groupId == -1)
             {
                 Debug.LogError("没有指定的随机列表: 关卡" + ssId);
