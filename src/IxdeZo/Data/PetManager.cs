@@ -173,6 +173,7 @@ namespace IxdeZo.Data
             this.PetAttriFightDic.Clear();
             this.PetPowerDic.Clear();
             this.PetReFineMaxLevel.Clear();
+            this.PetRankMaxLevel.Clear();
             this.TempPetList.Clear();
             this.PetRankLife.Clear();
             this.PetRankAttack.Clear();
