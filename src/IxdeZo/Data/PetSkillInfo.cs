@@ -111,7 +111,7 @@ public class PetSkillInfo : IxdeZo.DataInterface.ISkillData
 
 				return string.Format(LocalDes,FinalValue.ToString());
 			else
-				return string.Format(LocalDes,((int)((float)FinalValue*100)).ToString()+"%");
+				return LocalizationHelper.FormatString(DesTag,((int)((float)FinalValue*100)).ToString()+"%");
 		} 
 	}
 
