@@ -10,7 +10,7 @@ namespace IxdeZo.Data
     {
         public static List<T> LoadServerDataList<T>(JsonData data, string key) where T : class
         {
-            if(data[key] != null)
+            if(data.ContainsKey(key) && data[key] != null)
             {
                 return JsonHelper.JsonToClasses<T>(data[key].ToString());
             }
@@ -19,7 +19,7 @@ namespace IxdeZo.Data
 
         public static T LoadServerData<T>(JsonData data, string key) where T : class
         {
-            if(data[key] != null)
+            if(data.ContainsKey(key) && data[key] != null)
             {
                 return JsonHelper.Deserialize<T>(data[key].ToString());
             }
