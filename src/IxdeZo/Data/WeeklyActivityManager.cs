@@ -291,14 +291,17 @@ namespace IxdeZo.Data
 
             foreach (var t in weeklyActivitySaveData)
             {
-                // Find returns null for a saved ID that is no longer in the config, and LoadData
-                // would then fail.
+                // Find returns null for a saved ID that is no longer in the config, and that
+                // entry is skipped.
                 var weeklyTask = AllWeeklyTaskInfo.Find(delegate (WeeklyActivityInfo t1)
                 {
                     return t1.ID == t.ID;
                 });
 
-                weeklyTask.LoadData(t);
+                if (weeklyTask != null)
+                {
+                    weeklyTask.LoadData(t);
+                }
             }
         }
     }
