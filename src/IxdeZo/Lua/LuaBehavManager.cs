@@ -17,8 +17,8 @@ namespace IxdeZo.Lua
 		public LuaEnv SharedLuaEnv;
 
 		/// <summary>
-		/// The loader is added before any require runs, so every script name resolves through the
-		/// "lua" asset bundle.
+		/// The loader is added before any require runs, so every script name is looked up in the
+		/// "lua" asset bundle first.
 		/// </summary>
 		protected override void OnInit ()
 		{
@@ -72,7 +72,7 @@ namespace IxdeZo.Lua
         {
 			//使用AB更新方式
 			TextAsset ta = AssetBundleManager.Instance.GetAssetBundle("lua").LoadAsset<TextAsset>(fileName);
-			return ta.bytes;
+			return ta != null ? ta.bytes : null;
 		}
 	}
 }
