@@ -459,6 +459,7 @@ namespace IxdeZo.UI
             // Removing a new delegate built from the same target and method detaches the handler
             // added in OnInitialize.
             NewLogicManager.Instance.NewLogicEvent -= new NewLogicManager.NewLogicEventHandler(this.HandleNewLogicChange);
+            MessageManager.Instance.RemoveListener(new MessageDelegate(EventHandler), "Data");
         }
 
         /// <summary>
