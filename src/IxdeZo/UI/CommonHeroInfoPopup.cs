@@ -242,9 +242,10 @@ namespace IxdeZo.UI
             label_name.text = thisHeroInfo.UserHeroName;
             label_level.text = "Lv." + thisHeroInfo.CurLevel.ToString();
 
-            // Find returns null when no stage matches CurMaxStage, and reading LocalName would
-            // then throw.
-            label_curStage.text = Singleton<StageManager>.Instance.StageInfoList.Find(t => { return t.ID == (int)thisHeroInfo.CurMaxStage; }).LocalName;
+            // Find returns null when no stage matches CurMaxStage, and the label is then left
+            // empty.
+            var curStage = Singleton<StageManager>.Instance.StageInfoList.Find(t => { return t.ID == (int)thisHeroInfo.CurMaxStage; });
+            label_curStage.text = curStage != null ? curStage.LocalName : string.Empty;
             label_pvpInfo.text = thisHeroInfo.CurrentPvpRank.ToString();
             label_bonusScore.text = thisHeroInfo.BonusScore.ToString();
             headIcon.spriteName = HeroUIUtil.GetHeroHeadIconName(thisHeroInfo.HeroType);
