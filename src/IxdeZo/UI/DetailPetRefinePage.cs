@@ -37,6 +37,7 @@ namespace IxdeZo.UI
 
         public void Obsolete()
         {
+            Singleton<MessageManager>.Instance.RemoveListener(new MessageDelegate(EventHandler), "Data");
         }
 
         public void EventHandler(string key, Hashtable hash)
@@ -74,6 +75,7 @@ namespace IxdeZo.UI
 
         private void OnDestroy()
         {
+            Obsolete();
         }
 
         /// <summary>
@@ -108,6 +110,7 @@ namespace IxdeZo.UI
             PetAttri2 = gameObject.FindDeepChild("PetAttri2").gameObject;
             PetAttri3 = gameObject.FindDeepChild("PetAttri3").gameObject;
             PetAttri4 = gameObject.FindDeepChild("PetAttri4").gameObject;
+            EffectTrans = transform;
             AttriDic.Add(1, PetAttri1);
             AttriDic.Add(2, PetAttri2);
             AttriDic.Add(3, PetAttri3);
