@@ -67,6 +67,7 @@ namespace IxdeZo.UI
 
         private void OnDestroy()
         {
+            Singleton<MessageManager>.Instance.RemoveListener(new MessageDelegate(EventHandler), "Data");
         }
 
         private void OnEnable()
