@@ -158,13 +158,14 @@ namespace IxdeZo.UI
             UIEventListener.Get(toggle1).onClick = ChooseToggle;
             UIEventListener.Get(toggle2).onClick = ChooseToggle;
 
-            // The handler listens on the "Data" channel and filters by key in EventHandler. No
-            // matching removal of the listener appears here.
+            // The handler listens on the "Data" channel and filters by key in EventHandler. The
+            // listener is removed in OnDestroy.
             Register("Data");
         }
 
         public override void OnDestroy()
         {
+            MessageManager.Instance.RemoveListener(EventHandler, "Data");
             base.OnDestroy();
         }
 
