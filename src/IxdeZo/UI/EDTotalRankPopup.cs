@@ -65,34 +65,33 @@ namespace IxdeZo.UI
         /// </summary>
         public void EventHandler(string key, System.Collections.Hashtable hash)
         {
-            // Re-activating the page before RefreshUI ensures the list is shown even if another
-            // tab hid it meanwhile.
-            if (gameObject.activeSelf && key == "getPvpRank")
+            // Only the page of the current tab is refreshed; a response for another tab is ignored.
+            if (gameObject.activeSelf && key == "getPvpRank" && currentBtn == "btn_pvp")
             {
                 rank_pvp.SetActive(true);
                 rank_pvp.GetComponent<baseRankPage>().RefreshUI();
             }
-            if (gameObject.activeSelf && key == "getBonusRank")
+            if (gameObject.activeSelf && key == "getBonusRank" && currentBtn == "btn_bonus")
             {
                 rank_bonus.SetActive(true);
                 rank_bonus.GetComponent<baseRankPage>().RefreshUI();
             }
-            if (gameObject.activeSelf && key == "getStageRank")
+            if (gameObject.activeSelf && key == "getStageRank" && currentBtn == "btn_stage")
             {
                 rank_stage.SetActive(true);
                 rank_stage.GetComponent<baseRankPage>().RefreshUI();
             }
-            if (gameObject.activeSelf && key == "getPowerRank")
+            if (gameObject.activeSelf && key == "getPowerRank" && currentBtn == "btn_power")
             {
                 rank_power.SetActive(true);
                 rank_power.GetComponent<baseRankPage>().RefreshUI();
             }
-            if (gameObject.activeSelf && key == "getGuildTotalPowerRank")
+            if (gameObject.activeSelf && key == "getGuildTotalPowerRank" && currentBtn == "btn_guild")
             {
                 rank_guild.SetActive(true);
                 rank_guild.GetComponent<baseRankPage>().RefreshUI();
             }
-            if (gameObject.activeSelf && key == "getGuildBattleRank")
+            if (gameObject.activeSelf && key == "getGuildBattleRank" && currentBtn == "btn_guildBattle")
             {
                 rank_guildBattle.SetActive(true);
                 rank_guildBattle.GetComponent<baseRankPage>().RefreshUI();
@@ -130,8 +129,7 @@ namespace IxdeZo.UI
         {
             base.OnInitialize();
 
-            // Registered on initialize and never removed in OnDestroy, so the handler outlives the
-            // window unless MessageManager drops it.
+            // Registered on initialize and removed in OnDestroy.
             Register("Data");
 
             UIEventListener.Get(btn_close).onClick = (go) =>
@@ -148,6 +146,7 @@ namespace IxdeZo.UI
         
         public override void OnDestroy()
         {
+            MessageManager.Instance.RemoveListener(EventHandler, "Data");
             base.OnDestroy();
         }
 
@@ -165,6 +164,9 @@ namespace IxdeZo.UI
             }
             else
             {
+                // Set before the request: a cached list is cast at once and must match this tab.
+                // Stored even for unrecognized names, which then block a repeat click on that button.
+                currentBtn = btn.name;
                 foreach (GameObject page in pages)
                 {
                     page.SetActive(false);
@@ -228,8 +230,6 @@ namespace IxdeZo.UI
                     EDTotalRankManager.Instance.GetGuildBattleRank();
                 }
             };
-            // Stored even for unrecognized names, which then block a repeat click on that button.
-            currentBtn = btn.name;
         }
     }
 }
