@@ -60,6 +60,11 @@ namespace IxdeZo.UI
             this.ActivityTips = LocalizationHelper.FormatString("LOCAL_TEXT_CS_473");
         }
 
+        private void OnDestroy()
+        {
+            Singleton<MessageManager>.Instance.RemoveListener(new MessageDelegate(this.EventHandler), "Data");
+        }
+
         private void LoadContent()
         {
             this.btn_go = MMUIHelper.FindDeepChild(base.gameObject, "btn_go").gameObject;
