@@ -74,6 +74,7 @@ namespace IxdeZo.UI
         {
             base.OnDestroy();            
 			Singleton<NewLogicManager>.Instance.NewLogicEvent -=HandleNewLogicChange;
+            Singleton<MessageManager>.Instance.RemoveListener(this.EventHandler, "Data");
         }
 
         public override void LoadContent()
