@@ -176,6 +176,10 @@ namespace IxdeZo.UI
                 {
                     return -1;
                 }
+                else if (!x.IsLevelUpAvailable && y.IsLevelUpAvailable)
+                {
+                    return 1;
+                }
                 else if (!x.IsUnlocked && !x.IsLevelUpAvailable &&
                          !y.IsUnlocked && !y.IsLevelUpAvailable)
                 {
