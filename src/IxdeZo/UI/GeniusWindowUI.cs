@@ -85,6 +85,7 @@ namespace IxdeZo.UI
         {
             base.OnDestroy();
             Singleton<NewLogicManager>.Instance.NewLogicEvent-=HandleNewLogicChange;
+            Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
         }
 
         public void Register(string type)
