@@ -107,14 +107,21 @@ namespace IxdeZo.UI
         public void Register(string type)
         {
             Singleton<MessageManager>.Instance.AddListener(EventHandler, type);
-            // Obsolete takes this handler off again; the message listener added on the line above
-            // is never removed.
+            // Obsolete takes this handler off again, together with the message listener added on
+            // the line above.
             Singleton<NewLogicManager>.Instance.NewLogicEvent += this.HandleNewLogicChange;
         }
 
         public void Obsolete()
         {
             Singleton<NewLogicManager>.Instance.NewLogicEvent -= this.HandleNewLogicChange;
+            Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
+        }
+
+        public override void OnDestroy()
+        {
+            Obsolete();
+            base.OnDestroy();
         }
 
         public void EventHandler(string key, Hashtable hash)
