@@ -58,6 +58,7 @@ namespace IxdeZo.UI
 
         private void OnDestroy()
         {
+            Singleton<MessageManager>.Instance.RemoveListener(new MessageDelegate(EventHandler), "Data");
         }
 
         public override void LoadContent()
