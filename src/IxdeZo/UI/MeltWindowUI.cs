@@ -150,6 +150,8 @@ namespace IxdeZo.UI
 
 		public override void OnDestroy ()
 		{
+			Singleton<MessageManager>.Instance.RemoveListener(new MessageDelegate(EventHandler), "Data");
+			base.OnDestroy ();
 		}
 		
 		
