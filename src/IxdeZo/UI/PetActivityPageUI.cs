@@ -94,7 +94,7 @@ namespace IxdeZo.UI
 
                 // The background texture name ends in the version number, so each version needs
                 // its own resource under Resources.
-                string targetPath = "NewResource\\UITexture\\4.6.1_a_" + activityVersion.ToString();
+                string targetPath = "NewResource/UITexture/4.6.1_a_" + activityVersion.ToString();
 
                 // The texture loads once per page instance. Later refreshes reuse the cached one.
                 if (targetTexture == null)
