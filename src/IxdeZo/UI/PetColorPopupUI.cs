@@ -62,6 +62,7 @@ namespace IxdeZo.UI
             // first.
             MMUIHelper.DestroyAllChildren(petHeadBg);
             PetHeadList.Clear();
+            SelectedPet = null;
             //遍历dictionary并排序
             List<PetInfo> SortList = new List<PetInfo>();
             foreach (var pair in PetManager.Instance.AllPetList)
