@@ -66,6 +66,9 @@ namespace IxdeZo.UI {
             // Clears emotion children and any pack panel left from the row's previous use in the
             // loop scroll.
             MMUIHelper.DestroyAllChildren(contentLabel.transform);
+            foreach (RedPackMsgUI oldPack in contentK.GetComponentsInChildren<RedPackMsgUI>(true)) {
+                Destroy(oldPack.gameObject);
+            }
             senderName.GetComponent<UILabel>().text = chatData.SenderName;
             switch (chatData.SenderHeroType) {
                 case HeroType.Archer:
