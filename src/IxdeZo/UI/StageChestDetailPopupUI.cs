@@ -123,9 +123,10 @@ namespace IxdeZo.UI
 				User.Me.CurHero.SaveCommonData();
 			}
 			RewardHelper.ShowCommonRewardPopup(thisStageChestInfo.RewardList);
-			// With one chest per ten stages, claiming the last one leaves the popup showing it and
-			// sends no event.
+			// With one chest per ten stages, claiming the last one leaves the popup showing it with
+			// its button disabled, and sends no event.
 			if(User.Me.CurHero.StageChestGetList.Count >= Singleton<StageManager>.Instance.StageInfoList.Count/10){
+				btn_get.GetComponent<UIButton>().isEnabled = false;
 				return;
 			}
 			int id = User.Me.CurHero.StageChestGetList.Count + 1;
