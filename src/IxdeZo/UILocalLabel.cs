@@ -26,6 +26,11 @@ namespace IxdeZo
             MessageManager.Instance.AddListener(HandleOnLocalizationEvents, "Localization");
         }
 
+        void OnDestroy()
+        {
+            MessageManager.Instance.RemoveListener(HandleOnLocalizationEvents, "Localization");
+        }
+
         void OnEnable()
         {
             if (_basedOnLabel == null)
