@@ -360,7 +360,7 @@ public class IxviVexDataLog
         jsonData["optype"] = optype;
         // Unix-style timestamp from TimeHelper, unlike the formatted etime string.
         jsonData["logintime"] = TimeHelper.DateTimeToTimeStamp(DateTime.Now);
-        jsonData["sessionid"] = User.Me.CurHero.CurMaxStage.ToString();
+        jsonData["sessionid"] = MMSDKBrige.SessionID;
         // TotalPower is cast to int, so any fraction is dropped.
         jsonData["battlevalue"] = (int)User.Me.CurHero.TotalPower;
         jsonData["platform_user_id"] = MMSDKBrige.Platform_User_ID;
