@@ -101,10 +101,13 @@ public class PlatePageUI : BaseSecondPage
         {
             CommonRewardData rewardData = Singleton<TurnPlateManager>.Instance.BossKillTurnPlate.AllRewardInfo[i].Reward;
             GameObject rewardItem = GenerateReward(rewardData);
-            rewardItem.transform.parent = rewards[i].transform;
-            rewardItem.transform.localScale = Vector3.one;
-            rewardItem.transform.localPosition = Vector3.zero;
-            rewardItem.transform.localEulerAngles = Vector3.zero;
+            if (rewardItem != null)
+            {
+                rewardItem.transform.parent = rewards[i].transform;
+                rewardItem.transform.localScale = Vector3.one;
+                rewardItem.transform.localPosition = Vector3.zero;
+                rewardItem.transform.localEulerAngles = Vector3.zero;
+            }
             // Each slot's tap handler is replaced on every refresh, so handlers do not pile up.
             UIEventListener.Get(rewards[i]).onClick = (GameObject btn) =>
             {
