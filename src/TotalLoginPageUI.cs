@@ -51,6 +51,11 @@ public class TotalLoginPageUI : BaseSecondPage
         ActivityTips = LocalizationHelper.FormatString("LOCAL_TEXT_CS_478");
     }
 
+    private void OnDestroy()
+    {
+        Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
+    }
+
     //刷新界面
     public override void RefreshUI()
     {
