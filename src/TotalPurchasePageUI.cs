@@ -52,6 +52,7 @@ public class TotalPurchasePageUI : BaseSecondPage
 
 	public void OnDestroy()
 	{
+		Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
 	}
 
     //刷新界面
