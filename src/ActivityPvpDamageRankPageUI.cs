@@ -50,7 +50,7 @@ public class ActivityPvpDamageRankPageUI : BaseSecondPage
     void Awake()
     {
         LoadContent();
-        // The listener is added in Awake with nothing shown removing it, so the handler checks
+        // The listener is added in Awake and removed in OnDestroy; the handler checks
         // activeSelf.
         Register("Data");
 
@@ -63,6 +63,7 @@ public class ActivityPvpDamageRankPageUI : BaseSecondPage
     }
     void OnDestroy()
     {
+        MessageManager.Instance.RemoveListener(EventHandler, "Data");
     }
     public void LoadContent()
     {

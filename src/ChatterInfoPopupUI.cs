@@ -50,6 +50,11 @@ public class ChatterInfoPopupUI : MMUIBaseWindow {
         InitPopup(thedata);
     }
 
+    public override void OnDestroy() {
+        MessageManager.Instance.RemoveListener(EventHandler, "Data");
+        base.OnDestroy();
+    }
+
     public override void LoadContent() {
         headIcon = MMUIHelper.FindDeepChild(gameObject, "headIcon").gameObject.GetComponent<UISprite>();
 

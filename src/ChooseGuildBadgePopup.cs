@@ -51,6 +51,12 @@ public class ChooseGuildBadgePopup :MMUIBaseWindow
     {
         base.OnWindowOpen(hash, windowInfoData);
     }
+
+    public override void OnDestroy()
+    {
+        MessageManager.Instance.RemoveListener(EventHandler, "Data");
+        base.OnDestroy();
+    }
     //加载UI
     public override void LoadContent()
     {

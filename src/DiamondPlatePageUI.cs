@@ -112,10 +112,13 @@ public class DiamondPlatePageUI : BaseSecondPage {
         {
             CommonRewardData data = infolist[i].Reward;
             GameObject go = GenerateReward(data);
-            go.transform.parent = rewards[i].transform;
-            go.transform.localScale = Vector3.one;
-            go.transform.localPosition = Vector3.zero;
-            go.transform.localEulerAngles = Vector3.zero;
+            if (go != null)
+            {
+                go.transform.parent = rewards[i].transform;
+                go.transform.localScale = Vector3.one;
+                go.transform.localPosition = Vector3.zero;
+                go.transform.localEulerAngles = Vector3.zero;
+            }
 
             // Copied into a local so each click handler keeps its own slot's reward.
             CommonRewardData thisReward = data;
@@ -191,7 +194,7 @@ public class DiamondPlatePageUI : BaseSecondPage {
     }
     /// <summary>
     /// Builds the icon prefab for one reward type; any type not listed returns null, and
-    /// RefreshReward would then fail when placing it.
+    /// RefreshReward then skips placing it.
     /// </summary>
     public GameObject GenerateReward(CommonRewardData reward)
     {

@@ -58,6 +58,11 @@ public class PlatePageUI : BaseSecondPage
         ActivityTips = LocalizationHelper.FormatString("LOCAL_TEXT_CS_475");
     }
 
+    void OnDestroy()
+    {
+        Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
+    }
+
 	/// <summary>
 	/// A disable during a spin can leave isDrawing and block set, so both are reset on enable.
 	/// </summary>

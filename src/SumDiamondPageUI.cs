@@ -60,6 +60,11 @@ public class SumDiamondPageUI : BaseSecondPage
         ActivityTips = LocalizationHelper.FormatString("LOCAL_TEXT_CS_479");
     }
 
+    void OnDestroy()
+    {
+        Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
+    }
+
     //刷新界面
     public override void RefreshUI()
     {

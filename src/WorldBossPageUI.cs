@@ -83,6 +83,7 @@ public class WorldBossPageUI: MonoBehaviour
 
 	void OnDestroy()
 	{
+		MessageManager.Instance.RemoveListener(EventHandler, "Data");
 	}
 
 	private void LoadContent()

@@ -88,6 +88,12 @@ namespace IxdeZo.Data
 			// previous item.
 			RefreshUI ();
 		}
+
+		public override void OnDestroy ()
+		{
+			MessageManager.Instance.RemoveListener (new MessageDelegate (EventHandler), "Data");
+			base.OnDestroy ();
+		}
 		
 		public void RefreshUI ()
 		{

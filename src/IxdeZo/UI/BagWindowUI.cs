@@ -57,6 +57,12 @@ namespace IxdeZo.UI
             RefreshUI();
         }
 
+        public override void OnDestroy()
+        {
+            Singleton<MessageManager>.Instance.RemoveListener(new MessageDelegate(EventHandler), "Data");
+            base.OnDestroy();
+        }
+
         /// <summary>
         /// While open, the bag follows the hero's gold, melt value, items and equipment.
         /// </summary>

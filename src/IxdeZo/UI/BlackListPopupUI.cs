@@ -42,6 +42,12 @@ namespace IxdeZo.UI
             }
         }
 
+        public override void OnDestroy()
+        {
+            Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
+            base.OnDestroy();
+        }
+
         public override void LoadContent()
         {
             closebtn = MMUIHelper.FindDeepChild(gameObject, "btn_close").gameObject;

@@ -69,6 +69,12 @@ namespace IxdeZo.UI
             }
         }
 
+        public override void OnDestroy()
+        {
+            MessageManager.Instance.RemoveListener(HandleActivityEvent, "Activity");
+            base.OnDestroy();
+        }
+
         /// <summary>
         /// Hides every cached button, then shows and restacks only those for activities currently
         /// in time; with none in time, no page is chosen and the last page keeps its state.

@@ -201,8 +201,8 @@ namespace IxdeZo.UI
         }
 
         /// <summary>
-        /// Wires button handlers and subscribes to stage and data events. Nothing shown here
-        /// removes these subscriptions.
+        /// Wires button handlers and subscribes to stage and data events. OnDestroy removes the
+        /// two MessageManager listeners.
         /// </summary>
         public override void OnInitialize()
         {
@@ -290,6 +290,8 @@ namespace IxdeZo.UI
 
         public override void OnDestroy()
         {
+            MessageManager.Instance.RemoveListener(DataEventHandler, "Stage");
+            MessageManager.Instance.RemoveListener(DataEventHandler, "Data");
             base.OnDestroy();
         }
 

@@ -53,6 +53,12 @@ namespace IxdeZo.UI
 			
 			InitUI(thisInfo);
 		}
+
+		public override void OnDestroy ()
+		{
+			Singleton<IxdeZo.Data.MessageManager>.Instance.RemoveListener(EventHandler, "GuildWarUI");
+			base.OnDestroy ();
+		}
 		
 		public override void LoadContent ()
 		{

@@ -42,6 +42,12 @@ namespace IxdeZo.UI
             RefreshUI();
         }
 
+        public override void OnDestroy()
+        {
+            Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "GuildWarUI");
+            base.OnDestroy();
+        }
+
         public override void LoadContent()
         {
             closeBtn = MMUIHelper.FindDeepChild(gameObject, "closebtn").gameObject;

@@ -41,6 +41,12 @@ namespace IxdeZo.UI
             RefreshUI();
         }
 
+        public override void OnDestroy()
+        {
+            Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
+            base.OnDestroy();
+        }
+
         public override void LoadContent()
         {
             closeBtn = MMUIHelper.FindDeepChild(gameObject, "closebtn").gameObject;

@@ -29,7 +29,7 @@ namespace IxdeZo.UI
         {
             base.OnInitialize();
             // Register runs in OnInitialize, so the listener is added once per window instance;
-            // Obsolete removes nothing, so it stays attached after close.
+            // Obsolete removes nothing, so it stays attached after close until OnDestroy removes it.
             Register("Data");
             UIEventListener.Get(closeBtn).onClick = OnButtonClick;
             UIEventListener.Get(EnlistBtn).onClick = OnButtonClick;
@@ -42,6 +42,12 @@ namespace IxdeZo.UI
             // the fifteen-pick check never see a previous session's choices.
             Singleton<GuildBattleManager>.Instance.EnlistChosenList.Clear();
             RefreshUI();
+        }
+
+        public override void OnDestroy()
+        {
+            Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
+            base.OnDestroy();
         }
 
         public override void LoadContent()

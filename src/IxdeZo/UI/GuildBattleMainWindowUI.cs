@@ -157,7 +157,7 @@ namespace IxdeZo.UI
 		public override void OnInitialize()
 		{
 			base.OnInitialize();
-			// Subscribes EventHandler to "GuildWarUI" messages. Nothing in this class removes the
+			// Subscribes EventHandler to "GuildWarUI" messages. Only OnDestroy removes the
 			// listener, so the handler relies on its activeSelf check to ignore messages while the
 			// window is hidden.
 			Register("GuildWarUI");
@@ -191,6 +191,12 @@ namespace IxdeZo.UI
 		{
 			base.OnWindowOpen(hash, windowInfoData);
 			RefreshUI();
+		}
+
+		public override void OnDestroy()
+		{
+			Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "GuildWarUI");
+			base.OnDestroy();
 		}
 
 		public override void LoadContent()

@@ -78,6 +78,12 @@ namespace IxdeZo.UI
 			RefreshPage();
 		}
 
+		public override void OnDestroy()
+		{
+			Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
+			base.OnDestroy();
+		}
+
 		public override void LoadContent()
 		{
 			closeBtn = MMUIHelper.FindDeepChild(base.gameObject, "closebtn").gameObject;

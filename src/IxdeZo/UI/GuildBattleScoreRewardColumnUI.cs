@@ -56,6 +56,11 @@ namespace IxdeZo.UI
 			Register("Data");
 		}
 
+		private void OnDestroy()
+		{
+			Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
+		}
+
 		/// <summary>
 		/// The data is kept in thisRewardData. The title uses the score, and the labels use the
 		/// same keys as the result reward row.

@@ -122,6 +122,12 @@ namespace IxdeZo.UI
             Singleton<GuildDataManager>.Instance.RefreshJoinGuildList();
         }
 
+        public override void OnDestroy()
+        {
+            Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
+            base.OnDestroy();
+        }
+
         public override void LoadContent()
         {
             CreateGuildBadge = MMUIHelper.FindDeepChild(gameObject, "badgeIcon").gameObject.GetComponent<UISprite>();

@@ -96,6 +96,12 @@ namespace IxdeZo.UI
             RefreshGuildUI();
         }
 
+        public override void OnDestroy()
+        {
+            MessageManager.Instance.RemoveListener(EventHandler, "Data");
+            base.OnDestroy();
+        }
+
         public void EventHandler(string key, Hashtable hash)
         {
             if (gameObject.activeSelf && (key == "RefreshGuildData" || key == "RefreshGuildDonateData"))

@@ -95,6 +95,12 @@ namespace IxdeZo.UI
             RefreshUI();
         }
 
+        public override void OnDestroy()
+        {
+            Singleton<MessageManager>.Instance.RemoveListener(new MessageDelegate(EventHandler), "Data");
+            base.OnDestroy();
+        }
+
         public void EventHandler(string key, Hashtable hash)
         {
             if (gameObject.activeSelf && (key == "ChangeEquip" || key == "ChangeFashion" || key == "AddAttri" || key == "RecomAddAttri"

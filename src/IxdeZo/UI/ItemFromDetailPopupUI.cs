@@ -98,6 +98,12 @@ namespace IxdeZo.UI
             }
         }
 
+        public override void OnDestroy()
+        {
+            Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
+            base.OnDestroy();
+        }
+
         private void RefreshUI()
         {
             itemName.text = thisItemInfo.LocalName;

@@ -200,6 +200,12 @@ namespace IxdeZo.UI
             }
         }
 
+        public override void OnDestroy()
+        {
+            MessageManager.Instance.RemoveListener(DataEventHandler, "Data");
+            base.OnDestroy();
+        }
+
         #endregion Override Method
 
         #region UI Method

@@ -149,6 +149,11 @@ namespace IxdeZo.UI
             ActivityTips = LocalizationHelper.FormatString("LOCAL_TEXT_CS_474");
         }
 
+        private void OnDestroy()
+        {
+            Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
+        }
+
         public void LoadContent()
         {
             rewardBg = MMUIHelper.FindDeepChild<UISprite>(this.gameObject, "rewardBg");

@@ -79,6 +79,12 @@ namespace IxdeZo.UI
             Register("Data");
         }
 
+        public override void OnDestroy()
+        {
+            MessageManager.Instance.RemoveListener(EventHandler, "Data");
+            base.OnDestroy();
+        }
+
         /// <summary>
         /// "PetInfo" is the pet to show; without it the first pet the hero owns.
         /// </summary>

@@ -98,6 +98,12 @@ namespace IxdeZo.UI
             }
         }
 
+        public override void OnDestroy()
+        {
+            MessageManager.Instance.RemoveListener(EventHandler, "Data");
+            base.OnDestroy();
+        }
+
         void RefreshUI()
         {
             petHeadIcon.spriteName = PetUIUtil.GetPetFrameName(currentPet);

@@ -137,7 +137,8 @@ namespace IxdeZo.UI
 
         public override void OnDestroy()
         {
-
+            Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
+            base.OnDestroy();
         }
 
 

@@ -50,6 +50,11 @@ namespace IxdeZo.UI
 			Register ("Data");
 			ActivityTips=LocalizationHelper.FormatString("LOCAL_TEXT_CS_480");
 		}
+
+		void OnDestroy()
+		{
+			Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
+		}
 		
 		
 		//刷新界面

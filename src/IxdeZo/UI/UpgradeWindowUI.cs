@@ -69,8 +69,7 @@ namespace IxdeZo.UI
         public override void OnInitialize()
         {
             base.OnInitialize();
-            // The listener is added once at initialisation and never removed, since OnDestroy is
-            // empty.
+            // The listener is added once at initialisation and removed in OnDestroy.
             Register("Data");
             UIEventListener.Get(btn_back).onClick = ClosePage;
             UIEventListener.Get(btn_rebornDetail).onClick = go =>
@@ -131,6 +130,8 @@ namespace IxdeZo.UI
 
         public override void OnDestroy()
         {
+            Singleton<Data.MessageManager>.Instance.RemoveListener(EventHandler, "Data");
+            base.OnDestroy();
         }
 
         /// <summary>

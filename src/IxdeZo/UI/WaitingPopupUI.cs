@@ -69,6 +69,12 @@ namespace IxdeZo.UI
             RefreshUI();
         }
 
+        public override void OnDestroy()
+        {
+            Singleton<MessageManager>.Instance.RemoveListener(new MessageDelegate(DataEventHandler), "WaitingEvent");
+            base.OnDestroy();
+        }
+
         public override void Reset()
         {
             base.Reset();

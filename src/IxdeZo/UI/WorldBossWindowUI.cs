@@ -51,6 +51,12 @@ namespace IxdeZo.UI
             RefreshBossUI();
         }
 
+        public override void OnDestroy()
+        {
+            MessageManager.Instance.RemoveListener(EventHandler, "Data");
+            base.OnDestroy();
+        }
+
         public void EventHandler(string key, Hashtable hash)
         {
             if (gameObject.activeSelf && key == "RefreshWorldBossData")
