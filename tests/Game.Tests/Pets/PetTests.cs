@@ -125,7 +125,7 @@ namespace Game.Tests.Pets
             }
         }
 
-        /// <summary>J39, J42-J44: at its top star the pet ranks up; item 25 levels its skill, item 34 makes it golden and item 45 reborns it.</summary>
+        /// <summary>J39, J42-J44: at its top star the pet ranks up; item 25 levels its skill, item 34 makes it golden, once chosen again in a reopened PetColorPopup, and item 45 reborns it.</summary>
         [Fact]
         public void ThePetRanksUpLevelsItsSkillTurnsGoldenAndIsReborn()
         {
@@ -147,6 +147,11 @@ namespace Game.Tests.Pets
                 player.Send("click PetCultivateWindow/btn_levelUp");
                 WaitFor(() => (int)SavedPet("pet6")["PetSkillSaveData"]["PetSkillStar"] == 1);
                 player.Send("click PetCultivateWindow/btn_color");
+                player.Send("click PetColorPopup/ColorPetHead");
+                player.Send("click PetColorPopup/btn_close");
+                player.Send("click PetCultivateWindow/btn_color");
+                player.Send("click PetColorPopup/btn_color");
+                player.ShowWith("ShortPopUpWindow", "label: Choose a pet first.");
                 player.Send("click PetColorPopup/ColorPetHead");
                 player.Send("click PetColorPopup/btn_color");
                 WaitFor(() => (int)SavedPet("pet6")["ColorType"] == 1);
