@@ -6,7 +6,7 @@ namespace Game.Tests.Guild
     [Collection("Game in this process")]
     public class GuildBossSkillTests
     {
-        /// <summary>J100, data.md §4 item 6: each guild boss fight adds the Ultra skill to its own copy of the monster, not to the template.</summary>
+        /// <summary>J100: each guild boss fight adds the Ultra skill to its own copy of the monster, not to the template.</summary>
         [Fact]
         public void AGuildBossFoughtTwiceKeepsOneUltraSkill()
         {
