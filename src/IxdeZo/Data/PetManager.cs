@@ -71,34 +71,24 @@ namespace IxdeZo.Data
         /// </summary>
         public int GetAllPetsFightPower()
         {
-            int num = 0;
-            using (List<PetAssistAttriInfo>.Enumerator enumerator = this.AllPetAssistAttri.GetEnumerator())
+            int totalPower = 0;
+            foreach (PetAssistAttriInfo attri in this.AllPetAssistAttri)
             {
-                while (enumerator.MoveNext())
+                if (attri != null)
                 {
-                    PetAssistAttriInfo current = enumerator.Current;
-                    bool flag = current != null;
-                    if (flag)
-                    {
-                        num += current.PetAttriPower;
-                    }
+                    totalPower += attri.PetAttriPower;
                 }
             }
 
-            using (Dictionary<int, PetInfo>.Enumerator enumerator2 = this.CurrentPetSlot.GetEnumerator())
+            foreach (KeyValuePair<int, PetInfo> slot in this.CurrentPetSlot)
             {
-                while (enumerator2.MoveNext())
+                if (slot.Value != null)
                 {
-                    KeyValuePair<int, PetInfo> current2 = enumerator2.Current;
-                    bool flag2 = current2.Value != null;
-                    if (flag2)
-                    {
-                        num += current2.Value.PetSkillPower;
-                    }
+                    totalPower += slot.Value.PetSkillPower;
                 }
             }
 
-            return num;
+            return totalPower;
         }
 
         /// <summary>
@@ -110,16 +100,11 @@ namespace IxdeZo.Data
             get
             {
                 List<PetAssistAttriInfo> tempAttriList = new List<PetAssistAttriInfo>();
-                using (Dictionary<int, PetInfo>.Enumerator enumerator = this.CurrentPetSlot.GetEnumerator())
+                foreach (KeyValuePair<int, PetInfo> slot in this.CurrentPetSlot)
                 {
-                    while (enumerator.MoveNext())
+                    if (slot.Value != null)
                     {
-                        KeyValuePair<int, PetInfo> current = enumerator.Current;
-                        bool flag = current.Value != null;
-                        if (flag)
-                        {
-                            current.Value.CurrentAssistAttri.ForEach(delegate(PetAssistAttriInfo t) { tempAttriList.Add(t); });
-                        }
+                        slot.Value.CurrentAssistAttri.ForEach(delegate(PetAssistAttriInfo t) { tempAttriList.Add(t); });
                     }
                 }
 
@@ -134,10 +119,10 @@ namespace IxdeZo.Data
         {
             get
             {
-                List<PetAssistAttriInfo> list = this.AllPetAssistAttri.FindAll(t => t.AssistantType == PetAttriType.AddGold);
-                float result = 0f;
-                list.ForEach(delegate(PetAssistAttriInfo t) { result += (float)t.TotalValue; });
-                return result;
+                List<PetAssistAttriInfo> goldAttris = this.AllPetAssistAttri.FindAll(t => t.AssistantType == PetAttriType.AddGold);
+                float total = 0f;
+                goldAttris.ForEach(delegate(PetAssistAttriInfo t) { total += t.TotalValue; });
+                return total;
             }
         }
 
@@ -145,10 +130,10 @@ namespace IxdeZo.Data
         {
             get
             {
-                List<PetAssistAttriInfo> list = this.AllPetAssistAttri.FindAll(t => t.AssistantType == PetAttriType.AddEquipRate);
-                float result = 0f;
-                list.ForEach(delegate(PetAssistAttriInfo t) { result += (float)t.TotalValue; });
-                return result;
+                List<PetAssistAttriInfo> dropAttris = this.AllPetAssistAttri.FindAll(t => t.AssistantType == PetAttriType.AddEquipRate);
+                float total = 0f;
+                dropAttris.ForEach(delegate(PetAssistAttriInfo t) { total += t.TotalValue; });
+                return total;
             }
         }
 
@@ -156,10 +141,10 @@ namespace IxdeZo.Data
         {
             get
             {
-                List<PetAssistAttriInfo> list = this.AllPetAssistAttri.FindAll(t => t.AssistantType == PetAttriType.AddExp);
-                float result = 0f;
-                list.ForEach(delegate(PetAssistAttriInfo t) { result += (float)t.TotalValue; });
-                return result;
+                List<PetAssistAttriInfo> expAttris = this.AllPetAssistAttri.FindAll(t => t.AssistantType == PetAttriType.AddExp);
+                float total = 0f;
+                expAttris.ForEach(delegate(PetAssistAttriInfo t) { total += t.TotalValue; });
+                return total;
             }
         }
 
@@ -206,20 +191,15 @@ namespace IxdeZo.Data
             this.PetFragDic.Clear();
             // Every configured pet starts at 0 fragments. LoadPetFragData later overwrites the
             // saved ones.
-            using (Dictionary<int, PetInfo>.Enumerator enumerator = this.AllPetList.GetEnumerator())
+            foreach (KeyValuePair<int, PetInfo> entry in this.AllPetList)
             {
-                while (enumerator.MoveNext())
+                if (this.PetFragDic.ContainsKey(entry.Value))
                 {
-                    KeyValuePair<int, PetInfo> current = enumerator.Current;
-                    bool flag = this.PetFragDic.ContainsKey(current.Value);
-                    if (flag)
-                    {
-                        this.PetFragDic[current.Value] = 0;
-                    }
-                    else
-                    {
-                        this.PetFragDic.Add(current.Value, 0);
-                    }
+                    this.PetFragDic[entry.Value] = 0;
+                }
+                else
+                {
+                    this.PetFragDic.Add(entry.Value, 0);
                 }
             }
 
@@ -275,20 +255,15 @@ namespace IxdeZo.Data
             {
                 this.AllPetList.Add(t.PetId, new PetInfo(t));
             });
-            using (Dictionary<int, PetInfo>.Enumerator enumerator = this.AllPetList.GetEnumerator())
+            foreach (KeyValuePair<int, PetInfo> entry in this.AllPetList)
             {
-                while (enumerator.MoveNext())
+                if (this.PetFragDic.ContainsKey(entry.Value))
                 {
-                    KeyValuePair<int, PetInfo> current = enumerator.Current;
-                    bool flag = this.PetFragDic.ContainsKey(current.Value);
-                    if (flag)
-                    {
-                        this.PetFragDic[current.Value] = 0;
-                    }
-                    else
-                    {
-                        this.PetFragDic.Add(current.Value, 0);
-                    }
+                    this.PetFragDic[entry.Value] = 0;
+                }
+                else
+                {
+                    this.PetFragDic.Add(entry.Value, 0);
                 }
             }
 
@@ -306,25 +281,22 @@ namespace IxdeZo.Data
         {
             // The indexer throws if the quality is missing from the power table. A level outside 1
             // to the max returns -1.
-            int num = PetReFineMaxLevel[type];
-            bool flag = level > num || level <= 0;
-            int result;
-            if (flag)
+            int maxLevel = PetReFineMaxLevel[type];
+            if (level > maxLevel || level <= 0)
             {
-                result = -1;
+                return -1;
             }
             else
             {
-                int num2 = 0;
+                int total = 0;
                 // The table is assumed to be sorted by CurLevel ascending, because the sum stops
                 // at the first higher level. For example, costs 5, 10 and 20 for levels 1 to 3
                 // give 15 at level 2.
-                foreach (PetUpData current in MonoSingleton<LocalData>.Instance.PetAttriRefineList)
+                foreach (PetUpData row in MonoSingleton<LocalData>.Instance.PetAttriRefineList)
                 {
-                    bool flag2 = current.CurLevel <= level;
-                    if (flag2)
+                    if (row.CurLevel <= level)
                     {
-                        num2 += current.NeedNum;
+                        total += row.NeedNum;
                     }
                     else
                     {
@@ -332,67 +304,57 @@ namespace IxdeZo.Data
                     }
                 }
 
-                result = num2;
+                return total;
             }
-
-            return result;
         }
 
         public ObscuredInt GetRefineLevelNum(int level, PetQualityType type)
         {
-            int num = PetReFineMaxLevel[type];
-            ObscuredInt result;
-            if (level > num || level <= 0)
+            int maxLevel = PetReFineMaxLevel[type];
+            if (level > maxLevel || level <= 0)
             {
-                result = -1;
+                return -1;
             }
             else
             {
-                result = MonoSingleton<LocalData>.Instance.PetAttriRefineList.Find(t => t.CurLevel == level).NeedNum;
+                return MonoSingleton<LocalData>.Instance.PetAttriRefineList.Find(t => t.CurLevel == level).NeedNum;
             }
-
-            return result;
         }
 
         public ObscuredInt GetStarUpNum(PetInfo pet, int level)
         {
             // Star costs are looked up per pet. The level must lie between 1 and the number of
             // rows for this pet.
-            List<PetUpData> list = MonoSingleton<LocalData>.Instance.PetStarUpList.FindAll(t => t.Id == pet.PetID);
-            int count = list.Count;
-            ObscuredInt result;
+            List<PetUpData> starRows = MonoSingleton<LocalData>.Instance.PetStarUpList.FindAll(t => t.Id == pet.PetID);
+            int count = starRows.Count;
             if (level > count || level <= 0)
             {
-                result = -1;
+                return -1;
             }
             else
             {
                 // If no row has this CurLevel, Find returns null and reading NeedNum throws.
-                result = list.Find(t => t.CurLevel == level).NeedNum;
+                return starRows.Find(t => t.CurLevel == level).NeedNum;
             }
-
-            return result;
         }
 
         public ObscuredInt GetLevelUpNum(int level)
         {
             int count = MonoSingleton<LocalData>.Instance.PetLevelUpList.Count;
-            ObscuredInt result;
             if (level > count || level <= 0)
             {
-                result = -1;
+                return -1;
             }
             else
             {
-                int num = 0;
+                int totalExp = 0;
                 // This is the cumulative exp up to and including the given level, with the same
                 // ascending-order rule as the refine table.
-                foreach (PetUpData current in MonoSingleton<LocalData>.Instance.PetLevelUpList)
+                foreach (PetUpData row in MonoSingleton<LocalData>.Instance.PetLevelUpList)
                 {
-                    bool flag = current.CurLevel <= level;
-                    if (flag)
+                    if (row.CurLevel <= level)
                     {
-                        num += current.NeedNum;
+                        totalExp += row.NeedNum;
                     }
                     else
                     {
@@ -400,60 +362,49 @@ namespace IxdeZo.Data
                     }
                 }
 
-                result = num;
+                return totalExp;
             }
-
-            return result;
         }
 
         public ObscuredInt GetRankUpNum(int rank, PetQualityType petType)
         {
-            int num = PetRankMaxLevel[petType];
-            ObscuredInt result;
-            if (rank > num || rank <= 0)
+            int maxRank = PetRankMaxLevel[petType];
+            if (rank > maxRank || rank <= 0)
             {
-                result = -1;
+                return -1;
             }
             else
             {
                 // The first row's cost is returned for every valid rank. The rank only decides
                 // between that cost and -1.
-                result = MonoSingleton<LocalData>.Instance.PetRankUpList[0].NeedNum;
+                return MonoSingleton<LocalData>.Instance.PetRankUpList[0].NeedNum;
             }
-
-            return result;
         }
 
         public ObscuredInt GetLevelNum(int level)
         {
             int count = MonoSingleton<LocalData>.Instance.PetLevelUpList.Count;
-            ObscuredInt result;
             if (level > count || level <= 0)
             {
-                result = -1;
+                return -1;
             }
             else
             {
-                result = MonoSingleton<LocalData>.Instance.PetLevelUpList.Find(t => t.CurLevel == level).NeedNum;
+                return MonoSingleton<LocalData>.Instance.PetLevelUpList.Find(t => t.CurLevel == level).NeedNum;
             }
-
-            return result;
         }
 
         public ObscuredInt GetSkillUpNum(int level)
         {
             int count = MonoSingleton<LocalData>.Instance.PetSkillUpList.Count;
-            ObscuredInt result;
             if (level > count || level <= 0)
             {
-                result = -1;
+                return -1;
             }
             else
             {
-                result = MonoSingleton<LocalData>.Instance.PetSkillUpList.Find(t => t.CurLevel == level).NeedNum;
+                return MonoSingleton<LocalData>.Instance.PetSkillUpList.Find(t => t.CurLevel == level).NeedNum;
             }
-
-            return result;
         }
 
         public ObscuredInt GetPetFragNum(int id)
@@ -465,11 +416,11 @@ namespace IxdeZo.Data
         {
             // Fragments are keyed by the PetInfo instance in AllPetList, not by id. An unknown id
             // throws.
-            this.PetFragDic[this.AllPetList[id]] = (int)this.PetFragDic[this.AllPetList[id]] + num;
+            this.PetFragDic[this.AllPetList[id]] = this.PetFragDic[this.AllPetList[id]] + num;
             Singleton<GameCountManager>.Instance.AddPet(id, num);
             Singleton<MessageManager>.Instance.CastEvent("Data", "AddPetFrag");
             this.SavePetFragData();
-            IxviVexDataLog.LogItemProduce(id, this.AllPetList[id].PetName, num, (int)this.PetFragDic[this.AllPetList[id]], itemsource, 10);
+            IxviVexDataLog.LogItemProduce(id, this.AllPetList[id].PetName, num, this.PetFragDic[this.AllPetList[id]], itemsource, 10);
         }
 
         public void UsePetFragNum(int id, int num)
@@ -477,25 +428,20 @@ namespace IxdeZo.Data
             Singleton<GameCountManager>.Instance.CheckPet(id);
             // The count is reduced by num with no check on the balance, so callers compare before
             // calling.
-            this.PetFragDic[this.AllPetList[id]] = (int)this.PetFragDic[this.AllPetList[id]] - num;
+            this.PetFragDic[this.AllPetList[id]] = this.PetFragDic[this.AllPetList[id]] - num;
             Singleton<MessageManager>.Instance.CastEvent("Data", "UsePetFrag");
             this.SavePetFragData();
-            IxviVexDataLog.LogItemConsume(id, this.AllPetList[id].PetName, num, (int)this.PetFragDic[this.AllPetList[id]], IxviVexDataLog.ItemConsumeType.Default, 10);
+            IxviVexDataLog.LogItemConsume(id, this.AllPetList[id].PetName, num, this.PetFragDic[this.AllPetList[id]], IxviVexDataLog.ItemConsumeType.Default, 10);
         }
 
         public bool GeneratePet(PetInfo pet)
         {
             // Hatching needs the fragment count to reach NextStarUnlockNum. When it succeeds, no
             // fragments are deducted here.
-            bool flag = (int)this.PetFragDic[pet] < (int)pet.NextStarUnlockNum;
-            bool result;
-            if (flag)
+            if (this.PetFragDic[pet] < pet.NextStarUnlockNum)
             {
-                MessageHelper.ShowShortMessage(new String[]
-                {
-                    LocalizationHelper.FormatString("LOCAL_TEXT_CS_307")
-                });
-                result = false;
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_307"));
+                return false;
             }
             else
             {
@@ -506,10 +452,8 @@ namespace IxdeZo.Data
                 Singleton<MessageManager>.Instance.CastEvent("Data", "GeneratePet");
                 string notice_msg = LocalizationHelper.FormatString("LOCAL_TEXT_CS_343", pet.LocalName);
                 this.SavePetData();
-                result = true;
+                return true;
             }
-
-            return result;
         }
 
         public void BackPet(int PetSlotId)
@@ -526,13 +470,11 @@ namespace IxdeZo.Data
         {
             // Only Available pets can be sent out. Pets in any other state are ignored and no
             // message is shown.
-            bool flag = pet.CurrentPetState != PetState.Available;
-            if (!flag)
+            if (pet.CurrentPetState == PetState.Available)
             {
                 for (int i = 1; i <= this.CurrentPetSlot.Count; i++)
                 {
-                    bool flag2 = this.CurrentPetSlot[i] == null;
-                    if (flag2)
+                    if (this.CurrentPetSlot[i] == null)
                     {
                         this.CurrentPetSlot[i] = pet;
                         pet.CurrentPetState = PetState.Assist;
@@ -569,10 +511,7 @@ namespace IxdeZo.Data
         {
             pet.RebornPetByItem();
             Singleton<MessageManager>.Instance.CastEvent("Data", "RebornPet");
-            MessageHelper.ShowShortMessage(new String[]
-            {
-                LocalizationHelper.FormatString("LOCAL_TEXT_CS_308")
-            });
+            MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_308"));
             this.SavePetSlotData();
             this.SavePetData();
         }
@@ -582,34 +521,29 @@ namespace IxdeZo.Data
             // The cost is the number of slots times PetWashNum. For example, 3 slots with
             // PetWashNum 2 need 6 of item 23. If the player has too few, nothing is consumed and
             // no slot changes.
-            bool flag = Singleton<ItemManager>.Instance.GetItemNumById(23) < theList.Count * (int)Singleton<PetDrawingManager>.Instance.PetWashNum;
-            if (flag)
+            if (Singleton<ItemManager>.Instance.GetItemNumById(23) < theList.Count * Singleton<PetDrawingManager>.Instance.PetWashNum)
             {
-                MessageHelper.ShowShortMessage(new String[]
-                {
-                    LocalizationHelper.FormatString("LOCAL_TEXT_CS_309")
-                });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_309"));
             }
             else
             {
-                Singleton<ItemManager>.Instance.UseItem(Singleton<ItemManager>.Instance.GetItemInfoByID(23), theList.Count * (int)Singleton<PetDrawingManager>.Instance.PetWashNum);
-                foreach (int current in theList)
+                Singleton<ItemManager>.Instance.UseItem(Singleton<ItemManager>.Instance.GetItemInfoByID(23), theList.Count * Singleton<PetDrawingManager>.Instance.PetWashNum);
+                foreach (int slotId in theList)
                 {
                     // The refund is computed from the old attribute before it is overwritten,
                     // because the new copy starts with its own refine count. The result is 60% of
                     // the refines, truncated: 7 refines give 4 (4.2), and 1 refine gives 0, so no
                     // item is added.
-                    int num = (int)((float)pet.AssistAttriInfoSlot[current].RefineTimes * 0.6f);
-                    pet.AssistAttriInfoSlot[current] = this.GetRandomAttribute(pet);
-                    bool flag2 = num > 0;
-                    if (flag2)
+                    int refund = (int)(pet.AssistAttriInfoSlot[slotId].RefineTimes * 0.6f);
+                    pet.AssistAttriInfoSlot[slotId] = this.GetRandomAttribute(pet);
+                    if (refund > 0)
                     {
-                        Singleton<ItemManager>.Instance.AddItemByID(24, num, RewardSourceType.Pet);
+                        Singleton<ItemManager>.Instance.AddItemByID(24, refund, RewardSourceType.Pet);
                     }
 
                     // The fresh attribute always starts at zero refines, whatever the template
                     // copy held.
-                    pet.AssistAttriInfoSlot[current].RefineTimes = 0;
+                    pet.AssistAttriInfoSlot[slotId].RefineTimes = 0;
                 }
 
                 Singleton<MessageManager>.Instance.CastEvent("Data", null, theList, "WashPetAttribute");
@@ -620,13 +554,9 @@ namespace IxdeZo.Data
 
         public void RefineAttributes(List<int> theList, PetInfo pet)
         {
-            bool flag = Singleton<ItemManager>.Instance.GetItemNumById(24) < theList.Count;
-            if (flag)
+            if (Singleton<ItemManager>.Instance.GetItemNumById(24) < theList.Count)
             {
-                MessageHelper.ShowShortMessage(new String[]
-                {
-                    LocalizationHelper.FormatString("LOCAL_TEXT_CS_310")
-                });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_310"));
             }
             else
             {
@@ -634,13 +564,9 @@ namespace IxdeZo.Data
                 // its refine cap, the whole request stops and nothing is consumed.
                 for (int i = 0; i < theList.Count; i++)
                 {
-                    bool flag2 = (int)pet.AssistAttriInfoSlot[theList[i]].NextAttriRefineNum == -1;
-                    if (flag2)
+                    if (pet.AssistAttriInfoSlot[theList[i]].NextAttriRefineNum == -1)
                     {
-                        MessageHelper.ShowShortMessage(new String[]
-                        {
-                            LocalizationHelper.FormatString("LOCAL_TEXT_CS_311")
-                        });
+                        MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_311"));
                         return;
                     }
                 }
@@ -648,46 +574,45 @@ namespace IxdeZo.Data
                 // One item 24 is charged per listed slot, even when RefineUp later returns null
                 // for that slot.
                 Singleton<ItemManager>.Instance.UseItem(Singleton<ItemManager>.Instance.GetItemInfoByID(24), theList.Count);
-                List<PetAttributeResult> list = new List<PetAttributeResult>();
-                foreach (int current in theList)
+                List<PetAttributeResult> results = new List<PetAttributeResult>();
+                foreach (int slotId in theList)
                 {
-                    PetAttributeResult petAttributeResult = pet.AssistAttriInfoSlot[current].RefineUp();
+                    PetAttributeResult petAttributeResult = pet.AssistAttriInfoSlot[slotId].RefineUp();
                     // A null result is left out of the event list. Listeners therefore get only
                     // slots that produced a result, each tagged with its slot id.
-                    bool flag3 = petAttributeResult != null;
-                    if (flag3)
+                    if (petAttributeResult != null)
                     {
-                        petAttributeResult.SlotID = current;
-                        list.Add(petAttributeResult);
+                        petAttributeResult.SlotID = slotId;
+                        results.Add(petAttributeResult);
                     }
                 }
 
-                Singleton<MessageManager>.Instance.CastEvent("Data", null, list, "RefinePetAttribute");
-                string text = string.Empty;
+                Singleton<MessageManager>.Instance.CastEvent("Data", null, results, "RefinePetAttribute");
+                string slotIdText = string.Empty;
                 for (int j = 0; j < theList.Count; j++)
                 {
                     // This builds a list with a trailing comma, e.g. slots 1 and 3 give "1,3,".
-                    text = text + theList[j] + ",";
+                    slotIdText = slotIdText + theList[j] + ",";
                 }
 
-                string notice_msg = string.Format(LocalizationHelper.FormatString("LOCAL_TEXT_CS_348") + text, pet.LocalName);
+                string notice_msg = string.Format(LocalizationHelper.FormatString("LOCAL_TEXT_CS_348") + slotIdText, pet.LocalName);
                 this.SavePetData();
             }
         }
 
         public PetAssistAttriInfo GetRandomAttribute(PetInfo pet)
         {
-            List<RandomObject> list = new List<RandomObject>();
+            List<RandomObject> candidates = new List<RandomObject>();
             for (int i = 0; i < this.AllAssistAttriInfo.Count; i++)
             {
                 RandomObject randomObject = new RandomObject();
                 randomObject.Id = this.AllAssistAttriInfo[i].AttriID;
                 randomObject.Weight = this.AllAssistAttriInfo[i].Weight;
-                list.Add(randomObject);
+                candidates.Add(randomObject);
             }
 
             // This picks one attribute id at random, weighted by each template's Weight.
-            int id = RandomHelper.GetRandomList<RandomObject>(list, 1)[0].Id;
+            int id = RandomHelper.GetRandomList<RandomObject>(candidates, 1)[0].Id;
             // A copy is taken so the shared template is never changed. It takes the quality of the
             // pet it belongs to.
             PetAssistAttriInfo copy = this.AllAssistAttriInfo.Find(t => t.AttriID == id).GetCopy();
@@ -699,21 +624,16 @@ namespace IxdeZo.Data
         {
             // Only the first skill in the list is upgraded. A cost of -1 means it is already at
             // its top star.
-            bool flag = (int)pet.PetSkillList[0].UnLockNextStarNum == -1;
-            if (flag)
+            if (pet.PetSkillList[0].UnLockNextStarNum == -1)
             {
-                MessageHelper.ShowShortMessage(new String[]
-                {
-                    LocalizationHelper.FormatString("LOCAL_TEXT_CS_312")
-                });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_312"));
             }
             else
             {
-                int num = (int)pet.PetSkillList[0].UnLockNextStarNum;
-                bool flag2 = Singleton<ItemManager>.Instance.GetItemNumById(25) >= num;
-                if (flag2)
+                int cost = pet.PetSkillList[0].UnLockNextStarNum;
+                if (Singleton<ItemManager>.Instance.GetItemNumById(25) >= cost)
                 {
-                    Singleton<ItemManager>.Instance.UseItem(25, num);
+                    Singleton<ItemManager>.Instance.UseItem(25, cost);
                     // A copy is kept before the upgrade so the event carries both the old and the
                     // new skill.
                     PetSkillInfo copy = pet.PetSkillList[0].GetCopy();
@@ -724,29 +644,22 @@ namespace IxdeZo.Data
                 }
                 else
                 {
-                    MessageHelper.ShowShortMessage(new String[]
-                    {
-                        LocalizationHelper.FormatString("LOCAL_TEXT_CS_313")
-                    });
+                    MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_313"));
                 }
             }
         }
 
         public void PetLevelUp(PetInfo pet, ItemInfo petFeed)
         {
-            bool flag = (int)pet.NextLevelUpNum == -1;
-            if (flag)
+            if (pet.NextLevelUpNum == -1)
             {
-                MessageHelper.ShowShortMessage(new String[]
-                {
-                    LocalizationHelper.FormatString("LOCAL_TEXT_CS_312")
-                });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_312"));
             }
             else
             {
                 // One feed item is consumed, giving exactly its UsedValue as exp.
                 Singleton<ItemManager>.Instance.UseItem(petFeed, 1);
-                pet.AddExp((int)petFeed.UsedValue);
+                pet.AddExp(petFeed.UsedValue);
                 Singleton<MessageManager>.Instance.CastEvent("Data", "PetLevelUp");
                 string notice_msg = LocalizationHelper.FormatString("LOCAL_TEXT_CS_350", pet.LocalName);
                 this.SavePetData();
@@ -755,13 +668,9 @@ namespace IxdeZo.Data
 
         public void PetRankUp(PetInfo pet)
         {
-            bool flag = (int)pet.NextRankUpNum == -1;
-            if (flag)
+            if (pet.NextRankUpNum == -1)
             {
-                MessageHelper.ShowShortMessage(new String[]
-                {
-                    LocalizationHelper.FormatString("LOCAL_TEXT_CS_314")
-                });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_314"));
             }
             else
             {
@@ -772,37 +681,29 @@ namespace IxdeZo.Data
 
         public void PetLevelUpOne(PetInfo pet)
         {
-            bool flag = (int)pet.NextLevelUpNum == -1;
-            if (flag)
+            if (pet.NextLevelUpNum == -1)
             {
-                MessageHelper.ShowShortMessage(new String[]
-                {
-                    LocalizationHelper.FormatString("LOCAL_TEXT_CS_221")
-                });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_221"));
             }
             else
             {
                 // This is the exp still missing for the next level. Feed items 30 to 33 are tried
                 // in that order until the gap is covered or all four have been used.
-                int num = (int)pet.NextLevelUpNum - (int)pet.CurExp;
-                int num2 = 0;
-                while (num > 0 && num2 < 4)
+                int missingExp = pet.NextLevelUpNum - pet.CurExp;
+                int feedIndex = 0;
+                while (missingExp > 0 && feedIndex < 4)
                 {
                     // UsePetFeed can overshoot and return zero or less. Once it does, the loop
                     // stops and later feed ids are not touched.
-                    num = this.UsePetFeed(num, Singleton<ItemManager>.Instance.GetItemInfoByID(30 + num2), pet);
-                    num2++;
+                    missingExp = this.UsePetFeed(missingExp, Singleton<ItemManager>.Instance.GetItemInfoByID(30 + feedIndex), pet);
+                    feedIndex++;
                 }
 
                 // A positive remainder means every feed type ran out before the level was reached.
                 // The exp already fed is kept.
-                bool flag2 = num > 0;
-                if (flag2)
+                if (missingExp > 0)
                 {
-                    MessageHelper.ShowShortMessage(new String[]
-                    {
-                        LocalizationHelper.FormatString("LOCAL_TEXT_CS_315")
-                    });
+                    MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_315"));
                 }
 
                 Singleton<MessageManager>.Instance.CastEvent("Data", "PetLevelUpOne");
@@ -817,9 +718,9 @@ namespace IxdeZo.Data
             // and a feed worth 100, three are used and -50 is returned.
             while (targetNum > 0 && Singleton<ItemManager>.Instance.GetItemNumById(petFeed.ID) > 0)
             {
-                targetNum -= (int)petFeed.UsedValue;
+                targetNum -= petFeed.UsedValue;
                 Singleton<ItemManager>.Instance.UseItem(petFeed, 1);
-                pet.AddExp((int)petFeed.UsedValue);
+                pet.AddExp(petFeed.UsedValue);
             }
 
             return targetNum;
@@ -836,13 +737,13 @@ namespace IxdeZo.Data
 
         public void RefreshPetSlot()
         {
-            int num = 1;
-            num += (int)Singleton<UpgradeManager>.Instance.UpgradeLevel;
+            int slotCount = 1;
+            slotCount += Singleton<UpgradeManager>.Instance.UpgradeLevel;
             // The slot count is one plus UpgradeLevel, capped at 3. For example, level 0 gives 1
             // slot and level 5 gives 3.
-            num = ((num > 3) ? 3 : num);
+            slotCount = ((slotCount > 3) ? 3 : slotCount);
             // Slots are only ever added, never removed, and existing occupants are kept.
-            for (int i = 1; i <= num; i++)
+            for (int i = 1; i <= slotCount; i++)
             {
                 this.UnLockSlot(i);
             }
@@ -850,8 +751,7 @@ namespace IxdeZo.Data
 
         public void UnLockSlot(int id)
         {
-            bool flag = this.CurrentPetSlot.ContainsKey(id);
-            if (!flag)
+            if (!this.CurrentPetSlot.ContainsKey(id))
             {
                 this.CurrentPetSlot.Add(id, null);
             }
@@ -861,11 +761,9 @@ namespace IxdeZo.Data
         {
             // Nothing happens when there are no eggs. With eggs but the pet module still locked,
             // the unlock stage is shown instead.
-            bool flag = Singleton<PetDrawingManager>.Instance.CurrentPetEggList == null || Singleton<PetDrawingManager>.Instance.CurrentPetEggList.Count == 0;
-            if (!flag)
+            if (Singleton<PetDrawingManager>.Instance.CurrentPetEggList != null && Singleton<PetDrawingManager>.Instance.CurrentPetEggList.Count != 0)
             {
-                bool flag2 = Singleton<GuiderManager>.Instance.UnlockedModuleList.Contains(ModuleEnum.PetCommon);
-                if (flag2)
+                if (Singleton<GuiderManager>.Instance.UnlockedModuleList.Contains(ModuleEnum.PetCommon))
                 {
                     List<CommonRewardData> outData = Singleton<PetDrawingManager>.Instance.UsePetEgg();
                     RewardHelper.ShowPetChest(outData, "PetEgg");
@@ -873,10 +771,7 @@ namespace IxdeZo.Data
                 else
                 {
                     string notice_msg = LocalizationHelper.FormatString("LOCAL_TEXT_CS_351", Singleton<GuiderManager>.Instance.AllModuleUnlockData[ModuleEnum.PetCommon].UnlockStage.ToString());
-                    MessageHelper.ShowShortMessage(new String[]
-                    {
-                        notice_msg
-                    });
+                    MessageHelper.ShowShortMessage(notice_msg);
                 }
             }
         }
@@ -887,24 +782,19 @@ namespace IxdeZo.Data
             // slot.
             this.CurrentPetSlot.Clear();
             this.RefreshPetSlot();
-            using (Dictionary<int, PetInfo>.Enumerator enumerator = this.AllPetList.GetEnumerator())
+            foreach (KeyValuePair<int, PetInfo> entry in this.AllPetList)
             {
-                while (enumerator.MoveNext())
+                // A pet in the default state gets only its level and exp zeroed. Every other
+                // pet is fully reborn and made Available.
+                if (entry.Value.CurrentPetState != PetState.Lock)
                 {
-                    KeyValuePair<int, PetInfo> current = enumerator.Current;
-                    // A pet in the default state gets only its level and exp zeroed. Every other
-                    // pet is fully reborn and made Available.
-                    bool flag = current.Value.CurrentPetState != default(PetState);
-                    if (flag)
-                    {
-                        current.Value.RebornPet();
-                        current.Value.CurrentPetState = PetState.Available;
-                    }
-                    else
-                    {
-                        current.Value.CurrentLevel = 0;
-                        current.Value.CurExp = 0;
-                    }
+                    entry.Value.RebornPet();
+                    entry.Value.CurrentPetState = PetState.Available;
+                }
+                else
+                {
+                    entry.Value.CurrentLevel = 0;
+                    entry.Value.CurExp = 0;
                 }
             }
 
@@ -914,52 +804,46 @@ namespace IxdeZo.Data
 
         public void SavePetFragData()
         {
-            List<PetFragSaveData> list = new List<PetFragSaveData>();
-            using (Dictionary<PetInfo, ObscuredInt>.Enumerator enumerator = this.PetFragDic.GetEnumerator())
+            List<PetFragSaveData> saveList = new List<PetFragSaveData>();
+            foreach (KeyValuePair<PetInfo, ObscuredInt> frag in this.PetFragDic)
             {
-                while (enumerator.MoveNext())
-                {
-                    KeyValuePair<PetInfo, ObscuredInt> current = enumerator.Current;
-                    PetFragSaveData petFragSaveData = new PetFragSaveData();
-                    petFragSaveData.PetId = current.Key.PetID;
-                    petFragSaveData.Value = (int)current.Value;
-                    list.Add(petFragSaveData);
-                }
+                PetFragSaveData petFragSaveData = new PetFragSaveData();
+                petFragSaveData.PetId = frag.Key.PetID;
+                petFragSaveData.Value = frag.Value;
+                saveList.Add(petFragSaveData);
             }
 
             // Fragments are saved locally first and then sent to the server, each entry as the pet
             // id and its plain count.
-            LocalSaveDataManager.Instance.SaveHeroData("_PetFragSaveData", list);
-            Singleton<ServerDataManager>.Instance.SaveServerPetFragData(list);
+            LocalSaveDataManager.Instance.SaveHeroData("_PetFragSaveData", saveList);
+            Singleton<ServerDataManager>.Instance.SaveServerPetFragData(saveList);
         }
 
         [SingletonData("LoadData")]
         public void LoadPetFragData()
         {
-            List<PetFragSaveData> list = LocalSaveDataManager.Instance.LoadHeroDataList<PetFragSaveData>("_PetFragSaveData");
-            bool flag = list != null;
-            if (flag)
+            List<PetFragSaveData> saveList = LocalSaveDataManager.Instance.LoadHeroDataList<PetFragSaveData>("_PetFragSaveData");
+            if (saveList != null)
             {
-                foreach (PetFragSaveData current in list)
+                foreach (PetFragSaveData saved in saveList)
                 {
                     // Saved entries whose PetId is not in AllPetList throw.
-                    PetInfo key = this.AllPetList[current.PetId];
-                    this.PetFragDic[key] = current.Value;
+                    PetInfo key = this.AllPetList[saved.PetId];
+                    this.PetFragDic[key] = saved.Value;
                 }
             }
         }
 
         public void LoadPetFragDataFromServer(JsonData data)
         {
-            JsonData jsonData = data["petData"];
-            List<PetFragSaveData> list = JsonHelper.JsonToClasses<PetFragSaveData>(jsonData["PetFragData"].ToString());
-            bool flag = list != null;
-            if (flag)
+            JsonData petData = data["petData"];
+            List<PetFragSaveData> saveList = JsonHelper.JsonToClasses<PetFragSaveData>(petData["PetFragData"].ToString());
+            if (saveList != null)
             {
-                foreach (PetFragSaveData current in list)
+                foreach (PetFragSaveData saved in saveList)
                 {
-                    PetInfo key = this.AllPetList[current.PetId];
-                    this.PetFragDic[key] = current.Value;
+                    PetInfo key = this.AllPetList[saved.PetId];
+                    this.PetFragDic[key] = saved.Value;
                 }
             }
         }
@@ -969,62 +853,48 @@ namespace IxdeZo.Data
         /// </summary>
         public void SavePetData(out List<PetSaveData> outSaveList)
         {
-            List<PetSaveData> list = new List<PetSaveData>();
-            using (Dictionary<int, PetInfo>.Enumerator enumerator = this.AllPetList.GetEnumerator())
+            List<PetSaveData> saveList = new List<PetSaveData>();
+            foreach (KeyValuePair<int, PetInfo> entry in this.AllPetList)
             {
-                while (enumerator.MoveNext())
-                {
-                    KeyValuePair<int, PetInfo> current = enumerator.Current;
-                    list.Add(current.Value.GetSaveData());
-                }
+                saveList.Add(entry.Value.GetSaveData());
             }
 
-            LocalSaveDataManager.Instance.SaveHeroData("_PetSaveData", list);
-            outSaveList = list;
+            LocalSaveDataManager.Instance.SaveHeroData("_PetSaveData", saveList);
+            outSaveList = saveList;
         }
 
         public void SavePetData()
         {
-            List<PetSaveData> list = new List<PetSaveData>();
-            using (Dictionary<int, PetInfo>.Enumerator enumerator = this.AllPetList.GetEnumerator())
+            List<PetSaveData> saveList = new List<PetSaveData>();
+            foreach (KeyValuePair<int, PetInfo> entry in this.AllPetList)
             {
-                while (enumerator.MoveNext())
-                {
-                    KeyValuePair<int, PetInfo> current = enumerator.Current;
-                    list.Add(current.Value.GetSaveData());
-                }
+                saveList.Add(entry.Value.GetSaveData());
             }
 
-            LocalSaveDataManager.Instance.SaveHeroData("_PetSaveData", list);
-            Singleton<ServerDataManager>.Instance.SaveServerPetData(list);
+            LocalSaveDataManager.Instance.SaveHeroData("_PetSaveData", saveList);
+            Singleton<ServerDataManager>.Instance.SaveServerPetData(saveList);
         }
 
         [SingletonData("LoadData")]
         public void LoadPetSaveData()
         {
             this.CurrentPetList.Clear();
-            List<PetSaveData> list = LocalSaveDataManager.Instance.LoadHeroDataList<PetSaveData>("_PetSaveData");
-            bool flag = list != null;
-            if (flag)
+            List<PetSaveData> saveList = LocalSaveDataManager.Instance.LoadHeroDataList<PetSaveData>("_PetSaveData");
+            if (saveList != null)
             {
-                list.ForEach(delegate (PetSaveData t)
+                saveList.ForEach(delegate (PetSaveData t)
                 {
                     // Saved state is merged into the existing PetInfo objects, so pets absent from
                     // the save keep their defaults.
                     this.AllPetList[t.PetId].ResolveData(t);
                 });
-                using (Dictionary<int, PetInfo>.Enumerator enumerator = this.AllPetList.GetEnumerator())
+                foreach (KeyValuePair<int, PetInfo> entry in this.AllPetList)
                 {
-                    while (enumerator.MoveNext())
+                    entry.Value.FixPetLevel();
+                    // A star of 1 or more counts as owned and puts the pet in CurrentPetList.
+                    if (entry.Value.CurrentStar >= 1)
                     {
-                        KeyValuePair<int, PetInfo> current = enumerator.Current;
-                        current.Value.FixPetLevel();
-                        // A star of 1 or more counts as owned and puts the pet in CurrentPetList.
-                        bool flag2 = (int)current.Value.CurrentStar >= 1;
-                        if (flag2)
-                        {
-                            this.CurrentPetList.Add(current.Value);
-                        }
+                        this.CurrentPetList.Add(entry.Value);
                     }
                 }
             }
@@ -1033,26 +903,20 @@ namespace IxdeZo.Data
         public void LoadPetDataFromServer(JsonData data)
         {
             this.CurrentPetList.Clear();
-            JsonData jsonData = data["petData"];
-            List<PetSaveData> list = JsonHelper.JsonToClasses<PetSaveData>(jsonData["PetData"].ToString());
-            bool flag = list != null;
-            if (flag)
+            JsonData petData = data["petData"];
+            List<PetSaveData> saveList = JsonHelper.JsonToClasses<PetSaveData>(petData["PetData"].ToString());
+            if (saveList != null)
             {
-                list.ForEach(delegate (PetSaveData t)
+                saveList.ForEach(delegate (PetSaveData t)
                 {
                     this.AllPetList[t.PetId].ResolveData(t);
                 });
-                using (Dictionary<int, PetInfo>.Enumerator enumerator = this.AllPetList.GetEnumerator())
+                foreach (KeyValuePair<int, PetInfo> entry in this.AllPetList)
                 {
-                    while (enumerator.MoveNext())
+                    entry.Value.FixPetLevel();
+                    if (entry.Value.CurrentStar >= 1)
                     {
-                        KeyValuePair<int, PetInfo> current = enumerator.Current;
-                        current.Value.FixPetLevel();
-                        bool flag2 = (int)current.Value.CurrentStar >= 1;
-                        if (flag2)
-                        {
-                            this.CurrentPetList.Add(current.Value);
-                        }
+                        this.CurrentPetList.Add(entry.Value);
                     }
                 }
             }
@@ -1063,75 +927,67 @@ namespace IxdeZo.Data
         /// </summary>
         public void SavePetSlotData(out List<PetSaveData> outSaveData)
         {
-            List<PetSaveData> list = new List<PetSaveData>();
-            int num = 0;
-            while (num < this.CurrentPetSlot.Count)
+            List<PetSaveData> saveList = new List<PetSaveData>();
+            int slotIndex = 0;
+            while (slotIndex < this.CurrentPetSlot.Count)
             {
                 // Slot keys are read as 1..Count, so the dictionary must hold exactly those
                 // contiguous keys. Empty slots are skipped, which means saved positions close up:
                 // a pet in slot 3 with slot 2 empty is saved second.
-                bool flag = this.CurrentPetSlot[num + 1] != null;
-                if (flag)
+                if (this.CurrentPetSlot[slotIndex + 1] != null)
                 {
-                    PetSaveData saveData = this.CurrentPetSlot[num + 1].GetSaveData();
-                    list.Add(saveData);
+                    PetSaveData saveData = this.CurrentPetSlot[slotIndex + 1].GetSaveData();
+                    saveList.Add(saveData);
                 }
 
-                num++;
+                slotIndex++;
             }
 
-            LocalSaveDataManager.Instance.SaveHeroData("_PetSlotSaveData", list);
-            outSaveData = list;
+            LocalSaveDataManager.Instance.SaveHeroData("_PetSlotSaveData", saveList);
+            outSaveData = saveList;
         }
 
         public void SavePetSlotData()
         {
-            List<PetSaveData> list = new List<PetSaveData>();
-            int num = 0;
-            while (num < this.CurrentPetSlot.Count)
+            List<PetSaveData> saveList = new List<PetSaveData>();
+            int slotIndex = 0;
+            while (slotIndex < this.CurrentPetSlot.Count)
             {
-                bool flag = this.CurrentPetSlot[num + 1] != null;
-                if (flag)
+                if (this.CurrentPetSlot[slotIndex + 1] != null)
                 {
-                    PetSaveData saveData = this.CurrentPetSlot[num + 1].GetSaveData();
-                    list.Add(saveData);
+                    PetSaveData saveData = this.CurrentPetSlot[slotIndex + 1].GetSaveData();
+                    saveList.Add(saveData);
                 }
 
-                num++;
+                slotIndex++;
             }
 
-            LocalSaveDataManager.Instance.SaveHeroData("_PetSlotSaveData", list);
-            Singleton<ServerDataManager>.Instance.SaveServerPetSlotData(list);
+            LocalSaveDataManager.Instance.SaveHeroData("_PetSlotSaveData", saveList);
+            Singleton<ServerDataManager>.Instance.SaveServerPetSlotData(saveList);
         }
 
         [SingletonData("LoadData")]
         public void LoadPetSlotSaveData()
         {
-            List<PetSaveData> list = LocalSaveDataManager.Instance.LoadHeroDataList<PetSaveData>("_PetSlotSaveData");
-            using (Dictionary<int, PetInfo>.Enumerator enumerator = this.AllPetList.GetEnumerator())
+            List<PetSaveData> saveList = LocalSaveDataManager.Instance.LoadHeroDataList<PetSaveData>("_PetSlotSaveData");
+            foreach (KeyValuePair<int, PetInfo> entry in this.AllPetList)
             {
-                while (enumerator.MoveNext())
+                // Every pet marked Assist is reset first, so a pet missing from the slot save
+                // does not stay marked as assisting.
+                if (entry.Value.CurrentPetState == PetState.Assist)
                 {
-                    KeyValuePair<int, PetInfo> current = enumerator.Current;
-                    // Every pet marked Assist is reset first, so a pet missing from the slot save
-                    // does not stay marked as assisting.
-                    bool flag = current.Value.CurrentPetState == PetState.Assist;
-                    if (flag)
-                    {
-                        current.Value.CurrentPetState = PetState.Available;
-                    }
+                    entry.Value.CurrentPetState = PetState.Available;
                 }
             }
 
-            bool flag2 = list == null || list.Count == 0;
-            if (!flag2)
+            if (saveList != null && saveList.Count != 0)
             {
                 // Saved order maps onto slot keys from 1 upward. The indexer adds keys that
                 // RefreshPetSlot has not created yet.
-                for (int i = 1; i <= list.Count; i++)
+                for (int i = 1; i <= saveList.Count; i++)
                 {
                     // A saved PetId that is not in AllPetList throws here.
-                    PetInfo petInfo = this.AllPetList[list[i - 1].PetId];
+                    PetInfo petInfo = this.AllPetList[saveList[i - 1].PetId];
                     petInfo.CurrentPetState = PetState.Assist;
                     this.CurrentPetSlot[i] = petInfo;
                 }
@@ -1140,29 +996,23 @@ namespace IxdeZo.Data
 
         public void LoadPetSlotDataFromServer(JsonData data)
         {
-            JsonData jsonData = data["petData"];
-            List<PetSaveData> list = JsonHelper.JsonToClasses<PetSaveData>(jsonData["PetSlotData"].ToString());
+            JsonData petData = data["petData"];
+            List<PetSaveData> saveList = JsonHelper.JsonToClasses<PetSaveData>(petData["PetSlotData"].ToString());
             // An empty or missing server slot list leaves the current slots and pet states as they
             // are. Unlike the local load, no reset happens.
-            bool flag = list != null && list.Count != 0;
-            if (flag)
+            if (saveList != null && saveList.Count != 0)
             {
-                using (Dictionary<int, PetInfo>.Enumerator enumerator = this.AllPetList.GetEnumerator())
+                foreach (KeyValuePair<int, PetInfo> entry in this.AllPetList)
                 {
-                    while (enumerator.MoveNext())
+                    if (entry.Value.CurrentPetState == PetState.Assist)
                     {
-                        KeyValuePair<int, PetInfo> current = enumerator.Current;
-                        bool flag2 = current.Value.CurrentPetState == PetState.Assist;
-                        if (flag2)
-                        {
-                            current.Value.CurrentPetState = PetState.Available;
-                        }
+                        entry.Value.CurrentPetState = PetState.Available;
                     }
                 }
 
-                for (int i = 1; i <= list.Count; i++)
+                for (int i = 1; i <= saveList.Count; i++)
                 {
-                    PetInfo petInfo = this.AllPetList[list[i - 1].PetId];
+                    PetInfo petInfo = this.AllPetList[saveList[i - 1].PetId];
                     petInfo.CurrentPetState = PetState.Assist;
                     this.CurrentPetSlot[i] = petInfo;
                 }
