@@ -100,10 +100,7 @@ public class BattleStorePageUI : MonoBehaviour {
 				}
 				else
 				{
-					MessageHelper.ShowShortMessage(new string[]
-					                               {
-						LocalizationHelper.FormatString ("LOCAL_TEXT_CS_454", Singleton<FensaVel.Guider.GuiderManager>.Instance.AllModuleUnlockData [FensaVel.Guider.ModuleEnum.Guild].UnlockStage.ToString ())
-					});
+					MessageHelper.ShowShortMessage(LocalizationHelper.FormatString ("LOCAL_TEXT_CS_454", Singleton<FensaVel.Guider.GuiderManager>.Instance.AllModuleUnlockData [FensaVel.Guider.ModuleEnum.Guild].UnlockStage.ToString ()));
 				}
 			}
 		};

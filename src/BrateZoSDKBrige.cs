@@ -154,18 +154,18 @@ public class BrateZoSDKBrige : MonoBehaviour
         }
         else
         {
-            MessageHelper.ShowShortMessage(new string[] { "邀請失敗" });
+            MessageHelper.ShowShortMessage("邀請失敗");
         }
     }
 
     public void LoginResult(string result)
     {
-        MessageHelper.ShowShortMessage(new string[] { "SDK登錄成功,開始驗證帳號" });
+        MessageHelper.ShowShortMessage("SDK登錄成功,開始驗證帳號");
         InLogin = false;
         MMSDKBrige.SessionID = result;
         MMSDKBrige.Platform_User_ID = result;//串联id==sessonId
         MMSDKBrige.SDKUserName = result;
-        MessageHelper.ShowShortMessage(new string[] { "驗證帳號成功" });
+        MessageHelper.ShowShortMessage("驗證帳號成功");
         MonoSingleton<MMSDKBrige>.Instance.StateChange(true);
 
     }

@@ -115,13 +115,13 @@ public class EwanBrige : MonoBehaviour
 
     public void LoginResult(string msg)
     {
-            MessageHelper.ShowShortMessage(new string[] { IxdeZo.LocalizationHelper.FormatString("LOCAL_TEXT_CS_331") });
+            MessageHelper.ShowShortMessage(IxdeZo.LocalizationHelper.FormatString("LOCAL_TEXT_CS_331"));
             var respJd = new JsonOrg.JsonObject(msg);
             var data = respJd.GetString("uId");
             MMSDKBrige.SessionID = data;
             MMSDKBrige.Platform_User_ID = data;
             MMSDKBrige.SDKUserName = "-5@" + data;
-            MessageHelper.ShowShortMessage(new string[] {IxdeZo.LocalizationHelper.FormatString("LOCAL_TEXT_CS_330")});
+            MessageHelper.ShowShortMessage(IxdeZo.LocalizationHelper.FormatString("LOCAL_TEXT_CS_330"));
             MonoSingleton<MMSDKBrige>.Instance.StateChange(true);
     }
 

@@ -40,7 +40,7 @@ public class FanSDKBrige : MonoBehaviour
 
     public void LoginSuccess(string uid)
     {
-        MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_406") });
+        MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_406"));
         MMSDKBrige.SDKUserName = uid;
 
         MonoSingleton<MMSDKBrige>.Instance.StateChange(true);
@@ -48,7 +48,7 @@ public class FanSDKBrige : MonoBehaviour
 
     public void LoginFail(string msg)
     {
-        MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_407") });
+        MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_407"));
     }
 
     /// <summary>
@@ -58,7 +58,7 @@ public class FanSDKBrige : MonoBehaviour
     public void GooglePlayPaySuccess(string msg)
     {
         var respJd = new JsonOrg.JsonObject(msg);
-        MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_408") });
+        MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_408"));
         MonoSingleton<ServerManager>.Instance.CacheOrder = new CachedOrder(MMSDKBrige.SDKUserName, respJd.GetString("cpOrderId"), User.Me.CurHero.HeroUUID);
 
         Debug.LogError("发送queryOrder消息成功");

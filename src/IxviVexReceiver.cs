@@ -27,7 +27,7 @@ public class IxviVexReceiver : MonoBehaviour {
         // The account name gets the "-1@" prefix, and every later IxviVexDataLog record carries it
         // as accountid.
         MMSDKBrige.SDKUserName = "-1@" + userId;
-        MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_329") });
+        MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_329"));
 
         BestHTTP.HTTPRequest req_verify = new BestHTTP.HTTPRequest(new Uri(ServerManager.MainServerUri + "verify/verify-ixvivexsdk-account"));
         req_verify.MethodType = BestHTTP.HTTPMethods.Post;
@@ -71,7 +71,7 @@ public class IxviVexReceiver : MonoBehaviour {
 
                 if (isSuccess)
                 {
-                    MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_330") });
+                    MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_330"));
                     // StateChange(true) is only reached after the server confirms the account.
                     MonoSingleton<MMSDKBrige>.Instance.StateChange(true);
                 }

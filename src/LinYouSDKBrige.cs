@@ -151,7 +151,7 @@ public class LinYouSDKBrige : MonoBehaviour
 
     public void LoginResult(string msg)
     {
-        MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_331") });
+        MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_331"));
 
         var http = new HTTPRequest(new Uri(ServerManager.MainServerUri + "verify/verify-linyousdk-account"));
         http.MethodType = HTTPMethods.Post;
@@ -178,7 +178,7 @@ public class LinYouSDKBrige : MonoBehaviour
                 MMSDKBrige.Platform_User_ID = (string)data["uId"];
                 MMSDKBrige.SDKUserName = "-3@"+(string)data["uId"];
 
-                MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_330") });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_330"));
                 MonoSingleton<MMSDKBrige>.Instance.StateChange(true);
                 LoginSuccess((string)data["uId"]);
                 ShowFloatMenu();

@@ -140,7 +140,7 @@ namespace IxdeZo
             Singleton<LocalDataManager>.Instance.ResetData();
             Singleton<MMUIManager>.Instance.OpenWindow("LoginWindow");
             Singleton<MMUIManager>.Instance.CloseWindow("MenuFixWindow");
-            MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_328") });
+            MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_328"));
             MMUIManager.UIRoot.GetComponent<UIPanel>().Refresh();
             if (Singleton<GuiderManager>.Instance.GuiderPanel != null)
             {

@@ -405,7 +405,7 @@ namespace IxdeZo.Data
         public void UpdateBattleState()
         {
             this.GetGuildBattleBasicData();
-            MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_297", new string[0]) });
+            MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_297", new string[0]));
             Singleton<MessageManager>.Instance.CastEvent("UpdateBattleState", string.Empty);
         }
 
@@ -505,7 +505,7 @@ namespace IxdeZo.Data
                 }
                 else
                 {
-                    MessageHelper.ShowShortMessage(new string[] { data["error"].ToString() });
+                    MessageHelper.ShowShortMessage(data["error"].ToString());
                 }
             }
             if (eventName == "getFightStageInfo")
@@ -517,7 +517,7 @@ namespace IxdeZo.Data
                 }
                 else
                 {
-                    MessageHelper.ShowShortMessage(new string[] { data["error"].ToString() });
+                    MessageHelper.ShowShortMessage(data["error"].ToString());
                 }
             }
             if (eventName == "getReportStageInfo")
@@ -529,7 +529,7 @@ namespace IxdeZo.Data
                 }
                 else
                 {
-                    MessageHelper.ShowShortMessage(new string[] { data["error"].ToString() });
+                    MessageHelper.ShowShortMessage(data["error"].ToString());
                 }
             }
             if (eventName == "getPrepareStageInfo")
@@ -541,7 +541,7 @@ namespace IxdeZo.Data
                 }
                 else
                 {
-                    MessageHelper.ShowShortMessage(new string[] { data["error"].ToString() });
+                    MessageHelper.ShowShortMessage(data["error"].ToString());
                 }
             }
             if (eventName == "getLastReportDetailInfo")
@@ -552,7 +552,7 @@ namespace IxdeZo.Data
                 }
                 else
                 {
-                    MessageHelper.ShowShortMessage(new string[] { data["error"].ToString() });
+                    MessageHelper.ShowShortMessage(data["error"].ToString());
                 }
             }
             if (eventName == "getEncourageLogInfo")
@@ -571,7 +571,7 @@ namespace IxdeZo.Data
                 }
                 else
                 {
-                    MessageHelper.ShowShortMessage(new string[] { data["error"].ToString() });
+                    MessageHelper.ShowShortMessage(data["error"].ToString());
                 }
             }
             if (eventName == "getPlayerDetailInfo")
@@ -583,7 +583,7 @@ namespace IxdeZo.Data
                 }
                 else
                 {
-                    MessageHelper.ShowShortMessage(new string[] { data["error"].ToString() });
+                    MessageHelper.ShowShortMessage(data["error"].ToString());
                 }
             }
             if (eventName == "attackAGuard")
@@ -597,7 +597,7 @@ namespace IxdeZo.Data
                 }
                 else
                 {
-                    MessageHelper.ShowShortMessage(new string[] { data["error"].ToString() });
+                    MessageHelper.ShowShortMessage(data["error"].ToString());
                 }
             }
             if (eventName == "refreshSoulCoinNum")
@@ -608,7 +608,7 @@ namespace IxdeZo.Data
                 }
                 else
                 {
-                    MessageHelper.ShowShortMessage(new string[] { data["error"].ToString() });
+                    MessageHelper.ShowShortMessage(data["error"].ToString());
                 }
             }
             if (eventName == "uploadEnlistInfo")
@@ -616,12 +616,12 @@ namespace IxdeZo.Data
                 if ((bool) data["isSuccess"])
                 {
                     this.GetGuildBattleBasicData();
-                    MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_298", new string[0]) });
+                    MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_298", new string[0]));
                     Singleton<MMUIManager>.Instance.CloseWindow("GuildBattleEnlistPopup");
                 }
                 else
                 {
-                    MessageHelper.ShowShortMessage(new string[] { data["error"].ToString() });
+                    MessageHelper.ShowShortMessage(data["error"].ToString());
                 }
             }
             if (eventName == "addGuardToBuild")
@@ -633,7 +633,7 @@ namespace IxdeZo.Data
                 }
                 else
                 {
-                    MessageHelper.ShowShortMessage(new string[] { data["error"].ToString() });
+                    MessageHelper.ShowShortMessage(data["error"].ToString());
                 }
             }
             if (eventName == "retreatGuardFromBuild")
@@ -645,7 +645,7 @@ namespace IxdeZo.Data
                 }
                 else
                 {
-                    MessageHelper.ShowShortMessage(new string[] { data["error"].ToString() });
+                    MessageHelper.ShowShortMessage(data["error"].ToString());
                 }
             }
             if (eventName == "doHPEncourage")
@@ -659,7 +659,7 @@ namespace IxdeZo.Data
                 }
                 else
                 {
-                    MessageHelper.ShowShortMessage(new string[] { data["error"].ToString() });
+                    MessageHelper.ShowShortMessage(data["error"].ToString());
                 }
             }
             if (eventName == "doAtkEncourage")
@@ -673,7 +673,7 @@ namespace IxdeZo.Data
                 }
                 else
                 {
-                    MessageHelper.ShowShortMessage(new string[] { data["error"].ToString() });
+                    MessageHelper.ShowShortMessage(data["error"].ToString());
                 }
             }
             if (eventName == "uploadMyCurrentInfo")
@@ -681,23 +681,23 @@ namespace IxdeZo.Data
                 if ((bool) data["isSuccess"])
                 {
                     Singleton<MMUIManager>.Instance.CloseWindow("GuildBattleDefenseDetailPopup");
-                    MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_299", new string[0]) });
+                    MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_299", new string[0]));
                 }
                 else
                 {
-                    MessageHelper.ShowShortMessage(new string[] { data["error"].ToString() });
+                    MessageHelper.ShowShortMessage(data["error"].ToString());
                 }
             }
             if (eventName == "uploadAttackResult")
             {
                 if ((bool) data["isSuccess"])
                 {
-                    MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_300", new string[0]) });
+                    MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_300", new string[0]));
                     this.GetAttendReward();
                 }
                 else
                 {
-                    MessageHelper.ShowShortMessage(new string[] { data["error"].ToString() });
+                    MessageHelper.ShowShortMessage(data["error"].ToString());
                 }
             }
             if (eventName == "cosumeSoulCoin")
@@ -708,14 +708,14 @@ namespace IxdeZo.Data
                 }
                 else
                 {
-                    MessageHelper.ShowShortMessage(new string[] { data["error"].ToString() });
+                    MessageHelper.ShowShortMessage(data["error"].ToString());
                 }
             }
         }
 
         public void GetAttendReward()
         {
-            MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_CS_TEXT_JG_6", new string[0]) });
+            MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_CS_TEXT_JG_6", new string[0]));
             RewardHelper.GetReward(new CommonRewardData(CommonRewardType.Item, 70, 1), RewardSourceType.Other);
             List<CommonRewardData> rewardList = new List<CommonRewardData>();
             rewardList.Add(new CommonRewardData(CommonRewardType.SoulCoin, 100));

@@ -340,7 +340,7 @@ namespace IxdeZo.Data
             }
 		    if (hasCompenMail)
 		    {
-		        MessageHelper.ShowShortMessage(new []{LocalizationHelper.FormatString("LOCAL_TEXT_CS_305")});
+		        MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_305"));
 		    }
 		    if (length == 0)
 		        return;

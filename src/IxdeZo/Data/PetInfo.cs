@@ -400,12 +400,12 @@ namespace IxdeZo.Data
 				PetRank++;
 				Singleton<PetManager>.Instance.SavePetData();
 				Singleton<PetManager>.Instance.SavePetSlotData();
-				MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_306") });
+				MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_306"));
 				Singleton<MessageManager>.Instance.CastEvent("Data", null, this, "PetRankUp");
 			}
 			else
 			{
-				MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_307") });
+				MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_307"));
 			}
 		}
 

@@ -72,27 +72,27 @@ namespace IxdeZo.Stage
             // pending or running. Each case shows its own message.
             if (((this.m_pendingStartSecret || this.m_PendingSecretBoss) || this.m_FightingSecretBoss) || this.m_FightingSecretMonsterGroup)
             {
-                MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_126") });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_126"));
                 return false;
             }
             if (this.CurrentStageType == StageType.Secret)
             {
-                MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_126") });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_126"));
                 return false;
             }
             if (this.m_PendingPVPEnemey || this.m_FightingPVPEnemey)
             {
-                MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_127") });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_127"));
                 return false;
             }
             if (this.m_PendingGuildBoss || this.m_FightingGuildBoss)
             {
-                MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_128") });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_128"));
                 return false;
             }
             if (this.m_PendingWorldBoss || this.m_FightingWorldBoss)
             {
-                MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_129") });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_129"));
                 return false;
             }
             return true;

@@ -62,7 +62,7 @@ namespace IxdeZo.UI
             // A NextStarUnlockNum of -1 marks the last star; there is nothing further to unlock.
             if (ThisPetInfo.NextStarUnlockNum == -1)
             {
-                MessageHelper.ShowShortMessage(new[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_222") });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_222"));
                 return;
             }
 

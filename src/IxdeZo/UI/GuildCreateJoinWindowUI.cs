@@ -326,20 +326,20 @@ namespace IxdeZo.UI
 
             if (Singleton<RandomNameManager>.Instance.IsNameContainForbiddenWord(name))
             {
-                MessageHelper.ShowShortMessage(new[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_590") });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_590"));
                 // Name not allowed, show error UI.
                 return;
             }
             if (Singleton<RandomNameManager>.Instance.IsNameContainForbiddenWord(des))
             {
                 // Name not allowed, show error UI.
-                MessageHelper.ShowShortMessage(new[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_591") });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_591"));
                 return;
             }
 
             if (Singleton<RandomNameManager>.Instance.IsNameContainBlankOrSomeOhterSymbol(name))
             {
-                MessageHelper.ShowShortMessage(new[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_592") });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_592"));
                 // Name not allowed, show error UI.
                 return;
             }
@@ -350,7 +350,7 @@ namespace IxdeZo.UI
             if (name == string.Empty)
             {
                 // Not provide a valid name, show error UI.
-                MessageHelper.ShowShortMessage(new[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_593") });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_593"));
                 return;
             }
 
@@ -358,7 +358,7 @@ namespace IxdeZo.UI
             // 999.9 balance counts as 999 against a cost of 1000.
             if ((int)User.Me.CurHero.Diamond < needGold)
             {
-                MessageHelper.ShowShortMessage(new[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_594") });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_594"));
                 return;
             }
 
@@ -388,7 +388,7 @@ namespace IxdeZo.UI
 
             if (Singleton<RandomNameManager>.Instance.IsNameContainForbiddenWord(name))
             {
-                MessageHelper.ShowShortMessage(new[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_596") });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_596"));
                 // Name not allowed, show error UI.
                 return;
             }

@@ -180,7 +180,7 @@ namespace IxdeZo.UI
 
             if ((float)User.Me.CurHero.Gold < goldCost)
             {
-                MessageHelper.ShowShortMessage(new[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_599") });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_599"));
                 return;
             }
 
@@ -203,7 +203,7 @@ namespace IxdeZo.UI
             // creation.
             if ((int)User.Me.CurHero.Diamond < diamondCost)
             {
-                MessageHelper.ShowShortMessage(new[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_600") });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_600"));
                 return;
             }
             
@@ -220,7 +220,7 @@ namespace IxdeZo.UI
 
             if ((int)User.Me.CurHero.Diamond < diamondCost)
             {
-                MessageHelper.ShowShortMessage(new[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_600") });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_600"));
                 return;
             }
 

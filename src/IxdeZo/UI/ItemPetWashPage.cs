@@ -50,7 +50,7 @@ namespace IxdeZo.UI
             // With nothing selected a short message is shown and no request is sent.
             if (DetailPetWashPage.TempAssistAttri.Count == 0)
             {
-                MessageHelper.ShowShortMessage(new[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_643") });
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_643"));
                 return;
             }
 

@@ -165,10 +165,10 @@ namespace IxdeZo.UI
 			// For example, a price of 15 with 4 sold gives 60.
 			User.Me.CurHero.RemoveItem (thisItemInfo, curNum);
 			int addGold = (int)thisItemInfo.SellPrice * curNum;
-			MessageHelper.ShowShortMessage (new string[] {
+			MessageHelper.ShowShortMessage (
 				MMUIHelper.BuildString (
 				       LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_44"),
-				       LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_47")," x" ,addGold)});
+				       LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_47")," x" ,addGold));
 			// When none are left the popup closes. Otherwise RefreshUI resets the count to 1
 			// against the new total.
 			if (User.Me.CurHero.ItemInfoList [thisItemInfo] == 0) {
