@@ -64,7 +64,7 @@ namespace IxdeZo.Data
 
         public Dictionary<int, int> TargetValueDic = new Dictionary<int, int>();
 
-        public override ObscuredInt TargetValue { get { return (ObscuredInt)(TargetValueDic[CurrentLevel]); } }
+        public override ObscuredInt TargetValue { get { return TargetValueDic[CurrentLevel]; } }
 
         public Dictionary<int, List<CommonRewardData>> RewardDic = new Dictionary<int, List<CommonRewardData>>();
 
@@ -84,7 +84,7 @@ namespace IxdeZo.Data
         {
             get
             {
-                return (ObscuredInt)(Para2Dic[CurrentLevel]);
+                return Para2Dic[CurrentLevel];
             }
         }
 

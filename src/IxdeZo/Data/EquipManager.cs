@@ -53,12 +53,12 @@ namespace IxdeZo.Data
         {
             return new FLAttribute
             {
-                Strength = (ObscuredFloat)CStrength,
-                Agility = (ObscuredFloat)CAgility,
-                Intelligence = (ObscuredFloat)CIntelligence,
-                Spirit = (ObscuredFloat)CSpirit,
-                Stamina = (ObscuredFloat)CStamina,
-                Luck = (ObscuredFloat)CLuck
+                Strength = CStrength,
+                Agility = CAgility,
+                Intelligence = CIntelligence,
+                Spirit = CSpirit,
+                Stamina = CStamina,
+                Luck = CLuck
             };
         }
 

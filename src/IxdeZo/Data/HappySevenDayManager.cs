@@ -108,8 +108,8 @@ namespace IxdeZo.Data
             TaskNameTag = data.LocalNameTag;
             TaskDesTag = data.LocalDesTag;
             OpenDay = data.OpenDay;
-            TargetValue = (ObscuredInt)data.TargetValue;
-            Para2 = (ObscuredInt)data.Para2;
+            TargetValue = data.TargetValue;
+            Para2 = data.Para2;
             GetdataKeystring(data.DataString);
             TaskTypeKey = (TaskType)Enum.Parse(typeof(TaskType), data.TaskTypeKey);
             TheDataGetType = (DataGetType)Enum.Parse(typeof(DataGetType), data.DataGetType);

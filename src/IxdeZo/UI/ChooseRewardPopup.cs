@@ -101,10 +101,10 @@ namespace IxdeZo.UI{
 
                 if (thisItemInfo != null)
                 {
-                    curNum = (ObscuredInt)(int)((int)User.Me.CurHero.ItemInfoList[thisItemInfo] * (scrollBar.value));
+                    curNum = (int)((int)User.Me.CurHero.ItemInfoList[thisItemInfo] * (scrollBar.value));
                     if (((int)User.Me.CurHero.ItemInfoList[thisItemInfo] * (scrollBar.value)) < 1)
                     {
-                        curNum = (ObscuredInt)1;
+                        curNum = 1;
                     }
                     label_totalNum.text = curNum.ToString() + "/" + User.Me.CurHero.ItemInfoList[thisItemInfo];
                 }
@@ -171,7 +171,7 @@ namespace IxdeZo.UI{
         {
             // Resetting to 0 here is separate from the bar handler's minimum of 1. The first press
             // of open therefore only bumps the count to one instead of consuming items.
-            curNum = (ObscuredInt)(0);
+            curNum = 0;
             scrollBar.value = 0;
 
             label_itemName.text = thisItemInfo.LocalName;
@@ -190,7 +190,7 @@ namespace IxdeZo.UI{
             // press again to open.
             if (((int)curNum) == 0)
             {
-                curNum = (ObscuredInt)(1);
+                curNum = 1;
 
                 scrollBar.value = 1.0f / ((int)User.Me.CurHero.ItemInfoList[thisItemInfo]);
             
