@@ -130,8 +130,8 @@ namespace IxdeZo.Data
         {
             // The friend-coin counts are stored as parsed, with no clamping. int.Parse throws on
             // missing or non-numeric values.
-            this.LeftFriCoinReceiveTime = (ObscuredInt) int.Parse(data["FCReceiveTime"].ToString());
-            this.LeftFriCoinSendTime = (ObscuredInt) int.Parse(data["FCSendTime"].ToString());
+            this.LeftFriCoinReceiveTime = int.Parse(data["FCReceiveTime"].ToString());
+            this.LeftFriCoinSendTime = int.Parse(data["FCSendTime"].ToString());
             // This cast throws if the key is missing or not a boolean, and it does so after the
             // friend-coin counts have already been stored.
             bool needRefresh = (bool) data["needRefreshCommonData"];
@@ -146,26 +146,26 @@ namespace IxdeZo.Data
         {
             // Restores from the local hero save. When there is none, the values set by
             // InitLocalData or InitNewHeroData stay in place.
-            DailyCommonSaveData onjectA = LocalSaveDataManager.Instance.LoadHeroData<DailyCommonSaveData>("DailyResetData");
-            if (onjectA != null)
+            DailyCommonSaveData saveData = LocalSaveDataManager.Instance.LoadHeroData<DailyCommonSaveData>("DailyResetData");
+            if (saveData != null)
             {
-                this.leftStageRushTime = (ObscuredInt) onjectA.LeftStageRushTime;
-                this.leftDungeonStageRushTime = (ObscuredInt) onjectA.LeftDungeonStageRushTime;
-                this.stageRushBuyTime_num = (ObscuredInt) onjectA.StageRushBuyTime_Num;
-                this.dungeonStageRushBuyTime_num = (ObscuredInt) onjectA.DungeonStageRushBuyTime_Num;
-                this.leftPvpRushTime = (ObscuredInt) onjectA.LeftPvpRushTime;
-                this.pvpBuyTimes_Num = (ObscuredInt) onjectA.PvpBuyTimes_Num;
-                this.blackStoreTimes_Num = (ObscuredInt) onjectA.BlackStoreTimes_Num;
-                this.buildTime_num = (ObscuredInt) onjectA.BuildTime_Num;
-                this.fastFight_num = (ObscuredInt) onjectA.FastFightTime_Num;
-                this.purchaseGoldTime_num = (ObscuredInt) onjectA.PurchaseGoldTime_Num;
-                this.refreshPetTime_num = (ObscuredInt) onjectA.RefreshPetTime_num;
-                this.petDrawingOnceTimes = (ObscuredInt) onjectA.PetDrawingOnceTimes;
-                this.guildTaskRefreshTimes = (ObscuredInt) onjectA.GuildTaskRefreshTimes;
-                this.guildStoreRefreshTime = (ObscuredInt) onjectA.GuildStoreRefreshTime;
-                this.dressStoreRefreshTime = (ObscuredInt) onjectA.DressStoreRefreshTime;
-                this.worldStoreRefreshTime = (ObscuredInt) onjectA.WorldStoreRefreshTime;
-                this.battleStoreRefreshTime = (ObscuredInt) onjectA.BattleStoreRefreshTime;
+                this.leftStageRushTime = saveData.LeftStageRushTime;
+                this.leftDungeonStageRushTime = saveData.LeftDungeonStageRushTime;
+                this.stageRushBuyTime_num = saveData.StageRushBuyTime_Num;
+                this.dungeonStageRushBuyTime_num = saveData.DungeonStageRushBuyTime_Num;
+                this.leftPvpRushTime = saveData.LeftPvpRushTime;
+                this.pvpBuyTimes_Num = saveData.PvpBuyTimes_Num;
+                this.blackStoreTimes_Num = saveData.BlackStoreTimes_Num;
+                this.buildTime_num = saveData.BuildTime_Num;
+                this.fastFight_num = saveData.FastFightTime_Num;
+                this.purchaseGoldTime_num = saveData.PurchaseGoldTime_Num;
+                this.refreshPetTime_num = saveData.RefreshPetTime_num;
+                this.petDrawingOnceTimes = saveData.PetDrawingOnceTimes;
+                this.guildTaskRefreshTimes = saveData.GuildTaskRefreshTimes;
+                this.guildStoreRefreshTime = saveData.GuildStoreRefreshTime;
+                this.dressStoreRefreshTime = saveData.DressStoreRefreshTime;
+                this.worldStoreRefreshTime = saveData.WorldStoreRefreshTime;
+                this.battleStoreRefreshTime = saveData.BattleStoreRefreshTime;
             }
         }
 
@@ -185,23 +185,23 @@ namespace IxdeZo.Data
             DailyCommonSaveData saveData = JsonHelper.Deserialize<DailyCommonSaveData>(saveJson.ToString());
             if (saveData != null)
             {
-                this.leftStageRushTime = (ObscuredInt) saveData.LeftStageRushTime;
-                this.leftDungeonStageRushTime = (ObscuredInt) saveData.LeftDungeonStageRushTime;
-                this.stageRushBuyTime_num = (ObscuredInt) saveData.StageRushBuyTime_Num;
-                this.dungeonStageRushBuyTime_num = (ObscuredInt) saveData.DungeonStageRushBuyTime_Num;
-                this.leftPvpRushTime = (ObscuredInt) saveData.LeftPvpRushTime;
-                this.pvpBuyTimes_Num = (ObscuredInt) saveData.PvpBuyTimes_Num;
-                this.blackStoreTimes_Num = (ObscuredInt) saveData.BlackStoreTimes_Num;
-                this.buildTime_num = (ObscuredInt) saveData.BuildTime_Num;
-                this.fastFight_num = (ObscuredInt) saveData.FastFightTime_Num;
-                this.purchaseGoldTime_num = (ObscuredInt) saveData.PurchaseGoldTime_Num;
-                this.refreshPetTime_num = (ObscuredInt) saveData.RefreshPetTime_num;
-                this.petDrawingOnceTimes = (ObscuredInt) saveData.PetDrawingOnceTimes;
-                this.guildTaskRefreshTimes = (ObscuredInt) saveData.GuildTaskRefreshTimes;
-                this.guildStoreRefreshTime = (ObscuredInt) saveData.GuildStoreRefreshTime;
-                this.dressStoreRefreshTime = (ObscuredInt) saveData.DressStoreRefreshTime;
-                this.worldStoreRefreshTime = (ObscuredInt) saveData.WorldStoreRefreshTime;
-                this.battleStoreRefreshTime = (ObscuredInt) saveData.BattleStoreRefreshTime;
+                this.leftStageRushTime = saveData.LeftStageRushTime;
+                this.leftDungeonStageRushTime = saveData.LeftDungeonStageRushTime;
+                this.stageRushBuyTime_num = saveData.StageRushBuyTime_Num;
+                this.dungeonStageRushBuyTime_num = saveData.DungeonStageRushBuyTime_Num;
+                this.leftPvpRushTime = saveData.LeftPvpRushTime;
+                this.pvpBuyTimes_Num = saveData.PvpBuyTimes_Num;
+                this.blackStoreTimes_Num = saveData.BlackStoreTimes_Num;
+                this.buildTime_num = saveData.BuildTime_Num;
+                this.fastFight_num = saveData.FastFightTime_Num;
+                this.purchaseGoldTime_num = saveData.PurchaseGoldTime_Num;
+                this.refreshPetTime_num = saveData.RefreshPetTime_num;
+                this.petDrawingOnceTimes = saveData.PetDrawingOnceTimes;
+                this.guildTaskRefreshTimes = saveData.GuildTaskRefreshTimes;
+                this.guildStoreRefreshTime = saveData.GuildStoreRefreshTime;
+                this.dressStoreRefreshTime = saveData.DressStoreRefreshTime;
+                this.worldStoreRefreshTime = saveData.WorldStoreRefreshTime;
+                this.battleStoreRefreshTime = saveData.BattleStoreRefreshTime;
             }
         }
 
@@ -210,9 +210,9 @@ namespace IxdeZo.Data
         {
             // Only the first row of the local DailyCommonData table is used as the daily base.
             this.DailyCommonData = MonoSingleton<LocalData>.Instance.DailyCommonData[0];
-            this.leftStageRushTime = (ObscuredInt) this.DailyCommonData.LeftStageRushTime;
-            this.leftDungeonStageRushTime = (ObscuredInt) this.DailyCommonData.LeftDungeonStageRushTime;
-            this.leftPvpRushTime = (ObscuredInt) this.DailyCommonData.PvpTime;
+            this.leftStageRushTime = this.DailyCommonData.LeftStageRushTime;
+            this.leftDungeonStageRushTime = this.DailyCommonData.LeftDungeonStageRushTime;
+            this.leftPvpRushTime = this.DailyCommonData.PvpTime;
             // Purchase indices start at 1. Starting at 0 would make every Left... property one
             // higher than the allowance.
             this.stageRushBuyTime_num = 1;
@@ -244,9 +244,9 @@ namespace IxdeZo.Data
         {
             // Same starting state as InitLocalData, but it reuses the DailyCommonData already
             // loaded.
-            this.leftStageRushTime = (ObscuredInt) this.DailyCommonData.LeftStageRushTime;
-            this.leftDungeonStageRushTime = (ObscuredInt) this.DailyCommonData.LeftDungeonStageRushTime;
-            this.leftPvpRushTime = (ObscuredInt) this.DailyCommonData.PvpTime;
+            this.leftStageRushTime = this.DailyCommonData.LeftStageRushTime;
+            this.leftDungeonStageRushTime = this.DailyCommonData.LeftDungeonStageRushTime;
+            this.leftPvpRushTime = this.DailyCommonData.PvpTime;
             this.stageRushBuyTime_num = 1;
             this.dungeonStageRushBuyTime_num = 1;
             this.pvpBuyTimes_Num = 1;
@@ -277,16 +277,16 @@ namespace IxdeZo.Data
             // While the dungeon-doubling activity is running, the refill value is twice the base.
             // The comparison on the next line still uses the undoubled base. With a base of 5 and
             // the activity on, a current 4 becomes 10, while a current 6 stays 6.
-            ObscuredInt num = !Singleton<EDActivityManager>.Instance.CheckActivityModel(ActivityModel.地牢翻倍) ? ((ObscuredInt) this.DailyCommonData.LeftDungeonStageRushTime) : ((ObscuredInt) (this.DailyCommonData.LeftDungeonStageRushTime * 2));
-            this.leftDungeonStageRushTime = (this.leftDungeonStageRushTime <= this.DailyCommonData.LeftDungeonStageRushTime) ? num : this.leftDungeonStageRushTime;
+            ObscuredInt dungeonRushRefill = !Singleton<EDActivityManager>.Instance.CheckActivityModel(ActivityModel.地牢翻倍) ? ((ObscuredInt) this.DailyCommonData.LeftDungeonStageRushTime) : ((ObscuredInt) (this.DailyCommonData.LeftDungeonStageRushTime * 2));
+            this.leftDungeonStageRushTime = (this.leftDungeonStageRushTime <= this.DailyCommonData.LeftDungeonStageRushTime) ? dungeonRushRefill : this.leftDungeonStageRushTime;
             this.stageRushBuyTime_num = 1;
             this.dungeonStageRushBuyTime_num = 1;
             // PvP compares against the same value it assigns, doubled or not. With a base of 5
             // doubled to 10, a current 7 becomes 10 and a current 12 stays 12.
-            ObscuredInt num2 = !Singleton<EDActivityManager>.Instance.CheckActivityModel(ActivityModel.竞技场翻倍) ? ((ObscuredInt) this.DailyCommonData.PvpTime) : ((ObscuredInt) (this.DailyCommonData.PvpTime * 2));
-            // num2 is cast back to int by the comparison, and the ObscuredInt conversions keep
+            ObscuredInt pvpRushRefill = !Singleton<EDActivityManager>.Instance.CheckActivityModel(ActivityModel.竞技场翻倍) ? ((ObscuredInt) this.DailyCommonData.PvpTime) : ((ObscuredInt) (this.DailyCommonData.PvpTime * 2));
+            // pvpRushRefill is cast back to int by the comparison, and the ObscuredInt conversions keep
             // both branches of the conditional the same type.
-            this.leftPvpRushTime = ((int) this.leftPvpRushTime) <= num2 ? num2 : this.leftPvpRushTime;
+            this.leftPvpRushTime = ((int) this.leftPvpRushTime) <= pvpRushRefill ? pvpRushRefill : this.leftPvpRushTime;
             this.pvpBuyTimes_Num = 1;
             this.blackStoreTimes_Num = 1;
             this.buildTime_num = 1;
@@ -359,7 +359,7 @@ namespace IxdeZo.Data
                             this.LeftDungeonStageRushTime++;
                             Singleton<MessageManager>.Instance.CastEvent("Data", "purchaseTimeSuccess");
                             this.PurchaseTimes(type);
-                            MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_269") });
+                            MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_269"));
                         }
                         else if (((int) this.LeftDungeonStageRushBuyTime) <= 0)
                         {
@@ -374,7 +374,7 @@ namespace IxdeZo.Data
                             this.LeftDungeonStageRushTime++;
                             Singleton<MessageManager>.Instance.CastEvent("Data", "purchaseTimeSuccess");
                             this.PurchaseTimes(type);
-                            MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_269") });
+                            MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_269"));
                         }
                     });
                     break;
@@ -390,7 +390,7 @@ namespace IxdeZo.Data
                             this.LeftStageRushTime++;
                             Singleton<MessageManager>.Instance.CastEvent("Data", "purchaseTimeSuccess");
                             this.PurchaseTimes(type);
-                            MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_269") });
+                            MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_269"));
                         }
                         else if (((int) this.LeftStageRushBuyTime) <= 0)
                         {
@@ -404,7 +404,7 @@ namespace IxdeZo.Data
                             this.LeftStageRushTime++;
                             Singleton<MessageManager>.Instance.CastEvent("Data", "purchaseTimeSuccess");
                             this.PurchaseTimes(type);
-                            MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_269") });
+                            MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_269"));
                         }
                     });
                     break;
@@ -426,7 +426,7 @@ namespace IxdeZo.Data
                             this.LeftPvpRushTime++;
                             Singleton<MessageManager>.Instance.CastEvent("Data", "purchaseTimeSuccess");
                             this.PurchaseTimes(type);
-                            MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_269") });
+                            MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_269"));
                         }
                     });
                     break;
