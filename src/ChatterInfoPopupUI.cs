@@ -99,7 +99,7 @@ public class ChatterInfoPopupUI : MMUIBaseWindow {
 
         // A player with no author role gets a notice here, but the ban request is still sent
         // afterwards.
-        if (ChatRoomDataManager.Instance.MyAuthor == default(ChatterAuthor)) {
+        if (ChatRoomDataManager.Instance.MyAuthor == ChatterAuthor.normal) {
             MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_509"));
         }
 

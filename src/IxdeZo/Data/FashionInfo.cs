@@ -35,7 +35,7 @@ namespace IxdeZo.Data
         {
             // MatchedType 0 fits every hero type. Any other value must have the same enum name as
             // the hero type to match.
-            get { return MatchedType == 0 || MatchedType.ToString() == User.Me.CurHero.HeroType.ToString(); }
+            get { return MatchedType == MatchedHeroType.NONE || MatchedType.ToString() == User.Me.CurHero.HeroType.ToString(); }
         }
         public DamageType BonusDamageType
         {
