@@ -139,12 +139,12 @@ public class PlatePageUI : BaseSecondPage
             Destroy(tipsObject);
         }
         isDrawing = true;
-        PlateRewardInfo planeteData = Singleton<TurnPlateManager>.Instance.BossKillTurnPlate.GetPlateReward();
+        PlateRewardInfo plateReward = Singleton<TurnPlateManager>.Instance.BossKillTurnPlate.GetPlateReward();
 
 
         GameObject dropItem = (GameObject)GameObject.Instantiate(tips);
         // Reward Id is 1-based and maps to slot Id-1. An Id of 0 or above the slot count throws.
-        dropItem.transform.parent = rewards[planeteData.Id - 1].transform;
+        dropItem.transform.parent = rewards[plateReward.Id - 1].transform;
         dropItem.transform.localScale = new Vector3(2f, 2f, 2f);
         dropItem.transform.localEulerAngles = Vector3.zero;
         dropItem.transform.localPosition = new Vector3(5f, -35f, 0f);
@@ -156,11 +156,11 @@ public class PlatePageUI : BaseSecondPage
         block.gameObject.SetActive(true);
         Action callback = () =>
         {
-            RewardHelper.ShowCommonRewardPopup(planeteData.Reward);
+            RewardHelper.ShowCommonRewardPopup(plateReward.Reward);
             block.SetActive(false);
             this.isDrawing = false;
         };
-        plate.GetComponent<SceneTurntable>().ClickUIButton(planeteData, callback);
+        plate.GetComponent<SceneTurntable>().ClickUIButton(plateReward, callback);
         // After 6 s the block is lifted even if the spin callback has not run, but isDrawing stays
         // true until that callback.
         TimeHelper.StartDelayAction(() =>

@@ -107,9 +107,9 @@ namespace IxdeZo.Data
         {
             string pvpHeroUUID = data["HeroUUID"].ToString();
             string pvpHeroName = data["Name"].ToString();
-            int num = int.Parse(data["PvpDamage"].ToString());
+            int pvpDamage = int.Parse(data["PvpDamage"].ToString());
             int rank = int.Parse(data["PvpRank"].ToString());
-            return new PvpDamageAccountInfo(pvpHeroUUID, pvpHeroName, rank, num);
+            return new PvpDamageAccountInfo(pvpHeroUUID, pvpHeroName, rank, pvpDamage);
         }
 
         public void GetActivityPowerRank()
@@ -139,8 +139,8 @@ namespace IxdeZo.Data
         private void HandlerActivityPowerRank(JsonData data)
         {
             JsonData arrayData = data["pvpRank"];
-            int num = int.Parse(data["myRank"].ToString());
-            User.Me.CurHero.PowerRank = num;
+            int myRank = int.Parse(data["myRank"].ToString());
+            User.Me.CurHero.PowerRank = myRank;
             // The timestamp is set before the array is checked. A reply with a non-array list
             // still counts as fresh, so for one minute Get calls re-raise the event over the
             // previous list.
@@ -154,8 +154,8 @@ namespace IxdeZo.Data
                 {
                     string hashUId = arrayData[i]["HeroUUID"].ToString();
                     string name = arrayData[i]["Name"].ToString();
-                    int num4 = int.Parse(arrayData[i]["CurrentRank"].ToString());
-                    ActivityPowerInfo item = new ActivityPowerInfo(hashUId, name, num4);
+                    int currentRank = int.Parse(arrayData[i]["CurrentRank"].ToString());
+                    ActivityPowerInfo item = new ActivityPowerInfo(hashUId, name, currentRank);
                     this.ActivityPowerRank.Add(item);
                 }
                 Singleton<MessageManager>.Instance.CastEvent("Data", "getActivityPowerRank");
@@ -174,8 +174,8 @@ namespace IxdeZo.Data
         {
             JsonData arrayData = data["pvpRank"];
             // myRank is stored on the hero even when the list part of the reply is rejected.
-            int num = int.Parse(data["myRank"].ToString());
-            User.Me.CurHero.BonusRank = num;
+            int myRank = int.Parse(data["myRank"].ToString());
+            User.Me.CurHero.BonusRank = myRank;
             this.TotalBonusRefreshTime = MonoSingleton<ServerManager>.Instance.CurrentServerTime;
             if (arrayData.GetJsonType() == JsonType.Array)
             {
@@ -264,7 +264,7 @@ namespace IxdeZo.Data
             }
             else
             {
-                MessageHelper.ShowShortMessage(new string[] { data["error"].ToString() });
+                MessageHelper.ShowShortMessage(data["error"].ToString());
             }
         }
 
@@ -302,8 +302,8 @@ namespace IxdeZo.Data
         private void HandlerPowerRank(JsonData data)
         {
             JsonData arrayData = data["pvpRank"];
-            int num = int.Parse(data["myRank"].ToString());
-            User.Me.CurHero.PowerRank = num;
+            int myRank = int.Parse(data["myRank"].ToString());
+            User.Me.CurHero.PowerRank = myRank;
             this.TotalPowerRefreshTime = MonoSingleton<ServerManager>.Instance.CurrentServerTime;
             if (arrayData.GetJsonType() == JsonType.Array)
             {
@@ -328,8 +328,8 @@ namespace IxdeZo.Data
         private void HandlerPvpDamageRank(JsonData data)
         {
             JsonData arrayData = data["pvpRank"];
-            int num = int.Parse(data["myRank"].ToString());
-            User.Me.CurHero.PvpDamageRank = num;
+            int myRank = int.Parse(data["myRank"].ToString());
+            User.Me.CurHero.PvpDamageRank = myRank;
             this.TotalPvpDamageRefreshTime = MonoSingleton<ServerManager>.Instance.CurrentServerTime;
             if (arrayData.GetJsonType() == JsonType.Array)
             {
@@ -353,8 +353,8 @@ namespace IxdeZo.Data
         private void HandlerStageRank(JsonData data)
         {
             JsonData arrayData = data["pvpRank"];
-            int num = int.Parse(data["myRank"].ToString());
-            User.Me.CurHero.StageRank = num;
+            int myRank = int.Parse(data["myRank"].ToString());
+            User.Me.CurHero.StageRank = myRank;
             this.TotalStageRefreshTime = MonoSingleton<ServerManager>.Instance.CurrentServerTime;
             if (arrayData.GetJsonType() == JsonType.Array)
             {

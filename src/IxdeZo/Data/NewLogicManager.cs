@@ -739,8 +739,8 @@ namespace IxdeZo.Data
                 {
                     if (item.DamageValue <= Singleton<GuildDataManager>.Instance.MyCurrentGuildStatus.BossInfo.TotalDamage)
                     {
-                        GuildBossTotalDamageRewardDataObscured gbtdrdo = new GuildBossTotalDamageRewardDataObscured(item);
-                        rewardableList.Add(gbtdrdo);
+                        GuildBossTotalDamageRewardDataObscured reward = new GuildBossTotalDamageRewardDataObscured(item);
+                        rewardableList.Add(reward);
                     }
                 }
 

@@ -211,7 +211,7 @@ namespace IxdeZo.Data
                 return null;
             }
 
-            var xlist = new List<RandomObject>();
+            var refineChoices = new List<RandomObject>();
             foreach (var redefineData in MonoSingleton<LocalData>.Instance.RefineNumDataList)
             {
                 var obj = new RandomObject();
@@ -222,12 +222,12 @@ namespace IxdeZo.Data
                 // every entry is left out, the list is empty and indexing [0] fails.
                 if (obj.Weight > 0)
                 {
-                    xlist.Add(obj);
+                    refineChoices.Add(obj);
                 }
             }
 
             var result = new PetAttributeResult();
-            result.RefineNum = RandomHelper.GetRandomList(xlist, 1)[0].Id;
+            result.RefineNum = RandomHelper.GetRandomList(refineChoices, 1)[0].Id;
             result.IsLevelUp = false;
 
             // The refine value accumulates and is not reduced on level up, so it keeps counting

@@ -91,8 +91,8 @@ namespace IxdeZo.UI
         private void OnInitPetData(FensaVel.UI.LoopItemObject petObj, FensaVel.UI.LoopItemData itemData)
         {
             var petData = itemData as AdvChangePetItemUI.ChangePetItemData;
-            var imove = petObj.widget.GetComponent<AdvChangePetItemUI>();
-            imove.SetData(petData.TotemData, petData.SlotId,petData.PetData);
+            var petItem = petObj.widget.GetComponent<AdvChangePetItemUI>();
+            petItem.SetData(petData.TotemData, petData.SlotId,petData.PetData);
         }
 
         private void Close(GameObject btn)

@@ -57,7 +57,7 @@ namespace IxdeZo.UI
         }
 
         //for UI event
-        private void OnDeleteButtonClick(GameObject thisob)
+        private void OnDeleteButtonClick(GameObject btn)
         {
             // Removes this player from the block list, then sends "RefreshBlackListPopup" on the
             // "Data" channel so the open popup rebuilds its rows.

@@ -248,7 +248,7 @@ namespace IxdeZo.UI
                             // instead of the dungeon window.
                             if (StageShell.Instance.m_FightingDungeonBoss)
                             {
-                                MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_431", new string[0]) });
+                                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_431", new string[0]));
                             }
                             else
                             {
@@ -534,23 +534,23 @@ namespace IxdeZo.UI
             {
                 this.bigMap_new.SetActive(true);
             }
-            bool flag = EDActivityManager.Instance.CheckActivityModel(ActivityModel.铁匠铺打折);
-            bool flag2 = EDActivityManager.Instance.CheckActivityModel(ActivityModel.十连抽打折);
-            bool flag3 = EDActivityManager.Instance.CheckActivityModel(ActivityModel.宠物打折);
-            this.weapon_discount.SetActive(flag);
+            bool smithyDiscount = EDActivityManager.Instance.CheckActivityModel(ActivityModel.铁匠铺打折);
+            bool tenDrawDiscount = EDActivityManager.Instance.CheckActivityModel(ActivityModel.十连抽打折);
+            bool petDiscount = EDActivityManager.Instance.CheckActivityModel(ActivityModel.宠物打折);
+            this.weapon_discount.SetActive(smithyDiscount);
             // Para1 is scaled by 10 for display, so a value of 0.8 shows as 8.
-            if (flag)
+            if (smithyDiscount)
             {
                 MMUIHelper.FindDeepChild<UILabel>(this.weapon_discount, "Label").text = LocalizationHelper.FormatString("LOCAL_TEXT_CS_76", new string[] { (EDActivityManager.Instance.GetActivity(ActivityModel.铁匠铺打折).Para1.ToFloat() * 10f).ToString() });
             }
             // The store shares one discount marker between two activities. When both are active
             // the label shows only the first one's value.
-            this.store_discount.SetActive(flag2 || flag3);
-            if (flag2)
+            this.store_discount.SetActive(tenDrawDiscount || petDiscount);
+            if (tenDrawDiscount)
             {
                 MMUIHelper.FindDeepChild<UILabel>(this.store_discount, "Label").text = LocalizationHelper.FormatString("LOCAL_TEXT_CS_76", new string[] { (EDActivityManager.Instance.GetActivity(ActivityModel.十连抽打折).Para1.ToFloat() * 10f).ToString() });
             }
-            else if (flag3)
+            else if (petDiscount)
             {
                 MMUIHelper.FindDeepChild<UILabel>(this.store_discount, "Label").text = LocalizationHelper.FormatString("LOCAL_TEXT_CS_76", new string[] { (EDActivityManager.Instance.GetActivity(ActivityModel.宠物打折).Para1.ToFloat() * 10f).ToString() });
             }

@@ -66,8 +66,8 @@ namespace IxdeZo.UI {
         private void OnInitMemberData(LoopItemObject member, LoopItemData itemData) {
             
             ChatLineScrollData data = itemData as ChatLineScrollData;
-            RedPackColumnUI psd = member.widget.GetComponent<RedPackColumnUI>();
-            psd.InitializeChatColumn(data.thisLine);
+            RedPackColumnUI column = member.widget.GetComponent<RedPackColumnUI>();
+            column.InitializeChatColumn(data.thisLine);
         }
     }
 }
