@@ -254,6 +254,9 @@ public class MMSDKBrige : MonoSingleton<MMSDKBrige>
                     LoginType = SDKLoginType.BrateZoSDK;
                     BrateZoSDKBrige.Login();
                     break;
+                case AndroidSDKType.Ewan:
+                    EwanBrige.Login();
+                    break;
             }
         }
         #endregion

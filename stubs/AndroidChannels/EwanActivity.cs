@@ -1,7 +1,6 @@
 // Stand-in for the Ewan build's activity (EwanBrige's Java side): its bridge takes LinYou's calls (Pay answers PayResult failed,
-// ExitGame the game's own exit confirm, ExitGameMenu; role calls are kept). The game never calls its Login, so the sign-in is
-// the person's own on the SDK's screen (the Player's `sdk login`), answered with EwanBrige.LoginResult; Logout and
-// SwitchAccount answer OnSwitchAccount.
+// ExitGame the game's own exit confirm, ExitGameMenu; role calls are kept). Login, and the person's own sign-in on the SDK's
+// screen (the Player's `sdk login`), answer EwanBrige.LoginResult; Logout and SwitchAccount answer OnSwitchAccount.
 namespace AndroidChannels
 {
     public class EwanActivity : LinYouActivity

@@ -16,9 +16,9 @@ namespace Game.Tests.Channels
         }
 
         /// <summary>
-        /// J130-J132, J134-J141, J143, J145: with --sdk the channel's Java side signs the user in through the bridge's own message (Ewan's
-        /// game never asks: the person signs in on the SDK's screen), the server verifies what it issued, and the game account
-        /// is the bridge's name for it; a new hero reaches MenuFixWindow (QuickSDK keeps its createRole) and its login record
+        /// J130-J132, J134-J141, J143, J145: with --sdk the channel's Java side signs the user in through the bridge's own message,
+        /// the server verifies what it issued, and the game account is the bridge's name for it; a new hero reaches
+        /// MenuFixWindow (QuickSDK keeps its createRole) and its login record
         /// reaches the server. A purchase from EDPurchasePopup gets the channel's order id and goes to the SDK's pay, which answers failed: nothing is bought
         /// (QuickSDK's order path is the purchase tests'). The SDK's logout goes back to LoginWindow where the bridge has one;
         /// the back key opens the quit popup (LinYou's through its ExitGameMenu), whose yes quits, or (Sanxiang, BrateZo) the
@@ -41,11 +41,6 @@ namespace Game.Tests.Channels
             var user = sdk == "MiSDK" ? "417" : "u" + sdk.ToLowerInvariant();
             using (var player = new PlayerProcess(server.Url, user, sdk: sdk))
             {
-                if (sdk == "Ewan")
-                {
-                    player.Show("LoginWindow");
-                    player.Send("sdk login");
-                }
                 StartSteps.CreateHero(player, "H" + sdk);
                 Assert.Contains("[MenuFixWindow]", player.Show("MenuFixWindow"));
                 Assert.Single(server.App.Store.FindAccount(account + user).Heroes);
