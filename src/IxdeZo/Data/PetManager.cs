@@ -375,9 +375,7 @@ namespace IxdeZo.Data
             }
             else
             {
-                // The first row's cost is returned for every valid rank. The rank only decides
-                // between that cost and -1.
-                return MonoSingleton<LocalData>.Instance.PetRankUpList[0].NeedNum;
+                return MonoSingleton<LocalData>.Instance.PetRankUpList.Find(t => t.Id == rank).NeedNum;
             }
         }
 

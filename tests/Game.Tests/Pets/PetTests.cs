@@ -141,7 +141,8 @@ namespace Game.Tests.Pets
                 }
                 player.Send("click PetCultivateWindow/btn_starUp");
                 player.Send("click PetRankUpPopup/btn_rankUp");
-                player.ShowWith("PetRankUpPopup", "label: Rank 1");
+                // Rank 2 costs its own row's 20 fragments.
+                Assert.Contains("label: 340/20", player.ShowWith("PetRankUpPopup", "label: Rank 1"));
                 player.Send("click PetRankUpPopup/btn_close");
                 player.Send("click PetCultivateWindow/btn_Skill");
                 player.Send("click PetCultivateWindow/btn_levelUp");
