@@ -846,13 +846,7 @@ namespace IxdeZo.Data
                 s.BlackList.Add(newOne);
             }
             LocalSaveDataManager.Instance.SaveHeroData("_BlackListData", s);
-
-            // The server copy is only updated when the list is not empty. Removing the last entry
-            // updates only the local save.
-            if (s.BlackList.Count > 0)
-            {
-                Singleton<ServerDataManager>.Instance.SaveBlackListData(s);
-            }
+            Singleton<ServerDataManager>.Instance.SaveBlackListData(s);
         }
 
         public void LoadBlackListFromServer(JsonData data)

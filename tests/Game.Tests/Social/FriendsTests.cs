@@ -125,6 +125,8 @@ namespace Game.Tests.Social
                 Assert.Contains("label: 1/100", ann.ShowWith("BlackListPopup", "label: Dan"));
                 ann.Send("click BlackListPopup/deleteButton");
                 ann.ShowWith("BlackListPopup", "label: 0/100");
+                // The emptied list reaches the server too, so the recovery data blocks no one.
+                Until(() => !server.App.Store.RecoveryData(cara)["blackListData"].ToString().Contains(dan.HeroUUID));
             }
         }
     }
