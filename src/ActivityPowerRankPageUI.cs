@@ -105,11 +105,10 @@ public class ActivityPowerRankPageUI : BaseSecondPage
         }
 
         int count = 0;
-        // count ends as the DetailId of the last claimable entry met; enumeration order decides
-        // which when several are claimable.
+        // count ends as the highest DetailId reached, claimed or not.
         foreach (ActivityDetailInfo info in activityInfo.DetailDic.Values)
         {
-            if (info.Status == ActivityDetailStatus.COMPLETE_BUT_NOT_RECEIVED)
+            if (info.Status != ActivityDetailStatus.NOT_COMPLETE && info.DetailId > count)
             {
                 count = info.DetailId;
             }
@@ -121,7 +120,7 @@ public class ActivityPowerRankPageUI : BaseSecondPage
         fullFillSprite.fillAmount = fillAmount > 1 ? 1 : fillAmount;
         if (count < 1)
         {
-            // With nothing claimable the bar keeps a 5% sliver rather than looking empty.
+            // With nothing reached the bar keeps a 5% sliver rather than looking empty.
             fullFillSprite.fillAmount = 0.05f;
         }
     }
