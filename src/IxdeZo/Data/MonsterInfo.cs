@@ -665,16 +665,16 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Stamina, which feeds HP, uses hpScale. The other five stats all use phyAttackScale.
-        /// magAttackScale is not applied to anything. This writes into the FLAttribute object that
-        /// copies share.
+        /// Stamina, which feeds HP, uses hpScale. Spirit and Intelligence, which feed magic attack,
+        /// use magAttackScale; the other three stats use phyAttackScale. This writes into the
+        /// FLAttribute object that copies share.
         /// </summary>
         public void SetAttribute(FLAttribute attri, float hpScale, float phyAttackScale, float magAttackScale, HeroType heroType)
         {
             flAttribute.SetAttriValue(FLAttri.Strength, attri.Strength * phyAttackScale);
             flAttribute.SetAttriValue(FLAttri.Agility, attri.Agility * phyAttackScale);
-            flAttribute.SetAttriValue(FLAttri.Spirit, attri.Spirit * phyAttackScale);
-            flAttribute.SetAttriValue(FLAttri.Intelligence, attri.Intelligence * phyAttackScale);
+            flAttribute.SetAttriValue(FLAttri.Spirit, attri.Spirit * magAttackScale);
+            flAttribute.SetAttriValue(FLAttri.Intelligence, attri.Intelligence * magAttackScale);
             flAttribute.SetAttriValue(FLAttri.Luck, attri.Luck * phyAttackScale);
 
             flAttribute.SetAttriValue(FLAttri.Stamina, attri.Stamina * hpScale);
